@@ -1,0 +1,15 @@
+using UnityEngine;
+using Game.UI;
+using Communication.ProtoExternalDefinition;
+using Game.Entity;
+
+namespace Game.Project.Player
+{
+	public static class BankruptcyProtectEventType
+    {
+        /// <summary>
+        /// A single event ID for the bankruptcy protection reply.
+        /// </summary>
+        public const int ReplyBankruptcyProtect = 1;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Game.UI;
+
+namespace Game.Project.Player
+{
+	public static class MjLobbyPopupEventType
+    {
+        /// <summary>
+        /// A single event ID raised when the popup closes.
+        /// </summary>
+        public const int PopupClosed = 1;
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Game.UI;
+
+namespace Game.Project.Player
+{
+	/// <summary>
+	/// A single event ID for showing the prepaid promotion.
+	/// </summary>
+	public static class PrepaidPromotionEventType
+    {
+        public const int ShowPromotion = 1;
+	}
+}
