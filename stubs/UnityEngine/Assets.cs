@@ -431,15 +431,22 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, string> _map = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        private readonly Dictionary<string, string> _inline = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>A bundle file is a JSON object: asset name -> "Assets/..." path, or -> the text of a TextAsset. Else null.</summary>
         internal static AssetBundle FromBytes(string name, byte[] data)
         {
+            JObject o;
+            try { o = JObject.Parse(Encoding.UTF8.GetString(data ?? new byte[0])); }
+            catch (Exception) { return null; }
             var b = new AssetBundle { name = Path.GetFileName(name ?? "") };
-            try
+            foreach (var p in o.Properties())
             {
-                var o = JObject.Parse(Encoding.UTF8.GetString(data ?? new byte[0]));
-                foreach (var p in o.Properties()) b._map[p.Name] = (string)p.Value;
+                if (p.Value.Type != JTokenType.String) continue;
+                var v = (string)p.Value;
+                if (v.StartsWith("Assets/")) b._map[p.Name] = v;
+                else { b._map[p.Name] = null; b._inline[p.Name] = v; }
             }
-            catch (Exception) { }
             return b;
         }
 
@@ -458,20 +465,27 @@ namespace UnityEngine
             return r;
         }
 
-        private string PathOf(string n)
+        private string KeyOf(string n)
         {
-            string p;
-            if (_map.TryGetValue(n, out p)) return p;
-            var key = _map.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), n, StringComparison.OrdinalIgnoreCase));
-            return key == null ? null : _map[key];
+            if (n == null) return null;
+            if (_map.ContainsKey(n)) return n;
+            return _map.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), Path.GetFileNameWithoutExtension(n), StringComparison.OrdinalIgnoreCase));
         }
 
         public Object mainAsset { get { return _map.Count == 0 ? null : LoadAsset(_map.Keys.First()); } }
-        public bool Contains(string n) { return PathOf(n) != null; }
+        public bool Contains(string n) { return KeyOf(n) != null; }
         public string[] GetAllAssetNames() { return _map.Keys.ToArray(); }
         public Object LoadAsset(string n) { return LoadAsset(n, typeof(Object)); }
         public T LoadAsset<T>(string n) where T : Object { return (T)LoadAsset(n, typeof(T)); }
-        public Object LoadAsset(string n, Type type) { var p = PathOf(n); return p == null ? null : AssetLoader.Load(p, type); }
+        public Object LoadAsset(string n, Type type)
+        {
+            var k = KeyOf(n);
+            if (k == null) return null;
+            string text;
+            if (_inline.TryGetValue(k, out text))
+                return type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(text) { name = Path.GetFileNameWithoutExtension(k) } : null;
+            return AssetLoader.Load(_map[k], type);
+        }
         public Object[] LoadAllAssets() { return _map.Keys.Select(k => LoadAsset(k)).Where(a => a != null).ToArray(); }
         public Object[] LoadAllAssets(Type type) { return _map.Keys.Select(k => LoadAsset(k, type)).Where(a => a != null).ToArray(); }
         public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }

@@ -68,9 +68,9 @@ namespace UnityEngine
             RunFixedUpdates(deltaSeconds);
             RunCoroutines(false);
             RunInvokes();
-            foreach (var mb in Behaviours(m => m.Update)) Call(mb, _messages[mb.GetType()].Update);
+            foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
             RunStarts();
-            foreach (var mb in Behaviours(m => m.LateUpdate)) Call(mb, _messages[mb.GetType()].LateUpdate);
+            foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
             RunCoroutines(true);
             RunDestroys();
             Compact();
@@ -288,7 +288,7 @@ namespace UnityEngine
             while (_fixedAccumulator >= Time.fixedDeltaTime && n++ < 5)
             {
                 _fixedAccumulator -= Time.fixedDeltaTime;
-                foreach (var mb in Behaviours(m => m.FixedUpdate)) Call(mb, _messages[mb.GetType()].FixedUpdate);
+                foreach (var mb in Behaviours(m => m.FixedUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].FixedUpdate);
             }
             if (n >= 5) _fixedAccumulator = 0;
         }

@@ -289,7 +289,7 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        private static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; return a; }
+        private static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a == 0f || a >= 359.9999f) a = 0f; return a; }
 
         public static Quaternion FromToRotation(Vector3 from, Vector3 to)
         {

@@ -360,14 +360,18 @@ namespace UnityEngine
         }
 
         /// <summary>Fills each serialized reference still null with a blank of its type (a hidden child for objects).</summary>
-        internal static void FillBlanks(Component c, int depth)
+        internal static void FillBlanks(Component c, int depth) { FillBlanks(c, depth, new List<Type>()); }
+
+        private static void FillBlanks(Component c, int depth, List<Type> chain)
         {
             Serialization.Normalize(c, 0);
             if (depth > 2) return;
+            chain.Add(c.GetType());
             foreach (var f in Serialization.SerializedFields(c.GetType()))
             {
                 var ft = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(ft) || ft == typeof(Object) || ft.IsAbstract && !IsArtBase(ft)) continue;
+                if (chain.Any(ft.IsAssignableFrom)) continue; // no blank of a type that is already in the chain of blanks
                 var cur = f.GetValue(c) as Object;
                 if (!ReferenceEquals(cur, null)) continue;
                 Object blank = null;
@@ -382,7 +386,7 @@ namespace UnityEngine
                     else
                     {
                         var nc = Host.CreateComponent(ft, child);
-                        FillBlanks(nc, depth + 1);
+                        FillBlanks(nc, depth + 1, chain);
                         blank = nc;
                     }
                 }
@@ -391,6 +395,7 @@ namespace UnityEngine
                 else blank = AssetLoader.Placeholder(ft == typeof(Texture) ? typeof(Texture2D) : ft, f.Name);
                 if (blank != null) f.SetValue(c, blank);
             }
+            chain.RemoveAt(chain.Count - 1);
         }
 
         private static bool IsArtBase(Type t) { return t == typeof(Texture); }
