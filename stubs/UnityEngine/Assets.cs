@@ -335,7 +335,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, object> _props = new Dictionary<string, object>();
+        private readonly Dictionary<int, object> _props = new Dictionary<int, object>();
         private int _renderQueue = -1;
 
         public Material(Shader shader) { this.shader = shader; }
@@ -357,25 +357,32 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public string[] shaderKeywords { get; set; } = new string[0];
 
-        private T Get<T>(string n, T d) { object v; return _props.TryGetValue(n, out v) && v is T ? (T)v : d; }
-        public bool HasProperty(string n) { return _props.ContainsKey(n); }
-        public void SetColor(string n, Color c) { _props[n] = c; }
-        public Color GetColor(string n) { return Get(n, Color.white); }
-        public void SetFloat(string n, float f) { _props[n] = f; }
-        public float GetFloat(string n) { return Get(n, 0f); }
-        public void SetInt(string n, int v) { _props[n] = (float)v; }
-        public int GetInt(string n) { return (int)Get(n, 0f); }
-        public void SetTexture(string n, Texture t) { _props[n] = t; }
-        public Texture GetTexture(string n) { return Get<Texture>(n, null); }
-        public void SetVector(string n, Vector4 v) { _props[n] = v; }
-        public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
-        public void SetColor(int id, Color c) { _props["#" + id] = c; }
-        public void SetFloat(int id, float f) { _props["#" + id] = f; }
-        public float GetFloat(int id) { return Get("#" + id, 0f); }
-        public void SetTexture(int id, Texture t) { _props["#" + id] = t; }
-        public void SetVector(int id, Vector4 v) { _props["#" + id] = v; }
-        public void SetTextureOffset(string n, Vector2 o) { _props[n + "_ST_off"] = o; }
-        public void SetTextureScale(string n, Vector2 s) { _props[n + "_ST_scale"] = s; }
+        private static int Id(string n) { return Shader.PropertyToID(n ?? ""); }
+        private T Get<T>(int id, T d) { object v; return _props.TryGetValue(id, out v) && v is T ? (T)v : d; }
+        public bool HasProperty(string n) { return _props.ContainsKey(Id(n)); }
+        public bool HasProperty(int id) { return _props.ContainsKey(id); }
+        public void SetColor(string n, Color c) { _props[Id(n)] = c; }
+        public void SetColor(int id, Color c) { _props[id] = c; }
+        public Color GetColor(string n) { return Get(Id(n), Color.white); }
+        public Color GetColor(int id) { return Get(id, Color.white); }
+        public void SetFloat(string n, float f) { _props[Id(n)] = f; }
+        public void SetFloat(int id, float f) { _props[id] = f; }
+        public float GetFloat(string n) { return Get(Id(n), 0f); }
+        public float GetFloat(int id) { return Get(id, 0f); }
+        public void SetInt(string n, int v) { _props[Id(n)] = (float)v; }
+        public void SetInt(int id, int v) { _props[id] = (float)v; }
+        public int GetInt(string n) { return (int)Get(Id(n), 0f); }
+        public int GetInt(int id) { return (int)Get(id, 0f); }
+        public void SetTexture(string n, Texture t) { _props[Id(n)] = t; }
+        public void SetTexture(int id, Texture t) { _props[id] = t; }
+        public Texture GetTexture(string n) { return Get<Texture>(Id(n), null); }
+        public Texture GetTexture(int id) { return Get<Texture>(id, null); }
+        public void SetVector(string n, Vector4 v) { _props[Id(n)] = v; }
+        public void SetVector(int id, Vector4 v) { _props[id] = v; }
+        public Vector4 GetVector(string n) { return Get(Id(n), Vector4.zero); }
+        public Vector4 GetVector(int id) { return Get(id, Vector4.zero); }
+        public void SetTextureOffset(string n, Vector2 o) { _props[Id(n + "_ST_off")] = o; }
+        public void SetTextureScale(string n, Vector2 s) { _props[Id(n + "_ST_scale")] = s; }
         public void EnableKeyword(string k) { shaderKeywords = shaderKeywords.Union(new[] { k }).ToArray(); }
         public void DisableKeyword(string k) { shaderKeywords = shaderKeywords.Where(x => x != k).ToArray(); }
         public void CopyPropertiesFromMaterial(Material m) { if (m != null) foreach (var kv in m._props) _props[kv.Key] = kv.Value; }

@@ -191,6 +191,7 @@ namespace UnityEngine
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return selected; }
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style) { return selected; }
         public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount) { return selected; }
+        public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount, GUIStyle style) { return selected; }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
         public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
         public static void DrawTexture(Rect position, Texture image) { }
