@@ -309,7 +309,7 @@ namespace UnityEngine
             var json = JObject.Parse(File.ReadAllText(file));
             var pending = new List<KeyValuePair<Object, JObject>>();
             var root = BuildNode(json, null, pending, Path.GetFileNameWithoutExtension(file));
-            foreach (var p in pending) Serialization.Populate(p.Key, p.Value, root);
+            foreach (var p in pending) Serialization.Populate(p.Key, p.Value, root, ((Component)p.Key).gameObject);
             return root;
         }
 

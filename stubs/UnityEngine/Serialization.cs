@@ -68,7 +68,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sets the JSON object's values on the target's fields (or settable properties) by name.</summary>
-        internal static void Populate(object target, JObject values, GameObject root)
+        internal static void Populate(object target, JObject values, GameObject root, GameObject self = null)
         {
             var type = target.GetType();
             foreach (var p in values.Properties())
@@ -85,7 +85,7 @@ namespace UnityEngine
                 var ft = f != null ? f.FieldType : pi.PropertyType;
                 try
                 {
-                    var v = Convert(p.Value, ft, root);
+                    var v = Convert(p.Value, ft, root, self);
                     if (f != null) f.SetValue(target, v);
                     else pi.SetValue(target, v);
                 }
@@ -97,23 +97,22 @@ namespace UnityEngine
         }
 
         /// <summary>A JSON value as the given type: references by path from root or "asset:Assets/...".</summary>
-        internal static object Convert(JToken tok, Type t, GameObject root)
+        internal static object Convert(JToken tok, Type t, GameObject root, GameObject self = null)
         {
             if (tok == null || tok.Type == JTokenType.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
             var nullable = Nullable.GetUnderlyingType(t);
-            if (nullable != null) return Convert(tok, nullable, root);
+            if (nullable != null) return Convert(tok, nullable, root, self);
             if (typeof(Object).IsAssignableFrom(t))
             {
                 var s = tok.Type == JTokenType.String ? (string)tok : null;
                 if (s == null) return null;
                 if (s.StartsWith("asset:")) return AssetLoader.Load(s.Substring(6), t);
                 if (root == null) return null;
-                var tr = s.Length == 0 ? root.transform : root.transform.Find(s);
-                if (tr == null) { Debug.LogWarning("Prefab " + root.name + ": no object at path '" + s + "'"); return null; }
-                if (t.IsAssignableFrom(typeof(GameObject))) return tr.gameObject;
-                var c = tr.gameObject.GetComponent(t);
-                if (c == null) Debug.LogWarning("Prefab " + root.name + ": no " + t.Name + " at path '" + s + "'");
-                return c;
+                // relative to the prefab root; failing that, relative to the object holding the field
+                var r = Resolve(root, s, t);
+                if (r == null && self != null && self != root) r = Resolve(self, s, t);
+                if (r == null) Debug.LogWarning("Prefab " + root.name + ": no " + t.Name + " at path '" + s + "'");
+                return r;
             }
             if (t.IsEnum)
             {
@@ -127,14 +126,14 @@ namespace UnityEngine
                 var et = t.GetElementType();
                 var items = tok as JArray ?? new JArray(tok);
                 var arr = Array.CreateInstance(et, items.Count);
-                for (int i = 0; i < items.Count; i++) arr.SetValue(Convert(items[i], et, root), i);
+                for (int i = 0; i < items.Count; i++) arr.SetValue(Convert(items[i], et, root, self), i);
                 return arr;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var et = t.GetGenericArguments()[0];
                 var list = (IList)Activator.CreateInstance(t);
-                foreach (var it in tok as JArray ?? new JArray(tok)) list.Add(Convert(it, et, root));
+                foreach (var it in tok as JArray ?? new JArray(tok)) list.Add(Convert(it, et, root, self));
                 return list;
             }
             if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Quaternion) || t == typeof(Color) || t == typeof(Rect))
@@ -146,11 +145,19 @@ namespace UnityEngine
                 var o = New(t);
                 if (o != null)
                 {
-                    Populate(o, (JObject)tok, root);
+                    Populate(o, (JObject)tok, root, self);
                     return o;
                 }
             }
             return tok.ToObject(t);
+        }
+
+        private static Object Resolve(GameObject from, string path, Type t)
+        {
+            var tr = path.Length == 0 ? from.transform : from.transform.Find(path);
+            if (tr == null) return null;
+            if (t.IsAssignableFrom(typeof(GameObject))) return tr.gameObject;
+            return tr.gameObject.GetComponent(t);
         }
 
         private static float F(JToken o, string name, int index, float dflt)
