@@ -1,0 +1,170 @@
+// The build-settings list of the start: each scene name with the component types on its root objects.
+// Scene files are not written: each scene is built here from its root component types, as the Unity player
+// would open it from the scene asset.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        public const string First = "init";
+
+        /// <summary>Scene name -> the type names of the scene's main component and its sub-scenes.</summary>
+        public static readonly Dictionary<string, string[]> List = new Dictionary<string, string[]>
+        {
+            { "init", new[] { "Game.Scene.SceneInit" } },
+            { "prelogin", new[] { "Game.Scene.ScenePrelogin" } },
+            { "login", new[] { "Game.Scene.SceneLogin" } },
+            { "platformlobby", new[] { "Game.Scene.ScenePlatformLobby" } },
+            { "lobby", new[] { "Game.Scene.SceneLobby" } },
+            { "play", new[] { "Game.Scene.ScenePlay" } },
+            { "slot1lobby", new[] { "Game.Scene.SceneSlot1Lobby" } },
+            { "slot1play", new[] { "Game.Scene.SceneSlot1Play" } },
+            { "slot2lobby", new[] { "Game.Scene.SceneSlot2Lobby" } },
+            { "slot2play", new[] { "Game.Scene.SceneSlot2Play" } },
+            { "derbybet", new[] { "Game.Scene.SceneDerbyBet" } },
+            { "derbyplay", new[] { "Game.Scene.SceneDerbyPlay" } },
+            { "photo", new[] { "Game.Scene.ScenePhoto" } },
+            { "LuaGamePlay", new[] { "LuaCommScene" } },
+        };
+
+        /// <summary>What the init scene holds besides SceneInit: the global scene with its anchors and the
+        /// panels that no code loads (field of SceneGlobal -> prefab).</summary>
+        public static readonly Dictionary<string, string> GlobalHeld = new Dictionary<string, string>
+        {
+        };
+
+        static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
+            UIAnchor.Side.Left, UIAnchor.Side.Right, UIAnchor.Side.TopLeft, UIAnchor.Side.TopRight,
+            UIAnchor.Side.BottomLeft, UIAnchor.Side.BottomRight };
+
+        public static void Register()
+        {
+            foreach (var scene in List)
+            {
+                var types = scene.Value;
+                bool init = scene.Key == First;
+                Host.RegisterScene(scene.Key, () =>
+                {
+                    if (init) BuildGlobal();
+                    BuildMain(types);
+                });
+            }
+        }
+
+        public static void Open(string name)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(name);
+        }
+
+        public static Type Find(string name)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = asm.GetType(name);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        /// <summary>A UI root: the object with its anchors as children, inactive until its fields are set.</summary>
+        static GameObject UiRoot(string name)
+        {
+            var root = new GameObject(name);
+            root.SetActive(false);
+            root.AddComponent<UIRoot>();
+            var camera = new GameObject("Camera");
+            camera.transform.parent = root.transform;
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            foreach (var side in Sides)
+            {
+                var anchor = new GameObject(side.ToString());
+                anchor.transform.parent = root.transform;
+                anchor.AddComponent<UIAnchor>().side = side;
+            }
+            return root;
+        }
+
+        static void BuildMain(string[] typeNames)
+        {
+            var main = Find(typeNames[0]);
+            if (main == null)
+            {
+                Debug.LogError("scene class not built: " + typeNames[0]);
+                return;
+            }
+            var root = UiRoot(main.Name);
+            var scene = root.AddComponent(main);
+            SetField(scene, "_type", Enum.Parse(Find("Game.Core.Scene.SceneType"), "Main"));
+            foreach (var sub in typeNames.Skip(1))
+            {
+                var type = Find(sub);
+                if (type == null) continue;
+                var child = new GameObject(type.Name);
+                child.transform.parent = root.transform;
+                child.SetActive(false);
+                child.AddComponent(type);
+            }
+            BindSceneFields(scene, root);
+            root.SetActive(true);
+        }
+
+        static void BuildGlobal()
+        {
+            var type = Find("Game.Core.Scene.SceneGlobal");
+            var root = UiRoot("SceneGlobal");
+            var global = root.AddComponent(type);
+            var fx = new GameObject("FxPoint");
+            fx.transform.parent = root.transform;
+            SetField(global, "_fxPoint", fx.transform);
+            var center = root.transform.Find("Center");
+            foreach (var held in GlobalHeld)
+            {
+                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(held.Value);
+                if (prefab == null) { Debug.LogError("missing prefab " + held.Value); continue; }
+                var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+                go.name = prefab.name;
+                go.transform.parent = center;
+                var field = FieldOf(type, held.Key);
+                SetField(global, held.Key, typeof(Component).IsAssignableFrom(field.FieldType)
+                    ? (object)go.GetComponent(field.FieldType) : go);
+            }
+            root.SetActive(true);
+        }
+
+        /// <summary>The scene's own serialized fields that the scene asset sets: its anchors and its UI root.</summary>
+        static void BindSceneFields(Component scene, GameObject root)
+        {
+            for (var t = scene.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.FieldType == typeof(Transform) && f.Name.IndexOf("anchor", StringComparison.OrdinalIgnoreCase) >= 0)
+                        f.SetValue(scene, root.transform.Find("Center"));
+                    else if (f.FieldType == typeof(GameObject) && f.Name == "_guiRoot")
+                        f.SetValue(scene, root);
+                }
+            }
+        }
+
+        static FieldInfo FieldOf(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            throw new MissingFieldException(type.Name, name);
+        }
+
+        static void SetField(object target, string name, object value)
+        {
+            FieldOf(target.GetType(), name).SetValue(target, value);
+        }
+    }
+}
