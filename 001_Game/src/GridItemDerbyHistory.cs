@@ -1,11 +1,7 @@
 using UnityEngine;
 using Game.Core.Common;
-using Game.Core.Resource;
 using Game.Project;
 using Game.Project.Player;
-using Game.Project.Resource;
-using Game.Project.Sound;
-using Game.Project.AudioPath;
 using System.Collections.Generic;
 
 /// <summary>

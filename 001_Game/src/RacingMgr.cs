@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Game.Core.Scene;
-using Game.Layers;
 using TitanProto;
 using Game.Core.Common;
 using Game.Project;
@@ -13,7 +12,6 @@ using Game.Core.Gui;
 using Game.Core.Gui.Panel;
 using Game.Core;
 using Game.Gui.Panel;
-using Game.Project.Scene;
 
 public class RacingMgr : MonoBehaviour
 {

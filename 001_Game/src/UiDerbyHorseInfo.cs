@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Game.Project;
 using Game.Project.Player;
 using UnityEngine;
-using Game.Common.Sound;
 
 /// <summary>
 /// Shows name, five rated abilities and recent places for horses 1 to 6.

@@ -2,11 +2,9 @@ using UnityEngine;
 using Game.Gui.Animation;
 using Game.Gui.Panel;
 using System;
-using SLOT;
 using Game.Core.Gui.Component;
 using Game.Core.Common;
 using Game.Core.Event;
-using Game.Core.Task.Common;
 using Game.Core.Scene;
 using Game.Core.Extension;
 

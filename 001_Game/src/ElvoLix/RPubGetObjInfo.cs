@@ -3,7 +3,6 @@ using LuaInterface;
 using System;
 using Game.Utility;
 using ElvoLix.ToU3dHook;
-using Debugger;
 namespace ElvoLix
 {
     /// <summary>

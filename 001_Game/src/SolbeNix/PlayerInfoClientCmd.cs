@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using com.alrarix.proto;
 using TitanUtil;
 using Game.Core.Util;
-using Game.Core.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Game.Project;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using LuaInterface;
 using LuaFramework;
 using Game.Utility;
-using Debugger;
 
 
 namespace ElvoLix.ToU3dHook

@@ -13,7 +13,6 @@ using Game.Core.Gui;
 using Game.Core.Extension;
 using Game.Core.Scene;
 using Game.Form.Table;
-using Game.Core.Device;
 using Game.Common;
 using Game.Form.Row;
 using Game.Core.Form;

@@ -3,8 +3,6 @@ using System.Collections;
 using Game.Core.Common;
 using Game.Core.Form;
 using Game.Project.Player;
-using Game.Project.ActionType;
-using Game.Project.Player.Promotion;
 using Game.Core.Extension;
 using System;
 namespace Game.Project

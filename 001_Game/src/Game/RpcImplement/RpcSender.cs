@@ -8,7 +8,6 @@ namespace Game.RpcImplement
     using Game.Project;
     using Game.Project.Definition;
     using Game.Project.Manager;
-    using Game.Project.UI;
     using System;
     using System.Collections.Generic;
     using SolbeNix;

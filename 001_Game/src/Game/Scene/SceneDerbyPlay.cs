@@ -7,7 +7,6 @@ using Game.Core.Gui.Panel;
 using Game.Common;
 using Game.Project.Manager;
 using Game.Project.Player;
-using Game.Project.Event;
 using Game.Core.Scene;
 using Game.Project.Derby;
 using Game.Core.Gui;

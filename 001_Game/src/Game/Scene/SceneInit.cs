@@ -15,7 +15,6 @@ using Game.Conf;
 using Game.Conf.Setup;
 using Game.Form.Table;
 using Game.Project;
-using Game.Project.Event;
 using Game.Project.Manager;
 
 namespace Game.Scene

@@ -10,7 +10,6 @@ using Game.Gui.Panel;
 using Game.Project.Player;
 using TitanUtil;
 using UnityEngine;
-using Game.Project.Lang;
 using Game.Project.Manager;
 
 namespace Game.Scene

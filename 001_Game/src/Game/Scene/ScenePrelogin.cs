@@ -11,7 +11,6 @@ using Game.Conf;
 using Game.Gui;
 using Game.Project.Manager;
 using Game.Project;
-using Game.Project.Base;
 using Game.Project.Data;
 using Game.Form.Table;
 
@@ -19,7 +18,6 @@ using UnityEngine;
 
 using TitanProto;
 using TitanUtil;
-using CommAPPProto;
 
 namespace Game.Scene
 {

@@ -1,21 +1,16 @@
 using UnityEngine;
 using System.Collections;
 using Game.Core.Gui.Panel;
-using Game.Core.Gui.Widget;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Core.Audio;
-using Game.Core.Resource;
-using Game.Gui.Window;
 using Game.Gui.Panel;
 using Game.Project;
 using System.Collections.Generic;
 using Game.Common;
-using Game.Core.Android;
 using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player;
-using Game.Project.Native.Pool;
 
 namespace Game.Scene
 {

@@ -10,7 +10,6 @@ using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;
 using TitanProto;
-using Game.Project.Native.Pool;
 
 namespace Game.Scene
 {

@@ -1,4 +1,3 @@
-using mj_SharedDictionary;
 using System.Collections;
 using UnityEngine;
 

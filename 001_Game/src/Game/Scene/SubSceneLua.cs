@@ -6,7 +6,6 @@ using Game.Core.Common;
 using Debug = UnityEngine.Debug;
 using LuaInterface;
 using Game.Utility;
-using Game.Core.UI.Lua;
 
 namespace Game.Scene
 {

@@ -3,27 +3,11 @@ using System;
 using Game.Core.Util;
 using Game.Core.Scene;
 using Game.Core.Common;
-using Game.Context;
 using Game.Form.Table;
-using Game.Core.Plugs;
-using Game.Project.UI;
-using Game.Project.ProjEnum;
-using Game.Core.Message;
-using Game.Core.Net;
 using Game.Project;
-using Game.Project.GUI.Event;
-using Game.Core.Net.Packet;
-using Game.Project.PacketHandle;
-using T_GAME;
-using Game.Project.Lobby;
-using Game.Context.UnityEvents;
-using Game.Project.Player.Backpack.SubModule.Item;
 using Game.RpcImplement;
 using Game.Project.Player;
-using Game.Core.Gui.Element;
 using Game.Core.Gui.Panel;
-using Game.Core.Bet;
-using Game.Project.Creator;
 
 namespace Game.Scene
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Game.Proto;
 using Game.Core.Util;
 using Game.Core.Common;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ResourceCache;
 using UnityEngine;
 using Game.Core.Common;
 using Game.Core.Util;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Game.Setting;
-using Game.Persist;
 using Game.Core.Form;
 using Game.Core.Form.Row;
 

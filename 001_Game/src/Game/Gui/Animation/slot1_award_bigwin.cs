@@ -4,11 +4,9 @@ using Game.Gui.Animation;
 using Game.Gui.Panel;
 using System;
 using System.Collections.Generic;
-using SLOT;
 using Game.Core.Gui.Component;
 using Game.Core.Common;
 using Game.Core.Event;
-using Game.Core.Task.Common;
 using Game.Core.Scene;
 using Game.Core.Extension;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using Game.Gui.Animation;
 using Game.Gui.Panel;
-using SLOT;
 using Game.Core.Common;
 using Game.Core.Event;
-using Game.Core.Task.Common;
 using Game.Core.Scene;
 
 namespace Game.Gui.Animation

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NGUIJukePlus;
 namespace Game.Gui.Component
 {
     /// <summary>

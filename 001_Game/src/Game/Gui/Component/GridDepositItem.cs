@@ -1,14 +1,9 @@
 using Game.Core.Extension;
 using Game.Core.Gui.Component;
 using Game.Project;
-using Game.Project.Flash;
-using Game.Project.Hall.Bean;
-using Game.Project.Hall.Common;
 using Game.Gui.Panel;
 using TitanProto;
 using UnityEngine;
-using Game.Project.Req.Flash;
-using Game.Project.Hall;
 using Game.Core.Gui.Panel;
 using Game.Core.Common;
 using TitanUtil;

@@ -1,16 +1,11 @@
 using Game.Core.Extension;
 using Game.Core.Gui.Component;
 using Game.Project;
-using Game.Project.Hall.Common;
-using Game.Project.Hall;
 using Game.Gui.Panel;
 using System;
 using System.Collections.Generic;
 using TitanProto;
 using UnityEngine;
-using TitanUtil.Extension;
-using Game.Project.Flash;
-using Game.Project.Hall.Bean;
 
 namespace Game.Gui.Component
 {

@@ -1,13 +1,9 @@
 using Game.Core.Extension;
 using Game.Core.Gui.Component;
 using Game.Project;
-using Game.Project.Flash;
-using Game.Project.Hall.Bean;
-using Game.Project.Hall.Common;
 using Game.Gui.Panel;
 using System.Collections.Generic;
 using TitanProto;
-using TitanUtil.Cmn.Format;
 using UnityEngine;
 using Game.Core.Common;
 

@@ -2,13 +2,9 @@ using UnityEngine;
 using Game.Project.Data;
 using Game.Project.Definition;
 using Game.Core.Util;
-using Game.Logic;
-using Game.CharacterData;
 using Game.Core.Common;
 using Game.Project;
-using Game.Project.Game.Definition;
 using Game.Common;
-using Game.Core.TimedEventSystem;
 
 namespace Game.Gui.Component
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using Game.Project;
 using Game.RpcImplement;
 using Game.Common;
-using Game.Gui.Tip;
 using Game.Project.Data;
 using Newtonsoft.Json;
 using Game.Core.Extension;

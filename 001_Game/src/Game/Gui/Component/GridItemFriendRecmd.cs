@@ -3,7 +3,6 @@ using Game.Core.Common;
 using Game.Core.Extension;
 using Game.Project;
 using Game.Project.Player;
-using com.telveza.Proto;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.telveza.Proto;
 
 namespace Game.Gui.Component
 {

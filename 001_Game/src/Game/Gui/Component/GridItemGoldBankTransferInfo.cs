@@ -2,7 +2,6 @@ using UnityEngine;
 using Game.Common;
 using System;
 using Game.Core.Util;
-using Game.CharacterData;
 using Game.RpcImplement;
 using Game.Core.Common;
 using Game.Core.Scene;

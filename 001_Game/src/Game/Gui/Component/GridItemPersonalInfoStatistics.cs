@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project;
-using Game.Sp;
-using Game.User.Title;
 using UnityEngine;
 using Debugger = UnityScreenDebugLog.Debugger;
 

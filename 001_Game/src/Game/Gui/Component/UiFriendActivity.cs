@@ -1,15 +1,12 @@
-using Game.Base;
 using Game.Common;
 using Game.Core.Scene;
 using System.Collections.Generic;
 using Game.Core.Common;
-using com.telveza.Proto;
 using Newtonsoft.Json;
 using Game.Project.Manager;
 using Game.Project;
 using Game.Core.Extension;
 using Game.Project.Player;
-using com.telveza.Proto.ErcCode;
 using Game.Gui;
 using Game.Project.Data;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Game.Base;
 using Game.Common;
 using com.telveza.mars;
 using Game.Gui;
@@ -7,7 +6,6 @@ using Game.Core.Extension;
 using Game.Core.Common;
 using Game.Project.Manager;
 using Game.Project;
-using com.telveza.Proto;
 using UnityEngine;
 
 namespace Game.Gui.Component

@@ -17,7 +17,6 @@ using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project.Player.Bank;
 using Game.Common;
-using Game.Project.UiSystem.GridItem;
 using Game.Gui.Panel;
 using Game.RpcImplement;
 #endregion

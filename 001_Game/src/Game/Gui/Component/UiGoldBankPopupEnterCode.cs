@@ -1,7 +1,6 @@
 using Game.Common;
 using Game.Core.Common;
 using Game.Core.Scene;
-using Game.Project.Common;
 using Game.Project.Data;
 using Game.Project.Manager;
 using Game.RpcImplement;

@@ -5,7 +5,6 @@ using Game.Core.Form;
 using Game.Core.Scene;
 using Game.Form.Table;
 using Game.Project;
-using Game.Project.Common;
 using Game.Project.Data;
 using Game.Project.Manager;
 using Game.RpcImplement;

@@ -1,5 +1,4 @@
 using Game.Core.Common;
-using Game.Core.Formula;
 using Game.Project;
 using UnityEngine;
 using Game.Core.Form;

@@ -1,7 +1,6 @@
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project;
-using Game.Project.Common;
 using Game.Project.Manager;
 using UnityEngine;
 

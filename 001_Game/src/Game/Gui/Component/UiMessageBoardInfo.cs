@@ -9,7 +9,6 @@ using Game.Project.Data;
 using Game.Project.Definition;
 using Game.Project.Manager;
 using Game.RpcImplement;
-using Game.Template;
 using UnityEngine;
 
 namespace Game.Gui.Component

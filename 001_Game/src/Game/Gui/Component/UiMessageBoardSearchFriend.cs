@@ -4,7 +4,6 @@ using Game.Core.Extension;
 using Game.Core.Scene;
 using Game.Project.Data;
 using Game.Project.Manager;
-using Game.Template;
 using UnityEngine;
 
 namespace Game.Gui.Component

@@ -7,9 +7,7 @@ using Game.Core.Common;
 using Game.Core.Gui.Component;
 using Game.Core.Util;
 using Game.Project;
-using Game.Proto;
 using TitanUtil;
-using TitanUtil.Extend;
 using UnityEngine;
 
 namespace Game.Gui.Component

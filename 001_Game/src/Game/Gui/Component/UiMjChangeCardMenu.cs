@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Design;
-using Common;
 using TitanUtil;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using System;
-using Common;
-using Common.Mahjong;
 using TitanUtil;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using Common;
 using TitanUtil;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Game.Common;
-using Game.Proto;
 using System;
 using Game.Project.Data;
 using UnityEngine;

@@ -7,7 +7,6 @@ using Game.Project.Mj;
 using Game.Gui.Component;
 using Game.Project.Player;
 using Game.Project.Data;
-using Game.Core.Uluaext;
 using Game.Core.Util;
 
 namespace Game.Gui.Component

@@ -10,7 +10,6 @@ using Game.Project.Data;
 using Game.Core.Scene;
 using UnityEngine;
 using System;
-using Debugger;
 using Game.Core.Gui;
 using Game.Gui.Panel;
 using Game.Core.Gui.Panel;

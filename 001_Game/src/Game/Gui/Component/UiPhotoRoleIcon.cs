@@ -13,7 +13,6 @@ using Game.Project.Manager;
 using Game.Project.Player;
 using UnityEngine;
 using System;
-using Debugger;
 
 namespace Game.Gui.Component
 {

@@ -11,7 +11,6 @@ using Game.Core.Scene;
 using Game.Project.Manager;
 using UnityEngine;
 using System;
-using Debugger;
 using Game.Form.Table;
 
 namespace Game.Gui.Component

@@ -9,7 +9,6 @@ using Game.Core.Util;
 using Game.Form;
 using Game.Form.Row;
 using Game.Form.Table;
-using Game.Gui.Popup;
 using Game.Project;
 using Game.Project.Data;
 using Game.Project.Manager;

@@ -9,9 +9,6 @@ using Game.Project;
 using Game.Project.Data;
 using Game.Project.Mj;
 using Game.Project.Player;
-using Protocol;
-using Titan.Proto.Common;
-using Titan.Proto.Common.Session;
 using UnityEngine;
 
 namespace Game.Gui.Component

@@ -7,7 +7,6 @@ using Game.Project;
 using Game.Project.Player;
 using Game.Gui.Component;
 using Game.Form.Row;
-using Game.Gui.MainLogo;
 using Game.Common;
 using Game.Gui.Panel;
 using Game.Core.Common;

@@ -6,7 +6,6 @@ namespace Game.Gui.Panel
     using Game.Core.Scene;
     using Game.Project;
     using Game.Project.Manager;
-    using Game.Project.UI;
 
     /// <summary>
     /// Settings panel. It shows the account password, a help and report entry, and the game

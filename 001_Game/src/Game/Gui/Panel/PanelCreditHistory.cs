@@ -6,12 +6,9 @@ using Game.Core.Common;
 using Game.Project;
 using Game.Core.Gui.Panel;
 using Game.Project.Data;
-using Game.Project.Commander;
 using Game.Project.Manager;
-using Game.Project.Voice;
 using Game.Gui.Component;
 using Game.Core.Scene;
-using Game.Project.Sound;
 using Game.Project.Player.Bank;
 using Game.Common;
 

@@ -8,8 +8,6 @@ using Game.Common;
 using Game.Core.Common;
 using Game.Core.Extension;
 using Game.Core.Gui.Panel;
-using Game.Core.Network;
-using Game.Gui.DialogBox;
 using Game.Project;
 using Game.Project.Player;
 using Game.Gui.Component;

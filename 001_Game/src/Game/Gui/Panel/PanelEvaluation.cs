@@ -1,13 +1,12 @@
 using UnityEngine;
 using Game.Common;
-using Game.Core.Anime;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Form.Table;
 using Game.Project;
 using Game.Project.Manager;
-using Game.Project.Player.Evaluation;
+using static Game.Project.Player.Evaluation;
 using Game.RpcImplement;
 
 namespace Game.Gui.Panel

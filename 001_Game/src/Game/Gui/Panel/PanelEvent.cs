@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TitanRT;
 using LitJson;
 using Game.Core.Common;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Core.Extension;
-using Game.RpcModel;
 using Game.RpcImplement;
 using Game.Form.Row;
 using Game.Project;
@@ -16,15 +14,12 @@ using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project.Player.Backpack;
-using Game.Project.Player.Rank;
 using Game.Form.Table;
 using Game.Common;
 using Game.Gui.Panel;
 using Game.Gui.Component;
-using Game.Gui.PopupWindow;
 using Game.Utility;
 
-using proto;
 
 namespace Game.Gui.Panel
 {

@@ -2,24 +2,16 @@ using UnityEngine;
 
 using Game.Core.Gui.Panel;
 using Game.Core.Util;
-using Game.Core.Resource;
 using Game.Form.Table;
 using Game.RpcImplement;
-using Game.Core.Log;
 using Game.Core.Extension;
 using Game.Core.Scene;
 using Game.Core.Common;
 using Game.Project.Manager;
-using Game.Gui.Panel.Enum;
-using Game.Gui.Panel.Struct;
-using Game.System;
 using Game.Project.Player;
 using Game.Project;
 using Game.Common;
-using Game.Project.TW;
 using TitanProto;
-using TitanProto.ProtoMessage;
-using Game.Gui.System;
 
 namespace Game.Gui.Panel
 {

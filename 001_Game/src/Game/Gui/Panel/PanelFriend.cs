@@ -4,16 +4,11 @@ using Game.Core.Common;
 using Game.Form.Table;
 using Game.RpcImplement;
 using Game.Core.Gui.Panel;
-using Game.Core.Gui.MessageBox;
-using Game.Core.Log;
 using Game.Common;
 using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project;
-using Game.Gui.Component.Enum;
-using Game.Project.Define;
 using Game.Gui.Component;
-using TitanProto.ProtoMessage;
 using TitanProto;
 using Game.Core.Extension;
 

@@ -9,7 +9,6 @@ namespace Game.Gui.Panel
     using Game.Project;
     using Game.Project.Manager;
     using Game.Project.Player.Bank;
-    using Game.Project.Scene.Derby.Director;
     using global::Newtonsoft.Json;
     using UnityEngine;
     using Game.Core.Util;

@@ -4,8 +4,6 @@ using Game.Core.Common;
 using Game.Core.Event;
 using Game.Core.Gui;
 using Game.Core.Gui.Panel;
-using Game.Core.Manager;
-using Game.Core.Resource;
 using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Form.Table;
@@ -16,7 +14,6 @@ using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player.Backpack;
 using Game.RpcImplement;
-using Niobe.Assist;
 using UnityEngine;
 using Newtonsoft.Json;
 

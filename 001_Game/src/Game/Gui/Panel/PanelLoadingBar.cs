@@ -1,9 +1,7 @@
 using System;
 using Game.Core.Gui.Interface;
-using Game.Core.Gui.Language;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
-using Game.Project.Gui.Language;
 using Game.Project.Manager;
 using TitanUtil;
 using UnityEngine;

@@ -14,18 +14,14 @@ using Game.Core.Common;
 using Game.Core.Form;
 using Game.RpcImplement;
 using Game.Core.Util;
-using Game.Core.Network;
 using Game.Form.Table;
 using Game.Form.Row;
 using Game.Scene;
 using Game.Project.Definition;
 using Game.Gui.Component;
 using TitanUtil;
-using TitanUtil.Extension.Collection;
 #if (USE_TYPE_PROTOBUF)
-using RshipGameRpcProtocol;
 #else
-using RuntimeDataProtocol;
 #endif
 
 namespace Game.Gui.Panel

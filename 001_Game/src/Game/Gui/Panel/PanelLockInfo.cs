@@ -4,7 +4,6 @@ using Game;
 using Game.Core;
 using Game.Core.Gui.Panel;
 using Game.Core.Extension;
-using Game.Core.Debugger;
 
 namespace Game.Gui.Panel
 {

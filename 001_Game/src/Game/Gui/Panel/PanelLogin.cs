@@ -1,4 +1,3 @@
-using Game.Def;
 using Game.Gui.Component;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Common;
 using Game.Conf;
-using Game.Dialog;
 using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;

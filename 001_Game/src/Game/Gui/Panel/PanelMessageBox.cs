@@ -6,7 +6,6 @@ using Game.Core.Scene;
 using Game.Core.Extension;
 using Game.Core.Util;
 using Game.Project.Manager;
-using Game.Project.World.Stage.Manager;
 using Game.Core.Gui.Panel;
 using Game.Project.Data;
 using Game.Form.Table;

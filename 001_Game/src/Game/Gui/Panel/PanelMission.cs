@@ -8,12 +8,9 @@ namespace Game.Gui.Panel
     using Game.Core.Scene;
     using Game.Core.Util;
     using Game.Form.Table;
-    using Game.Gui.Cond;
     using Game.Gui.Component;
     using Game.Project;
-    using Game.Project.Constants;
     using Game.Project.Data;
-    using Game.Project.Locale;
     using Game.Project.Manager;
     using Game.Project.Player;
     using Game.Project.Player.Backpack ;

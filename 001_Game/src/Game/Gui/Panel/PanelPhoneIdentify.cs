@@ -1,6 +1,5 @@
 using Game.Common;
 using Game.Core.Common;
-using Game.Core.Common.Sound;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Util;

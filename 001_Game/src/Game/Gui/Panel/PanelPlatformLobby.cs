@@ -1,6 +1,5 @@
 using Game.Common;
 using Game.Conf;
-using Game.Core.AB;
 using Game.Core.Audio;
 using Game.Core.Common;
 using Game.Core.Conf;
@@ -11,19 +10,13 @@ using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Form.Table;
 using Game.Gui.Component;
-using Game.Gui.WindowConfirm;
 using Game.Project;
 using Game.Project.Data;
-using Game.Project.Event;
 using Game.Project.Manager;
 using Game.Project.Player;
-using PcMessage;
 using System;
 using System.Collections.Generic;
 using TitanUtil;
-using PRINODOR.ProtoFactory;
-using UJLobbyUi;
-using UJPlatformClient;
 using UnityEngine;
 
 namespace Game.Gui.Panel

@@ -6,7 +6,6 @@ using Game.Core.Common;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Util;
-using Game.Core.Web;
 using Game.Gui.Component;
 using Game.RpcImplement;
 using Game.Project;

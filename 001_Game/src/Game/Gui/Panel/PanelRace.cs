@@ -4,7 +4,6 @@ using UnityEngine;
 using TitanUtil;
 using Game.Common;
 using Game.Core.Common;
-using Game.Core.Component;
 using Game.Core.Gui;
 using Game.Core.Scene;
 using Game.Core.Util;

@@ -8,7 +8,6 @@ using Game.Form.Table;
 using Game.Gui.Component;
 using Game.Project;
 using Game.Project.Data;
-using Game.Project.Helper;
 using Game.Project.Manager;
 using System;
 using System.Collections.Generic;

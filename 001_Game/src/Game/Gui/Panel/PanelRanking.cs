@@ -8,7 +8,6 @@ using Game.Project.Manager;
 using Game.RpcImplement;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using TableTool;
 using TitanUtil;
 using UnityEngine;
 using Game.Project.Player;

@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game.Common;
-using Game.Main;
 using TitanUtil;
 using Game.Core.Gui.Panel;
 using System;

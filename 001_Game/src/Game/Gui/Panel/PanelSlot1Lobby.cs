@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Titan;
 using TitanUtil;
 using Newtonsoft.Json;
 using Game.Common;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Titan;
 using TitanUtil;
 using Game.Common;
 using Game.Core.Common;

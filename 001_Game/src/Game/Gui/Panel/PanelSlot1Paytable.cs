@@ -1,12 +1,8 @@
 using Game.Core.Gui.Panel;
 using Game.Core.Extension;
 using Game.Core.Common;
-using Game.Core.Utils;
-using Game.Core.Media;
-using Game.Core.Login;
 using Game.Core.Scene;
 
-using Slot;
 using UnityEngine;
 
 namespace Game.Gui.Panel

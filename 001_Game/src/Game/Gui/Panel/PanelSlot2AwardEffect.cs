@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Game.Core.Extension;
 
-using Game.Project.UI;
 using Game.Project.Player;
 
 using System;

@@ -4,7 +4,6 @@ using Game.Core;
 using Game.Core.Audio;
 using Game.Core.Scene;
 using TitanProto;
-using Game.DataModel;
 using Game.Core.Gui.Panel;
 
 namespace Game.Gui.Panel

@@ -9,15 +9,12 @@ using Game.Core.Extension;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Util;
-using Game.Form.Main;
 using Game.Form.Table;
 using Game.Gui.Component;
 using Game.Project;
 using Game.Project.Data;
 using Game.Project.Player;
 using Game.RpcImplement;
-using Game.RpcImplement.RpcImplHelper.MJ;
-using Game.RpcImplement.RpcMsg.MJ;
 using TitanUtil;
 using UnityEngine;
 

@@ -12,7 +12,6 @@ using Game.Form.Table;
 using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player;
-using Game.Project.Player.Interface;
 using UnityEngine;
 
 #endregion

@@ -10,7 +10,6 @@ using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Form.Table;
 using Game.Project.Player;
-using Game.Project.Player.Interface;
 using Game.Project.Manager;
 using UnityEngine;
 

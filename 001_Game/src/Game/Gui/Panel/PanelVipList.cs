@@ -5,12 +5,9 @@ using Game.Core.Extension;
 using Game.Core.Gui.Interface;
 using Game.Core.Common;
 using Game.Core.Scene;
-using Game.Core.Sound;
 using Game.Project.Manager;
 using Game.Form.Table;
 using Game.Project;
-using Game.Skeleton;
-using Game.Core.Localization;
 using Game.Common;
 
 namespace Game.Gui.Panel

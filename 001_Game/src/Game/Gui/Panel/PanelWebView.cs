@@ -5,13 +5,10 @@ using Game.Core.Extension;
 using Game.Core.Gui.Interface;
 using Game.Core.Common;
 using Game.Core.Scene;
-using Game.Core.Sound;
 using Game.Project.Manager;
 using Game.Form.Table;
 using Game.Form.Row;
 using Game.Project;
-using Game.Skeleton;
-using Game.Core.Localization;
 
 namespace Game.Gui.Panel
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Game.Core.Common;
 using Game.Core.Gui.Interface;
 using TitanUtil;
-using Game.Core.Sound;
 using System;
 using Game.Form.Table;
 using Game.Form.Row;

@@ -4,7 +4,6 @@ using Game.Core.Common;
 using Game.Core.Form;
 using Game.Form.Row;
 using Game.Form.Table;
-using Game.Project.Data.Define;
 using Game.Project.Definition;
 using TableInfo = Game.Project.Mj.TableInfo;
 using Game.Project.Manager;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Game.Common;
-using Game.Project.Utility;
 using Game.Utility;
 using Newtonsoft.Json.Linq;
 using TitanUtil;

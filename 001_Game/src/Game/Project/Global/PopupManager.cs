@@ -4,11 +4,9 @@ using Game.Core.Scene;
 using Game.Core.Common;
 using Game.Core.Util;
 using Game.Project.Data;
-using Game.Project.Common;
 using Game.Project.Global.Popup;
 using Game.Common;
 using Game.Project.Definition;
-using Game.Form.Defines;          // PopupReplaceType
 using Game.Form.Table;            // PopupReplaceDesignTable
 using Game.Form.Row;              // PopupReplaceDesignData
 using Game.Core.Form;             //DesignTableManager

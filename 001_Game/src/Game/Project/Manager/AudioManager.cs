@@ -2,7 +2,6 @@ using UnityEngine;
 using Game.Core.Asset;
 using Game.Core.Audio;
 using Game.Core.Common;
-using Game.Core.Tutorial;
 
 using System.Collections.Generic;
 

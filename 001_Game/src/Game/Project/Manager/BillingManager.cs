@@ -1,16 +1,13 @@
-using com.userjoy.mars;
 using Game.Common;
 using Game.Conf;
 using Game.Core.Common;
 using Game.Core.Conf;
 using Game.Core.Scene;
-using Game.Core.UI;
 using Game.Core.Util;
 using Game.Project.Data;
 using Game.Project.Definition;
 using Game.Project.Player;
 using Game.Project.Player.Billing;
-using Game.Project.Scene;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -8,7 +8,6 @@ using Game.Core.Common;
 using Game.Core.Conf;
 using Game.Core.Form;
 using Game.Core.Util;
-using Game.Core.Gui.Screen;
 using Game.Core.Gui.Panel;
 using Game.Core.Res;
 using Game.Core.Scene;
@@ -20,10 +19,8 @@ using Game.Project.Mj;
 using Game.Project.Player;
 using Game.Project.Player.Acc;
 using Game.Project.Player.Session;
-using Game.Core.Gui.Element.ElementStar.ElementStarInput;
 using Game.Form.Table;
 using Game.Core.Audio;
-using Game.Project.Player.Avatar;
 
 using com.telveza.mars;
 

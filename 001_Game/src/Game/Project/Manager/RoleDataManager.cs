@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Game.Core.Common.Extensions;
 using Game.Core.Common;
 using Game.Project.Player;
-using Game.Core.Common.TMConvert;
 using Newtonsoft.Json;
 
 namespace Game.Project.Manager

@@ -1,5 +1,4 @@
 using Game.Core.Common;
-using Game.Core.Common.Extensions;
 using Game.Project.Player;
 using UnityEngine;
 

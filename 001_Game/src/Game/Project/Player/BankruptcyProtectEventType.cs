@@ -1,7 +1,4 @@
 using UnityEngine;
-using Game.UI;
-using Communication.ProtoExternalDefinition;
-using Game.Entity;
 
 namespace Game.Project.Player
 {

@@ -1,11 +1,5 @@
 using UnityEngine;
-using Game.UI;
-using Game.Statistics;
 using Game.Utility;
-using Game.Logic;
-using Game.Network;
-using Game.Plugin;
-using Game.Project.Network.RPC;
 
 namespace Game.Project.Player
 {

@@ -1,9 +1,5 @@
 using UnityEngine;
-using Game.UI;
 using Game.Utility;
-using Game.Plugin;
-using Game.Logic;
-using Game.Network;
 using Game.Project.Player;
 
 namespace Game.Project.Player

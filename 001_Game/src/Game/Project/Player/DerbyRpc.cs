@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Network;
 
 namespace Game.Project.Player
 {

@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using Game.Project.Data;
 using Game.Conf;
 using Game.Form.Row;
-using Game.Project.Selector;
 using Game.Project.Comparer;
 using System;
 using Game.Project.Definition;
 using Game.Core.Common;
-using Common;
 
 namespace Game.Project.Player
 {

@@ -6,13 +6,9 @@ using Game.Core.Event;
 using Game.Core.Scene;
 using Game.Core.Util;
 using Game.RpcImplement;
-using Game.SDK;
 using Game.Common;
 using Game.Conf;
 using Game.Core.Async;
-using Game.UI;
-using Game.Project.DataReport;
-using Game.Project.Moment;
 
 namespace Game.Project.Player {
 	/// <summary>

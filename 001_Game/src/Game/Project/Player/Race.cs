@@ -1,5 +1,4 @@
 using Game.Core.Event;
-using protocol.Race;
 using System;
 using System.Linq;
 using System.Collections.Generic;

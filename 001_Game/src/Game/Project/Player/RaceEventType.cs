@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game.UI;
-using Game.Network;
 
 namespace Game.Project.Player
 {

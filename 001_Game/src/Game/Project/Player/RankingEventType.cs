@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game.UI;
-using Communication.ProtoExternalDefinition;
 
 namespace Game.Project.Player
 {

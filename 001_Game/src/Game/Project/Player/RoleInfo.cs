@@ -1,8 +1,6 @@
 using Game.Core;
 using Game.Core.Common;
 using Game.Core.Form;
-using Game.Framework;
-using Game.Project.Eventer;
 using Game.Project.Manager;
 
 using Game.Form.Row;

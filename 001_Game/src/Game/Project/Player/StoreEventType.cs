@@ -1,13 +1,6 @@
 using UnityEngine;
-using Game.UI;
-using Game.Statistics;
-using Game.Logic;
-using Game.Network;
-using Game.Entity;
-using Game.Project.Network.RPC;
 using Game.Utility;
 using Game.Common;
-using Game.Plugin;
 
 namespace Game.Project.Player
 {

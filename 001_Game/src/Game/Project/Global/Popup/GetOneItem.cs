@@ -1,6 +1,5 @@
 using UnityEngine;
 using Game.Project.Data;
-using Game.Project.Common;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Core.Util;

@@ -4,7 +4,6 @@ using Game.Core.Scene;
 using TitanUtil;
 using Game.Project.Player;
 using Game.Core.Util;
-using Game.Project.Common;
 
 namespace Game.Project.Global.Popup
 {

@@ -1,10 +1,6 @@
 using UnityEngine;
-using Game.UI;
-using Game.Project.Network.RPC;
-using Game.Network;
 using Game.Utility;
 using Game.Common;
-using Communication.ProtoExternalDefinition;
 
 namespace Game.Project.Player.Acc
 {

@@ -3,7 +3,6 @@ namespace Game.Project.Player.Acc
     using Game.Conf;
     using Game.Core.Common;
     using Game.Core.Conf;
-    using Game.Core.Report;
     using Game.Core.Util;
     using Game.Core.WebApi;
     using Game.Project.Data;

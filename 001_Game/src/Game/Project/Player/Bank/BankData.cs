@@ -3,7 +3,6 @@ namespace Game.Project.Player.Bank
     using Game.Core.Common;
     using Game.Core.Conf;
     using Game.Core.Event;
-    using Game.Core.Report;
     using Game.Core.Scene;
     using Game.Core.WebApi;
     using Game.Common;

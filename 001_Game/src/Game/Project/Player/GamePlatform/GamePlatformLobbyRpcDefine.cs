@@ -1,10 +1,5 @@
 using UnityEngine;
-using Game.Project.Network.RPC;
-using Game.Plugin;
-using Game.Network;
-using Communication.ProtoExternalDefinition;
 using Game.Utility;
-using Game.Entity;
 
 namespace Game.Project.Player.GamePlatform
 {

@@ -1,12 +1,5 @@
 using UnityEngine;
-using Game.Network;
-using Game.UI;
 using Game.Utility;
-using Game.Plugin;
-using Game.Project.Network.RPC;
-using Game.Logic;
-using Game.Statistics;
-using Communication.ProtoExternalDefinition;
 
 namespace Game.Project.Player.Naming
 {
