@@ -139,7 +139,7 @@ namespace Game.Conf
     [UnityEngine.SerializeField]
     private string _playerprefsOverwriteList;
     [UnityEngine.SerializeField]
-    private Game.Common.LoginType _editorLoginType;
+    private Game.Conf.LoginType _editorLoginType;
     [UnityEngine.SerializeField]
     private string _editorLoginUsername;
     [UnityEngine.SerializeField]
@@ -193,7 +193,7 @@ namespace Game.Conf
       set { _playerprefsOverwriteList = value; }
     }
 
-    public Game.Common.LoginType EditorLoginType
+    public Game.Conf.LoginType EditorLoginType
     {
       get { return _editorLoginType; }
       set { _editorLoginType = value; }

@@ -107,7 +107,7 @@ namespace Game.Scene
 
         protected override void OnSceneAwake()
         {
-            Singleton<LockManager>.Instance.AddCameraByScene(this);
+            SingletonBase<LockManager>.Instance.AddCameraByScene(this);
         }
 
         protected override void OnSceneStart()
@@ -129,7 +129,7 @@ namespace Game.Scene
 
         protected override void OnSceneDisabled()
         {
-            Singleton<SceneGlobal>.Instance.PanelTitleBar.Hide(null);
+            SingletonBase<SceneGlobal>.Instance.PanelTitleBar.Hide(null);
             // The title bar and any open sub-scene are closed so the lobby comes back with neither
             // showing.
             CloseCurSubScene();
@@ -157,9 +157,9 @@ namespace Game.Scene
                 GlobalFunc.SetGOActive(_panelPlatformLobby, false);
             }
 
-            if (Singleton<SceneGlobal>.Instance.PanelTitleBar.IsActive)
+            if (SingletonBase<SceneGlobal>.Instance.PanelTitleBar.IsActive)
             {
-                Singleton<SceneGlobal>.Instance.PanelTitleBar.Hide(null);
+                SingletonBase<SceneGlobal>.Instance.PanelTitleBar.Hide(null);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Game.Scene
 
             // A sub-scene that disables itself while still preloading is not a user closing it, so
             // the panel and title bar are left alone.
-            if (Singleton<SceneManager>.Instance.CurScene.GetSubScene(subSceneName) != null && Singleton<SceneManager>.Instance.CurScene.GetSubScene(subSceneName).IsPreloading)
+            if (SingletonBase<SceneManager>.Instance.CurScene.GetSubScene(subSceneName) != null && SingletonBase<SceneManager>.Instance.CurScene.GetSubScene(subSceneName).IsPreloading)
                 return;
 
             if (curSubScene == null && _panelPlatformLobby != null)
@@ -369,7 +369,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {
@@ -399,7 +399,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {
@@ -421,7 +421,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {
@@ -436,7 +436,7 @@ namespace Game.Scene
             {
             // Only in C# mode: waits for the panel manager, then reads the PanelPlatformLobby
             // component. On error, _panelPlatformLobbyCS stays null.
-            LoadPanelRequest req = Singleton<PanelManager>.Instance.LoadPanel("panel_platform_lobby", _anchorCenter);
+            LoadPanelRequest req = SingletonBase<PanelManager>.Instance.LoadPanel("panel_platform_lobby", _anchorCenter);
             while (!req.IsDone)
             {
                 yield return null;
@@ -447,7 +447,7 @@ namespace Game.Scene
                 DebugTracer.Error(DebugTracer.KEY_ERROR, req.Error.ToString());
                 yield break;
             }
-            _panelPlatformLobbyCS = Singleton<PanelManager>.Instance.GetPanel<PanelPlatformLobby>("panel_platform_lobby");
+            _panelPlatformLobbyCS = SingletonBase<PanelManager>.Instance.GetPanel<PanelPlatformLobby>("panel_platform_lobby");
             }
             else
             {
@@ -535,7 +535,7 @@ namespace Game.Scene
         {
             if (CurSubScene == null)
             {
-                Singleton<SceneGlobal>.Instance.PanelTitleBar.Show(0f, null);
+                SingletonBase<SceneGlobal>.Instance.PanelTitleBar.Show(0f, null);
             }
             else
             {

@@ -89,7 +89,7 @@ namespace Game.Scene
 
         protected override void OnSceneStart()
         {
-            Singleton<SceneGlobal>.Instance.Loading.Show(1f, true);
+            SingletonBase<SceneGlobal>.Instance.Loading.Show(1f, true);
             StartCoroutine(LoadAssets());
         }
 
@@ -103,29 +103,29 @@ namespace Game.Scene
                 return;
             }
 
-            if (!Singleton<BoardManager>.Instance.IsGameInfoDataDone)
+            if (!SingletonBase<BoardManager>.Instance.IsGameInfoDataDone)
             {
                 return;
             }
 
-            if (!Singleton<BoardManager>.Instance.StartUpGame)
+            if (!SingletonBase<BoardManager>.Instance.StartUpGame)
             {
                 return;
             }
-            Singleton<BoardManager>.Instance.StartUpGame = false;
-            Singleton<SceneGlobal>.Instance.Loading.Hide();
+            SingletonBase<BoardManager>.Instance.StartUpGame = false;
+            SingletonBase<SceneGlobal>.Instance.Loading.Hide();
 
             TitanUtil.Log.Info("IsReconstruct({0}), IsReconnectInTable({1})",
-                Singleton<BoardManager>.Instance.IsReconstructGame, 
-                Singleton<BoardManager>.Instance.IsReconnectInTable);
+                SingletonBase<BoardManager>.Instance.IsReconstructGame, 
+                SingletonBase<BoardManager>.Instance.IsReconnectInTable);
 
             // A restore consumes both flags, so a later start request runs StartGame unless a new
             // restore is flagged.
-            if (Singleton<BoardManager>.Instance.IsReconstructGame)
+            if (SingletonBase<BoardManager>.Instance.IsReconstructGame)
             {
-                Singleton<BoardManager>.Instance.IsReconstructGame = false;
-                _panelPlay.ReconstructGame(Singleton<BoardManager>.Instance.IsReconnectInTable);
-                Singleton<BoardManager>.Instance.IsReconnectInTable = false;
+                SingletonBase<BoardManager>.Instance.IsReconstructGame = false;
+                _panelPlay.ReconstructGame(SingletonBase<BoardManager>.Instance.IsReconnectInTable);
+                SingletonBase<BoardManager>.Instance.IsReconnectInTable = false;
             }
             else
             {
@@ -305,7 +305,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {
@@ -351,7 +351,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {
@@ -382,7 +382,7 @@ namespace Game.Scene
 
             if (req.AudioException != null)
             {
-                Singleton<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
+                SingletonBase<SceneGlobal>.Instance.ErrorHandle((uint)ErrorType.AudioLoading, req.Error.Message);
             }
             else
             {

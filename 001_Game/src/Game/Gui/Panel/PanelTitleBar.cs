@@ -114,7 +114,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode none of the listeners are added. OnPanelDisable returns under the same
             // condition, so adding and removing stay paired.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace Game.Gui.Panel
         {
             // Must mirror the early returns in OnPanelEnable, or RemoveListener would run for
             // listeners that were never added.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -441,7 +441,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode delaySec is not passed to the Lua "Show" method. Only finishCb is
             // forwarded.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 var lua = this.GetComponent<HLuaBehaviour>();
                 if (lua != null)
@@ -499,7 +499,7 @@ namespace Game.Gui.Panel
         /// <param name="finishCb"></param>
         public void Hide(EventDelegate.Callback finishCb = null)
         {
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 var lua = this.GetComponent<HLuaBehaviour>();
                 if (lua != null)
@@ -567,7 +567,7 @@ namespace Game.Gui.Panel
         /// </summary>
         public void UpdateAllRemind(object notUse = null)
         {
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -799,7 +799,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode the popup opens immediately, without a hide animation, a trace log or a
             // sound.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 SingletonBase<SceneGlobal>.Instance.PopupWndMgr.PhoneIdentify.Show();
                 return;

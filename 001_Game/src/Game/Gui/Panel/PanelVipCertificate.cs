@@ -77,7 +77,7 @@ namespace Game.Gui.Panel
 
             // This lock is released in ClosePanel. Hide must run to completion or the UI lock
             // stays in place.
-            Singleton<LockManager>.Instance.LockUI("VipCertificate", false);
+            SingletonBase<LockManager>.Instance.LockUI("VipCertificate", false);
 
             InitPanel();
             
@@ -111,16 +111,16 @@ namespace Game.Gui.Panel
 
             #region UI文字
             // VIP等級
-            int vipRank = Singleton<PlayerData>.Instance.Info.VipRank;
+            int vipRank = SingletonBase<PlayerData>.Instance.Info.VipRank;
             string title = string.Format(DefString.GetString(3201), vipRank.ToString());
 
-            int extraValue = Singleton<DesignTableManager>.Instance.GetDesignTable<VipDesignTable>().GetExtraBonusByVipRank(vipRank);
+            int extraValue = SingletonBase<DesignTableManager>.Instance.GetDesignTable<VipDesignTable>().GetExtraBonusByVipRank(vipRank);
 
             // The bonus text appears once per month: the flag is cleared the first time it is
             // shown.
-            if (extraValue > 0 && Singleton<PlayerData>.Instance.Vip.FirstLoginThisMonth)
+            if (extraValue > 0 && SingletonBase<PlayerData>.Instance.Vip.FirstLoginThisMonth)
             {
-                Singleton<PlayerData>.Instance.Vip.FirstLoginThisMonth = false;
+                SingletonBase<PlayerData>.Instance.Vip.FirstLoginThisMonth = false;
 
                 // N0 adds group separators; for example 12000 becomes "12,000".
                 _contentLabel.text = string.Format(DefString.GetString(3202), title, extraValue.ToString("N0"));
@@ -140,9 +140,9 @@ namespace Game.Gui.Panel
         private void ClosePanel()
         {
             // 可以去檢查是否還須打開下一個Popup，如果沒有在切換狀態
-            Singleton<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(1);
+            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(1);
 
-            Singleton<LockManager>.Instance.UnlockUI("VipCertificate", false);
+            SingletonBase<LockManager>.Instance.UnlockUI("VipCertificate", false);
             SetActive(false);
         }
 
@@ -151,8 +151,8 @@ namespace Game.Gui.Panel
         /// </summary> 
         private void OnDescriptionBtnClick(GameObject go)
         {
-            Singleton<SceneGlobal>.Instance.PlaySound("game_click");
-            Singleton<SceneGlobal>.Instance.PanelVipList.Show();
+            SingletonBase<SceneGlobal>.Instance.PlaySound("game_click");
+            SingletonBase<SceneGlobal>.Instance.PanelVipList.Show();
         }
 
         /// <summary>
@@ -161,9 +161,9 @@ namespace Game.Gui.Panel
         /// <param name="go">被點擊之物件</param>
         private void OnCloseBtnClick(GameObject go)
         {
-            Singleton<SceneGlobal>.Instance.PlaySound("game_click");
+            SingletonBase<SceneGlobal>.Instance.PlaySound("game_click");
             // The close button closes the current sub-scene instead of calling Hide directly.
-            Singleton<SceneManager>.Instance.CurScene.CloseCurSubScene();
+            SingletonBase<SceneManager>.Instance.CurScene.CloseCurSubScene();
         }
 
         /// <summary>
@@ -175,9 +175,9 @@ namespace Game.Gui.Panel
             // own lock.
             string lockKeyString = "VipCertificate" + (isForward ? "(in)" : "(out)");
 
-            Singleton<LockManager>.Instance.LockAll(lockKeyString);
+            SingletonBase<LockManager>.Instance.LockAll(lockKeyString);
 
-            EventDelegate.Callback unlockCb = () => Singleton<LockManager>.Instance.UnlockAll(lockKeyString);
+            EventDelegate.Callback unlockCb = () => SingletonBase<LockManager>.Instance.UnlockAll(lockKeyString);
             // Both callbacks are one-shot and unlock runs first, so input is already unlocked when
             // finishCb runs.
             EventDelegate.Add(_uiPlayTween.onFinished, unlockCb, true);

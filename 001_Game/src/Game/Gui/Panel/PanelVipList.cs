@@ -92,9 +92,9 @@ namespace Game.Gui.Panel
             }
 
             // This global lock and the UI lock are both released together in ClosePanel.
-            Singleton<LockManager>.Instance.LockUI("VipList", true);
+            SingletonBase<LockManager>.Instance.LockUI("VipList", true);
             // VipList為全服物件需全部lock，其餘的還是保持lock一個深度即可
-            Singleton<LockManager>.Instance.LockGlobal("VipList");
+            SingletonBase<LockManager>.Instance.LockGlobal("VipList");
 
             InitPanel();
 
@@ -132,7 +132,7 @@ namespace Game.Gui.Panel
             {
                 // Rank count fills list slot count - 1, so rank 1 goes into slot 0.
                 int index = count - 1;
-                var data = Singleton<DesignTableManager>.Instance.GetDesignTable<VipDesignTable>().GetVipDesignDataByVipRank(count);
+                var data = SingletonBase<DesignTableManager>.Instance.GetDesignTable<VipDesignTable>().GetVipDesignDataByVipRank(count);
                 
                 UILabel condition1Label = _condition1LabelList[index];
 
@@ -200,8 +200,8 @@ namespace Game.Gui.Panel
             // The panel has no tween, so it deactivates at once and then releases both locks.
             SetActive(false);
 
-            Singleton<LockManager>.Instance.UnlockUI("VipList", true);
-            Singleton<LockManager>.Instance.UnlockGlobal("VipList");
+            SingletonBase<LockManager>.Instance.UnlockUI("VipList", true);
+            SingletonBase<LockManager>.Instance.UnlockGlobal("VipList");
         }
 
         /// <summary>
@@ -210,13 +210,13 @@ namespace Game.Gui.Panel
         /// <param name="go">被點擊之物件</param>
         private void OnCloseBtnClick(GameObject go)
         {
-            Singleton<SceneGlobal>.Instance.PlaySound("game_click");
+            SingletonBase<SceneGlobal>.Instance.PlaySound("game_click");
 
             // In scenes whose name contains "derby" the sub-scene is closed; everywhere else the
             // panel simply hides.
-            if (Singleton<SceneManager>.Instance.CurScene.SceneName.Contains("derby"))
+            if (SingletonBase<SceneManager>.Instance.CurScene.SceneName.Contains("derby"))
             {
-                Singleton<SceneManager>.Instance.CurScene.CloseCurSubScene();
+                SingletonBase<SceneManager>.Instance.CurScene.CloseCurSubScene();
             }
             else
             {

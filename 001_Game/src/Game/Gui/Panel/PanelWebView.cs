@@ -108,9 +108,9 @@ namespace Game.Gui.Panel
         {
             // The locks are taken before the IsActive check, so a repeated Show locks again but
             // does not reopen the panel.
-            Singleton<LockManager>.Instance.LockSystemUI("WebView");
-            Singleton<LockManager>.Instance.LockUI("WebView", false);
-            Singleton<LockManager>.Instance.LockUIDepth1("WebView");
+            SingletonBase<LockManager>.Instance.LockSystemUI("WebView");
+            SingletonBase<LockManager>.Instance.LockUI("WebView", false);
+            SingletonBase<LockManager>.Instance.LockUIDepth1("WebView");
 
             if (IsActive)
             {
@@ -138,9 +138,9 @@ namespace Game.Gui.Panel
         {
             // The unlocks run before the IsActive check, mirroring Show, so the lock counts stay
             // matched.
-            Singleton<LockManager>.Instance.UnlockSystemUI("WebView");
-            Singleton<LockManager>.Instance.UnlockUI("WebView", false);
-            Singleton<LockManager>.Instance.UnlockUIDepth1("WebView");
+            SingletonBase<LockManager>.Instance.UnlockSystemUI("WebView");
+            SingletonBase<LockManager>.Instance.UnlockUI("WebView", false);
+            SingletonBase<LockManager>.Instance.UnlockUIDepth1("WebView");
 
             if (!IsActive)
             {
@@ -205,7 +205,7 @@ namespace Game.Gui.Panel
 
         private void ClickButton(GameObject go)
         {
-            Singleton<SceneGlobal>.Instance.PlaySound("game_click");
+            SingletonBase<SceneGlobal>.Instance.PlaySound("game_click");
 
             // Any listener click hides the panel, but only a click on _btn runs the callback.
             if (go == _btn.gameObject)
@@ -263,7 +263,7 @@ namespace Game.Gui.Panel
             int UIRootActiveHeight = 0;
 
             // 獲取「UIRoot」（此檢查應逐步捨棄，寫同一個對象拿的Manual一直到Screen去減但背了NGUI的Size去調變化過而已.）
-            UIRoot root = Singleton<SceneManager>.Instance.CurScene.GetComponentInChildren<UIRoot>();
+            UIRoot root = SingletonBase<SceneManager>.Instance.CurScene.GetComponentInChildren<UIRoot>();
 
             if (root != null)
             {
@@ -304,9 +304,9 @@ namespace Game.Gui.Panel
             // Same in/out lock-key scheme as the VIP certificate; unlock runs before finishCb.
             string lockKeyString = "WebView" + (isForward ? "(in)" : "(out)");
 
-            Singleton<LockManager>.Instance.LockAll(lockKeyString);
+            SingletonBase<LockManager>.Instance.LockAll(lockKeyString);
 
-            EventDelegate.Callback unlockCb = () => Singleton<LockManager>.Instance.UnlockAll(lockKeyString);
+            EventDelegate.Callback unlockCb = () => SingletonBase<LockManager>.Instance.UnlockAll(lockKeyString);
             EventDelegate.Add(_uiPlayTween.onFinished, unlockCb, true);
 
             if (finishCb != null)

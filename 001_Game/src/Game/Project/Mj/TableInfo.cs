@@ -102,7 +102,7 @@ namespace Game.Project.Mj
         {
             get
             {
-                if (tableRuleType == (int)Game.Project.Definition.TableType.NORMAL && signUpLimitInfo.coin_type == 1)
+                if (tableRuleType == (int)TableListsData.TableType.NORMAL && signUpLimitInfo.coin_type == 1)
                     return true;
                 return false;
             }
@@ -116,15 +116,15 @@ namespace Game.Project.Mj
         {
             get
             {
-                if (tableRulesInfo.game_type == (int)Game.Project.Definition.TableType.NORMAL
-                    || tableRulesInfo.game_type == (int)Game.Project.Definition.TableType.GRAND_PRIX 
-                    || tableRulesInfo.game_type == (int)Game.Project.Definition.TableType.CUTIN)
+                if (tableRulesInfo.game_type == (int)TableListsData.TableType.NORMAL
+                    || tableRulesInfo.game_type == (int)TableListsData.TableType.GRAND_PRIX 
+                    || tableRulesInfo.game_type == (int)TableListsData.TableType.CUTIN)
                 {
-                    return (int)Game.Project.Definition.TableType.NORMAL;
+                    return (int)TableListsData.TableType.NORMAL;
                 }
                 else
                 {
-                    return (int)Game.Project.Definition.TableType.RACE;
+                    return (int)TableListsData.TableType.RACE;
                 }
             }
         }

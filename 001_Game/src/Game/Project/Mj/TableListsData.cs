@@ -14,7 +14,7 @@ namespace Game.Project.Mj
     /// </summary>
     public class TableListsData
     {
-        public enum TableType {NORMAL=1, RACE=2}
+        public enum TableType {NORMAL=1, RACE=2, GRAND_PRIX=3, CUTIN=4}
 
         public enum TableListOrderType
         {
@@ -81,7 +81,7 @@ namespace Game.Project.Mj
                     continue;
                 if(kKeyValue.Value.tableSetting.gg_type == (int)TableType.RACE)
                     continue;
-                if (kKeyValue.Value.tableRuleType == (int)Game.Project.Definition.TableType.NORMAL)
+                if (kKeyValue.Value.tableRuleType == (int)TableListsData.TableType.NORMAL)
                     defaultResult.Add(kKeyValue.Value);
             }
 

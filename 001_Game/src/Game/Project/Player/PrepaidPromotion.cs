@@ -229,7 +229,7 @@ namespace Game.Project.Player
         {
             // PrepaidGold is divided by 1000 before comparing, e.g. 250000 gives 250, which is
             // type 1 if the configured amount is 250 or more.
-            double gold = (double)SingletonBase< Game.Project.Player.PlayerData >.Instance.Info.PrepaidGold;
+            double gold = (double)SingletonBase< Game.Project.PlayerData >.Instance.Info.PrepaidGold;
             gold /= 1000.0;
             int buyType;
             int str = SingletonBase<DefineValue>.Instance.GetPrepaidPromotionGoldAmount();
