@@ -29,6 +29,16 @@ namespace Game.Core.Scene
         {
         }
 
+        public static SceneGlobal Instance
+        {
+            get { return SingletonBase<SceneGlobal>.Instance; }
+        }
+
+        public static void Touch()
+        {
+            SingletonBase<SceneGlobal>.Touch();
+        }
+
         public new EventDispatcher<SceneGlobalEvent> Event
         {
             get;
