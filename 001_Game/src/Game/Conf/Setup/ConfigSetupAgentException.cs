@@ -9,6 +9,15 @@ namespace Game.Conf.Setup
     public sealed class ConfigSetupAgentException : WebApiException
     {
         /// <summary>
+        /// Numbers for failures of the setup request itself, taken from the web API's own.
+        /// </summary>
+        public static class ExceptionID
+        {
+            public const int RequestTimeout = WebApiExceptionNo.WEB_ASYNC_OP_TIMEOUT;
+            public const int InternalError = WebApiExceptionNo.WEB_ASYNC_OP_ERROR;
+        }
+
+        /// <summary>
         /// 建構式
         /// </summary>
         /// <param name="no">錯誤號碼</param>

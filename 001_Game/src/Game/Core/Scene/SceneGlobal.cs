@@ -850,6 +850,11 @@ namespace Game.Core.Scene
         /// <summary>
         /// 伺服器回傳指定訊息時的錯誤處理
         /// </summary>
+        public void ErrorHandle(uint errorNo, string errorMsg)
+        {
+            ErrorHandle((int)errorNo, errorMsg);
+        }
+
         public void ErrorHandle(int errorNo, string errorMsg)
         {
             TitanUtil.Log.Warn("ErrorHandle() : errorNo=" + errorNo + ", msg=" + errorMsg);
