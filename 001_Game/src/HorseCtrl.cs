@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Rendering;
-using DG.Tweening;
 using Game.Core.Common;
 using Game.Core.Gui.Panel;
 

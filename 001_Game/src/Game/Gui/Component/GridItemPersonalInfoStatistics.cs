@@ -6,7 +6,6 @@ using Game.Project;
 using Game.Sp;
 using Game.User.Title;
 using UnityEngine;
-using Debugger = UnityScreenDebugLog.Debugger;
 
 namespace Game.Gui.Component
 {

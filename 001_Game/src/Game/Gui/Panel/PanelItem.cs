@@ -16,7 +16,6 @@ using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player.Backpack;
 using Game.RpcImplement;
-using Niobe.Assist;
 using UnityEngine;
 using Newtonsoft.Json;
 

@@ -21,9 +21,6 @@ using PcMessage;
 using System;
 using System.Collections.Generic;
 using TitanUtil;
-using PRINODOR.ProtoFactory;
-using UJLobbyUi;
-using UJPlatformClient;
 using UnityEngine;
 
 namespace Game.Gui.Panel

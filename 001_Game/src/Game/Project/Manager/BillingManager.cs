@@ -1,4 +1,4 @@
-using com.userjoy.mars;
+using com.telveza.mars;
 using Game.Common;
 using Game.Conf;
 using Game.Core.Common;

@@ -20,7 +20,7 @@ namespace Game.Project.Global.Popup
 		/// </summary>
 		public void Show()
 		{
-            if (com.userjoy.mars.TelephoneVerifyPlatform.Instance().IsBind())
+            if (com.telveza.mars.TelephoneVerifyPlatform.Instance().IsBind())
             {
                 return;
             }
