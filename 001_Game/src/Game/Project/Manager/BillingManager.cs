@@ -1,3 +1,4 @@
+using com.telveza.mars;
 using Game.Common;
 using Game.Conf;
 using Game.Core.Common;
