@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using Game.Conf;
+using Game.Core.Common;
+using Game.Core.Conf;
+using Game.Core.Form;
+using Game.Form.Table;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Configs and design tables read from the asset files under 001_Game/Assets, through the
+    // game's ConfigManager and DesignTableManager and the tables' own row parsing.
+    [Collection("Engine")]
+    public class AssetsTests
+    {
+        public AssetsTests()
+        {
+            Host.Reset();
+            GameRuntime.Mode = GameRuntimeMode.Editor;
+            GameRuntime.LoadFromAbd = false;
+        }
+
+        private static void RunUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); ++i)
+            {
+                Host.Step(1f / 30f);
+            }
+            Assert.True(done(), "timed out");
+        }
+
+        [Fact]
+        public void ConfigsLoadAndPointAtTheLocalServer()
+        {
+            ConfigManager mgr = ConfigManager.Instance;
+            mgr.LoadAllConfigs();
+            RunUntil(() => !mgr.IsLoading);
+
+            Assert.Null(mgr.Error);
+            ConfigSetup setup = mgr.GetConfig<ConfigSetup>();
+            Assert.True(setup.Askable);
+            Assert.StartsWith("http://127.0.0.1:18080/", setup.AskUris[0]);
+            Assert.Equal("1.11.1", mgr.GetConfig<ConfigGeneral>().bundleVersion);
+
+            ConfigWebApis apis = mgr.GetConfig<ConfigWebApis>();
+            apis.WebApiRoot = "http://127.0.0.1:18080/";
+            Assert.Equal("http://127.0.0.1:18080/game/service.php", apis.GetApiUri(ConfigWebApis.WebModule.Game));
+            Assert.Equal("local", apis.GetApiChecksumKey(ConfigWebApis.WebModule.Game, ConfigWebApis.WebApiID.GameGetServerList));
+        }
+
+        [Fact]
+        public void ABrokenConfigFileIsReportedAsTheError()
+        {
+            string oldDataPath = Application.dataPath;
+            string tmp = Path.Combine(Path.GetTempPath(), "assets-tests-" + Guid.NewGuid().ToString("N"));
+            string configDir = Path.Combine(tmp, "Game", "Resources", "config");
+            Directory.CreateDirectory(configDir);
+            foreach (string file in Directory.GetFiles(Path.Combine(oldDataPath, "Game", "Resources", "config")))
+            {
+                File.Copy(file, Path.Combine(configDir, Path.GetFileName(file)));
+            }
+            File.WriteAllText(Path.Combine(configDir, "patch_config.asset"), "{ \"_patchServers\": [ { \"_name\": ");
+
+            try
+            {
+                Application.dataPath = tmp;
+                ConfigManager mgr = ConfigManager.Instance;
+                mgr.LoadAllConfigs();
+                RunUntil(() => !mgr.IsLoading);
+
+                Assert.NotNull(mgr.Error);
+                Assert.Contains("patch_config", mgr.Error.ToString());
+                Assert.NotNull(mgr.GetConfig<ConfigGeneral>());
+                Assert.Null(mgr.GetConfig<ConfigSetup>());
+            }
+            finally
+            {
+                Application.dataPath = oldDataPath;
+                Directory.Delete(tmp, true);
+            }
+        }
+
+        [Fact]
+        public void ADesignTableIsParsedByItsOwnRowCode()
+        {
+            DesignTableManager mgr = DesignTableManager.Instance;
+            mgr.AddPreloadDesignTable(Game.Form.DesignFileName.DESIGN_NAME_AUTO, true);
+            RunUntil(() => mgr.Ready);
+
+            NameAutoDesignTable table = mgr.GetDesignTable<NameAutoDesignTable>();
+            Assert.NotNull(table);
+            Assert.Equal(new[] { 1, 2, 3 }, SortedIds(table.GetAllID()));
+            Assert.Equal("Golden", table.GetDesignData(2).arg1);
+            Assert.Equal(1, table.GetDesignData(2).type);
+
+            string nickname = table.GetSuggestNickname();
+            Assert.Matches("^(Lucky|Golden|Happy)(Tiger|Dragon|Panda)$", nickname);
+        }
+
+        private static int[] SortedIds(int[] ids)
+        {
+            Array.Sort(ids);
+            return ids;
+        }
+    }
+}
