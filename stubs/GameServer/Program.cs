@@ -1,12 +1,61 @@
-// The start of stubs/GameServer; filled as the parts it joins are built.
+// Stand-in game server (not the game's real server): a small console program that lets the game's
+// code run headless. It listens on 127.0.0.1 only and serves
+//  - the web API (version holder, server list, account/token logins) over HTTP, and
+//  - the TCP game protocol (login, session notices, heartbeats, RPCs) with the game's own Header,
+//    RC4 and protobuf contracts.
+// Players and their money live in memory; every answer is computed from the request.
+// Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
+using System;
+using System.Threading;
+
 namespace GameServer
 {
     public static class Program
     {
+        public const int DefaultWebPort = 18080;
+        public const int DefaultTcpPort = 18081;
+        public const string DefaultServerName = "local";
+
         public static int Main(string[] args)
         {
-            System.Console.WriteLine("GameServer: not yet joined");
-            return 1;
+            int webPort = DefaultWebPort;
+            int tcpPort = DefaultTcpPort;
+            string serverName = DefaultServerName;
+            string assets = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--web-port": webPort = int.Parse(args[i + 1]); break;
+                    case "--tcp-port": tcpPort = int.Parse(args[i + 1]); break;
+                    case "--server-name": serverName = args[i + 1]; break;
+                    case "--assets": assets = args[i + 1]; break;
+                    default:
+                        Console.Error.WriteLine("unknown argument " + args[i]);
+                        return 2;
+                }
+            }
+
+            var keys = ChecksumKeys.Load(assets);
+            if (keys == null)
+            {
+                Console.Error.WriteLine("GameServer: the game's ConfigWebApis asset (checksum keys) was not found under " + (assets ?? "001_Game/Assets"));
+                return 1;
+            }
+
+            var world = new World();
+            var tcp = new TcpGameServer(world, tcpPort);
+            var web = new WebApiServer(world, keys, webPort, tcpPort, serverName);
+            tcp.Start();
+            web.Start();
+            Console.WriteLine("GameServer: web API http://127.0.0.1:{0}/, game TCP 127.0.0.1:{1}, server name '{2}'", webPort, tcpPort, serverName);
+
+            var quit = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+            quit.WaitOne();
+            web.Stop();
+            tcp.Stop();
+            return 0;
         }
     }
 }

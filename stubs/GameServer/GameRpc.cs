@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using SolbeNix;
+
+namespace GameServer
+{
+    /// <summary>
+    /// The RPCs of one connection: answers to the client's calls (ids of SolbeNix.ServerRpc) and
+    /// the pushes after login, with the argument slots the client's handlers pop.
+    /// </summary>
+    public sealed class GameRpc
+    {
+        // client -> server (SolbeNix.ServerRpc)
+        public const int PlayerSessionServerCmd = -1862137685;
+        public const int CreateName = -1392094158;
+        public const int ClientLogMsg = 737324075;
+        public const int ClientTracePoint = 1927505858;
+        public const int GMCmd = -891154868;
+        public const int PlayerInfoServerCmd = 1488515301;
+
+        // server -> client (SolbeNix.ClientRpc)
+        public const int PlayerSessionClientCmd = -1867675843;
+        public const int Login_InitName = 1945357468;
+        public const int PlayerInfoClientCmd = 1494712179;
+        public const int ReplyCreateName = -874728757;
+        public const int RoleList = -1924202480;
+        public const int PlayerGamePlatformLobbyClientCmd = 1303816625;
+
+        // SessionRpcCmd
+        public const uint SessionEstablished = 1;
+        public const uint SessionClosed = 2;
+        public const uint HeartbeatRequest = 16;
+        public const uint HeartbeatReply = 17;
+
+        // PlayerInfoClientCmd.CommandType
+        const uint InfoUpdate = 1;
+        const uint InfoMoney = 2;
+        const uint InfoNewbie = 5;
+        const uint InfoLogin = 6;
+        const uint PlayerInfoFinishNewbie = 6;
+
+        // ReplyCreateName results
+        public const uint NameOk = 0;
+        public const uint NameInvalid = 1;
+        public const uint NameTaken = 2;
+
+        static readonly HashSet<string> TakenNames = new HashSet<string>();
+
+        readonly Connection _conn;
+
+        public GameRpc(Connection conn)
+        {
+            _conn = conn;
+        }
+
+        Player P
+        {
+            get { return _conn.Player; }
+        }
+
+        public static rpc.Rpc SessionCmd(uint cmd, ulong arg)
+        {
+            var r = new rpc.Rpc { index = PlayerSessionClientCmd };
+            RpcUtil.push_uint32(r, cmd);
+            RpcUtil.push_uint64(r, arg);
+            return r;
+        }
+
+        static rpc.Rpc PlayerInfo(uint cmd, List<uint> ints, List<string> strs)
+        {
+            var r = new rpc.Rpc { index = PlayerInfoClientCmd };
+            RpcUtil.push_uint32(r, cmd);
+            RpcUtil.push_uint32_array(r, ints);
+            RpcUtil.push_string_array(r, strs);
+            return r;
+        }
+
+        /// <summary>
+        /// The player's info JSON (PlayerInfoClientCmd keys "1".."23").
+        /// </summary>
+        string InfoJson()
+        {
+            var o = new JObject
+            {
+                ["1"] = P.Nickname,
+                ["2"] = P.Level,
+                ["3"] = P.Experience,
+                ["5"] = P.VipRank,
+                ["19"] = false,
+                ["22"] = P.Pwd ?? string.Empty,
+                ["23"] = P.Auid,
+            };
+            return o.ToString(Newtonsoft.Json.Formatting.None);
+        }
+
+        static string TitlesJson()
+        {
+            return new JObject { ["in_use_id"] = 0, ["is_show_today"] = 0, ["list"] = new JArray(), ["new_titles"] = new JArray() }
+                .ToString(Newtonsoft.Json.Formatting.None);
+        }
+
+        List<string> InfoStrings()
+        {
+            return new List<string> { InfoJson(), "[]", TitlesJson() };
+        }
+
+        rpc.Rpc Money(uint outType)
+        {
+            var o = new JObject
+            {
+                ["2"] = new JObject { ["u"] = P.Gold, ["p"] = P.PrepaidGold },
+                ["1"] = new JObject { ["u"] = P.Bonus, ["p"] = 0 },
+            };
+            return PlayerInfo(InfoMoney, new List<uint> { outType }, new List<string> { o.ToString(Newtonsoft.Json.Formatting.None) });
+        }
+
+        rpc.Rpc Roles()
+        {
+            // every role owned, its first outfit worn
+            var roles = new JObject();
+            for (uint id = 1; id <= 3; id++)
+            {
+                var clothes = new JObject { [(id * 100 + 1).ToString()] = new JObject { ["24"] = id == P.RoleId ? 1 : 0, ["26"] = false } };
+                roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
+            }
+            var r = new rpc.Rpc { index = RoleList };
+            RpcUtil.push_uint32(r, P.RoleId);
+            RpcUtil.push_uint32(r, P.ClothNo);
+            RpcUtil.push_string(r, roles.ToString(Newtonsoft.Json.Formatting.None));
+            return r;
+        }
+
+        static rpc.Rpc Platforms()
+        {
+            // every game open: [status Normal, racing, jackpot]
+            var o = new JObject();
+            foreach (uint platform in new uint[] { 2, 3, 4, 5 })
+            {
+                o[platform.ToString()] = new JArray { 1, 0, 0 };
+            }
+            var r = new rpc.Rpc { index = PlayerGamePlatformLobbyClientCmd };
+            RpcUtil.push_uint32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
+            RpcUtil.push_string(r, o.ToString(Newtonsoft.Json.Formatting.None));
+            return r;
+        }
+
+        /// <summary>
+        /// After a successful login: the session notice, then what the client needs to leave the
+        /// login scene.
+        /// </summary>
+        public void AfterLogin()
+        {
+            _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
+            uint last = P.LastLoginTime;
+            P.LastLoginTime = World.Now;
+            _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
+            _conn.SendRpc(Money(0));
+            _conn.SendRpc(Roles());
+            _conn.SendRpc(Platforms());
+            if (string.IsNullOrEmpty(P.Nickname))
+            {
+                _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
+            }
+        }
+
+        public void Handle(rpc.Rpc r)
+        {
+            try
+            {
+                Answer(r);
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                Console.Error.WriteLine("rpc {0}: arguments missing", r.index);
+            }
+        }
+
+        void Answer(rpc.Rpc r)
+        {
+            switch (r.index)
+            {
+                case PlayerSessionServerCmd:
+                    {
+                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        ulong arg = RpcUtil.pop_uint64(r, 0);
+                        if (cmd == HeartbeatRequest && _conn.Server.AnswerHeartbeats)
+                        {
+                            _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
+                        }
+                    }
+                    break;
+
+                case CreateName:
+                    {
+                        string name = (RpcUtil.pop_string(r, 0) ?? string.Empty).Trim();
+                        uint result = NameOk;
+                        if (name.Length == 0 || name.Length > 12)
+                        {
+                            result = NameInvalid;
+                        }
+                        else
+                        {
+                            lock (TakenNames)
+                            {
+                                if (!TakenNames.Add(name))
+                                {
+                                    result = NameTaken;
+                                }
+                            }
+                        }
+                        if (result == NameOk)
+                        {
+                            P.Nickname = name;
+                        }
+                        var reply = new rpc.Rpc { index = ReplyCreateName };
+                        RpcUtil.push_uint32(reply, result);
+                        RpcUtil.push_string(reply, name);
+                        _conn.SendRpc(reply);
+                        if (result == NameOk)
+                        {
+                            _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
+                        }
+                    }
+                    break;
+
+                case PlayerInfoServerCmd:
+                    {
+                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        if (cmd == PlayerInfoFinishNewbie)
+                        {
+                            _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
+                        }
+                        else
+                        {
+                            _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
+                        }
+                    }
+                    break;
+
+                case GMCmd:
+                    Gm(RpcUtil.pop_string(r, 0));
+                    break;
+
+                case ClientLogMsg:
+                case ClientTracePoint:
+                    Console.WriteLine("client {0}: {1}", P.Acc, RpcUtil.pop_string(r, 0));
+                    break;
+
+                default:
+                    Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// GM commands: "/gold N" and "/bonus N" add money, "/level N" sets the level.
+        /// </summary>
+        void Gm(string line)
+        {
+            var parts = (line ?? string.Empty).Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            double amount;
+            if (parts.Length != 2 || !double.TryParse(parts[1], out amount))
+            {
+                return;
+            }
+            switch (parts[0])
+            {
+                case "/gold":
+                    P.Gold = Math.Max(0, P.Gold + amount);
+                    _conn.SendRpc(Money(0));
+                    break;
+                case "/bonus":
+                    P.Bonus = Math.Max(0, P.Bonus + amount);
+                    _conn.SendRpc(Money(0));
+                    break;
+                case "/level":
+                    P.Level = (uint)Math.Max(1, amount);
+                    _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+
+namespace GameServer
+{
+    /// <summary>
+    /// One player account and its game state, kept in memory.
+    /// </summary>
+    public sealed class Player
+    {
+        public string Auid;
+        public string Acc;
+        public string Duid;
+        public string Pwd;
+        public string Nickname = string.Empty;
+        public uint Level = 1;
+        public uint Experience;
+        public double Gold = 10000;
+        public double PrepaidGold;
+        public double Bonus;
+        public uint VipRank;
+        public uint RoleId = 1;
+        public uint ClothNo = 1;
+        public uint LastLoginTime;
+        public int Device;
+    }
+
+    /// <summary>
+    /// All accounts, their login tokens and the next ids; shared by the web API and the TCP side.
+    /// </summary>
+    public sealed class World
+    {
+        readonly object _lock = new object();
+        readonly Dictionary<string, Player> _byAuid = new Dictionary<string, Player>();
+        readonly Dictionary<string, Player> _byAcc = new Dictionary<string, Player>();
+        readonly Dictionary<string, Player> _byDuid = new Dictionary<string, Player>();
+        readonly Dictionary<string, Player> _byMarsToken = new Dictionary<string, Player>();
+        readonly Dictionary<string, Player> _byToken = new Dictionary<string, Player>();
+        int _nextAuid = 100001;
+
+        public static uint Now
+        {
+            get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        }
+
+        static string RandomText(int bytes)
+        {
+            var b = new byte[bytes];
+            RandomNumberGenerator.Fill(b);
+            return Convert.ToHexString(b).ToLowerInvariant();
+        }
+
+        Player Create(string duid)
+        {
+            var p = new Player();
+            p.Auid = (_nextAuid++).ToString();
+            p.Acc = "acc" + p.Auid;
+            p.Duid = duid ?? string.Empty;
+            _byAuid[p.Auid] = p;
+            _byAcc[p.Acc] = p;
+            if (!string.IsNullOrEmpty(p.Duid) && !_byDuid.ContainsKey(p.Duid))
+            {
+                _byDuid[p.Duid] = p;
+            }
+            return p;
+        }
+
+        /// <summary>
+        /// The account of a device (LoginAccCreate): found, or made on first use.
+        /// </summary>
+        public Player AccountOfDevice(string duid)
+        {
+            lock (_lock)
+            {
+                Player p;
+                if (!string.IsNullOrEmpty(duid) && _byDuid.TryGetValue(duid, out p))
+                {
+                    return p;
+                }
+                return Create(duid);
+            }
+        }
+
+        public Player ByAuid(string auid)
+        {
+            lock (_lock)
+            {
+                Player p;
+                return auid != null && _byAuid.TryGetValue(auid, out p) ? p : null;
+            }
+        }
+
+        public Player ByAcc(string acc)
+        {
+            lock (_lock)
+            {
+                Player p;
+                return acc != null && _byAcc.TryGetValue(acc, out p) ? p : null;
+            }
+        }
+
+        /// <summary>
+        /// The account a sign-in SDK token stands for: the same token finds the same account.
+        /// </summary>
+        public Player AccountOfMarsToken(string marsToken, string duid)
+        {
+            lock (_lock)
+            {
+                Player p;
+                if (_byMarsToken.TryGetValue(marsToken, out p))
+                {
+                    return p;
+                }
+                p = Create(duid);
+                _byMarsToken[marsToken] = p;
+                return p;
+            }
+        }
+
+        /// <summary>
+        /// A fresh password for the account (PasswordCreate).
+        /// </summary>
+        public string NewPassword(Player p)
+        {
+            lock (_lock)
+            {
+                p.Pwd = RandomText(6);
+                return p.Pwd;
+            }
+        }
+
+        /// <summary>
+        /// A one-time session token for the game TCP login.
+        /// </summary>
+        public string NewToken(Player p)
+        {
+            lock (_lock)
+            {
+                string token = RandomText(16);
+                _byToken[token] = p;
+                return token;
+            }
+        }
+
+        /// <summary>
+        /// The player a TCP login names: a token from the web API (valid for reconnects too), or
+        /// an account name with its password.
+        /// </summary>
+        public Player Authenticate(string username, string password)
+        {
+            lock (_lock)
+            {
+                Player p;
+                if (username == null)
+                {
+                    return null;
+                }
+                if (_byToken.TryGetValue(username, out p))
+                {
+                    return p;
+                }
+                if (_byAcc.TryGetValue(username, out p) && !string.IsNullOrEmpty(p.Pwd) && p.Pwd == password)
+                {
+                    return p;
+                }
+                return null;
+            }
+        }
+
+        public void Lock(Action act)
+        {
+            lock (_lock)
+            {
+                act();
+            }
+        }
+    }
+}
