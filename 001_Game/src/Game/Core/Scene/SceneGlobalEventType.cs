@@ -41,5 +41,10 @@ namespace Game.Core.Scene
         /// <para>Argument List :</para>
         /// </summary>
         public const int ON_DOWNLOAD_AB = 6;
+
+        /// <summary>
+        /// The server named the platform to enter: download what its loading scene needs
+        /// </summary>
+        public const int DOWNLOAD_LOADINGSCENE_AB = 7;
     }
 }

@@ -35,5 +35,8 @@ namespace Game.Project.Mj
         public const int MJ_Reconstruct = 26;
         public const int MJ_ShowChangeCard = 27;
         public const int MJ_ReplyChangeCard = 28;
+        public const int MJ_TABLE_CHECKAGE_RPC = MJ_TableCheckage;
+        public const int SIGN_UP = MJ_ConfirmSignUp;
+        public const int TABLE_INFOS = MJ_TableCheckage;
     }
 }
