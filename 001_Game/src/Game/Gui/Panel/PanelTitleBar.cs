@@ -7,14 +7,6 @@ using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Util;
 using Game.Form.Table;
-using Game.Gui.Lua;
-using Game.Gui.Lua.Lobby;
-using Game.Gui.Popup;
-using Game.Gui.Scene;
-using Game.Gui.Sub;
-using Game.Gui.Sub.Event.UI.Result.Lottery;
-using Game.Gui.Sub.Mission;
-using Game.Platform;
 using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;
@@ -122,7 +114,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode none of the listeners are added. OnPanelDisable returns under the same
             // condition, so adding and removing stay paired.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -171,7 +163,7 @@ namespace Game.Gui.Panel
         {
             // Must mirror the early returns in OnPanelEnable, or RemoveListener would run for
             // listeners that were never added.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -449,7 +441,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode delaySec is not passed to the Lua "Show" method. Only finishCb is
             // forwarded.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 var lua = this.GetComponent<HLuaBehaviour>();
                 if (lua != null)
@@ -507,7 +499,7 @@ namespace Game.Gui.Panel
         /// <param name="finishCb"></param>
         public void Hide(EventDelegate.Callback finishCb = null)
         {
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 var lua = this.GetComponent<HLuaBehaviour>();
                 if (lua != null)
@@ -575,7 +567,7 @@ namespace Game.Gui.Panel
         /// </summary>
         public void UpdateAllRemind(object notUse = null)
         {
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 return;
             }
@@ -807,7 +799,7 @@ namespace Game.Gui.Panel
         {
             // In Lua mode the popup opens immediately, without a hide animation, a trace log or a
             // sound.
-            if (GameCore.RunLua)
+            if (ZENROTOR.RunLua)
             {
                 SingletonBase<SceneGlobal>.Instance.PopupWndMgr.PhoneIdentify.Show();
                 return;
