@@ -30,5 +30,10 @@ namespace Game.Project.Manager
         /// 更新聊天列表
         /// </summary>
         public const int UpdateChatPlayerList = 5;
+
+        // names the message board components use for the same events
+        public const int UPDATE_TABLE = UpdatePublicChatMessage;
+        public const int UPDATE_PRIVATE_TABLE = UpdatePrivateChatMessage;
+        public const int CHANGE_PLAYERTABLE = GetSearchPlayerInfo;
     }
 }
