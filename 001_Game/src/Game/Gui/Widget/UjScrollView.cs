@@ -179,7 +179,8 @@ public class UjScrollView : UIScrollView
         return Vertical ? size.y : size.x;
     }
 
-    /// <summary>Takes the children as the pool: those on, and those this view turned off.
+    /// <summary>Takes the children (not the background widget) as the pool: those on, and those
+    /// this view turned off.
     /// Returns whether the pool changed.</summary>
     private bool CollectCells()
     {
@@ -187,6 +188,10 @@ public class UjScrollView : UIScrollView
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform child = transform.GetChild(i);
+            if (backgroundWidget != null && child == backgroundWidget.transform)
+            {
+                continue;
+            }
             if (child.gameObject.activeSelf || _hiddenByView.Contains(child))
             {
                 found.Add(child);
