@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project;
-using Game.Sp;
-using Game.User.Title;
 using UnityEngine;
-using Debugger = UnityScreenDebugLog.Debugger;
 
 namespace Game.Gui.Component
 {
