@@ -49,6 +49,25 @@ namespace UnityEngine
             return Application.dataPath + "/" + p;
         }
 
+        /// <summary>The file at that path with each part matched ignoring case (the editor's file system ignores case).</summary>
+        private static string FindIgnoringCase(string file)
+        {
+            var full = file.Replace('\\', '/');
+            var root = Application.dataPath;
+            if (!full.StartsWith(root + "/", StringComparison.OrdinalIgnoreCase)) return null;
+            var cur = root;
+            foreach (var part in full.Substring(root.Length + 1).Split('/'))
+            {
+                if (!Directory.Exists(cur)) return null;
+                string next = null;
+                foreach (var e in Directory.EnumerateFileSystemEntries(cur))
+                    if (string.Equals(Path.GetFileName(e), part, StringComparison.OrdinalIgnoreCase)) { next = e.Replace('\\', '/'); break; }
+                if (next == null) return null;
+                cur = next;
+            }
+            return File.Exists(cur) ? cur : null;
+        }
+
         internal static bool IsArt(Type t)
         {
             return typeof(Texture).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t) || typeof(Font).IsAssignableFrom(t)
@@ -78,13 +97,25 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(assetPath)) return null;
             if (type == null) type = typeof(Object);
             var file = FullPath(assetPath);
-            var ext = Path.GetExtension(file).ToLowerInvariant();
             bool exists = File.Exists(file);
+            if (!exists)
+            {
+                var found = FindIgnoringCase(file);
+                if (found != null) { file = found; exists = true; }
+            }
+            var ext = Path.GetExtension(file).ToLowerInvariant();
             string key = file + "|" + type.FullName;
             lock (_cache)
             {
                 Object hit;
                 if (_cache.TryGetValue(key, out hit) && hit != null) return hit;
+                // the file's main object (prefab root, ScriptableObject, TextAsset) is loaded once
+                if (_cache.TryGetValue(file + "|main", out hit) && hit != null)
+                {
+                    if (type.IsInstanceOfType(hit)) return hit;
+                    var g = hit as GameObject;
+                    if (g != null && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
+                }
             }
             Object result = null;
             try { result = LoadUncached(assetPath, file, ext, exists, type); }
@@ -93,6 +124,8 @@ namespace UnityEngine
                 lock (_cache)
                 {
                     _cache[key] = result;
+                    var main = result is Component && ((Component)result).gameObject._template && !IsArt(type) ? ((Component)result).gameObject : result;
+                    if (main is GameObject || main is ScriptableObject || main is TextAsset) _cache[file + "|main"] = main;
                     if (!_paths.ContainsKey(result)) _paths[result] = assetPath;
                 }
             return result;
@@ -199,7 +232,8 @@ namespace UnityEngine
                 foreach (var ext in ResourceExt)
                 {
                     var f = bare + ext;
-                    if (!File.Exists(f)) continue;
+                    if (!File.Exists(f)) f = FindIgnoringCase(f);
+                    if (f == null) continue;
                     var r = Load(AssetPathOf(f), type);
                     if (r != null) return r;
                 }
