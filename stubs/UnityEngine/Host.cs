@@ -59,8 +59,17 @@ namespace UnityEngine
             }
         }
 
+        private static int _mainThread;
+
+        /// <summary>True on the thread that runs the frames (or before the first frame).</summary>
+        internal static bool OnMainThread
+        {
+            get { return _mainThread == 0 || _mainThread == System.Threading.Thread.CurrentThread.ManagedThreadId; }
+        }
+
         public static void Step(float deltaSeconds)
         {
+            _mainThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
             Time.Advance(deltaSeconds);
             Input.BeginFrame();
             if (_pendingScene != null) DoLoadScene();

@@ -45,7 +45,7 @@ namespace UnityEngine
             _inLog = true;
             try
             {
-                var h = logMessageReceived; if (h != null) h(condition, stack, type);
+                var h = logMessageReceived; if (h != null && Host.OnMainThread) h(condition, stack, type);
                 var t = logMessageReceivedThreaded; if (t != null) t(condition, stack, type);
             }
             catch (Exception e) { Console.Error.WriteLine("[log callback] " + e.Message); }
