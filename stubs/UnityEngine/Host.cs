@@ -78,7 +78,6 @@ namespace UnityEngine
             RunCoroutines(false);
             RunInvokes();
             foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
-            RunStarts();
             foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
             RunCoroutines(true);
             RunDestroys();
@@ -139,8 +138,8 @@ namespace UnityEngine
             Time.LevelLoaded();
             try { _scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
-            foreach (var mb in Behaviours(m => m.OnLevelWasLoaded).ToArray())
-                CallArg(mb, _messages[mb.GetType()].OnLevelWasLoaded, index);
+            foreach (var mb in _components.OfType<MonoBehaviour>().Where(m => m._awoken && !m._destroyed && Msg(m).OnLevelWasLoaded != null).ToArray())
+                if (mb.isActiveAndEnabled) CallArg(mb, Msg(mb).OnLevelWasLoaded, index);
             op.SetDone();
         }
 
