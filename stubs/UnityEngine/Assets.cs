@@ -383,6 +383,10 @@ namespace UnityEngine
         public Vector4 GetVector(int id) { return Get(id, Vector4.zero); }
         public void SetTextureOffset(string n, Vector2 o) { _props[Id(n + "_ST_off")] = o; }
         public void SetTextureScale(string n, Vector2 s) { _props[Id(n + "_ST_scale")] = s; }
+        private readonly Dictionary<string, string> _tags = new Dictionary<string, string>();
+        public void SetOverrideTag(string tag, string val) { _tags[tag] = val; }
+        public string GetTag(string tag, bool searchFallbacks) { return GetTag(tag, searchFallbacks, ""); }
+        public string GetTag(string tag, bool searchFallbacks, string defaultValue) { string v; return _tags.TryGetValue(tag, out v) ? v : defaultValue; }
         public void EnableKeyword(string k) { shaderKeywords = shaderKeywords.Union(new[] { k }).ToArray(); }
         public void DisableKeyword(string k) { shaderKeywords = shaderKeywords.Where(x => x != k).ToArray(); }
         public void CopyPropertiesFromMaterial(Material m) { if (m != null) foreach (var kv in m._props) _props[kv.Key] = kv.Value; }
