@@ -345,6 +345,8 @@ namespace UnityEngine
             shader = source.shader;
             _renderQueue = source._renderQueue;
             foreach (var kv in source._props) _props[kv.Key] = kv.Value;
+            foreach (var kv in source._tags) _tags[kv.Key] = kv.Value;
+            shaderKeywords = source.shaderKeywords;
             name = source.name;
         }
         internal Material() { }

@@ -70,7 +70,7 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient _http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly HttpClient _http = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
         private volatile bool _done;
         private byte[] _bytes;
         private string _error;
