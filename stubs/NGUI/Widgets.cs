@@ -113,6 +113,8 @@ public class UILabel : UIWidget
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
 	public string text = "";
+	/// <summary>The font the text is drawn with (a font prefab's UIFont).</summary>
+	public UIFont bitmapFont;
 	public int fontSize = 16;
 	public Effect effectStyle = Effect.None;
 	public Color effectColor = Color.black;
@@ -124,6 +126,14 @@ public class UILabel : UIWidget
 	public int maxLineCount = 0;
 
 	public override string ToString() { return text; }
+}
+
+/// <summary>A bitmap font (the component of a font prefab): its material and size.</summary>
+public class UIFont : MonoBehaviour
+{
+	public Material material;
+	public UIAtlas atlas;
+	public int defaultSize = 16;
 }
 
 /// <summary>A sprite entry of an atlas: its name and native size.</summary>
