@@ -208,12 +208,22 @@ public class UIButton : UIButtonColor
 			UISprite sp = target.GetComponent<UISprite>();
 			if (sp != null) normalSprite = sp.spriteName;
 		}
+		mShownSprite = stateSprite;
 	}
 
 	// The sprite names are plain fields: a change made by the game shows on the next frame.
 	void LateUpdate()
 	{
 		if (stateSprite != mShownSprite) ShowSprite();
+	}
+
+	/// <summary>True when the object holds a UIButton switched off with isEnabled = false: such an object takes no
+	/// touches (its listeners hear no click or press).</summary>
+	public static bool IsSwitchedOff(GameObject go)
+	{
+		if (go == null) return false;
+		UIButton b = go.GetComponent<UIButton>();
+		return b != null && !b.mIsEnabled;
 	}
 
 	/// <summary>Answers the OnClick message: runs onClick when the button is enabled.</summary>
@@ -268,11 +278,14 @@ public class UIEventListener : MonoBehaviour
 	public ObjectDelegate onDrop;
 	public KeyCodeDelegate onKey;
 
+	// A button switched off with isEnabled = false takes no touches at all, so its object's listener hears none.
+	bool blocked { get { return UIButton.IsSwitchedOff(gameObject); } }
+
 	void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
-	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
+	void OnClick() { if (onClick != null && !blocked) onClick(gameObject); }
+	void OnDoubleClick() { if (onDoubleClick != null && !blocked) onDoubleClick(gameObject); }
 	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnPress(bool isPressed) { if (onPress != null && !blocked) onPress(gameObject, isPressed); }
 	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 	void OnScroll(float delta) { if (onScroll != null) onScroll(gameObject, delta); }
 	void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }

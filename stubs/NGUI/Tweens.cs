@@ -378,7 +378,7 @@ public class UIPlayTween : MonoBehaviour
 
 	void OnClick()
 	{
-		if (enabled && trigger == Trigger.OnClick) Play(true);
+		if (enabled && trigger == Trigger.OnClick && !UIButton.IsSwitchedOff(gameObject)) Play(true);
 	}
 
 	void OnDoubleClick()
