@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using Game.Core.Async;
+using Game.Core.Common;
+using Game.Core.WebApi;
+using Game.Core.Scene;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The game's core classes: event dispatch, async op timeout, singleton look-up.
+    [Collection("Engine")]
+    public class CoreTests
+    {
+        public CoreTests()
+        {
+            Host.Reset();
+        }
+
+        [Fact]
+        public void DispatcherCallsListenersOfTheTypeUntilRemoved()
+        {
+            var dispatcher = new Game.Core.Event.EventDispatcher<SceneGlobalEvent>();
+            var got = new List<object>();
+            System.Action<SceneGlobalEvent> onFive = e => got.Add(e.Value);
+            System.Action<SceneGlobalEvent> onSix = e => got.Add("six");
+
+            dispatcher.AddListener(5, onFive);
+            dispatcher.AddListener(5, onFive);
+            dispatcher.AddListener(6, onSix);
+            dispatcher.Dispatch(5, new SceneGlobalEvent("a"));
+            Assert.Equal(new object[] { "a" }, got);
+            Assert.True(dispatcher.HasListener(5, onFive));
+
+            dispatcher.RemoveListener(5, onFive);
+            Assert.False(dispatcher.HasListener(5, onFive));
+            dispatcher.Dispatch(5, new SceneGlobalEvent("b"));
+            dispatcher.Dispatch(6);
+            Assert.Equal(new object[] { "a", "six" }, got);
+        }
+
+        [Fact]
+        public void ManagedOpTimesOutAndIsNoLongerManaged()
+        {
+            AsyncOpManager manager = SingletonBase<AsyncOpManager>.Instance;
+            SilentRequest req = manager.CreateManagedAsyncOp<SilentRequest>(0.5f);
+            Assert.True(manager.HasManagedAsyncOp(req.Id));
+
+            Host.Step(0.3f);
+            Assert.False(req.IsDone);
+            Host.Step(0.3f);
+
+            Assert.True(req.IsDone);
+            Assert.False(manager.HasManagedAsyncOp(req.Id));
+            // A web request turns the op's timeout into its own timeout error.
+            Assert.Equal(WebApiExceptionNo.WEB_ASYNC_OP_TIMEOUT, req.Error.No);
+        }
+
+        // A web request that is never sent, so only its timeout can end it.
+        public class SilentRequest : WebApiRequest
+        {
+            public SilentRequest(ulong id, float timeout) : base(id, timeout) { }
+        }
+
+        [Fact]
+        public void SingletonIsTheComponentAlreadyThereElseAKeptNewOne()
+        {
+            var go = new GameObject("runtime");
+            GameRuntime existing = go.AddComponent<GameRuntime>();
+            Assert.Same(existing, SingletonBase<GameRuntime>.Instance);
+
+            Object.Destroy(go);
+            Host.Step(0.1f);
+            GameRuntime made = SingletonBase<GameRuntime>.Instance;
+            Assert.NotNull(made);
+            Assert.NotSame(existing, made);
+            Assert.Same(made, SingletonBase<GameRuntime>.Instance);
+        }
+    }
+}
