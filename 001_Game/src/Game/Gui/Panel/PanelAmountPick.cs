@@ -2,7 +2,6 @@ using UnityEngine;
 using Game.Gui.Component;
 using Game.RpcImplement;
 using Game.Project;
-using Global = Game.Project.Define.Global;
 using System;
 using Game.Core.Common;
 using Game.Core.Extension;
