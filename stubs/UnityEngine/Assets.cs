@@ -335,7 +335,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, object> _props = new Dictionary<string, object>();
+        private readonly Dictionary<int, object> _props = new Dictionary<int, object>();
         private int _renderQueue = -1;
 
         public Material(Shader shader) { this.shader = shader; }
@@ -357,25 +357,32 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public string[] shaderKeywords { get; set; } = new string[0];
 
-        private T Get<T>(string n, T d) { object v; return _props.TryGetValue(n, out v) && v is T ? (T)v : d; }
-        public bool HasProperty(string n) { return _props.ContainsKey(n); }
-        public void SetColor(string n, Color c) { _props[n] = c; }
-        public Color GetColor(string n) { return Get(n, Color.white); }
-        public void SetFloat(string n, float f) { _props[n] = f; }
-        public float GetFloat(string n) { return Get(n, 0f); }
-        public void SetInt(string n, int v) { _props[n] = (float)v; }
-        public int GetInt(string n) { return (int)Get(n, 0f); }
-        public void SetTexture(string n, Texture t) { _props[n] = t; }
-        public Texture GetTexture(string n) { return Get<Texture>(n, null); }
-        public void SetVector(string n, Vector4 v) { _props[n] = v; }
-        public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
-        public void SetColor(int id, Color c) { _props["#" + id] = c; }
-        public void SetFloat(int id, float f) { _props["#" + id] = f; }
-        public float GetFloat(int id) { return Get("#" + id, 0f); }
-        public void SetTexture(int id, Texture t) { _props["#" + id] = t; }
-        public void SetVector(int id, Vector4 v) { _props["#" + id] = v; }
-        public void SetTextureOffset(string n, Vector2 o) { _props[n + "_ST_off"] = o; }
-        public void SetTextureScale(string n, Vector2 s) { _props[n + "_ST_scale"] = s; }
+        private static int Id(string n) { return Shader.PropertyToID(n ?? ""); }
+        private T Get<T>(int id, T d) { object v; return _props.TryGetValue(id, out v) && v is T ? (T)v : d; }
+        public bool HasProperty(string n) { return _props.ContainsKey(Id(n)); }
+        public bool HasProperty(int id) { return _props.ContainsKey(id); }
+        public void SetColor(string n, Color c) { _props[Id(n)] = c; }
+        public void SetColor(int id, Color c) { _props[id] = c; }
+        public Color GetColor(string n) { return Get(Id(n), Color.white); }
+        public Color GetColor(int id) { return Get(id, Color.white); }
+        public void SetFloat(string n, float f) { _props[Id(n)] = f; }
+        public void SetFloat(int id, float f) { _props[id] = f; }
+        public float GetFloat(string n) { return Get(Id(n), 0f); }
+        public float GetFloat(int id) { return Get(id, 0f); }
+        public void SetInt(string n, int v) { _props[Id(n)] = (float)v; }
+        public void SetInt(int id, int v) { _props[id] = (float)v; }
+        public int GetInt(string n) { return (int)Get(Id(n), 0f); }
+        public int GetInt(int id) { return (int)Get(id, 0f); }
+        public void SetTexture(string n, Texture t) { _props[Id(n)] = t; }
+        public void SetTexture(int id, Texture t) { _props[id] = t; }
+        public Texture GetTexture(string n) { return Get<Texture>(Id(n), null); }
+        public Texture GetTexture(int id) { return Get<Texture>(id, null); }
+        public void SetVector(string n, Vector4 v) { _props[Id(n)] = v; }
+        public void SetVector(int id, Vector4 v) { _props[id] = v; }
+        public Vector4 GetVector(string n) { return Get(Id(n), Vector4.zero); }
+        public Vector4 GetVector(int id) { return Get(id, Vector4.zero); }
+        public void SetTextureOffset(string n, Vector2 o) { _props[Id(n + "_ST_off")] = o; }
+        public void SetTextureScale(string n, Vector2 s) { _props[Id(n + "_ST_scale")] = s; }
         public void EnableKeyword(string k) { shaderKeywords = shaderKeywords.Union(new[] { k }).ToArray(); }
         public void DisableKeyword(string k) { shaderKeywords = shaderKeywords.Where(x => x != k).ToArray(); }
         public void CopyPropertiesFromMaterial(Material m) { if (m != null) foreach (var kv in m._props) _props[kv.Key] = kv.Value; }
@@ -431,15 +438,22 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, string> _map = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        private readonly Dictionary<string, string> _inline = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>A bundle file is a JSON object: asset name -> "Assets/..." path, or -> the text of a TextAsset. Else null.</summary>
         internal static AssetBundle FromBytes(string name, byte[] data)
         {
+            JObject o;
+            try { o = JObject.Parse(Encoding.UTF8.GetString(data ?? new byte[0])); }
+            catch (Exception) { return null; }
             var b = new AssetBundle { name = Path.GetFileName(name ?? "") };
-            try
+            foreach (var p in o.Properties())
             {
-                var o = JObject.Parse(Encoding.UTF8.GetString(data ?? new byte[0]));
-                foreach (var p in o.Properties()) b._map[p.Name] = (string)p.Value;
+                if (p.Value.Type != JTokenType.String) continue;
+                var v = (string)p.Value;
+                if (v.StartsWith("Assets/")) b._map[p.Name] = v;
+                else { b._map[p.Name] = null; b._inline[p.Name] = v; }
             }
-            catch (Exception) { }
             return b;
         }
 
@@ -458,20 +472,27 @@ namespace UnityEngine
             return r;
         }
 
-        private string PathOf(string n)
+        private string KeyOf(string n)
         {
-            string p;
-            if (_map.TryGetValue(n, out p)) return p;
-            var key = _map.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), n, StringComparison.OrdinalIgnoreCase));
-            return key == null ? null : _map[key];
+            if (n == null) return null;
+            if (_map.ContainsKey(n)) return n;
+            return _map.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), Path.GetFileNameWithoutExtension(n), StringComparison.OrdinalIgnoreCase));
         }
 
         public Object mainAsset { get { return _map.Count == 0 ? null : LoadAsset(_map.Keys.First()); } }
-        public bool Contains(string n) { return PathOf(n) != null; }
+        public bool Contains(string n) { return KeyOf(n) != null; }
         public string[] GetAllAssetNames() { return _map.Keys.ToArray(); }
         public Object LoadAsset(string n) { return LoadAsset(n, typeof(Object)); }
         public T LoadAsset<T>(string n) where T : Object { return (T)LoadAsset(n, typeof(T)); }
-        public Object LoadAsset(string n, Type type) { var p = PathOf(n); return p == null ? null : AssetLoader.Load(p, type); }
+        public Object LoadAsset(string n, Type type)
+        {
+            var k = KeyOf(n);
+            if (k == null) return null;
+            string text;
+            if (_inline.TryGetValue(k, out text))
+                return type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(text) { name = Path.GetFileNameWithoutExtension(k) } : null;
+            return AssetLoader.Load(_map[k], type);
+        }
         public Object[] LoadAllAssets() { return _map.Keys.Select(k => LoadAsset(k)).Where(a => a != null).ToArray(); }
         public Object[] LoadAllAssets(Type type) { return _map.Keys.Select(k => LoadAsset(k, type)).Where(a => a != null).ToArray(); }
         public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }

@@ -1,39 +1,26 @@
-using System.Collections.Generic;
-
 namespace Game.Project.Utils
 {
     /// <summary>
-    /// PartyTrack event ids of the game, registered per store platform.
+    /// Event ids the game reports to PartyTrack (install tracking). PartyTrack numbers each event per
+    /// app and platform; the ids registered for this game are not in the project, so they are
+    /// numbered here by platform and event: Android 1xx, iOS 2xx.
     /// </summary>
     public static class PartyDef
     {
         public enum OS
         {
-            Android,
+            Android = 1,
+            iOS = 2,
         }
 
         public enum PartyEvent
         {
-            CreateName,
+            CreateName = 1,
         }
 
-        private static readonly Dictionary<OS, Dictionary<PartyEvent, int>> _eventIds = new Dictionary<OS, Dictionary<PartyEvent, int>>
-        {
-            { OS.Android, new Dictionary<PartyEvent, int> { { PartyEvent.CreateName, 1 } } },
-        };
-
-        /// <summary>
-        /// The event's id on that platform; 0 when it has none.
-        /// </summary>
         public static int GetPartyEventID(OS os, PartyEvent partyEvent)
         {
-            Dictionary<PartyEvent, int> ids;
-            int id;
-            if (_eventIds.TryGetValue(os, out ids) && ids.TryGetValue(partyEvent, out id))
-            {
-                return id;
-            }
-            return 0;
+            return (int)os * 100 + (int)partyEvent;
         }
     }
 }
