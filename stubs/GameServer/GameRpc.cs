@@ -18,6 +18,11 @@ namespace GameServer
         public const int ClientTracePoint = 1927505858;
         public const int GMCmd = -891154868;
         public const int PlayerInfoServerCmd = 1488515301;
+        public const int PlayerSceneServerCmd = 1269779636;
+        public const int TitleSystemRequest = -1045380173;
+        public const int RaceList = 740739480;
+        public const int CheckSystemNotice = -1472429414;
+        public const int GetMessageList = 1213644366;
 
         // server -> client (SolbeNix.ClientRpc)
         public const int PlayerSessionClientCmd = -1867675843;
@@ -26,6 +31,19 @@ namespace GameServer
         public const int ReplyCreateName = -874728757;
         public const int RoleList = -1924202480;
         public const int PlayerGamePlatformLobbyClientCmd = 1303816625;
+        public const int PlayerSceneClientCmd = 1241563938;
+        public const int ReplyTitleSystem = 2083376609;
+        public const int ReplyRaceList = 655940790;
+        public const int MessageCount = 1765988459;
+        public const int ReplyMessageList = 2023835527;
+
+        // SceneRpcCmd
+        const uint SceneEntryEnter = 33;
+        const uint GamePlatformEnterReq = 34;
+        const uint GamePlatformEnterRply = 35;
+        const uint GamePlatformSwitchingReq = 36;
+        const uint GamePlatformSwitchingRply = 37;
+        const uint PlatformLobby = 1;
 
         // SessionRpcCmd
         public const uint SessionEstablished = 1;
@@ -40,10 +58,12 @@ namespace GameServer
         const uint InfoLogin = 6;
         const uint PlayerInfoFinishNewbie = 6;
 
-        // ReplyCreateName results
+        // ReplyCreateName results (PanelLogin: 1 empty, 3 bad character, 4 bad length; others by number)
         public const uint NameOk = 0;
-        public const uint NameInvalid = 1;
-        public const uint NameTaken = 2;
+        public const uint NameEmpty = 1;
+        public const uint NameBadChar = 3;
+        public const uint NameBadLength = 4;
+        public const uint NameTaken = 6;
 
         static readonly HashSet<string> TakenNames = new HashSet<string>();
 
@@ -146,8 +166,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Where the player goes: sint32[0] = SceneRpcCmd, [1] = platform, string[0] = playing a
+        /// game (0/1), string[1] = extra JSON.
+        /// </summary>
+        static rpc.Rpc Scene(uint cmd, uint platform, bool playing)
+        {
+            var r = new rpc.Rpc { index = PlayerSceneClientCmd };
+            RpcUtil.push_sint32(r, (int)cmd);
+            RpcUtil.push_sint32(r, (int)platform);
+            RpcUtil.push_string(r, playing ? "1" : "0");
+            RpcUtil.push_string(r, "{}");
+            return r;
+        }
+
+        /// <summary>
         /// After a successful login: the session notice, then what the client needs to leave the
-        /// login scene.
+        /// login scene (a player without a name is first asked for one).
         /// </summary>
         public void AfterLogin()
         {
@@ -158,9 +192,16 @@ namespace GameServer
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms());
+            var count = new rpc.Rpc { index = MessageCount };
+            RpcUtil.push_uint32(count, 0);
+            _conn.SendRpc(count);
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
+            }
+            else
+            {
+                _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
             }
         }
 
@@ -187,6 +228,7 @@ namespace GameServer
                         if (cmd == HeartbeatRequest && _conn.Server.AnswerHeartbeats)
                         {
                             _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
+                            _conn.Server.CountHeartbeat();
                         }
                     }
                     break;
@@ -195,9 +237,17 @@ namespace GameServer
                     {
                         string name = (RpcUtil.pop_string(r, 0) ?? string.Empty).Trim();
                         uint result = NameOk;
-                        if (name.Length == 0 || name.Length > 12)
+                        if (name.Length == 0)
                         {
-                            result = NameInvalid;
+                            result = NameEmpty;
+                        }
+                        else if (name.Length > 12)
+                        {
+                            result = NameBadLength;
+                        }
+                        else if (name.IndexOfAny(new[] { ' ', '\t', '\n', '\r', '"', '\\' }) >= 0)
+                        {
+                            result = NameBadChar;
                         }
                         else
                         {
@@ -215,11 +265,11 @@ namespace GameServer
                         }
                         var reply = new rpc.Rpc { index = ReplyCreateName };
                         RpcUtil.push_uint32(reply, result);
-                        RpcUtil.push_string(reply, name);
                         _conn.SendRpc(reply);
                         if (result == NameOk)
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
+                            _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
                         }
                     }
                     break;
@@ -235,6 +285,46 @@ namespace GameServer
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
                         }
+                    }
+                    break;
+
+                case PlayerSceneServerCmd:
+                    {
+                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        List<uint> ints = RpcUtil.pop_uint32_array(r, 1);
+                        if (cmd == GamePlatformEnterReq || cmd == GamePlatformSwitchingReq)
+                        {
+                            P.Platform = ints.Count > 0 ? ints[0] : PlatformLobby;
+                            _conn.SendRpc(Scene(cmd == GamePlatformEnterReq ? GamePlatformEnterRply : GamePlatformSwitchingRply, P.Platform, false));
+                        }
+                        else
+                        {
+                            _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
+                        }
+                    }
+                    break;
+
+                case TitleSystemRequest:
+                    {
+                        // the player's titles: none won yet, none in use
+                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
+                        RpcUtil.push_uint32(reply, cmd);
+                        RpcUtil.push_uint32(reply, P.TitleInUse);
+                        RpcUtil.push_string(reply, "{}");
+                        RpcUtil.push_string(reply, "[]");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case RaceList:
+                    {
+                        // one daily race running from today 00:00 UTC for a day
+                        uint start = World.Now - World.Now % 86400;
+                        var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
+                        var reply = new rpc.Rpc { index = ReplyRaceList };
+                        RpcUtil.push_string(reply, races.ToString(Newtonsoft.Json.Formatting.None));
+                        _conn.SendRpc(reply);
                     }
                     break;
 

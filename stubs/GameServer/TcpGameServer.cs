@@ -44,6 +44,21 @@ namespace GameServer
         /// </summary>
         public bool AnswerHeartbeats { get; set; } = true;
 
+        int _heartbeatsAnswered;
+
+        /// <summary>
+        /// Heartbeat requests answered so far.
+        /// </summary>
+        public int HeartbeatsAnswered
+        {
+            get { return Volatile.Read(ref _heartbeatsAnswered); }
+        }
+
+        internal void CountHeartbeat()
+        {
+            Interlocked.Increment(ref _heartbeatsAnswered);
+        }
+
         public void Start()
         {
             _listener.Start();
@@ -232,6 +247,7 @@ namespace GameServer
                 reply.login_reply.errno = 16; // LoginErrno.LoginAuthError
                 Send(StackCore.MessageTypeLogin, reply);
                 Console.WriteLine("tcp: login refused for '{0}'", login.username);
+                Close();
                 return;
             }
 

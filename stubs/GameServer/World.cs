@@ -23,6 +23,8 @@ namespace GameServer
         public uint RoleId = 1;
         public uint ClothNo = 1;
         public uint LastLoginTime;
+        public uint Platform = 1;
+        public uint TitleInUse;
         public int Device;
     }
 
