@@ -4,7 +4,6 @@ using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project;
 using UnityEngine;
-using Debugger = UnityScreenDebugLog.Debugger;
 
 namespace Game.Gui.Component
 {
