@@ -76,6 +76,14 @@ namespace UnityEngine
                 || (typeof(Component).IsAssignableFrom(t) && (t.Name.EndsWith("Atlas") || t.Name.EndsWith("Font")));
         }
 
+        private static Type ArtComponentOfFolder(string assetPath)
+        {
+            var parts = assetPath.Replace('\\', '/').ToLowerInvariant().Split('/');
+            if (parts.Contains("atlases") || parts.Contains("atlas")) return FindType("UIAtlas");
+            if (parts.Contains("fonts") || parts.Contains("font")) return FindType("UIFont");
+            return null;
+        }
+
         private static Type ArtTypeOfExtension(string ext)
         {
             switch (ext)
@@ -145,6 +153,14 @@ namespace UnityEngine
                     return root.GetComponent(type);
                 }
                 if (IsArt(type)) return Placeholder(type, baseName);
+                // an atlas or a bitmap font is art too: a blank template holding the NGUI component
+                var artComponent = ArtComponentOfFolder(assetPath);
+                if (artComponent != null)
+                {
+                    var c = (Component)Placeholder(artComponent, baseName);
+                    if (c == null) return null;
+                    return type.IsAssignableFrom(typeof(GameObject)) ? (Object)c.gameObject : c.gameObject.GetComponent(type);
+                }
                 return null;
             }
             if (ext == ".asset" || typeof(ScriptableObject).IsAssignableFrom(type))
@@ -184,6 +200,7 @@ namespace UnityEngine
                 var go = new GameObject(name, true);
                 var c = go.AddComponent(type);
                 c.name = name;
+                Cloner.FillBlanks(c, 0);
                 return c;
             }
             if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
