@@ -364,17 +364,18 @@ namespace UnityEngine
         /// <summary>A method callable by name with no argument or with one argument taking value.</summary>
         internal static MethodInfo FindMethod(Type t, string name, object value)
         {
-            MethodInfo none = null;
+            MethodInfo none = null, one = null;
             for (; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var m in t.GetMethods(Declared))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     var ps = m.GetParameters();
-                    if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
-                        return m;
+                    if (ps.Length == 1 && one == null && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+                        one = m;
                     if (ps.Length == 0 && none == null) none = m;
                 }
-            return none;
+            // with a value the one-argument form is preferred, without one the no-argument form
+            return value != null ? one ?? none : none ?? one;
         }
 
         private static void Call(MonoBehaviour mb, MethodInfo m)
