@@ -86,7 +86,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var r in _roots.ToArray()) DestroyNow(r);
+            _pendingScene = null;
+            for (int pass = 0; pass < 5 && _roots.Count > 0; pass++)
+                foreach (var r in _roots.ToArray()) DestroyNow(r);   // OnDestroy may make new objects
+            foreach (var c in _components) if (!c._destroyed) { c._destroyed = true; if (c._gameObject != null) c._gameObject._destroyed = true; }
+            foreach (var so in _scriptables.ToArray()) so._destroyed = true;
             _roots.Clear();
             _components.Clear();
             _needStart.Clear();
