@@ -64,6 +64,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Active with all its parents; unlike activeInHierarchy, true inside a prefab template (for look-ups).</summary>
+        internal bool ActiveChain
+        {
+            get
+            {
+                if (_destroyed) return false;
+                for (var t = _transform; t != null; t = t._parent)
+                    if (!t._gameObject._activeSelf) return false;
+                return true;
+            }
+        }
+
         public int layer { get { return _layer; } set { _layer = value; } }
         public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
         public bool isStatic { get; set; }
@@ -168,7 +180,7 @@ namespace UnityEngine
         {
             for (var t = _transform; t != null; t = t._parent)
             {
-                if (!t._gameObject.activeInHierarchy) continue;
+                if (!t._gameObject.ActiveChain) continue;
                 var c = t._gameObject.GetComponent(type);
                 if (c != null) return c;
             }
@@ -182,7 +194,7 @@ namespace UnityEngine
             var list = new List<Component>();
             for (var t = _transform; t != null; t = t._parent)
             {
-                if (!includeInactive && !t._gameObject.activeInHierarchy) continue;
+                if (!includeInactive && !t._gameObject.ActiveChain) continue;
                 list.AddRange(t._gameObject.GetComponents(type));
             }
             return list.ToArray();

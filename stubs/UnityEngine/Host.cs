@@ -154,7 +154,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> WalkObjects(GameObject go, bool includeInactive)
         {
-            if (go == null || (!includeInactive && !go.activeInHierarchy)) yield break;
+            if (go == null || go._destroyed || (!includeInactive && !go.ActiveChain)) yield break;
             yield return go;
             foreach (var c in go._transform._children.ToArray())
                 foreach (var g in WalkObjects(c._gameObject, includeInactive))
