@@ -75,14 +75,14 @@ public static class ProjLuaCalls
 
 	public static LuaInterface.LuaFunction AddLuaSubTheme( string themeName )
 	{
-		object[] ret = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunction", "scene_add_sub_theme", themeName);
+		object[] ret = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunctions", "scene_add_sub_theme", themeName);
 		LuaInterface.LuaFunction luaSubThemeModule = ret.AryObjtoT<LuaInterface.LuaFunction>(0);
 		return luaSubThemeModule;
 	}
 
 	public static void RemoveLuaSubTheme( string themeName )
 	{
-		object[] ret = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunction", "scene_remove_sub_theme", themeName);
+		object[] ret = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunctions", "scene_remove_sub_theme", themeName);
 	}
 
 	/// <summary>
@@ -101,13 +101,13 @@ public static class ProjLuaCalls
 
 	public static string LuaGetGameNameById( uint game_id )
 	{
-		object[] rtn = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunction", "get_game_name_by_id", game_id);
+		object[] rtn = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunctions", "get_game_name_by_id", game_id);
 		return ((string)rtn.AryObjtoT<string>(0));
 	}
 
 	public static uint LuaGetGameIdByName( string game_name )
 	{
-		object[] rtn = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunction", "get_game_id_by_name", game_name);
+		object[] rtn = HLUA.CallMethod("ZENROTOR/Functions.lua", "ZenrotorFunctions", "get_game_id_by_name", game_name);
 		return ((uint)rtn.AryObjtoT<uint>(0));
 	}
 

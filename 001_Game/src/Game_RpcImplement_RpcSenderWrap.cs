@@ -1,0 +1,66 @@
+using System;
+using LuaInterface;
+
+/// <summary>
+/// Lua binding of the RpcSender members the scripts call (machine sign-in and sign-out of PlayerScene.lua).
+/// Written in the generated style of the other *Wrap.cs files.
+/// </summary>
+public class Game_RpcImplement_RpcSenderWrap
+{
+	public static void Register(LuaState L)
+	{
+		L.BeginClass(typeof(Game.RpcImplement.RpcSender), typeof(System.Object));
+		L.RegFunction("MachineSignIn", MachineSignIn);
+		L.RegFunction("MachineAutoSignIn", MachineAutoSignIn);
+		L.RegFunction("MachineSignOut", MachineSignOut);
+		L.RegFunction("__tostring", ToLua.op_ToString);
+		L.EndClass();
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int MachineSignIn(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			uint arg0 = (uint)LuaDLL.luaL_checknumber(L, 1);
+			Game.RpcImplement.RpcSender.MachineSignIn(arg0);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int MachineAutoSignIn(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			Game.RpcImplement.RpcSender.MachineAutoSignIn();
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int MachineSignOut(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			bool arg0 = LuaDLL.luaL_checkboolean(L, 1);
+			Game.RpcImplement.RpcSender.MachineSignOut(arg0);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+}

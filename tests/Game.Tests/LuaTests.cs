@@ -1,0 +1,32 @@
+// Tests of the Lua layer: the game's own binding (LuaBinder and the *Wrap classes) on the Lua runtime.
+using LuaInterface;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LuaTests
+    {
+        [Fact]
+        public void LuaMakesAPlayerInfoThroughTheGameBinding()
+        {
+            using (LuaState lua = new LuaState())
+            {
+                LuaBinder.Bind(lua);
+                lua.Start();
+                object[] r = lua.DoString(@"
+                    local info = Game.Project.Player.Info.New()
+                    info.Nickname = 'Ann'
+                    info.Level = 7
+                    info:SetMoneyInfo('2', 1234.6, 10, 0)
+                    local ok, err = pcall(info.SetMoneyInfo, info, '2')
+                    return info.Nickname, info.Level, info.Gold, info:GetMoneyString(), ok, err");
+                Assert.Equal("Ann", r[0]);
+                Assert.Equal(7.0, r[1]);
+                Assert.Equal(1234.6, r[2]);
+                Assert.Equal("1235", r[3]);
+                Assert.Equal(false, r[4]);
+                Assert.Contains("wrong number of arguments: 2 given, 5 expected", (string)r[5]);
+            }
+        }
+    }
+}
