@@ -15,7 +15,7 @@ namespace Game.Utility
         /// Element idx of a Lua return array as T (numbers converted), or def when it is missing
         /// or not convertible.
         /// </summary>
-        public static T AryObjtoT<T>(object[] ary, int idx = 0, T def = default(T))
+        public static T AryObjtoT<T>(this object[] ary, int idx = 0, T def = default(T))
         {
             if (ary == null || idx < 0 || idx >= ary.Length || ary[idx] == null)
             {
@@ -83,7 +83,7 @@ namespace Game.Utility
         /// Destroys the object itself (a component, not its GameObject), then optionally frees
         /// unused assets and runs the garbage collector.
         /// </summary>
-        public static void DestroyAndGC(UnityEngine.Object obj, bool bCollect = true, bool bUnloadUnused = false, bool bImmediate = false)
+        public static void DestroyAndGC(this UnityEngine.Object obj, bool bCollect = true, bool bUnloadUnused = false, bool bImmediate = false)
         {
             if (obj != null)
             {

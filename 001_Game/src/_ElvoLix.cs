@@ -321,7 +321,7 @@ public class _ElvoLix : MonoBehaviour {
                     U3dRtnAry = rLuaMgr.DoRequire(strUnitPath);
                     rLuaTab = GlobalFunc.AryObjtoT<LuaTable>(U3dRtnAry);
                 }
-                rLuaTab = ToU3dHook.HookerFuncs.GetYaciTable(rLuaTab);
+                rLuaTab = ElvoLix.ToU3dHook.HookerFuncs.GetYaciTable(rLuaTab);
                 if (!string.IsNullOrEmpty(strModuleName)
                     && rLuaTab != null) {
                     if (!mtNameTableMap.ContainsKey(strModuleName)) {

@@ -61,5 +61,8 @@ namespace ElvoLix.Download
 
 		///<summar>下載完成</summar>
 		Complete,
+
+		///<summar>排隊等候下載 (尚未開始)</summar>
+		Waiting = NotStart,
 	}
 }; //namespace ElvoLix.Download

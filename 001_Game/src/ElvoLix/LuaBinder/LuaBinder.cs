@@ -47,5 +47,9 @@ namespace ElvoLix.LuaBinder
 		/// Max is the highest flag bit, the same value as onKey.
 		/// </summary>
 		Max           = onKey,
+		/// <summary>
+		/// Live matches every trigger way (a look-up that does not filter on the way).
+		/// </summary>
+		Live          = 0xFFFF,
 	}
 }
