@@ -1,9 +1,12 @@
-// Tests of the Lua layer: the game's own binding (LuaBinder and the *Wrap classes) on the Lua runtime.
+// Tests of the Lua layer: the game's own binding (LuaBinder and the *Wrap classes) on the Lua runtime, and the
+// game's calls into the Lua modules (HLUA.CallMethod) once _ElvoLix has brought Lua up.
 using LuaInterface;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("Engine")]
     public class LuaTests
     {
         [Fact]
@@ -27,6 +30,22 @@ namespace Game.Tests
                 Assert.Equal(false, r[4]);
                 Assert.Contains("wrong number of arguments: 2 given, 5 expected", (string)r[5]);
             }
+        }
+
+        [Fact]
+        public void HLuaCallMethodGetsTheAnswerOfALuaModule()
+        {
+            Host.Reset();
+            HLUA.IsShuttingDown = false;
+            HLUA.DoRunTimeCreate(new HLuaBodyConfig(), false);
+            for (int i = 0; i < 5 && !HLUA.IsLuaReady; i++) Host.Step(1f / 30);
+            Assert.True(HLUA.IsLuaReady);
+
+            object[] r = HLUA.CallMethod("ZENROTOR/managers/LuaSceneMgr.lua", "LuaSceneMgr", "CsCallSwitchScene", "login");
+            Assert.Equal(new object[] { false }, r);
+            Assert.Equal("slot2", ProjLuaCalls.LuaGetGameNameById(4));
+            Assert.Equal(5u, ProjLuaCalls.LuaGetGameIdByName("derby"));
+            Host.Reset();
         }
     }
 }
