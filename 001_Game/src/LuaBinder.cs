@@ -11,11 +11,12 @@ public static class LuaBinder
     // module path, then the wrap classes registered in it
     static readonly string[][] Modules =
     {
-        new[] { "", "TitanRpcUtilforLuaWrapWrap", "TitanServerRpcSenderWrap", "HLUAWrap", "HLuaBehaviourWrap" },
+        new[] { "", "TitanRpcUtilforLuaWrapWrap", "TitanServerRpcSenderWrap", "HLUAWrap", "HLuaBehaviourWrap", "UISpriteWrap", "UIEventListenerWrap" },
         new[] { "rpc", "rpc_RpcWrap" },
         new[] { "com.telveza.mars", "com_telveza_mars_TelephoneVerifyPlatformWrap" },
-        new[] { "System.Collections.Generic", "System_Collections_Generic_List_Game_Project_Data_DailyRewardDataWrap" },
-        new[] { "UnityEngine", "UnityEngine_GameObjectWrap" },
+        new[] { "System.Collections.Generic", "System_Collections_Generic_List_Game_Project_Data_DailyRewardDataWrap",
+            "System_Collections_Generic_Dictionary_string_UnityEngine_Vector3Wrap", "System_Collections_Generic_Dictionary_double_UISpriteWrap" },
+        new[] { "UnityEngine", "UnityEngine_GameObjectWrap", "UnityEngine_TransformWrap" },
         new[] { "Game.Common", "Game_Common_GameTimeWrap" },
         new[] { "Game.Core.Audio", "Game_Core_Audio_BuildAudioRequestWrap" },
         new[] { "Game.Core.Event",

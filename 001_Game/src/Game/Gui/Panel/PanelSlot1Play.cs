@@ -2175,12 +2175,12 @@ namespace Game.Gui.Panel
 
 		private static void CallLuaDiskInit( GameObject disk, Dictionary<string, Vector3> dic )
 		{
-			HLUA.CallMethod( "ZENROTOR/panel/ui_component/SlotDisk/Slot1Disk.lua", "Slot1Disk", "init", disk.gameObject, dic );
+			HLUA.CallMethod( "ZENROTOR/panel/ui_component/SlotDisk/Slot1Disk.lua", "Slot1Disk", "init", (object)disk.gameObject, dic );
 		}
 
 		private static void CallLuaDiskPlay( bool is_quick, Action all_start_cb, Action<double> any_start_cb )
 		{
-			HLUA.CallMethod( "ZENROTOR/panel/ui_component/SlotDisk/Slot1Disk.lua", "Slot1Disk", "play", is_quick, all_start_cb, any_start_cb );
+			HLUA.CallMethod( "ZENROTOR/panel/ui_component/SlotDisk/Slot1Disk.lua", "Slot1Disk", "play", (object)is_quick, all_start_cb, any_start_cb );
 		}
 		
 		private static void CallLuaDiskStop( Action all_stop_cb, Action<double> any_stop_cb, int[] end_tbl )
@@ -2226,7 +2226,7 @@ namespace Game.Gui.Panel
 
 		private static void CallLuaQuickSpinPanelInit( GameObject panel_object )
 		{
-			HLUA.CallMethod( "ZENROTOR/panel/ui_component/UiSlot1AutoSpin.lua", "UiSlot1AutoSpin", "init", panel_object );
+			HLUA.CallMethod( "ZENROTOR/panel/ui_component/UiSlot1AutoSpin.lua", "UiSlot1AutoSpin", "init", (object)panel_object );
 		}
 
 		private static void CallLuaQuickSpinPanelShow( Action on_close )

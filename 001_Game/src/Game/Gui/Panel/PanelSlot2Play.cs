@@ -1809,7 +1809,7 @@ namespace Game.Gui.Panel
         /// </summary>
         private void CallLuaDiskInit(GameObject disk, Dictionary<double, UISprite> dic)
         {
-            HLUA.CallMethod("ZENROTOR/panel/ui_component/SlotDisk/Slot2Disk.lua", "Slot2Disk", "init", disk, dic);
+            HLUA.CallMethod("ZENROTOR/panel/ui_component/SlotDisk/Slot2Disk.lua", "Slot2Disk", "init", (object)disk, dic);
         }
 
         /// <summary>
@@ -3813,7 +3813,7 @@ namespace Game.Gui.Panel
         /// </summary>
         private void CallLuaAutoSpinPanelInit(GameObject panel)
         {
-            HLUA.CallMethod("ZENROTOR/panel/ui_component/UiSlot2AutoSpin.lua", "UiSlot2AutoSpin", "init", panel);
+            HLUA.CallMethod("ZENROTOR/panel/ui_component/UiSlot2AutoSpin.lua", "UiSlot2AutoSpin", "init", (object)panel);
         }
 
         /// <summary>
