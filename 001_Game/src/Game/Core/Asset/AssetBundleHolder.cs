@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Game.Proto;
 using TitanUtil;
 using Game.Core.Common;
 using Game.Core.Util;

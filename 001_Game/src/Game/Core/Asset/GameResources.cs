@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ResourceCache;
 using UnityEngine;
 using Game.Core.Common;
 using Game.Core.Util;

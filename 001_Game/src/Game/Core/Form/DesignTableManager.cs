@@ -6,7 +6,6 @@ using UnityEngine;
 using Game.Core.Common;
 using Game.Core.Form.Table;
 using Game.Core.Util;
-using Game.Form;
 using ResourceCache;
 
 namespace Game.Core.Form
@@ -27,13 +26,20 @@ namespace Game.Core.Form
         private const int TABLES_PER_FRAME = 8;
 
         /// <summary>
-        /// Tables shipped inside the client, read before the design files are fetched.
+        /// Tables shipped inside the client, read before the design files are fetched
+        /// (DesignFileName.DESIGN_PRELOAD_STRING_ZH and DESIGN_TRACE_POINT).
         /// </summary>
         private static readonly string[] _resourcesTables = new string[]
         {
-            DesignFileName.DESIGN_PRELOAD_STRING_ZH,
-            DesignFileName.DESIGN_TRACE_POINT,
+            "preload_string_zh",
+            "trace_point",
         };
+
+        /// <summary>
+        /// DesignFileName is found by name: it names every table class, so a direct reference
+        /// would tie this manager to all of them.
+        /// </summary>
+        private const string DESIGN_FILE_NAME_TYPE = "Game.Form.DesignFileName";
 
         private static Dictionary<string, Type> _tableTypes;
 
@@ -109,8 +115,9 @@ namespace Game.Core.Form
                 if (_tableTypes == null)
                 {
                     Dictionary<string, Type> types = new Dictionary<string, Type>();
-                    FieldAttributeInfo[] infos = ReflectionUtil.GetFieldAttributes<GameDesignTableAttribute>(
-                        typeof(DesignFileName), BindingFlags.Public | BindingFlags.Static, fi => fi.IsLiteral && fi.FieldType == typeof(string));
+                    Type designFileName = typeof(DesignTableManager).Assembly.GetType(DESIGN_FILE_NAME_TYPE);
+                    FieldAttributeInfo[] infos = designFileName == null ? new FieldAttributeInfo[0] : ReflectionUtil.GetFieldAttributes<GameDesignTableAttribute>(
+                        designFileName, BindingFlags.Public | BindingFlags.Static, fi => fi.IsLiteral && fi.FieldType == typeof(string));
                     for (int i = 0; i < infos.Length; ++i)
                     {
                         types[(string)infos[i].Field.GetValue(null)] = ((GameDesignTableAttribute)infos[i].Attr).TableType;
@@ -127,7 +134,7 @@ namespace Game.Core.Form
             Type tableType;
             if (!TableTypes.TryGetValue(name, out tableType))
             {
-                DebugTracer.Error(DebugTracer.KEY_ERROR, "design table '{0}' is not in DesignFileName", name);
+                TitanUtil.Log.Error("design table '{0}' is not in DesignFileName", name);
                 return;
             }
             if (_tables.ContainsKey(tableType) || _toLoad.Contains(name))
@@ -148,7 +155,7 @@ namespace Game.Core.Form
                 }
                 catch (Exception e)
                 {
-                    DebugTracer.Error(DebugTracer.KEY_ERROR, "design table '{0}' load failed: {1}", name, e.ToString());
+                    TitanUtil.Log.Error("design table '{0}' load failed: {1}", name, e.ToString());
                 }
                 _toLoad.Dequeue();
             }
@@ -164,7 +171,7 @@ namespace Game.Core.Form
             TextAsset file = loader.Asset as TextAsset;
             if (file == null)
             {
-                DebugTracer.Error(DebugTracer.KEY_ERROR, "design table '{0}' has no file at '{1}'", name, path);
+                TitanUtil.Log.Error("design table '{0}' has no file at '{1}'", name, path);
                 return;
             }
 

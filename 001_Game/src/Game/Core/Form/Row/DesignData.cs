@@ -24,7 +24,7 @@ namespace Game.Core.Form.Row
         /// The column converted to T; def when the column is absent, or empty or malformed for a
         /// non-string T. Example: {"id":"7"} with key "id" gives 7.
         /// </summary>
-        public static T GetValueFromJsonRowData<T>(Dictionary<string, string> jsonRowData, string key, T def)
+        public static T GetValueFromJsonRowData<T>(Dictionary<string, string> jsonRowData, string key, T def = default(T))
         {
             string text;
             if (jsonRowData == null || !jsonRowData.TryGetValue(key, out text) || text == null)
