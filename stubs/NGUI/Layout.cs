@@ -246,26 +246,61 @@ public class UIScrollView : MonoBehaviour
 		MoveRelative(transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero));
 	}
 
-	/// <summary>How far the content is scrolled: 0 at its start (the home place), 1 one view further.</summary>
+	/// <summary>The visible rectangle (min, max) in the view's space: clip centre plus offset, by the view size.</summary>
+	void ViewRect(UIPanel p, out Vector2 min, out Vector2 max)
+	{
+		Vector2 size = p.GetViewSize();
+		float cx = p.clipCenter.x + p.clipOffset.x, cy = p.clipCenter.y + p.clipOffset.y;
+		min = new Vector2(cx - size.x * 0.5f, cy - size.y * 0.5f);
+		max = new Vector2(cx + size.x * 0.5f, cy + size.y * 0.5f);
+	}
+
+	/// <summary>How far the content is scrolled, 0..1 of the part that does not fit (x from the left, y from the top);
+	/// without content, in views from the first place.</summary>
 	Vector2 DragAmount()
 	{
 		Home();
 		UIPanel p = panel;
 		if (p == null) return Vector2.zero;
-		Vector2 view = p.GetViewSize();
-		Vector3 d = mHome - transform.localPosition;
-		return new Vector2(view.x > 0f ? d.x / view.x : 0f, view.y > 0f ? -d.y / view.y : 0f);
+		Vector2 cMin, cMax, vMin, vMax;
+		if (!GetContentBounds(out cMin, out cMax))
+		{
+			Vector2 view = p.GetViewSize();
+			Vector3 d = mHome - transform.localPosition;
+			return new Vector2(view.x > 0f ? d.x / view.x : 0f, view.y > 0f ? -d.y / view.y : 0f);
+		}
+		ViewRect(p, out vMin, out vMax);
+		float rangeX = (cMax.x - cMin.x) - (vMax.x - vMin.x);
+		float rangeY = (cMax.y - cMin.y) - (vMax.y - vMin.y);
+		return new Vector2(rangeX > 0f ? (vMin.x - cMin.x) / rangeX : 0f, rangeY > 0f ? (cMax.y - vMax.y) / rangeY : 0f);
 	}
 
-	/// <summary>Scrolls to that share of one view from the start (0..1 each way).</summary>
+	/// <summary>Scrolls to that share (0..1 each way) of the part of the content that does not fit.</summary>
 	public virtual void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
 		Home();
 		UIPanel p = panel;
-		Vector2 view = p != null ? p.GetViewSize() : Vector2.zero;
-		Vector3 target = new Vector3(canMoveHorizontally ? mHome.x - x * view.x : transform.localPosition.x,
-			canMoveVertically ? mHome.y + y * view.y : transform.localPosition.y, transform.localPosition.z);
-		MoveRelative(target - transform.localPosition);
+		if (p == null) return;
+		Vector2 cMin, cMax, vMin, vMax;
+		Vector3 relative;
+		if (!GetContentBounds(out cMin, out cMax))
+		{
+			Vector2 view = p.GetViewSize();
+			Vector3 target = new Vector3(mHome.x - x * view.x, mHome.y + y * view.y, transform.localPosition.z);
+			relative = target - transform.localPosition;
+		}
+		else
+		{
+			ViewRect(p, out vMin, out vMax);
+			float rangeX = Math.Max(0f, (cMax.x - cMin.x) - (vMax.x - vMin.x));
+			float rangeY = Math.Max(0f, (cMax.y - cMin.y) - (vMax.y - vMin.y));
+			// the view's left edge goes to cMin.x + x * rangeX, its top to cMax.y - y * rangeY; the content moves the other way
+			relative = new Vector3(vMin.x - (cMin.x + x * rangeX), vMax.y - (cMax.y - y * rangeY), 0f);
+		}
+		if (!canMoveHorizontally) relative.x = 0f;
+		if (!canMoveVertically) relative.y = 0f;
+		relative.z = 0f;
+		MoveRelative(relative);
 		if (updateScrollbars) UpdateScrollbars();
 	}
 
