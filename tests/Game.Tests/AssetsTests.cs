@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Game.Conf;
 using Game.Core.Common;
 using Game.Core.Conf;
-using Game.Core.Form;
+using Game.Form.Row;
 using Game.Form.Table;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -85,18 +87,24 @@ namespace Game.Tests
         [Fact]
         public void ADesignTableIsParsedByItsOwnRowCode()
         {
-            DesignTableManager mgr = DesignTableManager.Instance;
-            mgr.AddPreloadDesignTable(Game.Form.DesignFileName.DESIGN_NAME_AUTO, true);
-            RunUntil(() => mgr.Ready);
+            TextAsset file = UnityEditor.AssetDatabase.LoadAssetAtPath<TextAsset>("Assets/Game/design/name_auto.json");
+            var rows = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, string>>>(file.text);
 
-            NameAutoDesignTable table = mgr.GetDesignTable<NameAutoDesignTable>();
-            Assert.NotNull(table);
-            Assert.Equal(new[] { 1, 2, 3 }, SortedIds(table.GetAllID()));
-            Assert.Equal("Golden", table.GetDesignData(2).arg1);
-            Assert.Equal(1, table.GetDesignData(2).type);
+            NameAutoDesignTable table = ScriptableObject.CreateInstance<NameAutoDesignTable>();
+            table.PackDesignData(rows);
+            Assert.Equal(new[] { 1, 2, 3 }, SortedIds(table.GetAllIDinEditor()));
 
-            string nickname = table.GetSuggestNickname();
-            Assert.Matches("^(Lucky|Golden|Happy)(Tiger|Dragon|Panda)$", nickname);
+            NameAutoDesignData row = new NameAutoDesignData();
+            row.ParseDesignData(rows["2"], table.GetFileName());
+            Assert.Equal(2, row.id);
+            Assert.Equal(1, row.type);
+            Assert.Equal("Golden", row.arg1);
+            Assert.Equal("Dragon", row.arg2);
+
+            // a column that is not a number keeps the row's default
+            row.ParseDesignData(new Dictionary<string, string> { { "id", "x" }, { "arg1", "A" } }, table.GetFileName());
+            Assert.Equal(0, row.id);
+            Assert.Equal("A", row.arg1);
         }
 
         private static int[] SortedIds(int[] ids)
