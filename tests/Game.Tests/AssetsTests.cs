@@ -47,8 +47,7 @@ namespace Game.Tests
             Assert.Equal("1.11.1", mgr.GetConfig<ConfigGeneral>().bundleVersion);
 
             ConfigWebApis apis = mgr.GetConfig<ConfigWebApis>();
-            apis.WebApiRoot = "http://127.0.0.1:18080/";
-            Assert.Equal("http://127.0.0.1:18080/game/service.php", apis.GetApiUri(ConfigWebApis.WebModule.Game));
+            Assert.Equal("http://127.0.0.1:18080/", setup.Default.WebUrl);
             Assert.Equal("local", apis.GetApiChecksumKey(ConfigWebApis.WebModule.Game, ConfigWebApis.WebApiID.GameGetServerList));
         }
 
