@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Game.Core.Scene;
-using TitanProto;
 using Game.Core.Common;
 using Game.Project;
 using Game.Project.Player;

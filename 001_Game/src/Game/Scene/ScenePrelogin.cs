@@ -16,7 +16,6 @@ using Game.Form.Table;
 
 using UnityEngine;
 
-using TitanProto;
 using TitanUtil;
 
 namespace Game.Scene

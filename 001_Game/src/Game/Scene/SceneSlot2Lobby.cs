@@ -9,7 +9,6 @@ using Game.RpcImplement;
 using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;
-using TitanProto;
 
 namespace Game.Scene
 {

@@ -2,7 +2,6 @@ using Game.Core.Extension;
 using Game.Core.Gui.Component;
 using Game.Project;
 using Game.Gui.Panel;
-using TitanProto;
 using UnityEngine;
 using Game.Core.Gui.Panel;
 using Game.Core.Common;

@@ -4,7 +4,6 @@ using Game.Project;
 using Game.Gui.Panel;
 using System;
 using System.Collections.Generic;
-using TitanProto;
 using UnityEngine;
 
 namespace Game.Gui.Component

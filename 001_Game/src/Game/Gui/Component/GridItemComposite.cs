@@ -3,7 +3,6 @@ using Game.Core.Gui.Component;
 using Game.Project;
 using Game.Gui.Panel;
 using System.Collections.Generic;
-using TitanProto;
 using UnityEngine;
 using Game.Core.Common;
 

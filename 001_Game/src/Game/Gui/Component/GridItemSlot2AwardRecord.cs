@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TitanProto;
 using TitanUtil;
 using Game.Common;
 using Game.Core.Common;

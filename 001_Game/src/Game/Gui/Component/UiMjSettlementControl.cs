@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using TitanProto;
 using Game.Project.Mj;
 using Game.Gui.Component;
 using Game.Project.Player;

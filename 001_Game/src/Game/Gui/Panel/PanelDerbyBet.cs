@@ -18,7 +18,6 @@ using Game.Utility;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using TitanProto;
 using UnityEngine;
 using Log = TitanUtil.Log;
 

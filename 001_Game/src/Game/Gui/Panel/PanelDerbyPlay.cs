@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using TitanProto;
 
 using Game.Common;
 using Game.Core.Common;

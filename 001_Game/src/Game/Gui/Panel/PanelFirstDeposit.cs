@@ -11,7 +11,6 @@ using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project;
 using Game.Common;
-using TitanProto;
 
 namespace Game.Gui.Panel
 {

@@ -9,7 +9,6 @@ using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project;
 using Game.Gui.Component;
-using TitanProto;
 using Game.Core.Extension;
 
 namespace Game.Gui.Panel

@@ -2,7 +2,6 @@ using Game.Core.Extension;
 using Game.Core.Event;
 using Game.Project.Data;
 using Game.Project.Manager;
-using TitanProto;
 using TitanUtil;
 
 namespace Game.Gui.Panel

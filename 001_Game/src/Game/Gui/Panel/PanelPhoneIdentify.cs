@@ -12,7 +12,6 @@ using Game.Project.Manager;
 using System;
 using System.Collections.Generic;
 using System.Timers;
-using TitanProto;
 using UnityEngine;
 using DebugTracer = Game.Core.Util.DebugTracer;
 

@@ -1,4 +1,3 @@
-using TitanProto;
 using TitanUtil;
 using Game.Core;
 using Game.Core.Asset;

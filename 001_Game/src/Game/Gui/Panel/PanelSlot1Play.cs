@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TitanUtil;
-using TitanProto;
 using Game.Core.Gui.Panel;
 using Game.Core.Scene;
 using Game.Core.Common;

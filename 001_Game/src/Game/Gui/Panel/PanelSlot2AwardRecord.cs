@@ -6,7 +6,6 @@ using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;
 using Game.Project.Utils;
-using TitanProto;
 using TitanUtil;
 using UnityEngine;
 

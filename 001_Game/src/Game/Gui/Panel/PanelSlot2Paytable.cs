@@ -3,7 +3,6 @@ using Game.Core.Common;
 using Game.Core;
 using Game.Core.Audio;
 using Game.Core.Scene;
-using TitanProto;
 using Game.Core.Gui.Panel;
 
 namespace Game.Gui.Panel

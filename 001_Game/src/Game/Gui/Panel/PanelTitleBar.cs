@@ -10,7 +10,6 @@ using Game.Form.Table;
 using Game.Project;
 using Game.Project.Manager;
 using Game.Project.Player;
-using TitanProto;
 using UnityEngine;
 using Game.Gui.Component;
 

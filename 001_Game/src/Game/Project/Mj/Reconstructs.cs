@@ -4,7 +4,6 @@ using System.Linq;
 using Game.Core.Common;
 using Game.Project.Player;
 using Newtonsoft.Json.Linq;
-using TitanProto;
 using UnityEngine;
 
 namespace Game.Project.Mj

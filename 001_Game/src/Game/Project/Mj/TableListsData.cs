@@ -4,7 +4,6 @@ using Game.Form.Table;
 using Game.Project.Definition;
 using Game.Project.Comparer;
 using Game.Project.Player;
-using TitanProto;
 using UnityEngine;
 
 namespace Game.Project.Mj

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TitanProto;
 using Game.Form.Row;
 using Game.Form.Table;
 using Game.Core.Common;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TitanUtil;
-using TitanProto;
 
 namespace Game.Project.Player
 {

@@ -2,7 +2,6 @@ using Game.Core.Event;
 using Game.RpcImplement;
 using Game.Common;
 using Game.Core.Common;
-using TitanProto;
 
 namespace Game.Project.Player
 {

@@ -1,6 +1,5 @@
 using Game.Core.Event;
 using System.Collections.Generic;
-using TitanProto;
 using TitanUtil;
 using Game.Core.Common;
 using Game.Form.Table;

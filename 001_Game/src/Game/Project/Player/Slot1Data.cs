@@ -10,7 +10,6 @@ using Game.Gui.Panel;
 using Game.Project.Data;
 using Game.Common;
 using Game.Project.Manager;
-using TitanProto;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TitanUtil;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using TitanProto;
 
 using Game.Core.Asset;
 using Game.Core.Async;
