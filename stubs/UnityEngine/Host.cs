@@ -59,8 +59,17 @@ namespace UnityEngine
             }
         }
 
+        private static int _mainThread;
+
+        /// <summary>True on the thread that runs the frames (or before the first frame).</summary>
+        internal static bool OnMainThread
+        {
+            get { return _mainThread == 0 || _mainThread == System.Threading.Thread.CurrentThread.ManagedThreadId; }
+        }
+
         public static void Step(float deltaSeconds)
         {
+            _mainThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
             Time.Advance(deltaSeconds);
             Input.BeginFrame();
             if (_pendingScene != null) DoLoadScene();
@@ -69,7 +78,6 @@ namespace UnityEngine
             RunCoroutines(false);
             RunInvokes();
             foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
-            RunStarts();
             foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
             RunCoroutines(true);
             RunDestroys();
@@ -130,8 +138,8 @@ namespace UnityEngine
             Time.LevelLoaded();
             try { _scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
-            foreach (var mb in Behaviours(m => m.OnLevelWasLoaded).ToArray())
-                CallArg(mb, _messages[mb.GetType()].OnLevelWasLoaded, index);
+            foreach (var mb in _components.OfType<MonoBehaviour>().Where(m => m._awoken && !m._destroyed && Msg(m).OnLevelWasLoaded != null).ToArray())
+                if (mb.isActiveAndEnabled) CallArg(mb, Msg(mb).OnLevelWasLoaded, index);
             op.SetDone();
         }
 
