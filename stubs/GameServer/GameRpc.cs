@@ -82,17 +82,17 @@ namespace GameServer
         public static rpc.Rpc SessionCmd(uint cmd, ulong arg)
         {
             var r = new rpc.Rpc { index = PlayerSessionClientCmd };
-            RpcUtil.push_uint32(r, cmd);
-            RpcUtil.push_uint64(r, arg);
+            Args.PushUInt32(r, cmd);
+            Args.PushUInt64(r, arg);
             return r;
         }
 
         static rpc.Rpc PlayerInfo(uint cmd, List<uint> ints, List<string> strs)
         {
             var r = new rpc.Rpc { index = PlayerInfoClientCmd };
-            RpcUtil.push_uint32(r, cmd);
-            RpcUtil.push_uint32_array(r, ints);
-            RpcUtil.push_string_array(r, strs);
+            Args.PushUInt32(r, cmd);
+            Args.PushUInt32Array(r, ints);
+            Args.PushStringArray(r, strs);
             return r;
         }
 
@@ -145,9 +145,9 @@ namespace GameServer
                 roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
             }
             var r = new rpc.Rpc { index = RoleList };
-            RpcUtil.push_uint32(r, P.RoleId);
-            RpcUtil.push_uint32(r, P.ClothNo);
-            RpcUtil.push_string(r, roles.ToString(Newtonsoft.Json.Formatting.None));
+            Args.PushUInt32(r, P.RoleId);
+            Args.PushUInt32(r, P.ClothNo);
+            Args.PushString(r, roles.ToString(Newtonsoft.Json.Formatting.None));
             return r;
         }
 
@@ -160,8 +160,8 @@ namespace GameServer
                 o[platform.ToString()] = new JArray { 1, 0, 0 };
             }
             var r = new rpc.Rpc { index = PlayerGamePlatformLobbyClientCmd };
-            RpcUtil.push_uint32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
-            RpcUtil.push_string(r, o.ToString(Newtonsoft.Json.Formatting.None));
+            Args.PushUInt32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
+            Args.PushString(r, o.ToString(Newtonsoft.Json.Formatting.None));
             return r;
         }
 
@@ -172,10 +172,10 @@ namespace GameServer
         static rpc.Rpc Scene(uint cmd, uint platform, bool playing)
         {
             var r = new rpc.Rpc { index = PlayerSceneClientCmd };
-            RpcUtil.push_sint32(r, (int)cmd);
-            RpcUtil.push_sint32(r, (int)platform);
-            RpcUtil.push_string(r, playing ? "1" : "0");
-            RpcUtil.push_string(r, "{}");
+            Args.PushSInt32(r, (int)cmd);
+            Args.PushSInt32(r, (int)platform);
+            Args.PushString(r, playing ? "1" : "0");
+            Args.PushString(r, "{}");
             return r;
         }
 
@@ -193,7 +193,7 @@ namespace GameServer
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms());
             var count = new rpc.Rpc { index = MessageCount };
-            RpcUtil.push_uint32(count, 0);
+            Args.PushUInt32(count, 0);
             _conn.SendRpc(count);
             if (string.IsNullOrEmpty(P.Nickname))
             {
@@ -223,8 +223,8 @@ namespace GameServer
             {
                 case PlayerSessionServerCmd:
                     {
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
-                        ulong arg = RpcUtil.pop_uint64(r, 0);
+                        uint cmd = Args.PopUInt32(r, 0);
+                        ulong arg = Args.PopUInt64(r, 0);
                         if (cmd == HeartbeatRequest && _conn.Server.AnswerHeartbeats)
                         {
                             _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
@@ -235,7 +235,7 @@ namespace GameServer
 
                 case CreateName:
                     {
-                        string name = (RpcUtil.pop_string(r, 0) ?? string.Empty).Trim();
+                        string name = (Args.PopString(r, 0) ?? string.Empty).Trim();
                         uint result = NameOk;
                         if (name.Length == 0)
                         {
@@ -264,7 +264,7 @@ namespace GameServer
                             P.Nickname = name;
                         }
                         var reply = new rpc.Rpc { index = ReplyCreateName };
-                        RpcUtil.push_uint32(reply, result);
+                        Args.PushUInt32(reply, result);
                         _conn.SendRpc(reply);
                         if (result == NameOk)
                         {
@@ -276,7 +276,7 @@ namespace GameServer
 
                 case PlayerInfoServerCmd:
                     {
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        uint cmd = Args.PopUInt32(r, 0);
                         if (cmd == PlayerInfoFinishNewbie)
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
@@ -290,8 +290,8 @@ namespace GameServer
 
                 case PlayerSceneServerCmd:
                     {
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
-                        List<uint> ints = RpcUtil.pop_uint32_array(r, 1);
+                        uint cmd = Args.PopUInt32(r, 0);
+                        List<uint> ints = Args.PopUInt32Array(r, 1);
                         if (cmd == GamePlatformEnterReq || cmd == GamePlatformSwitchingReq)
                         {
                             P.Platform = ints.Count > 0 ? ints[0] : PlatformLobby;
@@ -307,12 +307,12 @@ namespace GameServer
                 case TitleSystemRequest:
                     {
                         // the player's titles: none won yet, none in use
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        uint cmd = Args.PopUInt32(r, 0);
                         var reply = new rpc.Rpc { index = ReplyTitleSystem };
-                        RpcUtil.push_uint32(reply, cmd);
-                        RpcUtil.push_uint32(reply, P.TitleInUse);
-                        RpcUtil.push_string(reply, "{}");
-                        RpcUtil.push_string(reply, "[]");
+                        Args.PushUInt32(reply, cmd);
+                        Args.PushUInt32(reply, P.TitleInUse);
+                        Args.PushString(reply, "{}");
+                        Args.PushString(reply, "[]");
                         _conn.SendRpc(reply);
                     }
                     break;
@@ -323,18 +323,18 @@ namespace GameServer
                         uint start = World.Now - World.Now % 86400;
                         var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
                         var reply = new rpc.Rpc { index = ReplyRaceList };
-                        RpcUtil.push_string(reply, races.ToString(Newtonsoft.Json.Formatting.None));
+                        Args.PushString(reply, races.ToString(Newtonsoft.Json.Formatting.None));
                         _conn.SendRpc(reply);
                     }
                     break;
 
                 case GMCmd:
-                    Gm(RpcUtil.pop_string(r, 0));
+                    Gm(Args.PopString(r, 0));
                     break;
 
                 case ClientLogMsg:
                 case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, RpcUtil.pop_string(r, 0));
+                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
                     break;
 
                 default:

@@ -1,8 +1,8 @@
 // Stand-in game server (not the game's real server): a small console program that lets the game's
 // code run headless. It listens on 127.0.0.1 only and serves
 //  - the web API (version holder, server list, account/token logins) over HTTP, and
-//  - the TCP game protocol (login, session notices, heartbeats, RPCs) with the game's own Header,
-//    RC4 and protobuf contracts.
+//  - the TCP game protocol (login, session notices, heartbeats, RPCs) with the game's own RC4,
+//    protobuf contracts and TitanProto model, in the frames of SolbeNix.Header.
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 using System;

@@ -10,8 +10,9 @@ using TitanUtil;
 namespace GameServer
 {
     /// <summary>
-    /// The game's TCP protocol on 127.0.0.1: frames of SolbeNix.Header, the whole stream under RC4
-    /// (fresh per connection and direction, with the client's key), bodies of titan.Client.
+    /// The game's TCP protocol on 127.0.0.1: frames as SolbeNix.Header makes them (Wire), the whole
+    /// stream under the game's RC4 (fresh per connection and direction, with the client's key),
+    /// bodies of the game's titan.Client contracts.
     /// </summary>
     public sealed class TcpGameServer
     {
@@ -167,8 +168,7 @@ namespace GameServer
 
         public void Run()
         {
-            var header = new Header();
-            var hbuf = new byte[Header.Length];
+            var hbuf = new byte[Wire.HeaderLength];
             try
             {
                 for (; ; )
@@ -178,19 +178,21 @@ namespace GameServer
                         break;
                     }
                     _recvKey.crypt(hbuf, 0, hbuf.Length);
-                    if (!header.decode(hbuf))
+                    byte type;
+                    ushort size;
+                    if (!Wire.DecodeHeader(hbuf, out type, out size))
                     {
                         Console.Error.WriteLine("tcp: bad frame header, closing");
                         break;
                     }
-                    var body = new byte[header.message_size];
+                    var body = new byte[size];
                     if (!ReadFully(_stream, body, body.Length))
                     {
                         break;
                     }
                     _recvKey.crypt(body, 0, body.Length);
                     titan.Client msg = Protocol.decode(body, body.Length);
-                    Handle(header.message_type, msg);
+                    Handle(type, msg);
                 }
             }
             catch (Exception e)
@@ -213,13 +215,13 @@ namespace GameServer
         {
             switch (type)
             {
-                case StackCore.MessageTypeLogin:
-                    if (msg.cmd == StackCore.CmdTypeLogin && msg.login != null)
+                case Wire.MessageTypeLogin:
+                    if (msg.cmd == Wire.CmdTypeLogin && msg.login != null)
                     {
                         Login(msg.login);
                     }
                     break;
-                case StackCore.MessageTypeRPC:
+                case Wire.MessageTypeRPC:
                     if (Player == null)
                     {
                         Console.Error.WriteLine("tcp: rpc before login, ignored");
@@ -240,12 +242,12 @@ namespace GameServer
         {
             string password = login.password == null ? string.Empty : System.Text.Encoding.ASCII.GetString(login.password);
             Player p = _server.World.Authenticate(login.username, password);
-            var reply = new titan.Client { cmd = StackCore.CmdTypeLoginReply, login_reply = new titan.LoginReply() };
+            var reply = new titan.Client { cmd = Wire.CmdTypeLoginReply, login_reply = new titan.LoginReply() };
             if (p == null)
             {
                 reply.login_reply.success = false;
                 reply.login_reply.errno = 16; // LoginErrno.LoginAuthError
-                Send(StackCore.MessageTypeLogin, reply);
+                Send(Wire.MessageTypeLogin, reply);
                 Console.WriteLine("tcp: login refused for '{0}'", login.username);
                 Close();
                 return;
@@ -263,7 +265,7 @@ namespace GameServer
             SessionId = (ulong)Interlocked.Increment(ref _nextSessionId);
             reply.login_reply.success = true;
             reply.login_reply.errno = 0;
-            Send(StackCore.MessageTypeLogin, reply);
+            Send(Wire.MessageTypeLogin, reply);
             Console.WriteLine("tcp: {0} logged in (session {1})", p.Acc, SessionId);
             _rpc.AfterLogin();
         }
@@ -272,9 +274,9 @@ namespace GameServer
         {
             int size;
             byte[] body = Protocol.encode(msg, out size);
-            byte[] frame = new byte[Header.Length + size];
-            Header.encode(type, (ushort)size, frame);
-            Buffer.BlockCopy(body, 0, frame, Header.Length, size);
+            byte[] frame = new byte[Wire.HeaderLength + size];
+            Wire.EncodeHeader(type, (ushort)size, frame);
+            Buffer.BlockCopy(body, 0, frame, Wire.HeaderLength, size);
             lock (_sendLock)
             {
                 _sendKey.crypt(frame, 0, frame.Length);
@@ -291,9 +293,9 @@ namespace GameServer
 
         public void SendRpc(rpc.Rpc r)
         {
-            var c = new titan.Client { cmd = StackCore.CmdTypeRPC };
+            var c = new titan.Client { cmd = Wire.CmdTypeRPC };
             c.rpc_pack.Add(r);
-            Send(StackCore.MessageTypeRPC, c);
+            Send(Wire.MessageTypeRPC, c);
         }
     }
 }

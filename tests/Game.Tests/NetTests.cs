@@ -1,14 +1,47 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
-using Game.Project.Player.Session;
 using Xunit;
 
 namespace Game.Tests
 {
+    // The session layer sits in the game's large knot of classes (StackCore, ClientRpc and every
+    // handler, PlayerData): it is reached by name so this file builds before the knot does.
     public class NetTests
     {
+        const string SessionNs = "Game.Project.Player.Session.";
+
+        static Type GameType(string name)
+        {
+            Type t = Type.GetType(name + ", Game");
+            Assert.True(t != null, name + " is not in the build yet");
+            return t;
+        }
+
+        static int Const(string type, string name)
+        {
+            return (int)GameType(SessionNs + type).GetField(name).GetValue(null);
+        }
+
+        static Action<T> Recorder<T>(List<int> sink, int id)
+        {
+            return e => sink.Add(id);
+        }
+
+        /// <summary>
+        /// Records the session event id in sink when the session raises it.
+        /// </summary>
+        static void Listen(dynamic session, List<int> sink, int id)
+        {
+            Type eventType = GameType(SessionNs + "SessionEvent");
+            var make = typeof(NetTests).GetMethod("Recorder", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(eventType);
+            object listener = make.Invoke(null, new object[] { sink, id });
+            object dispatcher = session.Event;
+            dispatcher.GetType().GetMethod("AddListener", new[] { typeof(int), listener.GetType() }).Invoke(dispatcher, new[] { id, listener });
+        }
+
         /// <summary>
         /// Runs frames (and lets real time pass, for the socket) until done or the time is up.
         /// </summary>
@@ -27,9 +60,9 @@ namespace Game.Tests
             return done();
         }
 
-        // The game's own session against the stand-in server on 127.0.0.1: login with a web-API
-        // token, the heartbeat RPC out and its answer back, then a heartbeat the server leaves
-        // unanswered, which the session reports.
+        // The game's own PlayerSession against the stand-in server on 127.0.0.1: a refused login,
+        // a login with a web-API token, the heartbeat RPC out and its answer back, then a
+        // heartbeat left unanswered, which the session reports.
         [Fact]
         public void SessionLogsInKeepsTheHeartbeatAndReportsItsLoss()
         {
@@ -40,31 +73,33 @@ namespace Game.Tests
             try
             {
                 string token = world.NewToken(world.AccountOfDevice("net-test-device"));
-                var session = new PlayerSession();
+                dynamic session = Activator.CreateInstance(GameType(SessionNs + "PlayerSession"));
+                int loggedIn = Const("PlayerSessionEventType", "LOGGED_IN");
+                int lost = Const("PlayerSessionEventType", "TOO_MANY_HEARTBEATS_LOST");
                 var events = new List<int>();
-                session.Event.AddListener(PlayerSessionEventType.LOGGED_IN, e => events.Add(PlayerSessionEventType.LOGGED_IN));
-                session.Event.AddListener(PlayerSessionEventType.TOO_MANY_HEARTBEATS_LOST, e => events.Add(PlayerSessionEventType.TOO_MANY_HEARTBEATS_LOST));
+                Listen(session, events, loggedIn);
+                Listen(session, events, lost);
 
-                var refused = session.Establish("127.0.0.1", server.Port, "not-a-token", string.Empty, 10);
-                Assert.True(Pump(() => refused.IsDone, 10));
-                Assert.Equal(SessionExceptionNo.LOGIN_AUTH_FAILED, refused.SessionException.No);
-                Assert.False(session.IsSessionEstablished);
+                dynamic refused = session.Establish("127.0.0.1", server.Port, "not-a-token", string.Empty, 10f);
+                Assert.True(Pump(() => (bool)refused.IsDone, 10));
+                Assert.Equal(Const("SessionExceptionNo", "LOGIN_AUTH_FAILED"), (int)refused.SessionException.No);
+                Assert.False((bool)session.IsSessionEstablished);
 
-                var request = session.Establish("127.0.0.1", server.Port, token, string.Empty, 10);
-                Assert.True(session.IsSessionEstablishing);
-                Assert.True(Pump(() => request.IsDone, 10));
+                dynamic request = session.Establish("127.0.0.1", server.Port, token, string.Empty, 10f);
+                Assert.True((bool)session.IsSessionEstablishing);
+                Assert.True(Pump(() => (bool)request.IsDone, 10));
                 Assert.Null(request.SessionException);
-                Assert.True(session.IsSessionEstablished);
-                Assert.Equal(new[] { PlayerSessionEventType.LOGGED_IN }, events);
+                Assert.True((bool)session.IsSessionEstablished);
+                Assert.Equal(new[] { loggedIn }, events);
 
                 // heartbeats go out every 3.1 s and come back answered
                 Assert.True(Pump(() => server.HeartbeatsAnswered >= 2, 12));
-                Assert.Equal(0, session.HeartbeatLostCount);
-                Assert.DoesNotContain(PlayerSessionEventType.TOO_MANY_HEARTBEATS_LOST, events);
+                Assert.Equal(0, (int)session.HeartbeatLostCount);
+                Assert.DoesNotContain(lost, events);
 
                 server.AnswerHeartbeats = false;
-                Assert.True(Pump(() => events.Contains(PlayerSessionEventType.TOO_MANY_HEARTBEATS_LOST), 12));
-                Assert.Equal(1, session.HeartbeatLostCount);
+                Assert.True(Pump(() => events.Contains(lost), 12));
+                Assert.Equal(1, (int)session.HeartbeatLostCount);
             }
             finally
             {

@@ -127,7 +127,7 @@ namespace SolbeNix
 			PlayerData.Instance.Info.Credit.Update(bankMax, bankAmount, monthlyAmount);
 			// Listeners are notified only after the credit data is stored, so they read the new
 			// values.
-			PlayerData.Instance.Info.Event.Dispatch((uint)PlayerEventType.UPDATE_BANK_CREDIT);
+			PlayerData.Instance.Info.Event.Dispatch(Game.Project.Player.InfoEventType.RefreshCredit);
 		}
 
 		private void DecodeVloume(List<uint> uintArgs)
@@ -219,7 +219,7 @@ namespace SolbeNix
 			return obj[key].ToObject<T>();
 		}
 
-		private void SetPlayerInfo(Player.Info PlayerInfo, string json)
+		private void SetPlayerInfo(Game.Project.Player.Info PlayerInfo, string json)
 		{
 			JObject obj = JObject.Parse(json);
 
@@ -347,7 +347,7 @@ namespace SolbeNix
 
 				// The button-refresh event fires whenever three or more strings arrive, even when
 				// the statistics are "[]" and nothing changed.
-				PlayerData.Instance.Info.Event.Dispatch((uint)PlayerEventType.UPDATE_INFO_BTN);
+				PlayerData.Instance.Info.Event.Dispatch(Game.Project.Player.InfoEventType.RefreshTitle);
 			}
 		}
 

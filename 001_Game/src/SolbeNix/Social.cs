@@ -416,7 +416,8 @@ namespace SolbeNix
 
     /// <summary>
     /// Slot bonus game step: sint32[0] = step (PanelSlot1Bonus1.Slot1Bonus1EventType), sint32[1] =
-    /// numbers (round, result, choice / success), string[0] = text.
+    /// numbers (round, result, choice / success), string[0] = text; raised on the open bonus
+    /// panel.
     /// </summary>
     public class BonusGameRT : ClientRpcRTBase
     {
@@ -456,7 +457,13 @@ namespace SolbeNix
                     e = new PanelSlot1Bonus1.Slot1Bonus1Event(args);
                     break;
             }
-            RpcEventDispatcher.Dispatch(p1, e);
+            var panel = UnityEngine.Object.FindObjectOfType<PanelSlot1Bonus1>();
+            if (panel == null)
+            {
+                Log.Warn("bonus game step {0} with no bonus panel open", p1);
+                return;
+            }
+            panel.RpcEventDispatcher.Dispatch(p1, e);
         }
     }
 

@@ -48,7 +48,7 @@ namespace SolbeNix{
             SingletonBase<PlayerData>.Instance.Race.SetScore(raceId, score);
 
             // This is dispatched last, after the list, rank and score are all stored.
-            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch((int)RaceDataManager.EventID.RANK_INFO);
+            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch(Game.Project.Player.RaceEventType.ReplyLeaderBoardList);
         }
     }
     
@@ -89,7 +89,7 @@ namespace SolbeNix{
             SingletonBase<LuckyDeposit>.Instance.EndTime = data.end_buy_time;
             SingletonBase<LuckyDeposit>.Instance.IsFirstLogin = data.is_first_login;
 
-            SingletonBase<LuckyDeposit>.Instance.Event.Dispatch((int)LuckyDeposit.LuckyDepositEvent.OPEN);
+            SingletonBase<LuckyDeposit>.Instance.Event.Dispatch(LuckyDepositEventType.ShowLuckyDeposit);
         }
     }
     // ==============================================
@@ -171,7 +171,7 @@ namespace SolbeNix{
             }
             // This is dispatched on success and on failure alike, so listeners must not assume the
             // record was refreshed.
-            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch((int)RaceDataManager.EventID.MAHJONG_KING_RECORD);
+            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch(Game.Project.Player.RaceEventType.ReplyRaceRecord);
         }
     }
     
@@ -217,11 +217,11 @@ namespace SolbeNix{
             }
             else if (code == 107)
             {
-                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)MessageManager.EventID.RECEIVE_ERROR);
+                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)Game.Project.Player.MessageEventType.ReplyMessageList);
             }
             else
             {
-                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)MessageManager.EventID.CONFIRM_ERROR, new Game.Project.Player.MessageEvent(code, uid));
+                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)Game.Project.Player.MessageEventType.ReplyMessageConfirmError, new Game.Project.Player.MessageEvent(code, uid));
             }
         }
     }
@@ -283,7 +283,7 @@ namespace SolbeNix{
 
             // The reply must contain both "data" and "flag" keys. A missing key throws
             // KeyNotFoundException before anything is stored.
-            var data = Utils.MessageParser.Process(dict["data"]);
+            var data = Game.Project.Utils.MessageParser.Process(dict["data"]);
             // Each page is handed to the message store as it arrives. The full list is only
             // committed when the last page comes in.
             SingletonBase<PlayerData>.Instance.Message.ReceiveMessages(data);
@@ -293,7 +293,7 @@ namespace SolbeNix{
             bool isComplete = ((int) dict["flag"] == 0) ? true : false;
             if(isComplete){
                 SingletonBase<PlayerData>.Instance.Message.SetMessages();
-                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)MessageManager.EventID.UPDATE_MESSAGE);
+                SingletonBase<PlayerData>.Instance.Message.Event.Dispatch((int)Game.Project.Player.MessageEventType.ReplyMessageList);
             }
         }
     }
@@ -366,7 +366,7 @@ namespace SolbeNix{
             SingletonBase<PlayerData>.Instance.Race.SetRank(raceId, raceInfo.rank);
             SingletonBase<PlayerData>.Instance.Race.SetPrevRank(raceId, raceInfo.prev_rank);
             SingletonBase<PlayerData>.Instance.Race.SetJackpot(raceId, raceInfo.jackpot);
-            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch((int)RaceDataManager.EventID.CURRENT_RANK);
+            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch(Game.Project.Player.RaceEventType.ReplyRaceInfo);
         }
     }
    // ==============================================
@@ -412,7 +412,7 @@ namespace SolbeNix{
             }
             // The whole race list is handed over at once, followed by the RACE_LIST event.
             SingletonBase<PlayerData>.Instance.Race.SetRaceData(raceList);
-            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch((int)RaceDataManager.EventID.RACE_LIST);
+            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch(Game.Project.Player.RaceEventType.ReplyRaceList);
         }
     }
     // ==============================================
@@ -499,7 +499,7 @@ namespace SolbeNix{
             
             // The gold store is selected before the clear and the adds that follow. This makes the
             // rebuilt list replace the gold entries.
-            SingletonBase<PlayerData>.Instance.StoreManager.SetCurrentStoreList(Player.StoreType.GOLD);
+            SingletonBase<PlayerData>.Instance.StoreManager.SetCurrentStoreList(Game.Project.Player.StoreType.GOLD);
             SingletonBase<PlayerData>.Instance.StoreManager.ClearAllStoreData();
             
             foreach(var pair in dataList) 
@@ -517,7 +517,7 @@ namespace SolbeNix{
                 int sort = (int)pair.Value["sort"];
 
                 // The JSON key is kept as the entry's string id, separate from store_id.
-                Player.StoreData data = new Player.StoreData(pair.Key.ToString(), storeId, itemNumber, sellNumber, discount, sellType, vip, sort, isBuy, itemId);
+                Game.Project.Player.StoreData data = new Game.Project.Player.StoreData(pair.Key.ToString(), storeId, itemNumber, sellNumber, discount, sellType, vip, sort, isBuy, itemId);
                 SingletonBase<PlayerData>.Instance.StoreManager.AddStoreData(data);
             }
             
@@ -530,7 +530,7 @@ namespace SolbeNix{
             // Discount status is worked out only after all items are added, so it reflects the
             // full new list.
             SingletonBase<PlayerData>.Instance.Info.StoreDiscountStatue = SingletonBase<PlayerData>.Instance.StoreManager.CheckStoreDiscount();
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.Dispatch((int)StoreManager.EventID.STORE_GOLD, new Player.StoreEvent());
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.Dispatch(Game.Project.Player.StoreEventType.ReplyLoadStore, new Game.Project.Player.StoreEvent());
         }
     }
     // ==============================================
@@ -626,7 +626,7 @@ namespace SolbeNix{
             if(code == 0)
             {
                 SingletonBase<PlayerData>.Instance.Role.ClothNo = clothNo;
-                SingletonBase<PlayerData>.Instance.Role.Event.Dispatch((int)Game.Project.Player.RoleManager.EventID.CLOTH_CHANGE, new Game.Project.Player.RoleEvent());
+                SingletonBase<PlayerData>.Instance.Role.Event.Dispatch(Game.Project.Player.RoleEventType.CLOTHES_CHANGE, new Game.Project.Player.RoleEvent());
             }
             else
             {
@@ -684,7 +684,7 @@ namespace SolbeNix{
                         int clothStampCount = System.Convert.ToInt32(clothStampData["rolestamp_count"]);
                         int clothExchangeCount = System.Convert.ToInt32(clothStampData["exchange_count"]);
                         
-                        Player.RoleStampData stamp = new Player.RoleStampData(clothStampCount, clothExchangeCount);
+                        Game.Project.Player.RoleStampData stamp = new Game.Project.Player.RoleStampData(clothStampCount, clothExchangeCount);
 						
                         // Existing entries are overwritten. New ones are added, so Add never meets
                         // a duplicate key.
@@ -702,7 +702,7 @@ namespace SolbeNix{
             }
             
             // This is dispatched whether or not the error branch ran.
-            SingletonBase<PlayerData>.Instance.Role.Event.Dispatch((int)Game.Project.Player.RoleManager.EventID.CHARPIECE_EXCHANGE_INFO);
+            SingletonBase<PlayerData>.Instance.Role.Event.Dispatch(Game.Project.Player.RoleEventType.CLOTHES_EXCHANGE);
         }
     }
     // ==============================================
@@ -743,7 +743,7 @@ namespace SolbeNix{
                 int clothStampCount = content["rolestamp_count"];
                 int clothExchangeCount = content["exchange_count"];
 
-                Player.RoleStampData stamp = new Player.RoleStampData(clothStampCount, clothExchangeCount);
+                Game.Project.Player.RoleStampData stamp = new Game.Project.Player.RoleStampData(clothStampCount, clothExchangeCount);
 						
                 // Existing entries are replaced and new ones are added, so Add is never called on
                 // a key that already exists.
@@ -757,7 +757,7 @@ namespace SolbeNix{
                     SingletonBase<PlayerData>.Instance.Role.RoleStampDic.Add(charNo, stamp);
                 }
             }
-            SingletonBase<PlayerData>.Instance.Role.Event.Dispatch((int)Game.Project.Player.RoleManager.EventID.PIECE_INFO, new Game.Project.Player.RoleEvent());
+            SingletonBase<PlayerData>.Instance.Role.Event.Dispatch(Game.Project.Player.RoleEventType.ROLE_STAMP_LIST, new Game.Project.Player.RoleEvent());
         }
     }
     // ==============================================

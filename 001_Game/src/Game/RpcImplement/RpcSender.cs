@@ -561,6 +561,15 @@ namespace Game.RpcImplement
         }
 
         /// <summary>
+        /// Protocols of TelephoneIdentifyInfo the client sends on its own: SYN tells the server the
+        /// phone is bound on the device.
+        /// </summary>
+        public static class TelephoneIdentifyInfoType
+        {
+            public const uint SYN = 1;
+        }
+
+        /// <summary>
         /// Optional arguments are passed through as they are. Null lists reach ServerRpc without
         /// being replaced.
         /// </summary>

@@ -92,3 +92,17 @@ namespace rpc
         }
     }
 }
+
+namespace rpc
+{
+    /// <summary>
+    /// Result codes of the replies (0 = done).
+    /// </summary>
+    public static class RESULT
+    {
+        public enum CODE : uint
+        {
+            SUCCEED = 0,
+        }
+    }
+}

@@ -111,7 +111,9 @@ namespace Game.Project.Player
     /// </summary>
     public enum MessageEventType
     {
+        ReplyMessageList = 1,
         Delete = 3,
+        ReplyMessageConfirmError = 5,
         CountChange = 6,
     }
 
