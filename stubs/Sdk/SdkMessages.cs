@@ -22,7 +22,7 @@ internal sealed class SdkMessages : MonoBehaviour
         if (action == null)
             return;
 
-        if (_runner == null)
+        if (!_runner)
         {
             // A missing runner means the world it lived in is gone, so its answers go with it.
             _pending.Clear();
