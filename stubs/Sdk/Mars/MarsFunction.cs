@@ -1,7 +1,7 @@
 // Stand-in for the Mars sign-in SDK's calls (not the real SDK): one-click, password and Facebook
 // logins, Facebook binding, ids, nickname and web billing. Accounts live in MarsService's file;
-// each login answers through MarsPlatform's callbacks with an access token of the form
-// "mars1:<playerId>:<issuedAtUnixSeconds>:<deviceId>" (player id: 9 digits).
+// each login answers through MarsPlatform's callbacks with the access token "mars1:<playerId>"
+// (player id: 9 digits, the account's UID for the password login).
 using UnityEngine;
 
 namespace com.telveza.mars

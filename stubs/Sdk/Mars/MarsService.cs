@@ -172,12 +172,13 @@ namespace com.telveza.mars
         }
 
         /// <summary>
-        /// The access token handed to the game: "mars1:&lt;playerId&gt;:&lt;issuedAtUnixSeconds&gt;:&lt;deviceId&gt;".
-        /// The game sends it unchanged as mars_token to the web API token login.
+        /// The access token handed to the game: "mars1:&lt;playerId&gt;", the same for every login of an
+        /// account, so the stand-in server can tell the account from it. The game sends it unchanged as
+        /// mars_token to the web API token login (with the device id as duid).
         /// </summary>
         public static string MakeToken(string playerId)
         {
-            return string.Format("mars1:{0}:{1}:{2}", playerId, Now, DeviceId);
+            return "mars1:" + playerId;
         }
 
         public static long Now
