@@ -73,25 +73,15 @@ public static class EtceteraAndroid
             Debug.LogWarning("[Album] pictures are not rescaled by this stand-in: " + pathToImage);
     }
 
-    /// <summary>A texture of the picture's size (read from its PNG header; pixels are not decoded).</summary>
+    /// <summary>A texture made from the picture file, or null when there is no such file.</summary>
     public static Texture2D textureFromFileAtPath(string filePath)
     {
         if (!File.Exists(filePath))
             return null;
 
-        int width = 1;
-        int height = 1;
-        byte[] header = new byte[24];
-        using (FileStream file = File.OpenRead(filePath))
-        {
-            // PNG: 8-byte signature, then the IHDR chunk with width and height as big-endian ints.
-            if (file.Read(header, 0, header.Length) == header.Length && header[1] == 'P' && header[2] == 'N' && header[3] == 'G')
-            {
-                width = (header[16] << 24) | (header[17] << 16) | (header[18] << 8) | header[19];
-                height = (header[20] << 24) | (header[21] << 16) | (header[22] << 8) | header[23];
-            }
-        }
-        return new Texture2D(width, height, TextureFormat.RGB24, false);
+        Texture2D texture = new Texture2D(2, 2);
+        texture.LoadImage(File.ReadAllBytes(filePath));
+        return texture;
     }
 }
 
