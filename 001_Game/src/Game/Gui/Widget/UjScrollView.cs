@@ -48,7 +48,9 @@ public class UjScrollView : UIScrollView
         UIPanel p = panel;
         _startClipOffset = p != null ? p.clipOffset : Vector2.zero;
         _awake = true;
+        // the cells keep the places they were given until the view first lays them out
         CollectCells();
+        AssignSlots(0, false);
     }
 
     /// <summary>Turned back on: cells turned on or off by others meanwhile join or leave the pool.</summary>
@@ -56,7 +58,7 @@ public class UjScrollView : UIScrollView
     {
         if (_awake && CollectCells())
         {
-            Layout(0);
+            AssignSlots(0, true);
             Wrap(true);
         }
     }
@@ -86,7 +88,7 @@ public class UjScrollView : UIScrollView
         {
             p.clipOffset = _startClipOffset;
         }
-        Layout(0);
+        AssignSlots(0, true);
         _lastPosition = transform.localPosition;
         if (onItemUpdate != null)
         {
@@ -102,10 +104,9 @@ public class UjScrollView : UIScrollView
     {
         _count = count < 0 ? 0 : count;
         _onItemUpdate = onItemUpdate;
-        CollectCells();
-        if (resetIndex)
+        if (CollectCells() || resetIndex)
         {
-            Layout(0);
+            AssignSlots(0, true);
         }
         Wrap(true);
     }
@@ -209,18 +210,20 @@ public class UjScrollView : UIScrollView
         _cells.Clear();
         _cells.AddRange(found);
         _hiddenByView.RemoveWhere(t => !_cells.Contains(t));
-        Layout(0);
         return true;
     }
 
-    /// <summary>Cells in slots first, first + 1, ... in child order.</summary>
-    private void Layout(int first)
+    /// <summary>Cells in slots first, first + 1, ... in child order, moved there when place.</summary>
+    private void AssignSlots(int first, bool place)
     {
         _slots.Clear();
         for (int i = 0; i < _cells.Count; i++)
         {
             _slots.Add(first + i);
-            Place(i);
+            if (place)
+            {
+                Place(i);
+            }
         }
     }
 
