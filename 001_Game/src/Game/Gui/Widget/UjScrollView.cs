@@ -169,6 +169,19 @@ public class UjScrollView : UIScrollView
         return Vertical ? moved.y : -moved.x;
     }
 
+    /// <summary>Middle of the view along the line of cells, in the cells' space (slot n stands at
+    /// n cells).</summary>
+    private float ViewMiddle()
+    {
+        UIPanel p = panel;
+        if (p == null)
+        {
+            return Scrolled() + (ViewLength() - Step) * 0.5f;
+        }
+        Vector2 middle = p.clipCenter + p.clipOffset;
+        return Vertical ? -middle.y : middle.x;
+    }
+
     private float ViewLength()
     {
         UIPanel p = panel;
@@ -245,10 +258,8 @@ public class UjScrollView : UIScrollView
         {
             return;
         }
-        // first slot of the window the pool covers: the view, with the spare cells split
-        // before and after it
-        int visible = Mathf.Min(n, Mathf.CeilToInt(ViewLength() / Step) + 1);
-        int first = Mathf.FloorToInt(Scrolled() / Step) - (n - visible) / 2;
+        // first slot of the window the pool covers, centred on the middle of the view
+        int first = Mathf.RoundToInt(ViewMiddle() / Step - (n - 1) * 0.5f);
         if (!looping)
         {
             first = Mathf.Clamp(first, 0, Mathf.Max(0, ItemCount - n));
