@@ -41,6 +41,8 @@ namespace Game.Tests
 
             Assert.True(Player.Commands.Click("change_card_menu/no"));
             Assert.True(Player.Commands.Click("change_card_menu/yes"));
+            menu.no.isEnabled = false;   // a switched-off button hears no click
+            Assert.True(Player.Commands.Click("change_card_menu/no"));
 
             Assert.Equal(new[] { 1, 0 }, choices);
         }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// The game's own input listener for NGUI objects. Attached to a button (usually through
 /// GetAddComponent or AddMissingComponent), it answers the OnPress, OnClick, OnDragStart and
 /// OnDrag messages that UICamera sends to the object under the touch, and forwards each one to
-/// the matching delegate with this object as the sender. A null delegate means no handler.
+/// the matching delegate with this object as the sender. A null delegate means no handler. Like
+/// NGUI's own listener, it hears no click or press on a button switched off (isEnabled false).
 /// </summary>
 public class UJUIEventListener : MonoBehaviour
 {
@@ -19,7 +20,7 @@ public class UJUIEventListener : MonoBehaviour
 
     void OnClick()
     {
-        if (enabled && onClick != null)
+        if (onClick != null && !UIButton.IsSwitchedOff(gameObject))
         {
             onClick(gameObject);
         }
@@ -27,7 +28,7 @@ public class UJUIEventListener : MonoBehaviour
 
     void OnPress(bool isPressed)
     {
-        if (enabled && onPress != null)
+        if (onPress != null && !UIButton.IsSwitchedOff(gameObject))
         {
             onPress(gameObject, isPressed);
         }
@@ -35,7 +36,7 @@ public class UJUIEventListener : MonoBehaviour
 
     void OnDragStart()
     {
-        if (enabled && onDragStart != null)
+        if (onDragStart != null)
         {
             onDragStart(gameObject);
         }
@@ -43,7 +44,7 @@ public class UJUIEventListener : MonoBehaviour
 
     void OnDrag(Vector2 delta)
     {
-        if (enabled && onDrag != null)
+        if (onDrag != null)
         {
             onDrag(gameObject, delta);
         }
