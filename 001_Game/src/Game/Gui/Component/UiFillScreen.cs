@@ -26,10 +26,10 @@ namespace Game.Gui.Component
             {
                 return;
             }
-            // The UI root scales a fixed virtual height to the screen; the width follows the
+            // The UI root scales its virtual height to the screen; the width follows the
             // screen's aspect.
             UIRoot root = GetComponentInParent<UIRoot>();
-            int height = (root != null && root.manualHeight > 0) ? root.manualHeight : Screen.height;
+            int height = (root != null && root.activeHeight > 0) ? root.activeHeight : Screen.height;
             widget.height = height;
             widget.width = Mathf.CeilToInt(height * (float)Screen.width / Screen.height);
             widget.transform.localPosition = Vector3.zero;
