@@ -1,5 +1,6 @@
 using System;
 using Game.Core.Extension;
+using Game.Project.Data;
 using Game.Project.Manager;
 using UnityEngine;
 
