@@ -71,8 +71,9 @@ public class UjScrollView : UIScrollView
         }
     }
 
-    /// <summary>Back to the start: the view at its first place, cells in slots 0, 1, 2...
-    /// A given callback becomes the update callback and fills the cells at once.</summary>
+    /// <summary>Lays the cells out again in slots 0, 1, 2... from the start, and puts the view
+    /// where its scroll bar points (the start when it has none or it reads 0). A given callback
+    /// becomes the update callback and fills the cells at once.</summary>
     public void Reposition()
     {
         Reposition(null);
@@ -80,6 +81,8 @@ public class UjScrollView : UIScrollView
 
     public void Reposition(OnItemUpdate onItemUpdate)
     {
+        UIProgressBar bar = ScrollBar;
+        float barValue = bar != null ? bar.value : 0f;
         CollectCells();
         Vector3 back = _startPosition - transform.localPosition;
         base.MoveRelative(back);
@@ -89,6 +92,12 @@ public class UjScrollView : UIScrollView
             p.clipOffset = _startClipOffset;
         }
         AssignSlots(0, true);
+        float to = barValue * ScrollRange();
+        if (to > 0f)
+        {
+            base.MoveRelative(Vertical ? new Vector3(0f, to, 0f) : new Vector3(-to, 0f, 0f));
+            Wrap(false);
+        }
         _lastPosition = transform.localPosition;
         if (onItemUpdate != null)
         {
@@ -144,9 +153,7 @@ public class UjScrollView : UIScrollView
         if (!looping)
         {
             float scrolled = Scrolled();
-            float viewLength = ViewLength();
-            float max = Mathf.Max(0f, ItemCount * Step - viewLength);
-            float target = Mathf.Clamp(scrolled - move, 0f, max);
+            float target = Mathf.Clamp(scrolled - move, 0f, ScrollRange());
             move = scrolled - target;
         }
         MoveRelative(Vertical ? new Vector3(0f, -move, 0f) : new Vector3(move, 0f, 0f));
@@ -160,6 +167,27 @@ public class UjScrollView : UIScrollView
     {
         base.MoveRelative(relative);
         Wrap(false);
+    }
+
+    /// <summary>The scroll bar reads how far the view is along the whole list: 0 at the start,
+    /// 1 where the last item reaches the end of the view.</summary>
+    public override void UpdateScrollbars(bool recalculateBounds)
+    {
+        UIProgressBar bar = ScrollBar;
+        if (bar == null)
+        {
+            return;
+        }
+        float range = ScrollRange();
+        bar.value = range > 0f ? Mathf.Clamp01(Scrolled() / range) : 0f;
+    }
+
+    private UIProgressBar ScrollBar { get { return Vertical ? verticalScrollBar : horizontalScrollBar; } }
+
+    /// <summary>How far the view can move on from its start before the last item leaves its end.</summary>
+    private float ScrollRange()
+    {
+        return Mathf.Max(0f, ItemCount * Step - ViewLength());
     }
 
     /// <summary>How far the content has moved on from its start, along the line of cells.</summary>
