@@ -45,10 +45,9 @@ public class UICustomScrollView : UIScrollView
             base.SetDragAmount(x, y, updateScrollbars);
             return;
         }
-        UIPanel p = panel;
-        Vector2 view = p != null ? p.GetViewSize() : Vector2.zero;
-        float rangeX = Mathf.Max(0f, _contentSize.x - view.x);
-        float rangeY = Mathf.Max(0f, _contentSize.y - view.y);
+        Vector2 range = Range();
+        float rangeX = range.x;
+        float rangeY = range.y;
         Vector3 at = transform.localPosition;
         Vector3 target = new Vector3(
             canMoveHorizontally ? _home.x - Mathf.Clamp01(x) * rangeX : at.x,
@@ -59,6 +58,34 @@ public class UICustomScrollView : UIScrollView
         {
             UpdateScrollbars();
         }
+    }
+
+    /// <summary>With bounds set, the scroll bars read the share of the range scrolled.</summary>
+    public override void UpdateScrollbars(bool recalculateBounds)
+    {
+        if (!_hasBounds)
+        {
+            base.UpdateScrollbars(recalculateBounds);
+            return;
+        }
+        Vector2 range = Range();
+        Vector3 at = transform.localPosition;
+        if (horizontalScrollBar != null && canMoveHorizontally)
+        {
+            horizontalScrollBar.value = range.x > 0f ? Mathf.Clamp01((_home.x - at.x) / range.x) : 0f;
+        }
+        if (verticalScrollBar != null && canMoveVertically)
+        {
+            verticalScrollBar.value = range.y > 0f ? Mathf.Clamp01((at.y - _home.y) / range.y) : 0f;
+        }
+    }
+
+    /// <summary>How far the view can move each way: the list's size less the view's.</summary>
+    private Vector2 Range()
+    {
+        UIPanel p = panel;
+        Vector2 view = p != null ? p.GetViewSize() : Vector2.zero;
+        return new Vector2(Mathf.Max(0f, _contentSize.x - view.x), Mathf.Max(0f, _contentSize.y - view.y));
     }
 
     public override void MoveRelative(Vector3 relative)
