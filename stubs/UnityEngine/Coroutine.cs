@@ -160,7 +160,7 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = dt;
             unscaledTime += dt;
-            deltaTime = Math.Min(dt, maximumDeltaTime) * _timeScale;
+            deltaTime = dt * _timeScale;   // the host decides the frame length: no clamp
             time += deltaTime;
         }
 
