@@ -74,24 +74,19 @@ namespace UnityEngine
     }
 
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14, ETC_RGB4 = 34, PVRTC_RGB4 = 32 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
     }
 
     public class Texture2D : Texture
     {
         private Color[] _pixels;
         public TextureFormat format { get; private set; }
-        public int mipmapCount { get { return 1; } }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
 
@@ -113,29 +108,18 @@ namespace UnityEngine
             }
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
-            return Pixels[y * width + x];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= width || y >= height) return;
             Pixels[y * width + x] = color;
         }
-
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * (width - 1)), (int)(v * (height - 1))); }
         public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
         public void SetPixels(Color[] colors) { if (colors != null && colors.Length == width * height) _pixels = (Color[])colors.Clone(); }
-        public Color32[] GetPixels32() { return Pixels.Select(c => (Color32)c).ToArray(); }
-        public void SetPixels32(Color32[] colors) { if (colors != null && colors.Length == width * height) _pixels = colors.Select(c => (Color)c).ToArray(); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public bool Resize(int w, int h) { width = Math.Max(1, w); height = Math.Max(1, h); _pixels = null; return true; }
         public bool Resize(int w, int h, TextureFormat f, bool hasMipMap) { format = f; return Resize(w, h); }
-        public void Compress(bool highQuality) { }
 
         /// <summary>The screen is blank headless: reads black pixels.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
@@ -254,8 +238,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
     }
 
-    public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
-
     public class AudioClip : Object
     {
         /// <summary>Length of a blank clip, in seconds (the placeholder for a sound with no file).</summary>
@@ -265,9 +247,6 @@ namespace UnityEngine
         public int samples { get { return (int)(_length * frequency); } }
         public int channels { get { return 2; } }
         public int frequency { get { return 44100; } }
-        public AudioDataLoadState loadState { get { return AudioDataLoadState.Loaded; } }
-        public bool LoadAudioData() { return true; }
-        public bool UnloadAudioData() { return true; }
 
         internal static AudioClip Blank(string name) { return new AudioClip { name = name }; }
 
@@ -302,7 +281,6 @@ namespace UnityEngine
     public class Font : Object
     {
         public Material material { get; set; }
-        public string[] fontNames { get; set; } = new string[0];
         public bool dynamic { get { return true; } }
         public int fontSize { get { return 16; } }
         public Font() { }
@@ -312,9 +290,7 @@ namespace UnityEngine
     public class Shader : Object
     {
         private static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
-        public int maximumLOD { get; set; }
         public int renderQueue { get { return 2000; } }
-        public bool isSupported { get { return true; } }
 
         public static Shader Find(string name) { return new Shader { name = name }; }
 
@@ -329,8 +305,6 @@ namespace UnityEngine
         }
 
         public static void WarmupAllShaders() { }
-        public static void SetGlobalFloat(string name, float value) { }
-        public static void SetGlobalColor(string name, Color value) { }
     }
 
     public class Material : Object
@@ -355,8 +329,6 @@ namespace UnityEngine
         public int renderQueue { get { return _renderQueue >= 0 ? _renderQueue : shader != null ? shader.renderQueue : 2000; } set { _renderQueue = value; } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public string[] shaderKeywords { get; set; } = new string[0];
 
         private static int Id(string n) { return Shader.PropertyToID(n ?? ""); }
@@ -379,65 +351,28 @@ namespace UnityEngine
         public void SetTexture(int id, Texture t) { _props[id] = t; }
         public Texture GetTexture(string n) { return Get<Texture>(Id(n), null); }
         public Texture GetTexture(int id) { return Get<Texture>(id, null); }
-        public void SetVector(string n, Vector4 v) { _props[Id(n)] = v; }
-        public void SetVector(int id, Vector4 v) { _props[id] = v; }
-        public Vector4 GetVector(string n) { return Get(Id(n), Vector4.zero); }
-        public Vector4 GetVector(int id) { return Get(id, Vector4.zero); }
-        public void SetTextureOffset(string n, Vector2 o) { _props[Id(n + "_ST_off")] = o; }
-        public void SetTextureScale(string n, Vector2 s) { _props[Id(n + "_ST_scale")] = s; }
         private readonly Dictionary<string, string> _tags = new Dictionary<string, string>();
-        public void SetOverrideTag(string tag, string val) { _tags[tag] = val; }
         public string GetTag(string tag, bool searchFallbacks) { return GetTag(tag, searchFallbacks, ""); }
         public string GetTag(string tag, bool searchFallbacks, string defaultValue) { string v; return _tags.TryGetValue(tag, out v) ? v : defaultValue; }
-        public void EnableKeyword(string k) { shaderKeywords = shaderKeywords.Union(new[] { k }).ToArray(); }
-        public void DisableKeyword(string k) { shaderKeywords = shaderKeywords.Where(x => x != k).ToArray(); }
-        public void CopyPropertiesFromMaterial(Material m) { if (m != null) foreach (var kv in m._props) _props[kv.Key] = kv.Value; }
     }
 
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
-        public int vertexCount { get { return vertices.Length; } }
         public Bounds bounds { get; set; }
         public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; normals = new Vector3[0]; }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (var v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
-        public void MarkDynamic() { }
     }
 
     public class RuntimeAnimatorController : Object { }
-    public class PhysicMaterial : Object { }
 
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
-    }
-
-    // ---------------- asset bundles: a JSON object { "asset name": "Assets/path" } ----------------
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-        public Object[] allAssets { get; internal set; }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        public AssetBundle assetBundle { get; internal set; }
     }
 
     public class AssetBundle : Object
@@ -463,31 +398,13 @@ namespace UnityEngine
             return b;
         }
 
-        public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? FromBytes(path, File.ReadAllBytes(path)) : null; }
-        public static AssetBundle LoadFromMemory(byte[] binary) { return FromBytes("memory", binary); }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            var r = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-            r.SetDone();
-            return r;
-        }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var r = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-            r.SetDone();
-            return r;
-        }
-
         private string KeyOf(string n)
         {
             if (n == null) return null;
             if (_map.ContainsKey(n)) return n;
             return _map.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), Path.GetFileNameWithoutExtension(n), StringComparison.OrdinalIgnoreCase));
         }
-
-        public Object mainAsset { get { return _map.Count == 0 ? null : LoadAsset(_map.Keys.First()); } }
         public bool Contains(string n) { return KeyOf(n) != null; }
-        public string[] GetAllAssetNames() { return _map.Keys.ToArray(); }
         public Object LoadAsset(string n) { return LoadAsset(n, typeof(Object)); }
         public T LoadAsset<T>(string n) where T : Object { return (T)LoadAsset(n, typeof(T)); }
         public Object LoadAsset(string n, Type type)
@@ -499,36 +416,8 @@ namespace UnityEngine
                 return type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(text) { name = Path.GetFileNameWithoutExtension(k) } : null;
             return AssetLoader.Load(_map[k], type);
         }
-        public Object[] LoadAllAssets() { return _map.Keys.Select(k => LoadAsset(k)).Where(a => a != null).ToArray(); }
-        public Object[] LoadAllAssets(Type type) { return _map.Keys.Select(k => LoadAsset(k, type)).Where(a => a != null).ToArray(); }
-        public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
-
-        public AssetBundleRequest LoadAssetAsync(string n) { return LoadAssetAsync(n, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string n) { return LoadAssetAsync(n, typeof(T)); }
-        public AssetBundleRequest LoadAssetAsync(string n, Type type)
-        {
-            var r = new AssetBundleRequest { asset = LoadAsset(n, type) };
-            r.allAssets = r.asset == null ? new Object[0] : new[] { r.asset };
-            r.SetDone();
-            return r;
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync()
-        {
-            var r = new AssetBundleRequest { allAssets = LoadAllAssets() };
-            r.asset = r.allAssets.FirstOrDefault();
-            r.SetDone();
-            return r;
-        }
 
         public void Unload(bool unloadAllLoadedObjects) { Host.DestroyNow(this); }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { }
-    }
-
-    // ---------------- Resources ----------------
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public static class Resources
@@ -536,20 +425,6 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance) { return AssetLoader.LoadResource(path, systemTypeInstance); }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { asset = Load(path, type) };
-            r.SetDone();
-            return r;
-        }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type type) { return AssetLoader.LoadAllResources(path, type); }
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
         public static void UnloadAsset(Object assetToUnload) { AssetLoader.Forget(assetToUnload); }
 
@@ -559,9 +434,6 @@ namespace UnityEngine
             op.SetDone();
             return op;
         }
-
-        public static Object[] FindObjectsOfTypeAll(Type type) { return Host.FindObjects(type, true).ToArray(); }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
     }
 }
 
@@ -573,15 +445,6 @@ namespace UnityEditor
     {
         public static Object LoadAssetAtPath(string assetPath, Type type) { return AssetLoader.Load(assetPath, type); }
         public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return (T)AssetLoader.Load(assetPath, typeof(T)); }
-        public static Object LoadMainAssetAtPath(string assetPath) { return AssetLoader.Load(assetPath, typeof(Object)); }
-
-        public static Object[] LoadAllAssetsAtPath(string assetPath)
-        {
-            var o = AssetLoader.Load(assetPath, typeof(Object));
-            return o == null ? new Object[0] : new[] { o };
-        }
-
-        public static string GetAssetPath(Object assetObject) { return AssetLoader.PathOf(assetObject); }
         public static void Refresh() { AssetLoader.ClearCache(); }
     }
 }

@@ -116,7 +116,6 @@ namespace UnityEngine
         public bool isDone { get { return _done; } }
         public float progress { get { return _done ? 1f : _progress; } }
         public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
         internal void SetProgress(float p) { _progress = p; }
@@ -138,16 +137,10 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
-        public static float fixedTime { get { return time; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static int captureFramerate { get; set; }
-        private static float _levelLoadTime;
 
         public static float timeScale
         {
@@ -164,14 +157,11 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void LevelLoaded() { _levelLoadTime = time; }
-
         internal static void ResetClock()
         {
             frameCount = 0;
             time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
             _timeScale = 1f;
-            _levelLoadTime = 0f;
         }
     }
 }

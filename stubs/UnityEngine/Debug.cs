@@ -12,16 +12,9 @@ namespace UnityEngine
         public UnityException(string message, Exception inner) : base(message, inner) { }
     }
 
-    public class MissingReferenceException : Exception
-    {
-        public MissingReferenceException() { }
-        public MissingReferenceException(string message) : base(message) { }
-    }
-
     public static class Debug
     {
         private static readonly object _lock = new object();
-        public static bool isDebugBuild { get { return true; } }
 
         /// <summary>Set to false to keep Log (not warnings/errors) off the console.</summary>
         public static bool Quiet;
@@ -39,8 +32,6 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(LogType.Log, Str(message), null); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogFormat(Object context, string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Str(message), null); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
@@ -54,13 +45,9 @@ namespace UnityEngine
 
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", Environment.StackTrace); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message), Environment.StackTrace); }
-        public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void ClearDeveloperConsole() { }
 
         private static string Str(object o) { return o == null ? "Null" : o.ToString(); }
     }

@@ -23,19 +23,13 @@ namespace UnityEngine
         public static Event current { get; set; }
         public EventType type { get; set; } = EventType.Layout;
         public EventType rawType { get { return type; } }
-        public Vector2 mousePosition { get; set; }
         public Vector2 delta { get; set; }
         public KeyCode keyCode { get; set; }
         public char character { get; set; }
         public int button { get; set; }
-        public int clickCount { get; set; }
         public EventModifiers modifiers { get; set; }
         public bool shift { get { return (modifiers & EventModifiers.Shift) != 0; } }
         public bool control { get { return (modifiers & EventModifiers.Control) != 0; } }
-        public bool alt { get { return (modifiers & EventModifiers.Alt) != 0; } }
-        public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag; } }
-        public string commandName { get; set; } = "";
         public void Use() { type = EventType.Used; }
     }
 
@@ -69,7 +63,6 @@ namespace UnityEngine
         public GUIStyleState hover { get; set; } = new GUIStyleState();
         public GUIStyleState active { get; set; } = new GUIStyleState();
         public GUIStyleState focused { get; set; } = new GUIStyleState();
-        public GUIStyleState onNormal { get; set; } = new GUIStyleState();
         public RectOffset border { get; set; } = new RectOffset();
         public RectOffset padding { get; set; } = new RectOffset();
         public RectOffset margin { get; set; } = new RectOffset();
@@ -84,8 +77,6 @@ namespace UnityEngine
         public Vector2 contentOffset { get; set; }
         public float fixedWidth { get; set; }
         public float fixedHeight { get; set; }
-        public bool stretchWidth { get; set; }
-        public bool stretchHeight { get; set; }
         public float lineHeight { get { return (fontSize > 0 ? fontSize : 13) * 1.2f; } }
 
         public GUIStyle() { }
@@ -101,15 +92,6 @@ namespace UnityEngine
         public static implicit operator GUIStyle(string str) { return new GUIStyle { name = str }; }
 
         private float CharWidth { get { return (fontSize > 0 ? fontSize : 13) * 0.6f; } }
-
-        // text measured with a fixed-width estimate: each character is 0.6 of the font size wide
-        public Vector2 CalcSize(GUIContent content)
-        {
-            var lines = (content == null ? "" : content.text).Split('\n');
-            float w = 0;
-            foreach (var l in lines) w = Math.Max(w, l.Length * CharWidth);
-            return new Vector2(w + padding.horizontal, lines.Length * lineHeight + padding.vertical);
-        }
 
         public float CalcHeight(GUIContent content, float width)
         {
@@ -129,14 +111,9 @@ namespace UnityEngine
         public Font font { get; set; }
         public GUIStyle box { get; set; } = new GUIStyle();
         public GUIStyle label { get; set; } = new GUIStyle();
-        public GUIStyle textField { get; set; } = new GUIStyle();
-        public GUIStyle textArea { get; set; } = new GUIStyle();
         public GUIStyle button { get; set; } = new GUIStyle();
         public GUIStyle toggle { get; set; } = new GUIStyle();
         public GUIStyle window { get; set; } = new GUIStyle();
-        public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();
-        public GUIStyle horizontalScrollbar { get; set; } = new GUIStyle();
-        public GUIStyle GetStyle(string styleName) { return new GUIStyle { name = styleName }; }
     }
 
     public sealed class GUILayoutOption
@@ -152,7 +129,6 @@ namespace UnityEngine
         private static string _nextControl = "";
         public static GUISkin skin { get { return _skin ?? (_skin = ScriptableObject.CreateInstance<GUISkin>()); } set { _skin = value; } }
         public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
         public static bool changed { get; set; }
@@ -176,14 +152,10 @@ namespace UnityEngine
         public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
         public static bool Button(Rect position, Texture image) { return false; }
         public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
-        public static bool RepeatButton(Rect position, string text) { return false; }
         public static string TextField(Rect position, string text) { return text; }
         public static string TextField(Rect position, string text, int maxLength) { return text; }
         public static string TextField(Rect position, string text, GUIStyle style) { return text; }
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return text; }
-        public static string TextArea(Rect position, string text) { return text; }
-        public static string TextArea(Rect position, string text, GUIStyle style) { return text; }
-        public static string PasswordField(Rect position, string password, char maskChar) { return password; }
         public static bool Toggle(Rect position, bool value, string text) { return value; }
         public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return value; }
         public static bool Toggle(Rect position, bool value, GUIContent content) { return value; }
@@ -192,38 +164,23 @@ namespace UnityEngine
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style) { return selected; }
         public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount) { return selected; }
         public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount, GUIStyle style) { return selected; }
-        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
-        public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical) { return scrollPosition; }
         public static void EndScrollView() { }
         public static void EndScrollView(bool handleScrollWheel) { }
-        public static void BeginGroup(Rect position) { }
-        public static void EndGroup() { }
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return clientRect; }
-        public static void DragWindow() { }
-        public static void DragWindow(Rect position) { }
         public static void SetNextControlName(string name) { _nextControl = name ?? ""; }
         public static string GetNameOfFocusedControl() { return _nextControl; }
-        public static void FocusControl(string name) { _nextControl = name ?? ""; }
-        public static void FocusWindow(int windowID) { }
     }
 
     public static class GUILayout
     {
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("Width", width); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption("Height", height); }
-        public static GUILayoutOption MinWidth(float v) { return new GUILayoutOption("MinWidth", v); }
-        public static GUILayoutOption MaxWidth(float v) { return new GUILayoutOption("MaxWidth", v); }
-        public static GUILayoutOption MinHeight(float v) { return new GUILayoutOption("MinHeight", v); }
-        public static GUILayoutOption MaxHeight(float v) { return new GUILayoutOption("MaxHeight", v); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption("ExpandWidth", expand ? 1 : 0); }
-        public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption("ExpandHeight", expand ? 1 : 0); }
 
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
@@ -235,13 +192,9 @@ namespace UnityEngine
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
         public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
         public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
-        public static bool RepeatButton(string text, params GUILayoutOption[] options) { return false; }
         public static string TextField(string text, params GUILayoutOption[] options) { return text; }
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return text; }
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-        public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-        public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-        public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return password; }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
         public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
         public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return value; }
@@ -249,10 +202,7 @@ namespace UnityEngine
         public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options) { return selected; }
         public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return selected; }
         public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) { return selected; }
-        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
-        public static float VerticalSlider(float value, float topValue, float bottomValue, params GUILayoutOption[] options) { return value; }
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
         public static void BeginHorizontal(string text, GUIStyle style, params GUILayoutOption[] options) { }
@@ -261,10 +211,6 @@ namespace UnityEngine
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
         public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] options) { }
         public static void EndVertical() { }
-        public static void BeginArea(Rect screenRect) { }
-        public static void BeginArea(Rect screenRect, string text) { }
-        public static void BeginArea(Rect screenRect, GUIStyle style) { }
-        public static void EndArea() { }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) { return scrollPosition; }
@@ -275,9 +221,6 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        public static int hotControl { get; set; }
-        public static int keyboardControl { get; set; }
-        public static string systemCopyBuffer { get; set; } = "";
 
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
         {
@@ -290,8 +233,5 @@ namespace UnityEngine
             var t = Matrix4x4.TRS(pivotPoint, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-pivotPoint, Quaternion.identity, Vector3.one);
             GUI.matrix = t * GUI.matrix;
         }
-
-        public static Vector2 GUIToScreenPoint(Vector2 p) { return p; }
-        public static Vector2 ScreenToGUIPoint(Vector2 p) { return p; }
     }
 }

@@ -78,7 +78,6 @@ namespace UnityEngine
 
         public int layer { get { return _layer; } set { _layer = value; } }
         public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
-        public bool isStatic { get; set; }
         public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public bool CompareTag(string tag) { return _tag == tag; }
@@ -88,12 +87,6 @@ namespace UnityEngine
             if (_destroyed || _activeSelf == value) return;
             _activeSelf = value;
             Host.RefreshActivity(this);
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            SetActive(state);
-            foreach (Transform c in _transform.Children.ToArray()) c.gameObject.SetActiveRecursively(state);
         }
 
         // ---- components ----
@@ -189,20 +182,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            for (var t = _transform; t != null; t = t._parent)
-            {
-                if (!includeInactive && !t._gameObject.ActiveChain) continue;
-                list.AddRange(t._gameObject.GetComponents(type));
-            }
-            return list.ToArray();
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
-
         // ---- messages ----
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -214,26 +193,6 @@ namespace UnityEngine
             bool received = Host.Message(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (var t = _transform; t != null; t = t._parent) received |= Host.Message(t._gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (var go in Host.WalkObjects(this, false).ToList()) received |= Host.Message(go, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
         }
 
         // ---- find ----
@@ -260,29 +219,7 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.Roots().SelectMany(r => Host.WalkObjects(r, false)).Where(g => g.tag == tag).ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            return go;
-        }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Component : Object
     {
@@ -318,19 +255,11 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(List<T> result) { _gameObject.GetComponentsInChildren(result); }
         public Component GetComponentInParent(Type t) { return _gameObject.GetComponentInParent(t); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public Component[] GetComponentsInParent(Type t, bool includeInactive = false) { return _gameObject.GetComponentsInParent(t, includeInactive); }
-        public T[] GetComponentsInParent<T>() { return _gameObject.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
 
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { _gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, parameter, options); }
 
         // Unity 4-era shortcuts some code still uses
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -364,7 +293,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool _awoken, _started, _onEnableCalled, _startQueued;
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -384,8 +312,6 @@ namespace UnityEngine
             var e = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
             return e == null ? null : Host.StartCoroutine(this, e, methodName);
         }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.Root == routine); }
         public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }

@@ -139,7 +139,6 @@ namespace UnityEngine
             int index = SceneIndex(name);
             ActiveSceneName = name;
             ActiveSceneIndex = index;
-            Time.LevelLoaded();
             try { _scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
             foreach (var mb in _components.OfType<MonoBehaviour>().Where(m => m._awoken && !m._destroyed && Msg(m).OnLevelWasLoaded != null).ToArray())

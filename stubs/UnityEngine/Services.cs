@@ -15,11 +15,8 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { ChineseTraditional = 41, ChineseSimplified = 40, Chinese = 6, English = 10, Japanese = 22, Unknown = 43 }
     [Flags] public enum UserAuthorization { WebCam = 1, Microphone = 2 }
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
-    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
     public static class SleepTimeout
     {
@@ -34,8 +31,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
-        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived += handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { logMessageReceivedThreaded += handler; }
 
         [ThreadStatic] private static bool _inLog;
 
@@ -95,29 +90,14 @@ namespace UnityEngine
             }
         }
 
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-        public static string temporaryCachePath { get { var p = persistentDataPath + "/Cache"; Directory.CreateDirectory(p); return p; } }
-
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static bool isFocused { get { return true; } }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.ChineseTraditional;
         public static string version { get; set; } = "1.0.0";
         public static string bundleIdentifier { get; set; } = "com.game.headless";
         public static string identifier { get { return bundleIdentifier; } }
-        public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Game";
-        public static string unityVersion { get { return "5.6.0f1"; } }
-        public static string absoluteURL { get { return ""; } }
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-        public static int loadedLevel { get { return Host.ActiveSceneIndex; } }
-        public static string loadedLevelName { get { return Host.ActiveSceneName; } }
-        public static bool isShowingSplashScreen { get { return false; } }
 
         /// <summary>Set by Quit(); the player ends its loop when it sees it.</summary>
         public static bool QuitRequested { get; private set; }
@@ -140,56 +120,29 @@ namespace UnityEngine
         }
 
         public static bool HasUserAuthorization(UserAuthorization mode) { return true; }
-        public static void ExternalCall(string functionName, params object[] args) { Console.WriteLine("[Application] ExternalCall " + functionName); }
-    }
-
-    public struct Resolution
-    {
-        public int width, height, refreshRate;
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static float dpi { get; set; } = 160f;
-        public static bool fullScreen { get; set; } = true;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool showCursor { get; set; } = true;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
-
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) { SetResolution(w, h, full); }
     }
 
     public static class SystemInfo
     {
         public static int processorCount { get { return Environment.ProcessorCount; } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
-        public static int processorFrequency { get { return 2000; } }
         public static int systemMemorySize
         {
             get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
         }
-        public static int graphicsMemorySize { get { return 512; } }
-        public static string graphicsDeviceName { get { return "Headless"; } }
-        public static string graphicsDeviceVendor { get { return "None"; } }
-        public static string graphicsDeviceVersion { get { return "None"; } }
-        public static int graphicsShaderLevel { get { return 30; } }
-        public static string deviceModel { get { return "Headless"; } }
         public static string deviceName { get { return Environment.MachineName; } }
-        public static DeviceType deviceType { get { return DeviceType.Desktop; } }
-        public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
-        public static bool supportsGyroscope { get { return false; } }
-        public static bool supportsVibration { get { return false; } }
-        public static int maxTextureSize { get { return 4096; } }
 
         /// <summary>Stable per machine and user: a hash of both.</summary>
         public static string deviceUniqueIdentifier
@@ -207,15 +160,11 @@ namespace UnityEngine
 
     // ---------------- input ----------------
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-    public enum IMECompositionMode { Auto = 0, On = 1, Off = 2 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -223,10 +172,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public Vector3 rotationRate { get; set; }
-        public Vector3 gravity { get; set; }
-        public Vector3 userAcceleration { get; set; }
-        public Quaternion attitude { get; set; } = Quaternion.identity;
-        public float updateInterval { get; set; }
     }
 
     public static class Input
@@ -240,16 +185,7 @@ namespace UnityEngine
 
         public static string inputString { get; private set; } = "";
         public static string compositionString { get { return ""; } }
-        public static IMECompositionMode imeCompositionMode { get; set; }
-        public static Vector2 compositionCursorPos { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported { get { return false; } }
-        public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static Vector3 acceleration { get { return new Vector3(0, 0, -1); } }
         public static Gyroscope gyro { get { return _gyro; } }
-        public static bool anyKey { get { return _held.Count > 0; } }
-        public static bool anyKeyDown { get { return _down.Count > 0; } }
         public static int touchCount { get { return _touches.Count; } }
         public static Touch[] touches { get { return _touches.ToArray(); } }
 
@@ -260,15 +196,7 @@ namespace UnityEngine
         public static bool GetKey(string name) { return GetKey(Parse(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
         public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-        public static void ResetInputAxes() { _held.Clear(); _down.Clear(); _up.Clear(); }
 
         private static KeyCode Parse(string name)
         {
@@ -304,9 +232,6 @@ namespace UnityEngine
             inputString = "";
         }
     }
-
-    // ---------------- PlayerPrefs: a JSON file in persistentDataPath ----------------
-    public class PlayerPrefsException : Exception { public PlayerPrefsException(string error) : base(error) { } }
 
     public static class PlayerPrefs
     {
@@ -383,8 +308,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { lock (_lock) return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (_lock) { if (Values.Remove(key)) Write(); } }
-        public static void DeleteAll() { lock (_lock) { Values.Clear(); Write(); } }
         public static void Save() { lock (_lock) { if (_values != null) Write(); } }
     }
 
@@ -397,7 +320,6 @@ namespace UnityEngine
         public static bool ready { get { return true; } }
         public static int expirationDelay { get; set; } = 150 * 24 * 3600;
         public static long maximumAvailableDiskSpace { get; set; } = 4L * 1024 * 1024 * 1024;
-        public static bool compressionEnabled { get; set; } = true;
 
         public static long spaceOccupied
         {
@@ -420,7 +342,5 @@ namespace UnityEngine
                 return Path.Combine(Dir, h + "_" + version);
             }
         }
-
-        public static bool IsVersionCached(string url, int version) { return File.Exists(PathFor(url, version)); }
     }
 }

@@ -47,17 +47,6 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                var m = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
-                return _parent == null ? m : _parent.localToWorldMatrix * m;
-            }
-        }
-
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             var local = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
@@ -79,33 +68,10 @@ namespace UnityEngine
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
         public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
-        public Vector3 TransformVector(Vector3 v)
-        {
-            var r = _localRotation * Vector3.Scale(_localScale, v);
-            return _parent == null ? r : _parent.TransformVector(r);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 v)
-        {
-            var local = _parent == null ? v : _parent.InverseTransformVector(v);
-            return Vector3.Scale(Inv(_localScale), Quaternion.Inverse(_localRotation) * local);
-        }
-
         private static Vector3 Inv(Vector3 s)
         {
             return new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
         }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World) position += translation;
-            else position += TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -125,23 +91,6 @@ namespace UnityEngine
             var q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRotation = _localRotation * q;
             else rotation = q * rotation;
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            var d = worldPosition - position;
-            if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp);
         }
 
         // ---- hierarchy ----
@@ -213,12 +162,6 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t._parent) if (t == parent) return true;
-            return false;
-        }
-
         public int GetSiblingIndex() { return _parent == null ? Host.RootIndex(_gameObject) : _parent._children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
@@ -227,14 +170,6 @@ namespace UnityEngine
             var list = _parent._children;
             list.Remove(this);
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (var c in _children.ToArray()) c.SetParent(null, true);
         }
 
         public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }

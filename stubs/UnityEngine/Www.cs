@@ -80,7 +80,6 @@ namespace UnityEngine
         private readonly string _cacheFile;
 
         public string url { get; private set; }
-        public ThreadPriority threadPriority { get; set; }
 
         public WWW(string url) : this(url, (byte[])null, (Dictionary<string, string>)null) { }
 
@@ -169,10 +168,7 @@ namespace UnityEngine
         public bool isDone { get { return _done; } }
         public override bool keepWaiting { get { return !_done; } }
         public float progress { get { return _done ? 1f : 0.5f; } }
-        public float uploadProgress { get { return _done ? 1f : 0.5f; } }
-        public int bytesDownloaded { get { return _done && _bytes != null ? _bytes.Length : 0; } }
         public string error { get { return _done ? _error : null; } }
-        public Dictionary<string, string> responseHeaders { get { return _responseHeaders; } }
         public byte[] bytes { get { return _done ? _bytes ?? new byte[0] : new byte[0]; } }
         public int size { get { return bytes.Length; } }
 
@@ -200,11 +196,6 @@ namespace UnityEngine
                 return _texture;
             }
         }
-
-        public Texture2D textureNonReadable { get { return texture; } }
-        public void LoadImageIntoTexture(Texture2D tex) { if (tex != null && _bytes != null) tex.LoadImage(_bytes); }
-
-        public AudioClip audioClip { get { return GetAudioClip(false); } }
         public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
         public AudioClip GetAudioClip(bool threeD, bool stream) { return AudioClip.Blank(Path.GetFileNameWithoutExtension(url ?? "")); }
 
@@ -235,8 +226,5 @@ namespace UnityEngine
             }
             return sb.ToString();
         }
-
-        public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
-        public static string UnEscapeURL(string s, Encoding e) { return UnEscapeURL(s); }
     }
 }
