@@ -16,8 +16,8 @@ namespace UnityEngine
     {
         private static readonly object _lock = new object();
 
-        /// <summary>Set to false to keep Log (not warnings/errors) off the console.</summary>
-        public static bool Quiet;
+        /// <summary>True keeps Log (not warnings or errors) off the console.</summary>
+        internal static bool Quiet;
 
         private static void Write(LogType type, string text, string stack)
         {
