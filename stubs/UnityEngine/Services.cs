@@ -26,7 +26,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        private static string _dataPath, _persistentDataPath;
+        private static string _dataPath, _persistentDataPath, _madePersistent;
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
@@ -80,7 +80,7 @@ namespace UnityEngine
                     _persistentDataPath = !string.IsNullOrEmpty(env) ? env : Path.Combine(Path.GetTempPath(), "game-persistent");
                     _persistentDataPath = _persistentDataPath.Replace('\\', '/').TrimEnd('/');
                 }
-                Directory.CreateDirectory(_persistentDataPath);
+                if (_madePersistent != _persistentDataPath) { Directory.CreateDirectory(_persistentDataPath); _madePersistent = _persistentDataPath; }
                 return _persistentDataPath;
             }
             set
