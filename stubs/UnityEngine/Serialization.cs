@@ -26,7 +26,7 @@ namespace UnityEngine
                                     && t != typeof(ScriptableObject) && t != typeof(Object) && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
                     foreach (var f in t.GetFields(Declared))
                     {
-                        if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                        if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                         if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                         if (f.GetCustomAttribute<CompilerGeneratedAttribute>() != null) continue;
                         if (!IsSerializableType(f.FieldType, 0)) continue;
@@ -49,7 +49,7 @@ namespace UnityEngine
             if (t.IsGenericTypeDefinition || t.ContainsGenericParameters) return false;
             if (t.Namespace == "UnityEngine" && (t.IsValueType || t == typeof(AnimationCurve) || t == typeof(RectOffset))) return true;
             if (t.IsAbstract) return false;
-            return t.IsSerializable || t.GetCustomAttribute<SerializableAttribute>() != null;
+            return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         private static MemberInfo Member(Type type, string name)
