@@ -132,7 +132,12 @@ namespace UnityEngine
             GameObject go = target as GameObject;
             if (go == null && target is Component) go = ((Component)target).gameObject;
             if (go == null) return;
-            go.transform.root.gameObject._dontDestroyOnLoad = true;
+            if (go.transform.parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects (" + go.name + ")");
+                return;
+            }
+            go._dontDestroyOnLoad = true;
         }
 
         // ---- Find ----
