@@ -1,5 +1,7 @@
 // Stand-in for the tolua# runtime (not tolua#): DelegateFactory makes a C# delegate of any delegate type that
 // calls a Lua function (with a bound table first when self is given) and converts the Lua result back.
+// The same Lua function (and self) gives back the same delegate while that delegate lives, so a listener added
+// from Lua can be removed from Lua.
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -39,6 +41,7 @@ public static class DelegateFactory
 
     static readonly MethodInfo InvokeMethod = typeof(Target).GetMethod("Invoke");
     static readonly Dictionary<Type, Func<Target, Delegate>> makers = new Dictionary<Type, Func<Target, Delegate>>();
+    static readonly Dictionary<(Type, LuaState, IntPtr, IntPtr), WeakReference<Delegate>> made = new Dictionary<(Type, LuaState, IntPtr, IntPtr), WeakReference<Delegate>>();
 
     public static Delegate CreateDelegate(Type t, LuaFunction func = null)
     {
@@ -48,16 +51,27 @@ public static class DelegateFactory
     public static Delegate CreateDelegate(Type t, LuaFunction func, LuaTable self)
     {
         if (ReferenceEquals(func, null)) return null;
-        Func<Target, Delegate> make;
+        var key = (t, func.GetLuaState(), func.Pointer, ReferenceEquals(self, null) ? IntPtr.Zero : self.Pointer);
         lock (makers)
         {
-            if (!makers.TryGetValue(t, out make))
+            if (made.TryGetValue(key, out WeakReference<Delegate> weak) && weak.TryGetTarget(out Delegate known)) return known;
+            if (!makers.TryGetValue(t, out Func<Target, Delegate> make))
             {
                 make = Build(t);
                 makers[t] = make;
             }
+            Delegate d = make(new Target(func, self));
+            made[key] = new WeakReference<Delegate>(d);
+            if (made.Count > 4096) Prune();
+            return d;
         }
-        return make(new Target(func, self));
+    }
+
+    static void Prune()
+    {
+        var dead = new List<(Type, LuaState, IntPtr, IntPtr)>();
+        foreach (var kv in made) if (!kv.Value.TryGetTarget(out _)) dead.Add(kv.Key);
+        foreach (var k in dead) made.Remove(k);
     }
 
     static Func<Target, Delegate> Build(Type t)
@@ -77,6 +91,6 @@ public static class DelegateFactory
 
     public static void Clear()
     {
-        lock (makers) makers.Clear();
+        lock (makers) { makers.Clear(); made.Clear(); }
     }
 }

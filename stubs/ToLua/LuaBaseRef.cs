@@ -53,6 +53,9 @@ namespace LuaInterface
             LuaDLL.lua_getref(L, reference);
         }
 
+        /// <summary>Address of the Lua value (its identity while it lives).</summary>
+        public IntPtr Pointer { get { return Ptr; } }
+
         protected IntPtr Ptr
         {
             get
