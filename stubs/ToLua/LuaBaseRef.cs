@@ -26,7 +26,6 @@ namespace LuaInterface
             reference = -1;
         }
 
-        public int GetReference() { return reference; }
         public LuaState GetLuaState() { return luaState; }
         public bool IsAlive { get { return reference > 0 && luaState != null && !luaState.IsDisposed; } }
 
@@ -219,14 +218,6 @@ namespace LuaInterface
             int n = 0;
             if (args != null) foreach (object a in args) { ToLua.Push(L, a); n++; }
             return luaState.PCall(L, top, n);
-        }
-
-        public R Invoke<R>(params object[] args)
-        {
-            object[] r = Call(args);
-            if (r.Length == 0 || r[0] == null) return default(R);
-            if (r[0] is R ok) return ok;
-            return (R)ToLua.ChangeType(r[0], typeof(R));
         }
 
         /// <summary>The table this function is bound to as its first upvalue, if any.</summary>

@@ -232,7 +232,6 @@ namespace LuaInterface
         public static void Push(IntPtr L, Array a) { Push(L, (object)a); }
         public static void Push(IntPtr L, byte[] b) { Push(L, (object)b); }
         public static void Push(IntPtr L, object[] a) { Push(L, (object)a); }
-        public static void Push(IntPtr L, Type t) { Push(L, (object)t); }
 
         public static void PushValue<T>(IntPtr L, T value) where T : struct { PushObject(L, value); }
 
