@@ -24,6 +24,7 @@ public static class LuaBinder
             "Game_Core_Event_EventDispatcher_Game_Project_Player_PlatformLobbyPopupEventWrap",
             "Game_Core_Event_EventDispatcher_Game_Project_Player_Slot1LobbyPopupEventWrap" },
         new[] { "Game.Core.Gui.Panel", "Game_Core_Gui_Panel_PanelManagerWrap" },
+        new[] { "Game.Gui.Component", "Game_Gui_Component_UiSlotDiskWrap" },
         new[] { "Game.Core.Scene", "Game_Core_Scene_SceneManagerWrap" },
         new[] { "Game.Project", "Game_Project_PlayerDataWrap" },
         new[] { "Game.RpcImplement", "Game_RpcImplement_RpcSenderWrap" },

@@ -179,6 +179,16 @@ namespace LuaInterface
                 return ChangeType(o, target);
             if (t == LuaTypes.LUA_TFUNCTION && typeof(Delegate).IsAssignableFrom(target))
                 return DelegateFactory.CreateDelegate(target, (LuaFunction)o);
+            if (t == LuaTypes.LUA_TTABLE && (target.IsArray || (target.IsGenericType && target.GetGenericTypeDefinition() == typeof(List<>))))
+            {
+                ((LuaTable)o).Dispose();
+                Type elem = target.IsArray ? target.GetElementType() : target.GetGenericArguments()[0];
+                Array a = CheckArray(L, stackPos, elem);
+                if (target.IsArray) return a;
+                IList list = (IList)Activator.CreateInstance(target);
+                foreach (object item in a) list.Add(item);
+                return list;
+            }
             if (o is LuaBaseRef r) r.Dispose();
             throw ArgError(L, stackPos, type.FullName);
         }

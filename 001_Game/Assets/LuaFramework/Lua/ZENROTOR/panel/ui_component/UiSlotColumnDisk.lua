@@ -1,5 +1,7 @@
--- UiSlotColumnDisk: the reels of the slot disks. A reel spins (its cells show running symbols) until it is
--- told where to stop; it stops after spinning at least min_frames, stop_gap frames after the reel before it.
+-- UiSlotColumnDisk: the reels of the slot disks. A reel spins until it is told where to stop; it stops after
+-- spinning at least min_frames, stop_gap frames after the reel before it. A cell that carries the game's reel
+-- widget (Game.Gui.Component.UiSlotDisk) is spun and stopped by it (the reel counts as stopped when its widgets
+-- report done); a cell with only a UISprite shows running symbols and then its result.
 -- The speeds can be changed at run time (SceneGlobal's debug commands change_scroll_speed/change_scroll_parm).
 UiSlotColumnDisk = {}
 
@@ -30,7 +32,23 @@ local function find_sprite(parent, path)
 end
 UiSlotColumnDisk.find_sprite = find_sprite
 
--- A set of reels: reels[i] = { sprites = { UISprite... } }; sprite_fmt names a symbol's sprite from its id.
+-- The UiSlotDisk on the object at path under parent (nil when there is none), set up to show ids 1..symbol_count.
+function UiSlotColumnDisk.find_reel_widget(parent, path, index, symbol_count)
+    if parent == nil then return nil end
+    local t = parent.transform:Find(path)
+    if t == nil then return nil end
+    local widget = t.gameObject:GetComponent("UiSlotDisk")
+    if widget == nil then return nil end
+    local ids = {}
+    for i = 1, symbol_count do ids[i] = i end
+    widget.Index = index
+    widget.ShowPicIds = ids
+    widget:Init()
+    return widget
+end
+
+-- A set of reels: reels[i] = { sprites = { UISprite or false per cell }, widgets = { UiSlotDisk or false per cell } };
+-- sprite_fmt names a symbol's sprite from its id.
 function UiSlotColumnDisk.new(reels, symbol_count, sprite_fmt)
     local disk = { reels = reels, symbol_count = symbol_count, sprite_fmt = sprite_fmt, frame = 0, state = "idle" }
 
@@ -45,9 +63,52 @@ function UiSlotColumnDisk.new(reels, symbol_count, sprite_fmt)
         disk.frame = 0
         disk.started = 0
         disk.stopped = 0
+        disk.issued = 0
         disk.results = nil
         disk.on_any_start, disk.on_all_start = on_any_start, on_all_start
-        for _, reel in ipairs(reels) do reel.spinning = false; reel.spun = 0 end
+        for _, reel in ipairs(reels) do reel.spinning = false; reel.spun = 0; reel.stopping = false end
+    end
+
+    local function start_reel(reel)
+        reel.spinning = true
+        for _, widget in pairs(reel.widgets or {}) do
+            if widget then widget:RepeatScroll() end
+        end
+    end
+
+    local function reel_done(order)
+        disk.stopped = disk.stopped + 1
+        if disk.on_any_stop then disk.on_any_stop(order) end
+        if disk.stopped == #reels then
+            disk.state = "stopped"
+            if disk.on_all_stop then disk.on_all_stop() end
+        end
+    end
+
+    -- shows the results on the reel's cells; its widgets report done when they have landed
+    local function stop_reel(reel, order)
+        reel.stopping = true
+        reel.spinning = false
+        local ids = disk.results[order] or {}
+        local pending = 0
+        local widgets = reel.widgets or {}
+        for i, widget in pairs(widgets) do
+            if widget then pending = pending + 1 end
+        end
+        for i, sprite in pairs(reel.sprites) do
+            if sprite and not widgets[i] then show(sprite, ids[i] or 1) end
+        end
+        if pending == 0 then reel_done(order) return end
+        for i, widget in pairs(widgets) do
+            if widget then
+                widget.TargetPicId = ids[i] or 1
+                widget.StopScrollDone = function()
+                    pending = pending - 1
+                    if pending == 0 then reel_done(order) end
+                end
+                widget:StopRepeatScroll()
+            end
+        end
     end
 
     -- results[order] = { symbol id per cell of that reel }
@@ -65,15 +126,17 @@ function UiSlotColumnDisk.new(reels, symbol_count, sprite_fmt)
         for _, reel in ipairs(reels) do
             if reel.spinning then
                 reel.spun = reel.spun + 1
-                for _, sprite in ipairs(reel.sprites) do
-                    show(sprite, (disk.frame * setting.symbols_per_frame + _) % symbol_count + 1)
+                for i, sprite in pairs(reel.sprites) do
+                    if sprite and not (reel.widgets and reel.widgets[i]) then
+                        show(sprite, (disk.frame * setting.symbols_per_frame + i) % symbol_count + 1)
+                    end
                 end
             end
         end
         if disk.state == "starting" then
             if disk.frame >= disk.started * setting.start_gap then
                 disk.started = disk.started + 1
-                reels[disk.started].spinning = true
+                start_reel(reels[disk.started])
                 if disk.on_any_start then disk.on_any_start(disk.started) end
                 if disk.started == #reels then
                     disk.state = disk.results and "stopping" or "spinning"
@@ -81,20 +144,14 @@ function UiSlotColumnDisk.new(reels, symbol_count, sprite_fmt)
                 end
             end
         elseif disk.state == "stopping" then
-            local reel = reels[disk.stopped + 1]
+            local order = disk.issued + 1
+            local reel = reels[order]
             local min = disk.quick and setting.quick_min_frames or setting.min_frames
             local gap = disk.quick and setting.quick_stop_gap or setting.stop_gap
-            if reel.spun >= min and disk.frame - disk.last_stop >= gap then
-                disk.stopped = disk.stopped + 1
+            if reel ~= nil and reel.spun >= min and disk.frame - disk.last_stop >= gap then
+                disk.issued = order
                 disk.last_stop = disk.frame
-                reel.spinning = false
-                local ids = disk.results[disk.stopped] or {}
-                for i, sprite in ipairs(reel.sprites) do show(sprite, ids[i] or 1) end
-                if disk.on_any_stop then disk.on_any_stop(disk.stopped) end
-                if disk.stopped == #reels then
-                    disk.state = "stopped"
-                    if disk.on_all_stop then disk.on_all_stop() end
-                end
+                stop_reel(reel, order)
             end
         end
     end
@@ -103,7 +160,7 @@ function UiSlotColumnDisk.new(reels, symbol_count, sprite_fmt)
     function disk.finish()
         local guard = 0
         while disk.state ~= "stopped" and disk.state ~= "idle" and guard < 100000 do
-            if disk.state == "spinning" then return end
+            if disk.state == "spinning" or disk.issued == #reels then return end
             disk.update()
             guard = guard + 1
         end

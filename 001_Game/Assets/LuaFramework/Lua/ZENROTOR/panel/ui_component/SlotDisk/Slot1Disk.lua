@@ -1,6 +1,6 @@
 -- Slot1Disk: the 5x3 disk of slot1 (PanelSlot1Play). Cells are numbered row by row, 0-4 top, 5-9 middle,
 -- 10-14 bottom (Slot1DiskDefine); the disk object holds Column1..Column5, each with Item1..Item3 (top to
--- bottom) carrying a UISprite. init gives the C# each cell's position; play/stop run the reels over the
+-- bottom) carrying a UiSlotDisk reel widget or a UISprite. init gives the C# each cell's position; play/stop run the reels over the
 -- frames (an HLuaBehaviour on the disk drives them) and call back the C# as each reel and the disk start/stop.
 Slot1Disk = {}
 
@@ -14,13 +14,14 @@ local driven = false
 function Slot1Disk.init(disk_go, position_dic)
     local reels = {}
     for c = 1, COLUMNS do
-        local reel = { sprites = {} }
+        local reel = { sprites = {}, widgets = {} }
         for r = 1, ROWS do
-            local sprite = UiSlotColumnDisk.find_sprite(disk_go, "Column" .. c .. "/Item" .. r)
-            reel.sprites[r] = sprite
+            local path = "Column" .. c .. "/Item" .. r
             local cell = (r - 1) * COLUMNS + (c - 1)
-            local where = sprite ~= nil and sprite.gameObject.transform or disk_go.transform
-            position_dic:set_Item(tostring(cell), where.position)
+            reel.widgets[r] = UiSlotColumnDisk.find_reel_widget(disk_go, path, cell, SYMBOLS) or false
+            reel.sprites[r] = UiSlotColumnDisk.find_sprite(disk_go, path) or false
+            local t = disk_go.transform:Find(path) or disk_go.transform
+            position_dic:set_Item(tostring(cell), t.position)
         end
         reels[c] = reel
     end

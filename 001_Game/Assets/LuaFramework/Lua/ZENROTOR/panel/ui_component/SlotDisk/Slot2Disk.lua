@@ -1,5 +1,5 @@
 -- Slot2Disk: the 3x3 disk of slot2 (PanelSlot2Play): nine wheels, one per cell, Cell1..Cell9 (row by row)
--- under the disk object, each carrying a UISprite. The C# gets the cells' sprites by cell index 0..8 (init,
+-- under the disk object, each carrying a UISprite (and its UiSlotDisk reel widget, when it has one). The C# gets the cells' sprites by cell index 0..8 (init,
 -- and again when the wheels have stopped); a joker result then plays on one wheel (play_joker).
 Slot2Disk = {}
 
@@ -14,15 +14,15 @@ local joker = nil
 
 local function fill(dic)
     for i = 1, CELLS do
-        if sprites[i] ~= nil then dic:set_Item(i - 1, sprites[i]) end
+        if sprites[i] then dic:set_Item(i - 1, sprites[i]) end
     end
 end
 
 function Slot2Disk.init(disk_go, center_sprite_dic)
     local reels = {}
     for i = 1, CELLS do
-        sprites[i] = UiSlotColumnDisk.find_sprite(disk_go, "Cell" .. i)
-        reels[i] = { sprites = { sprites[i] } }
+        sprites[i] = UiSlotColumnDisk.find_sprite(disk_go, "Cell" .. i) or false
+        reels[i] = { sprites = { sprites[i] }, widgets = { UiSlotColumnDisk.find_reel_widget(disk_go, "Cell" .. i, i, SYMBOLS) or false } }
     end
     fill(center_sprite_dic)
     disk = UiSlotColumnDisk.new(reels, SYMBOLS, SPRITE_FMT)
@@ -36,7 +36,7 @@ local function update_joker()
     local j = joker
     joker = nil
     local sprite = sprites[j.order]
-    if sprite ~= nil then sprite.spriteName = string.format(SPRITE_FMT, j.pic_id) end
+    if sprite then sprite.spriteName = string.format(SPRITE_FMT, j.pic_id) end
     j.on_finish()
 end
 
