@@ -30,7 +30,7 @@ public class UiDerbyHistory : MonoBehaviour
         if (_scrollView == null)
             return;
 
-        List<int> raceNo = new List<int>(PD.GetPlatformGameData<DerbyData>().horseInfoData.raceNumber2RaceRecord.Keys);
+        List<int> raceNo = new List<int>(PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.raceNumber2RaceRecord.Keys);
         // Sorts descending so the highest race number, the newest race, lands at index 0.
         raceNo.Sort((x, y) => y.CompareTo(x));
 

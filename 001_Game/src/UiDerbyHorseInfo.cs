@@ -61,9 +61,9 @@ public class UiDerbyHorseInfo : MonoBehaviour
     {
         if (_nameLabels[order] != null)
         {
-            if (PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber))
+            if (PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber))
             {
-                _nameLabels[order].text = PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].namech;
+                _nameLabels[order].text = PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].namech;
             }
             else
             {
@@ -85,25 +85,25 @@ public class UiDerbyHorseInfo : MonoBehaviour
         // Each horse has five ability labels: speed, startrun, sprint, curve, breakout. For
         // example, ord 2 (horse 3) uses labels 10 to 14.
         int index = ord * 5;
-        bool contain = PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber);//原地起跑
+        bool contain = PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber);//原地起跑
         // Missing design data shows as level 1. Any level outside 1 to 3 indexes past both arrays.
-        int level = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].speed : 1;
+        int level = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].speed : 1;
         _detailLabels[index].text = LevelString[level - 1];
         _detailLabels[index].color = DetailColor[level - 1];
 
-        level = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].startrun : 1;//行進間起跑
+        level = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].startrun : 1;//行進間起跑
         _detailLabels[index + 1].text = LevelString[level - 1];
         _detailLabels[index + 1].color = DetailColor[level - 1];
 
-        level = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].sprint : 1;//衝刺
+        level = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].sprint : 1;//衝刺
         _detailLabels[index + 2].text = LevelString[level - 1];
         _detailLabels[index + 2].color = DetailColor[level - 1];
 
-        level = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].curve : 1;//過彎
+        level = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].curve : 1;//過彎
         _detailLabels[index + 3].text = LevelString[level - 1];
         _detailLabels[index + 3].color = DetailColor[level - 1];
 
-        level = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].breakout : 1;//突進
+        level = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].breakout : 1;//突進
         _detailLabels[index + 4].text = LevelString[level - 1];
         _detailLabels[index + 4].color = DetailColor[level - 1];
     }
@@ -113,9 +113,9 @@ public class UiDerbyHorseInfo : MonoBehaviour
         for (int i = 0; i < 6; ++i)
         {
             int horseNumber = i + 1;
-            bool contain = PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2RaceRecord.ContainsKey(horseNumber);
+            bool contain = PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2RaceRecord.ContainsKey(horseNumber);
 
-            List<int> record = contain ? PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2RaceRecord[horseNumber] : new List<int>();
+            List<int> record = contain ? PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2RaceRecord[horseNumber] : new List<int>();
             // Cleared first so a horse with no record shows a blank label instead of text left
             // from an earlier Show.
             _recordLabels[i].text = string.Empty;

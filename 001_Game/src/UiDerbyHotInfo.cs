@@ -50,7 +50,7 @@ public class UiDerbyHotInfo : MonoBehaviour
     #region private method
     private void SetAlone()
     {
-        Dictionary<string, float> betKey2OddsDic = PD.GetPlatformGameData<DerbyData>().BetData.BetKey2Odds;
+        Dictionary<string, float> betKey2OddsDic = PlayerData.Instance.GetPlatformGameData<DerbyData>().BetData.BetKey2Odds;
 
         // Every horse 1 to 6 gets an entry. A key absent from BetKey2Odds counts as odds 0, so it
         // sorts ahead of any priced bet.
@@ -87,7 +87,7 @@ public class UiDerbyHotInfo : MonoBehaviour
 
     private void SetDouble()
     {
-        Dictionary<string, float> betKey2OddsDic = PD.GetPlatformGameData<DerbyData>().BetData.BetKey2Odds;
+        Dictionary<string, float> betKey2OddsDic = PlayerData.Instance.GetPlatformGameData<DerbyData>().BetData.BetKey2Odds;
 
         List<KeyValuePair<string, float>> doubleBetKey2OddsDic = new List<KeyValuePair<string, float>>();
 
@@ -134,9 +134,9 @@ public class UiDerbyHotInfo : MonoBehaviour
     {
         if (label != null)
         {
-            if (PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber))
+            if (PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber))
             {
-                label.text = PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].namech;
+                label.text = PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].namech;
             }
             else
             {
@@ -152,14 +152,14 @@ public class UiDerbyHotInfo : MonoBehaviour
     private void SetStarLevel(UILabel label, int horseNumber)
     {
         int level = 0;
-        if (!PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber) ||
+        if (!PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(horseNumber) ||
         label == null)
             return;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].curve;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].startrun;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].breakout;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].speed;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].sprint;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].curve;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].startrun;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].breakout;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].speed;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[horseNumber].sprint;
     }
 
     /// <summary>
@@ -169,21 +169,21 @@ public class UiDerbyHotInfo : MonoBehaviour
     private void SetStarLevel(UILabel label, int topHorseNumber, int downHorseNumber)
     {
         int level = 0;
-        if (!PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(topHorseNumber) ||
-        !PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(downHorseNumber) ||
+        if (!PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(topHorseNumber) ||
+        !PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData.ContainsKey(downHorseNumber) ||
         label == null)
             return;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].curve;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].startrun;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].breakout;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].speed;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].sprint;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].curve;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].startrun;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].breakout;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].speed;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[topHorseNumber].sprint;
 
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].curve;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].startrun;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].breakout;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].speed;
-        level += PD.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].sprint;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].curve;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].startrun;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].breakout;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].speed;
+        level += PlayerData.Instance.GetPlatformGameData<DerbyData>().horseInfoData.horseNumber2horseDesignData[downHorseNumber].sprint;
     }
     #endregion
 }

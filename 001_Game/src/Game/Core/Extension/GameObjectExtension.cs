@@ -18,6 +18,14 @@ namespace Game.Core.Extension
             return component;
         }
 
+        /// <summary>
+        /// The T on the component's GameObject, added when it has none.
+        /// </summary>
+        public static T GetAddComponent<T>(this Component component) where T : Component
+        {
+            return component.gameObject.GetAddComponent<T>();
+        }
+
         public static Component GetAddComponent(this GameObject go, Type type)
         {
             Component component = go.GetComponent(type);

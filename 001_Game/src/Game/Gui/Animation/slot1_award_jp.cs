@@ -2,6 +2,7 @@ using UnityEngine;
 using Game.Project.Player;
 using Game.Project;
 using Game.Core.Extension;
+using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Gui.Panel;
 using Game.Core.Gui;

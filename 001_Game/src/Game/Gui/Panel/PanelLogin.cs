@@ -99,8 +99,8 @@ namespace Game.Gui.Panel
             _facebookLoginBtn_3.gameObject.GetAddComponent<UJUIEventListener>().onClick = OnClickChangeFacebookLogin;
 
             // These listeners are added on awake and are not removed in OnPanelDestroy.
-            PlayerData.Instance.Info.Event.AddListener(PlayerInfoEvent.EVENT_NEED_CREATE_NICKNAME, OnNeedCreateNickname);
-            PlayerData.Instance.Info.Event.AddListener(PlayerInfoEvent.EVENT_REPLY_CREATE_NICKNAME, OnReplyCreateNickname);
+            PlayerData.Instance.Info.Event.AddListener(InfoEventType.NeedCreateNickname, OnNeedCreateNickname);
+            PlayerData.Instance.Info.Event.AddListener(InfoEventType.ReplyCreateNickname, OnReplyCreateNickname);
 
             // The screen is kept awake for as long as the game runs, not just while this panel is
             // shown.
@@ -186,7 +186,7 @@ namespace Game.Gui.Panel
         {
             // This releases the login lock taken by the login clicks, so the UI responds again
             // after leaving the panel.
-            SingletonBase<Manager.LockManager>.Instance.UnlockUI(LockKey.LoginLock, false);
+            SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
         }
 
         protected override void OnPanelDestroy() { }
@@ -390,7 +390,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_NICKNAME_CONFIRM_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             string nickname = _loginNickname.GetNickname();
 
@@ -409,7 +409,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_NICKNAME_RND_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             Form.Table.NameAutoDesignTable nameAutoDesignTable = SingletonBase<Core.Form.DesignTableManager>.Instance.GetDesignTable<Form.Table.NameAutoDesignTable>();
             string name = nameAutoDesignTable.GetSuggestNickname();
@@ -420,7 +420,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_LOGIN_PASSWORD_RIGHT_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             _account = _loginPassword.GetAccount();
             _password = _loginPassword.GetPassword();
@@ -432,16 +432,16 @@ namespace Game.Gui.Panel
 
             // The login lock is taken only after validation passes and is released in
             // OnPanelDisable when the panel closes.
-            SingletonBase<Manager.LockManager>.Instance.LockUI(LockKey.LoginLock, false); //使用者下達登入指令後再度禁用登入UI的響應
+            SingletonBase<LockManager>.Instance.LockUI(LockKey.LOGIN_LOCK, false); //使用者下達登入指令後再度禁用登入UI的響應
 
-            SingletonBase<Manager.LoginManager>.Instance.LoginByPassword_Mars(_account, _password);
+            SingletonBase<LoginManager>.Instance.LoginByPassword_Mars(_account, _password);
         }
 
         private void OnClickPasswordCancelBtn(GameObject go)
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_LOGIN_PASSWORD_LEFT_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             _loginPassword.Hide();
 
@@ -451,7 +451,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_CLOSE_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
             
             _loginScreenshot.SetCloseBtnDisplay(false);
             _loginScreenshot.Hide();
@@ -466,10 +466,10 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_LEFT_BTN);
             
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             //禁用所有UI的響應
-            SingletonBase<Manager.LockManager>.Instance.LockAll(LockKey.ScreenshotProcess); //開始截圖之前先鎖定全部UI
+            SingletonBase<LockManager>.Instance.LockAll(LockKey.SCREENSHOT_PROCESS); //開始截圖之前先鎖定全部UI
 
             // Every UI element stays locked under ScreenshotProcess until the callback runs, so
             // the capture cannot pick up a half-changed screen or a second tap. The unlock sits
@@ -479,7 +479,7 @@ namespace Game.Gui.Panel
                 // The gallery save gets whatever path the coroutine reports, which is "" when the
                 // capture failed.
                 EtceteraAndroid.saveImageToGallery(path, "ZENROTOR_UID_" + PlayerData.Instance.Account.Acc);
-                SingletonBase<Manager.LockManager>.Instance.UnlockAll(LockKey.ScreenshotProcess);//解鎖
+                SingletonBase<LockManager>.Instance.UnlockAll(LockKey.SCREENSHOT_PROCESS);//解鎖
                 _loginScreenshot.SetDescription(DefString.GetString(DefString.Login_hint_for_record_acc_success));
             }));
         }
@@ -488,7 +488,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_RIGHT_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             _loginScreenshot.Hide();
             _loginNickname.Show();
@@ -521,13 +521,13 @@ namespace Game.Gui.Panel
             }
 
             // 先鎖住UI，為了寫相關Screen頁面開關
-            SingletonBase<Manager.LockManager>.Instance.LockUI(LockKey.LoginLock, false); //進入登入程式碼之前先鎖定登入UI
+            SingletonBase<LockManager>.Instance.LockUI(LockKey.LOGIN_LOCK, false); //進入登入程式碼之前先鎖定登入UI
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             // The callback is replaced on each click, so only the most recent click's finish
             // handler hides the loading popup.
-            SingletonBase<Manager.LoginManager>.Instance.LoginResultCb = () => OnClickLoginFinish();
+            SingletonBase<LoginManager>.Instance.LoginResultCb = () => OnClickLoginFinish();
 
             // The connecting popup is shown with 30f and a null third argument.
             SceneGlobal.Instance.PopupWndMgr.NetLoadingPopup.Show(DefString.GetString(DefString.Login_hint_connecting),
@@ -544,11 +544,11 @@ namespace Game.Gui.Panel
             switch (nextLogin)
             {
                 case LoginType.MarsPassword:
-                    SingletonBase<Manager.LoginManager>.Instance.LoginByEditorUsername();
+                    SingletonBase<LoginManager>.Instance.LoginByEditorUsername();
                     break;
 
                 case LoginType.ThroughFrontend:
-                    SingletonBase<Manager.LoginManager>.Instance.LoginByOneClick_Mars();
+                    SingletonBase<LoginManager>.Instance.LoginByOneClick_Mars();
                     break;
 
                 default:
@@ -561,7 +561,7 @@ namespace Game.Gui.Panel
         {            
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_CHANGE_ACCOUNT_LOGIN_BTN);
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             PlayerAcc acc = PlayerData.Instance.Account;
 
@@ -613,7 +613,7 @@ namespace Game.Gui.Panel
             }
 
 
-            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
+            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
 
             // The panel chosen from the current account is hidden while the change-account view is
             // open. Cancelling shows that panel again.
@@ -646,9 +646,9 @@ namespace Game.Gui.Panel
 
         private void OnClickFacebookLogin(GameObject go = null)
         {
-            SingletonBase<Manager.LockManager>.Instance.LockUI(LockKey.LoginLock, false); //進入登入程式碼之前先鎖定登入UI
+            SingletonBase<LockManager>.Instance.LockUI(LockKey.LOGIN_LOCK, false); //進入登入程式碼之前先鎖定登入UI
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_PANEL2_FB_BTN);
-            SingletonBase<Manager.LoginManager>.Instance.LoginByFacebook_Mars();
+            SingletonBase<LoginManager>.Instance.LoginByFacebook_Mars();
         }
 
         private void OnClickChangeAccountToFB(GameObject go = null)
@@ -660,7 +660,7 @@ namespace Game.Gui.Panel
             acc.Acc = string.Empty;
             acc.Auid = string.Empty;
             acc.Pwd = string.Empty;
-            SingletonBase<Manager.LoginManager>.Instance.LoginByFacebook_Mars();
+            SingletonBase<LoginManager>.Instance.LoginByFacebook_Mars();
         }
 
         private void OnClickChangeFacebookLogin(GameObject go = null)
@@ -683,7 +683,7 @@ namespace Game.Gui.Panel
             }
             else
             {
-                SingletonBase<Manager.LoginManager>.Instance.LoginByFacebook_Mars();
+                SingletonBase<LoginManager>.Instance.LoginByFacebook_Mars();
             }
         }
 

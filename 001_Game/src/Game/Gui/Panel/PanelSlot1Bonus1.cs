@@ -170,7 +170,7 @@ namespace Game.Gui.Panel
 
         public Dictionary<int, RoundRecord> Record { get => _record ?? (_record = new Dictionary<int, RoundRecord>()); private set => _record = value; }
 
-        public EventDispatcher<Slot1Bonus1Event> RpcEventDispatcher { get => _rpcEventDispatcher ?? (_rpcEventDispatcher = new EventDispatcher<Slot1Bonus1Event>()); }
+        public EventDispatcher<Slot1Bonus1Event> RpcEventDispatcher { get => _rpcEventDispatcher ?? (_rpcEventDispatcher = Game.Core.Event.RpcEventDispatcher.Of<Slot1Bonus1Event>()); }
 #endregion
 
         protected override void OnPanelAwake()

@@ -279,7 +279,7 @@ namespace Game.Gui.Panel
 			{
 				if (_rpcEventDispatcher == null)
 				{
-					_rpcEventDispatcher = new EventDispatcher<Slot1Bonus2Event>();
+					_rpcEventDispatcher = Game.Core.Event.RpcEventDispatcher.Of<Slot1Bonus2Event>();
 				}
 				return _rpcEventDispatcher;
 			}

@@ -13,6 +13,7 @@ using Game.Core.Res;
 using Game.Core.Scene;
 using Game.Conf;
 using Game.Conf.Setup;
+using Game.Common;
 using Game.Login;
 using Game.Project.Data;
 using Game.Project.Mj;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Game.Core.Event;
+using Game.Core.Common;
 using Game.Common;
 using UnityEngine;
 using Game.Core.Util;
