@@ -480,7 +480,7 @@ namespace Game.Core.Scene
             }
             // The listener is added before the remaining checks. If a later panel is missing, the
             // scene is deactivated but this listener stays registered.
-            _panelTransitions.Event.AddListener(PanelTransitionsEvent.StatusChanged, ChangePanelTransitionsHint);
+            _panelTransitions.Event.AddListener(PanelTransitionsEventType.CHANGE_HINT, ChangePanelTransitionsHint);
 
             if(_panelMsgBox == null)
             {

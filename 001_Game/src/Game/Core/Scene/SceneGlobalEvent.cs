@@ -8,6 +8,12 @@ namespace Game.Core.Scene
     /// </summary>
     public sealed class SceneGlobalEvent : EventBase
     {
+        public const int CloseOtherSystemPanel = SceneGlobalEventType.CLOSE_ALL_SYSTEM_PANEL_EXCEPT_SPRCIFIC_PANEL;
+        public const int CloseOtherSubScene = SceneGlobalEventType.CLOSE_ALL_SUB_SCENE_EXCEPT_SPRCIFIC_SUB_SCENE;
+        public const int CheckObjectCompleted = SceneGlobalEventType.CHECK_GAMEOBJECT_WHEN_START;
+        public const int BeReady = SceneGlobalEventType.ON_PRELOGIN_DO;
+        public const int SubSceneDone = SceneGlobalEventType.ON_SUB_SCENE_IS_DONE;
+
         private object _value;
 
         public SceneGlobalEvent() { }

@@ -11,6 +11,7 @@ namespace Game.Core.Scene
         /// Main is 0, the default value of the enum.
         /// </summary>
         Main,
-        Sub
+        Sub,
+        None
     }
 }

@@ -543,7 +543,7 @@ namespace Game.Gui.Panel
 
             switch (nextLogin)
             {
-                case LoginType.MarsPassword:
+                case LoginType.ThroughEditorUsername:
                     SingletonBase<LoginManager>.Instance.LoginByEditorUsername();
                     break;
 

@@ -219,7 +219,7 @@ namespace Game.Project.Manager
 
         void OnPasswordLoginFail(int code, string errMsg)
         {
-            SingletonBase<LockManager>.Instance.UnlockUI(LockName.LOGIN_LOCK, false);
+            SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
             if (OnPasswordLoginFailCb != null)
             {
                 OnPasswordLoginFailCb(code);
@@ -617,7 +617,7 @@ namespace Game.Project.Manager
                 TitanUtil.Log.Error(
                     "AskMarsTokenLoginRequest get error.[errorNo:{0}, message{1}]"
                     , e.No, e.Message);
-                SingletonBase<LockManager>.Instance.UnlockUI(LockName.LOGIN_LOCK, false);
+                SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
                 yield break;
             }
 
@@ -1472,9 +1472,9 @@ namespace Game.Project.Manager
                     // disconnected by hand before the player is sent back. Otherwise it would stay
                     // flagged as established during the next login.
                     SingletonBase<PlayerData>.Instance.Session.OnDisconnected(string.Empty);
-                    if (SingletonBase<LockManager>.Instance.ContainKey(LockName.LOGIN_LOCK))
+                    if (SingletonBase<LockManager>.Instance.ContainKey(LockKey.LOGIN_LOCK))
                     {
-                        SingletonBase<LockManager>.Instance.UnlockUI(LockName.LOGIN_LOCK, false);
+                        SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
                     }
                     OfflineByCreateNickNameCb();
                     string _msg = string.Format(DefString.GetSystemString(90024));
@@ -1486,9 +1486,9 @@ namespace Game.Project.Manager
                     {
                         SingletonBase<SceneGlobal>.Instance.PopupWndMgr.NetLoadingPopup.Hide();
                     }
-                    if (SingletonBase<LockManager>.Instance.ContainKey(LockName.LOGIN_LOCK))
+                    if (SingletonBase<LockManager>.Instance.ContainKey(LockKey.LOGIN_LOCK))
                     {
-                        SingletonBase<LockManager>.Instance.UnlockUI(LockName.LOGIN_LOCK, false);
+                        SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
                     }
                     OfflineByCreateNickNameCb();
                 }
@@ -1784,7 +1784,7 @@ namespace Game.Project.Manager
             string mode = args[0];
             if (mode.Equals("Login"))
             {
-                SingletonBase<LockManager>.Instance.UnlockUI(LockName.LOGIN_LOCK, false);
+                SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
             }
         }
 

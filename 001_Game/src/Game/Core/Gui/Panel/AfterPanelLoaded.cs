@@ -7,7 +7,8 @@ namespace Game.Core.Gui.Panel
 	{
 		dontDo		= 0,
 		switchPanel	= 1,
-		activePanel	= 2
+		activePanel	= 2,
+		invisiblePanel	= 3
 	}
 
 }
