@@ -18,6 +18,11 @@ namespace GameServer
         public const int ClientTracePoint = 1927505858;
         public const int GMCmd = -891154868;
         public const int PlayerInfoServerCmd = 1488515301;
+        public const int PlayerSceneServerCmd = 1269779636;
+        public const int TitleSystemRequest = -1045380173;
+        public const int RaceList = 740739480;
+        public const int CheckSystemNotice = -1472429414;
+        public const int GetMessageList = 1213644366;
 
         // server -> client (SolbeNix.ClientRpc)
         public const int PlayerSessionClientCmd = -1867675843;
@@ -26,6 +31,19 @@ namespace GameServer
         public const int ReplyCreateName = -874728757;
         public const int RoleList = -1924202480;
         public const int PlayerGamePlatformLobbyClientCmd = 1303816625;
+        public const int PlayerSceneClientCmd = 1241563938;
+        public const int ReplyTitleSystem = 2083376609;
+        public const int ReplyRaceList = 655940790;
+        public const int MessageCount = 1765988459;
+        public const int ReplyMessageList = 2023835527;
+
+        // SceneRpcCmd
+        const uint SceneEntryEnter = 33;
+        const uint GamePlatformEnterReq = 34;
+        const uint GamePlatformEnterRply = 35;
+        const uint GamePlatformSwitchingReq = 36;
+        const uint GamePlatformSwitchingRply = 37;
+        const uint PlatformLobby = 1;
 
         // SessionRpcCmd
         public const uint SessionEstablished = 1;
@@ -40,10 +58,12 @@ namespace GameServer
         const uint InfoLogin = 6;
         const uint PlayerInfoFinishNewbie = 6;
 
-        // ReplyCreateName results
+        // ReplyCreateName results (PanelLogin: 1 empty, 3 bad character, 4 bad length; others by number)
         public const uint NameOk = 0;
-        public const uint NameInvalid = 1;
-        public const uint NameTaken = 2;
+        public const uint NameEmpty = 1;
+        public const uint NameBadChar = 3;
+        public const uint NameBadLength = 4;
+        public const uint NameTaken = 6;
 
         static readonly HashSet<string> TakenNames = new HashSet<string>();
 
@@ -62,17 +82,17 @@ namespace GameServer
         public static rpc.Rpc SessionCmd(uint cmd, ulong arg)
         {
             var r = new rpc.Rpc { index = PlayerSessionClientCmd };
-            RpcUtil.push_uint32(r, cmd);
-            RpcUtil.push_uint64(r, arg);
+            Args.PushUInt32(r, cmd);
+            Args.PushUInt64(r, arg);
             return r;
         }
 
         static rpc.Rpc PlayerInfo(uint cmd, List<uint> ints, List<string> strs)
         {
             var r = new rpc.Rpc { index = PlayerInfoClientCmd };
-            RpcUtil.push_uint32(r, cmd);
-            RpcUtil.push_uint32_array(r, ints);
-            RpcUtil.push_string_array(r, strs);
+            Args.PushUInt32(r, cmd);
+            Args.PushUInt32Array(r, ints);
+            Args.PushStringArray(r, strs);
             return r;
         }
 
@@ -125,9 +145,9 @@ namespace GameServer
                 roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
             }
             var r = new rpc.Rpc { index = RoleList };
-            RpcUtil.push_uint32(r, P.RoleId);
-            RpcUtil.push_uint32(r, P.ClothNo);
-            RpcUtil.push_string(r, roles.ToString(Newtonsoft.Json.Formatting.None));
+            Args.PushUInt32(r, P.RoleId);
+            Args.PushUInt32(r, P.ClothNo);
+            Args.PushString(r, roles.ToString(Newtonsoft.Json.Formatting.None));
             return r;
         }
 
@@ -140,14 +160,28 @@ namespace GameServer
                 o[platform.ToString()] = new JArray { 1, 0, 0 };
             }
             var r = new rpc.Rpc { index = PlayerGamePlatformLobbyClientCmd };
-            RpcUtil.push_uint32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
-            RpcUtil.push_string(r, o.ToString(Newtonsoft.Json.Formatting.None));
+            Args.PushUInt32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
+            Args.PushString(r, o.ToString(Newtonsoft.Json.Formatting.None));
+            return r;
+        }
+
+        /// <summary>
+        /// Where the player goes: sint32[0] = SceneRpcCmd, [1] = platform, string[0] = playing a
+        /// game (0/1), string[1] = extra JSON.
+        /// </summary>
+        static rpc.Rpc Scene(uint cmd, uint platform, bool playing)
+        {
+            var r = new rpc.Rpc { index = PlayerSceneClientCmd };
+            Args.PushSInt32(r, (int)cmd);
+            Args.PushSInt32(r, (int)platform);
+            Args.PushString(r, playing ? "1" : "0");
+            Args.PushString(r, "{}");
             return r;
         }
 
         /// <summary>
         /// After a successful login: the session notice, then what the client needs to leave the
-        /// login scene.
+        /// login scene (a player without a name is first asked for one).
         /// </summary>
         public void AfterLogin()
         {
@@ -158,9 +192,16 @@ namespace GameServer
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms());
+            var count = new rpc.Rpc { index = MessageCount };
+            Args.PushUInt32(count, 0);
+            _conn.SendRpc(count);
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
+            }
+            else
+            {
+                _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
             }
         }
 
@@ -182,22 +223,31 @@ namespace GameServer
             {
                 case PlayerSessionServerCmd:
                     {
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
-                        ulong arg = RpcUtil.pop_uint64(r, 0);
+                        uint cmd = Args.PopUInt32(r, 0);
+                        ulong arg = Args.PopUInt64(r, 0);
                         if (cmd == HeartbeatRequest && _conn.Server.AnswerHeartbeats)
                         {
                             _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
+                            _conn.Server.CountHeartbeat();
                         }
                     }
                     break;
 
                 case CreateName:
                     {
-                        string name = (RpcUtil.pop_string(r, 0) ?? string.Empty).Trim();
+                        string name = (Args.PopString(r, 0) ?? string.Empty).Trim();
                         uint result = NameOk;
-                        if (name.Length == 0 || name.Length > 12)
+                        if (name.Length == 0)
                         {
-                            result = NameInvalid;
+                            result = NameEmpty;
+                        }
+                        else if (name.Length > 12)
+                        {
+                            result = NameBadLength;
+                        }
+                        else if (name.IndexOfAny(new[] { ' ', '\t', '\n', '\r', '"', '\\' }) >= 0)
+                        {
+                            result = NameBadChar;
                         }
                         else
                         {
@@ -214,19 +264,19 @@ namespace GameServer
                             P.Nickname = name;
                         }
                         var reply = new rpc.Rpc { index = ReplyCreateName };
-                        RpcUtil.push_uint32(reply, result);
-                        RpcUtil.push_string(reply, name);
+                        Args.PushUInt32(reply, result);
                         _conn.SendRpc(reply);
                         if (result == NameOk)
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
+                            _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
                         }
                     }
                     break;
 
                 case PlayerInfoServerCmd:
                     {
-                        uint cmd = RpcUtil.pop_uint32(r, 0);
+                        uint cmd = Args.PopUInt32(r, 0);
                         if (cmd == PlayerInfoFinishNewbie)
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
@@ -238,13 +288,53 @@ namespace GameServer
                     }
                     break;
 
+                case PlayerSceneServerCmd:
+                    {
+                        uint cmd = Args.PopUInt32(r, 0);
+                        List<uint> ints = Args.PopUInt32Array(r, 1);
+                        if (cmd == GamePlatformEnterReq || cmd == GamePlatformSwitchingReq)
+                        {
+                            P.Platform = ints.Count > 0 ? ints[0] : PlatformLobby;
+                            _conn.SendRpc(Scene(cmd == GamePlatformEnterReq ? GamePlatformEnterRply : GamePlatformSwitchingRply, P.Platform, false));
+                        }
+                        else
+                        {
+                            _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
+                        }
+                    }
+                    break;
+
+                case TitleSystemRequest:
+                    {
+                        // the player's titles: none won yet, none in use
+                        uint cmd = Args.PopUInt32(r, 0);
+                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
+                        Args.PushUInt32(reply, cmd);
+                        Args.PushUInt32(reply, P.TitleInUse);
+                        Args.PushString(reply, "{}");
+                        Args.PushString(reply, "[]");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case RaceList:
+                    {
+                        // one daily race running from today 00:00 UTC for a day
+                        uint start = World.Now - World.Now % 86400;
+                        var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
+                        var reply = new rpc.Rpc { index = ReplyRaceList };
+                        Args.PushString(reply, races.ToString(Newtonsoft.Json.Formatting.None));
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
                 case GMCmd:
-                    Gm(RpcUtil.pop_string(r, 0));
+                    Gm(Args.PopString(r, 0));
                     break;
 
                 case ClientLogMsg:
                 case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, RpcUtil.pop_string(r, 0));
+                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
                     break;
 
                 default:

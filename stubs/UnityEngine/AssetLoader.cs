@@ -49,12 +49,39 @@ namespace UnityEngine
             return Application.dataPath + "/" + p;
         }
 
+        /// <summary>The file at that path with each part matched ignoring case (the editor's file system ignores case).</summary>
+        private static string FindIgnoringCase(string file)
+        {
+            var full = file.Replace('\\', '/');
+            var root = Application.dataPath;
+            if (!full.StartsWith(root + "/", StringComparison.OrdinalIgnoreCase)) return null;
+            var cur = root;
+            foreach (var part in full.Substring(root.Length + 1).Split('/'))
+            {
+                if (!Directory.Exists(cur)) return null;
+                string next = null;
+                foreach (var e in Directory.EnumerateFileSystemEntries(cur))
+                    if (string.Equals(Path.GetFileName(e), part, StringComparison.OrdinalIgnoreCase)) { next = e.Replace('\\', '/'); break; }
+                if (next == null) return null;
+                cur = next;
+            }
+            return File.Exists(cur) ? cur : null;
+        }
+
         internal static bool IsArt(Type t)
         {
             return typeof(Texture).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t) || typeof(Font).IsAssignableFrom(t)
                 || typeof(Material).IsAssignableFrom(t) || typeof(Shader).IsAssignableFrom(t) || typeof(Sprite).IsAssignableFrom(t)
                 || typeof(Mesh).IsAssignableFrom(t) || typeof(AnimationClip).IsAssignableFrom(t) || typeof(RuntimeAnimatorController).IsAssignableFrom(t)
                 || (typeof(Component).IsAssignableFrom(t) && (t.Name.EndsWith("Atlas") || t.Name.EndsWith("Font")));
+        }
+
+        private static Type ArtComponentOfFolder(string assetPath)
+        {
+            var parts = assetPath.Replace('\\', '/').ToLowerInvariant().Split('/');
+            if (parts.Contains("atlases") || parts.Contains("atlas")) return FindType("UIAtlas");
+            if (parts.Contains("fonts") || parts.Contains("font")) return FindType("UIFont");
+            return null;
         }
 
         private static Type ArtTypeOfExtension(string ext)
@@ -78,13 +105,25 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(assetPath)) return null;
             if (type == null) type = typeof(Object);
             var file = FullPath(assetPath);
-            var ext = Path.GetExtension(file).ToLowerInvariant();
             bool exists = File.Exists(file);
+            if (!exists)
+            {
+                var found = FindIgnoringCase(file);
+                if (found != null) { file = found; exists = true; }
+            }
+            var ext = Path.GetExtension(file).ToLowerInvariant();
             string key = file + "|" + type.FullName;
             lock (_cache)
             {
                 Object hit;
                 if (_cache.TryGetValue(key, out hit) && hit != null) return hit;
+                // the file's main object (prefab root, ScriptableObject, TextAsset) is loaded once
+                if (_cache.TryGetValue(file + "|main", out hit) && hit != null)
+                {
+                    if (type.IsInstanceOfType(hit)) return hit;
+                    var g = hit as GameObject;
+                    if (g != null && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
+                }
             }
             Object result = null;
             try { result = LoadUncached(assetPath, file, ext, exists, type); }
@@ -93,6 +132,8 @@ namespace UnityEngine
                 lock (_cache)
                 {
                     _cache[key] = result;
+                    var main = result is Component && ((Component)result).gameObject._template && !IsArt(type) ? ((Component)result).gameObject : result;
+                    if (main is GameObject || main is ScriptableObject || main is TextAsset) _cache[file + "|main"] = main;
                     if (!_paths.ContainsKey(result)) _paths[result] = assetPath;
                 }
             return result;
@@ -112,6 +153,14 @@ namespace UnityEngine
                     return root.GetComponent(type);
                 }
                 if (IsArt(type)) return Placeholder(type, baseName);
+                // an atlas or a bitmap font is art too: a blank template holding the NGUI component
+                var artComponent = ArtComponentOfFolder(assetPath);
+                if (artComponent != null)
+                {
+                    var c = (Component)Placeholder(artComponent, baseName);
+                    if (c == null) return null;
+                    return type.IsAssignableFrom(typeof(GameObject)) ? (Object)c.gameObject : c.gameObject.GetComponent(type);
+                }
                 return null;
             }
             if (ext == ".asset" || typeof(ScriptableObject).IsAssignableFrom(type))
@@ -151,6 +200,7 @@ namespace UnityEngine
                 var go = new GameObject(name, true);
                 var c = go.AddComponent(type);
                 c.name = name;
+                Cloner.FillBlanks(c, 0);
                 return c;
             }
             if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
@@ -199,7 +249,8 @@ namespace UnityEngine
                 foreach (var ext in ResourceExt)
                 {
                     var f = bare + ext;
-                    if (!File.Exists(f)) continue;
+                    if (!File.Exists(f)) f = FindIgnoringCase(f);
+                    if (f == null) continue;
                     var r = Load(AssetPathOf(f), type);
                     if (r != null) return r;
                 }
@@ -309,7 +360,7 @@ namespace UnityEngine
             var json = JObject.Parse(File.ReadAllText(file));
             var pending = new List<KeyValuePair<Object, JObject>>();
             var root = BuildNode(json, null, pending, Path.GetFileNameWithoutExtension(file));
-            foreach (var p in pending) Serialization.Populate(p.Key, p.Value, root);
+            foreach (var p in pending) Serialization.Populate(p.Key, p.Value, root, ((Component)p.Key).gameObject);
             return root;
         }
 
