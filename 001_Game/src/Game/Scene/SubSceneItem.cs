@@ -62,7 +62,7 @@ namespace Game.Scene
             var backpackModule = PlayerData.Instance.Backpack;            
             // The listener is added before the request is sent, so a fast reply cannot arrive
             // unseen.
-            backpackModule.Event.AddListener((UInt32)BackpackEvent.EventCode.ReplyItemList, this.ReplyItemList);            
+            backpackModule.Event.AddListener((UInt32)BackpackEventType.ReplyItemList, this.ReplyItemList);            
             // This key must match the one passed to UnlockAll in ReplyItemList, or the interface
             // stays locked.
             LockManager.Instance.LockAll("LobbyToItem");
@@ -75,7 +75,7 @@ namespace Game.Scene
         protected override void OnSceneDisabled() { 
             // The listener is removed before the preload check, so a pending reply cannot reopen
             // the panel after close.
-            PlayerData.Instance.Backpack.Event.RemoveListener((UInt32)BackpackEvent.EventCode.ReplyItemList, this.ReplyItemList);
+            PlayerData.Instance.Backpack.Event.RemoveListener((UInt32)BackpackEventType.ReplyItemList, this.ReplyItemList);
             if (this.IsPreloading) { return; }
             
             // The panel is only hidden here, not destroyed, so reopening needs no reload.

@@ -63,6 +63,32 @@ namespace Game.Core.Event
             Dispatch(type, default(TEvent));
         }
 
+        // The same with the type number as uint, as many callers cast it.
+        public void AddListener(uint type, Action<TEvent> listener)
+        {
+            AddListener((int)type, listener);
+        }
+
+        public void RemoveListener(uint type, Action<TEvent> listener)
+        {
+            RemoveListener((int)type, listener);
+        }
+
+        public bool HasListener(uint type, Action<TEvent> listener)
+        {
+            return HasListener((int)type, listener);
+        }
+
+        public void Dispatch(uint type)
+        {
+            Dispatch((int)type, default(TEvent));
+        }
+
+        public void Dispatch(uint type, TEvent e)
+        {
+            Dispatch((int)type, e);
+        }
+
         public void Dispatch(int type, TEvent e)
         {
             List<Action<TEvent>> list;

@@ -25,6 +25,11 @@ namespace Game.Core.Scene
     {
         private const string UI_ROOT_NAME = "game_global_ui_root";
 
+        public static SceneGameGlobalBase Instance
+        {
+            get { return SingletonBase<SceneGameGlobalBase>.Instance; }
+        }
+
         [SerializeField]
         UIAnchor[] _anchors;
 

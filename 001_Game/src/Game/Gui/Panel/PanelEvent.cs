@@ -78,7 +78,7 @@ namespace Game.Gui.Panel
 
 			// Add Event
 			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener (StoreEvent.ID.LoadStore, ReplyLoadStore);
-			SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEvent.ID.ItemList, ReplyItemList);
+			SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemList, ReplyItemList);
 			SingletonBase<PlayerData> .Instance .Backpack .Event .AddListener (BackpackEvent .ID .Expand, ReplyBackpackExtends);
 			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEvent.ID.List, ReplyRaceList);
 			SingletonBase<PlayerData>.Instance.EventInfo.Event.AddListener(EventInfoEvent.ID.GetReward, ReplyGetReward);
@@ -110,7 +110,7 @@ namespace Game.Gui.Panel
 			// Remove Event
 			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener (StoreEvent.ID.LoadStore, ReplyLoadStore);
 			SingletonBase<PlayerData> .Instance .Backpack .Event .RemoveListener (BackpackEvent .ID .ItemList, ReplyItemList);
-			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEvent.ID.Expand, ReplyBackpackExtends);
+			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
 			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener (RaceEvent.ID.List, ReplyRaceList);
 			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEvent.ID.GetReward, ReplyGetReward);
 			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEvent.ID.Expired, EventExpired);

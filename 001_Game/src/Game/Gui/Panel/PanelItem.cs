@@ -119,15 +119,15 @@ namespace Game.Gui.Panel
       }
       _enteringTweenReady = false;
 
-      PlayerData.Instance.Backpack.Event.AddListener(BackpackEvent.EventType.ITEM_LIST,
+      PlayerData.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemList,
           ReplyItemList);
-      PlayerData.Instance.Backpack.Event.AddListener(BackpackEvent.EventType.ITEM_SELL,
+      PlayerData.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemSell,
           ReplySellItem);
-      PlayerData.Instance.Backpack.Event.AddListener(BackpackEvent.EventType.ITEM_USE,
+      PlayerData.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemUse,
           ReplyUseItem);
-      PlayerData.Instance.Backpack.Event.AddListener(BackpackEvent.EventType.BACKPACK_EXTENDS,
+      PlayerData.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyBackpackExtends,
           ReplyBackpackExtends);
-      PlayerData.Instance.Backpack.Event.AddListener(BackpackEvent.EventType.ITEM_COMPOSITE,
+      PlayerData.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemComposite,
           ReplyItemComposite);
 
       InitPanel();
@@ -148,15 +148,15 @@ namespace Game.Gui.Panel
       }
       _enteringTweenReady = true;
 
-      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventType.ITEM_LIST,
+      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyItemList,
           ReplyItemList);
-      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventType.ITEM_SELL,
+      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyItemSell,
           ReplySellItem);
-      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventType.ITEM_USE,
+      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyItemUse,
           ReplyUseItem);
-      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventType.BACKPACK_EXTENDS,
+      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyBackpackExtends,
           ReplyBackpackExtends);
-      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventType.ITEM_COMPOSITE,
+      PlayerData.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyItemComposite,
           ReplyItemComposite);
 
       // The tab is reset to NONE and the cached list is dropped so that the next entry starts

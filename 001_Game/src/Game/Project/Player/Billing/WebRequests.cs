@@ -59,7 +59,7 @@ namespace Game.Project.Player.Billing
 			catch (Exception e)
 			{
 				DebugTracer.Error(DebugTracer.KEY_ERROR, "convert web response data get error: {0}", e.ToString());
-				return new BillingException((int)Communication.ErrNo.RESPONSE_TYPE_INCOMPLETE);
+				return new BillingException(BillingExceptionNo.WEB_API_BAD_OUTPUT);
 			}
 			return null;
 		}
@@ -156,7 +156,7 @@ namespace Game.Project.Player.Billing
 			// passes this check and leaves url null.
 			if (null == data.Property(_RESPONSE_JSONKEY_URL))
 			{
-				return new BillingException((int)Communication.ErrNo.RESPONSE_TYPE_INCOMPLETE);
+				return new BillingException(BillingExceptionNo.WEB_API_BAD_OUTPUT);
 			}
 
 			url = (string)data[_RESPONSE_JSONKEY_URL];
