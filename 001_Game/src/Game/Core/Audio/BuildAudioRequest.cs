@@ -55,7 +55,15 @@ namespace Game.Core.Audio
         {
             _audioCtrl = audioCtrl;
             _audioException = audioException;
-            Done(null);
+            base.Done(null);
+        }
+
+        /// <summary>
+        /// Ends the request with an error of the async layer, or none.
+        /// </summary>
+        public void Done(AsyncOpException exception)
+        {
+            base.Done(exception);
         }
 
         protected override void OnExecute(params object[] args)
