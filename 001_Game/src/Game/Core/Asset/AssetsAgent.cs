@@ -118,18 +118,14 @@ namespace Game.Core.Asset
         #region Holder queries
 
         /// <summary>
-        /// Local files carry no bundle version, so they all answer version 0; with bundles the
-        /// info of the bundle holding the file (null before the holder is loaded).
+        /// Local files carry no bundle version, so they all answer version 0, as does any file
+        /// before a holder is loaded; with a holder, the info of the bundle holding the file.
         /// </summary>
         public AssetBundleInfo GetAssetBundleInfo(string address, string fileName, Type fileType, string fileExt)
         {
-            if (!GameRuntime.LoadFromAbd)
+            if (!GameRuntime.LoadFromAbd || _holder == null)
             {
                 return new AssetBundleInfo();
-            }
-            if (_holder == null)
-            {
-                return null;
             }
             return _holder.GetAssetBundleInfo(GetAssetMappingPath(ToAssetPath(address, fileName, fileType, fileExt)));
         }
