@@ -204,7 +204,7 @@ namespace Game.Core.Asset
         /// panel_login.prefab". An address under Application.dataPath or already starting with
         /// "Assets" is kept as it is.
         /// </summary>
-        public static string ToAssetPath(string address, string fileName, Type fileType, string fileExt)
+        private static string ToAssetPath(string address, string fileName, Type fileType, string fileExt)
         {
             string ext = string.IsNullOrEmpty(fileExt) ? DefaultExtension(fileType) : fileExt;
             string dir = address.Replace('\\', '/').TrimEnd('/');

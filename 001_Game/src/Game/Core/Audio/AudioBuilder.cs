@@ -16,13 +16,11 @@ namespace Game.Core.Audio
     {
         public delegate void CbBuildAudio(AudioCtrl audioCtrl, AudioException audioException, params object[] args);
 
-        private AudioBuilderOption _optionFlags;
         private readonly List<string> _clipsToBuild = new List<string>();
 
         public AudioBuilder(AudioType audioType)
         {
             AudioType = audioType;
-            _optionFlags = AudioBuilderOption.None;
         }
 
         public AudioType AudioType { get; private set; }
@@ -41,21 +39,6 @@ namespace Game.Core.Audio
             {
                 _clipsToBuild.Add(clipName);
             }
-        }
-
-        public bool HasBuilderOption(AudioBuilderOption option)
-        {
-            return BitwiseFlagHelper.HasFlag((int)_optionFlags, (int)option);
-        }
-
-        public void SetBuilderOption(AudioBuilderOption option)
-        {
-            _optionFlags = (AudioBuilderOption)BitwiseFlagHelper.SetFlag((int)_optionFlags, (int)option);
-        }
-
-        public void UnsetBuilderOption(AudioBuilderOption option)
-        {
-            _optionFlags = (AudioBuilderOption)BitwiseFlagHelper.UnsetFlag((int)_optionFlags, (int)option);
         }
 
         /// <summary>
@@ -97,7 +80,6 @@ namespace Game.Core.Audio
         public void Build(CbBuildAudio cb, params object[] args)
         {
             AudioBuildHandle handle = new AudioBuildHandle(cb, args);
-            handle.OptionFlags = _optionFlags;
 
             string root = ToAudioRoot(AudioType);
             if (root == null)
@@ -168,10 +150,6 @@ namespace Game.Core.Audio
             try
             {
                 audioCtrl = BuildFromAudioAsset(handle.AudioAsset);
-                if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)AudioBuilderOption.Looping))
-                {
-                    audioCtrl.Loop = true;
-                }
             }
             catch (AudioException e)
             {
@@ -206,8 +184,6 @@ namespace Game.Core.Audio
                 _cb = cb;
                 _cbArgs = cbArgs;
             }
-
-            public AudioBuilderOption OptionFlags { get; set; }
 
             public AudioAsset AudioAsset { get; set; }
 
