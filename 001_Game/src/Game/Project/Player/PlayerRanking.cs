@@ -86,11 +86,14 @@ namespace Game.Project.Player
             new int[] { RankingType.DERBY_WIN, RankingType.DERBY_GOLD, RankingType.DERBY_SPECIAL },
         };
 
-        readonly Dictionary<int, List<RankingData>> _history = new Dictionary<int, List<RankingData>>();
+        readonly Dictionary<int, List<string>> _history = new Dictionary<int, List<string>>();
+        readonly Dictionary<string, RankingData> _rankingData = new Dictionary<string, RankingData>();
+        readonly Dictionary<int, int> _latestIdByType = new Dictionary<int, int>();
         readonly Dictionary<string, List<PlayerRedisData>> _rankData = new Dictionary<string, List<PlayerRedisData>>();
         readonly Dictionary<string, int> _rank = new Dictionary<string, int>();
         readonly Dictionary<string, long> _score = new Dictionary<string, long>();
-        readonly Dictionary<int, PlayerRedisData> _top = new Dictionary<int, PlayerRedisData>();
+        readonly Dictionary<string, long> _nextScore = new Dictionary<string, long>();
+        Dictionary<int, PlayerRedisData> _top = new Dictionary<int, PlayerRedisData>();
         bool _remind;
 
         public PlayerRanking()
@@ -168,12 +171,40 @@ namespace Game.Project.Player
 
         #endregion
 
+        public int GetIndexByGameType(int gameType)
+        {
+            return gameType >= 1 && gameType <= TypesByGame.Length ? gameType - 1 : 0;
+        }
+
+        /// <summary>
+        /// Name of the tab icon of a game's rankings.
+        /// </summary>
+        public string GetIconNameByGameType(int gameType)
+        {
+            switch (gameType)
+            {
+                case RankingGameType.MJ: return "ranking_icon_mj";
+                case RankingGameType.SLOT1: return "ranking_icon_slot1";
+                case RankingGameType.SLOT2: return "ranking_icon_slot2";
+                case RankingGameType.DERBY: return "ranking_icon_derby";
+                default: return string.Empty;
+            }
+        }
+
         #region by ranking period
 
-        List<RankingData> History(int rankingType)
+        /// <summary>
+        /// The periods (ranking uids, oldest first) of a ranking type.
+        /// </summary>
+        public void SetRankingHistory(int rankingType, List<string> rankingUids)
         {
-            List<RankingData> list;
-            return _history.TryGetValue(rankingType, out list) ? list : new List<RankingData>();
+            _history[rankingType] = rankingUids ?? new List<string>();
+        }
+
+        List<string> History(int rankingType)
+        {
+            List<string> list;
+            return _history.TryGetValue(rankingType, out list) ? list : new List<string>();
         }
 
         public int GetRankingCountByRankingType(int rankingType)
@@ -181,29 +212,51 @@ namespace Game.Project.Player
             return History(rankingType).Count;
         }
 
+        /// <summary>
+        /// A period of a ranking type by its place in the history, empty when there is none.
+        /// </summary>
+        public string GetRankingUidFromHistory(int rankingType, int index)
+        {
+            var list = History(rankingType);
+            return index >= 0 && index < list.Count ? list[index] : string.Empty;
+        }
+
         public string GetLatestRankingUid(int rankingType)
         {
             var list = History(rankingType);
-            return list.Count == 0 ? string.Empty : list[list.Count - 1].Uid;
+            return list.Count == 0 ? string.Empty : list[list.Count - 1];
+        }
+
+        /// <summary>
+        /// The design-table id of the running ranking of each type.
+        /// </summary>
+        public void SetRankingTypeAndIdMapping(Dictionary<int, int> typeToId)
+        {
+            _latestIdByType.Clear();
+            if (typeToId != null)
+            {
+                foreach (var kv in typeToId)
+                {
+                    _latestIdByType[kv.Key] = kv.Value;
+                }
+            }
         }
 
         public int GetLatestRankingIdByRankingType(int rankingType)
         {
-            var list = History(rankingType);
-            return list.Count == 0 ? 0 : list[list.Count - 1].Id;
+            int id;
+            return _latestIdByType.TryGetValue(rankingType, out id) ? id : 0;
+        }
+
+        public void SetRankingData(string rankingUid, RankingData data)
+        {
+            _rankingData[rankingUid] = data;
         }
 
         public RankingData GetRankingData(string rankingUid)
         {
-            foreach (var list in _history.Values)
-            {
-                var data = list.Find(d => d.Uid == rankingUid);
-                if (data != null)
-                {
-                    return data;
-                }
-            }
-            return null;
+            RankingData data;
+            return rankingUid != null && _rankingData.TryGetValue(rankingUid, out data) ? data : null;
         }
 
         public bool IsNeedGetRankDataFromServer(string rankingUid)
@@ -211,10 +264,20 @@ namespace Game.Project.Player
             return !_rankData.ContainsKey(rankingUid ?? string.Empty);
         }
 
+        public void SetRankData(string rankingUid, List<PlayerRedisData> list)
+        {
+            _rankData[rankingUid] = list ?? new List<PlayerRedisData>();
+        }
+
         public List<PlayerRedisData> GetRankData(string rankingUid)
         {
             List<PlayerRedisData> list;
             return rankingUid != null && _rankData.TryGetValue(rankingUid, out list) ? list : null;
+        }
+
+        public void SetRank(string rankingUid, int rank)
+        {
+            _rank[rankingUid] = rank;
         }
 
         /// <summary>
@@ -226,10 +289,37 @@ namespace Game.Project.Player
             return rankingUid != null && _rank.TryGetValue(rankingUid, out rank) ? rank : 0;
         }
 
+        public void SetScore(string rankingUid, long score)
+        {
+            _score[rankingUid] = score;
+        }
+
         public long GetScore(string rankingUid)
         {
             long score;
             return rankingUid != null && _score.TryGetValue(rankingUid, out score) ? score : 0;
+        }
+
+        /// <summary>
+        /// Score needed for the next rank up.
+        /// </summary>
+        public void SetNextScore(string rankingUid, long score)
+        {
+            _nextScore[rankingUid] = score;
+        }
+
+        public long GetNextScore(string rankingUid)
+        {
+            long score;
+            return rankingUid != null && _nextScore.TryGetValue(rankingUid, out score) ? score : 0;
+        }
+
+        /// <summary>
+        /// The leader of each ranking type.
+        /// </summary>
+        public void SetRankingTopData(Dictionary<int, PlayerRedisData> top)
+        {
+            _top = top ?? new Dictionary<int, PlayerRedisData>();
         }
 
         public PlayerRedisData GetRankingTopDataByRankingType(int rankingType)
@@ -244,6 +334,14 @@ namespace Game.Project.Player
         public bool GetRemindFlag()
         {
             return _remind;
+        }
+
+        /// <summary>
+        /// Calls a function of the Lua ranking module.
+        /// </summary>
+        public object[] CallLuaRankMethod(string method, object[] args)
+        {
+            return HLUA.CallMethod("ZENROTOR/player/ranking/PlayerRanking.lua", "PlayerRanking", method, args);
         }
 
         #endregion
@@ -275,10 +373,12 @@ namespace Game.Project.Player
                 case RankingRpcCmd.GET_RANKING_TOP_REPLY:
                     if (ok && data["top"] is JObject)
                     {
+                        var top = new Dictionary<int, PlayerRedisData>();
                         foreach (var pair in (JObject)data["top"])
                         {
-                            _top[Convert.ToInt32(pair.Key)] = pair.Value.ToObject<PlayerRedisData>();
+                            top[Convert.ToInt32(pair.Key)] = pair.Value.ToObject<PlayerRedisData>();
                         }
+                        SetRankingTopData(top);
                     }
                     Event.Dispatch((int)RankingEvent.EventCode.ReplyGetRankingTop, new RankingEvent(code));
                     break;
@@ -287,23 +387,21 @@ namespace Game.Project.Player
                     int game = data["game_type"] == null ? Game : (int)data["game_type"];
                     if (ok && data["rankings"] is JArray)
                     {
+                        var rankings = data["rankings"].ToObject<List<RankingData>>();
+                        rankings.Sort((a, b) => a.StartTime.CompareTo(b.StartTime));
+                        var latest = new Dictionary<int, int>(_latestIdByType);
                         foreach (int type in GetRankingTypesByGame(game))
                         {
-                            _history.Remove(type);
-                        }
-                        foreach (var r in data["rankings"].ToObject<List<RankingData>>())
-                        {
-                            List<RankingData> list;
-                            if (!_history.TryGetValue(r.Type, out list))
+                            var uids = new List<string>();
+                            foreach (var r in rankings.FindAll(x => x.Type == type))
                             {
-                                _history[r.Type] = list = new List<RankingData>();
+                                SetRankingData(r.Uid, r);
+                                uids.Add(r.Uid);
+                                latest[type] = r.Id;
                             }
-                            list.Add(r);
+                            SetRankingHistory(type, uids);
                         }
-                        foreach (var list in _history.Values)
-                        {
-                            list.Sort((a, b) => a.StartTime.CompareTo(b.StartTime));
-                        }
+                        SetRankingTypeAndIdMapping(latest);
                     }
                     Event.Dispatch((int)RankingEvent.EventCode.ReplyGetRankingDataByGame, new RankingEvent(code, game));
                     break;
@@ -312,14 +410,18 @@ namespace Game.Project.Player
                 case RankingRpcCmd.GET_POPUP_DATA_BY_UID_REPLY:
                     if (ok && uid.Length > 0)
                     {
-                        _rankData[uid] = ParseList(data["list"]);
+                        SetRankData(uid, ParseList(data["list"]));
                         if (data["rank"] != null)
                         {
-                            _rank[uid] = (int)data["rank"];
+                            SetRank(uid, (int)data["rank"]);
                         }
                         if (data["score"] != null)
                         {
-                            _score[uid] = (long)data["score"];
+                            SetScore(uid, (long)data["score"]);
+                        }
+                        if (data["next_score"] != null)
+                        {
+                            SetNextScore(uid, (long)data["next_score"]);
                         }
                     }
                     Event.Dispatch(cmd == RankingRpcCmd.GET_RANK_DATA_REPLY
