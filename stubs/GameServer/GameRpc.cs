@@ -23,6 +23,13 @@ namespace GameServer
         public const int RaceList = 740739480;
         public const int CheckSystemNotice = -1472429414;
         public const int GetMessageList = 1213644366;
+        public const int FbInviteServerCmd = 307267756;
+        public const int DailyMissisonList = 962758270;
+        public const int Evaluation = 315923793;
+        public const int DownloadReward = -974267160;
+        public const int MachineSignIn = 1749435859;
+        public const int MachineAutoSignIn = -1003080181;
+        public const int MachineSignOut = 929245355;
 
         // server -> client (SolbeNix.ClientRpc)
         public const int PlayerSessionClientCmd = -1867675843;
@@ -36,6 +43,20 @@ namespace GameServer
         public const int ReplyRaceList = 655940790;
         public const int MessageCount = 1765988459;
         public const int ReplyMessageList = 2023835527;
+        public const int FbInviteClientCmd = 335480634;
+        public const int ReplyDailyMissisonList = -711864628;
+        public const int ReplyEvaluation = 1947106216;
+        public const int ReplyDownloadReward = 1290453039;
+        public const int MachineReplySignIn = -954963885;
+        public const int MachineReplySignOut = -629868122;
+
+        // slot machines: numbered 1..MachineCount, kept for the player this long after sign-in
+        const uint MachineCount = 50;
+        const uint MachineKeepSeconds = 600;
+        static readonly Dictionary<uint, Player> MachineSeats = new Dictionary<uint, Player>();
+
+        // the all-roles-downloaded reward
+        const double DownloadRewardGold = 1000;
 
         // SceneRpcCmd
         const uint SceneEntryEnter = 33;
@@ -328,6 +349,100 @@ namespace GameServer
                     }
                     break;
 
+                case GetMessageList:
+                    {
+                        // the mailbox: empty, complete
+                        var reply = new rpc.Rpc { index = ReplyMessageList };
+                        Args.PushString(reply, "{\"data\":{},\"flag\":0}");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case FbInviteServerCmd:
+                    {
+                        // every invite command is taken (reply = command + 1, code 0); no
+                        // Facebook friends here, so the answers carry no entries
+                        uint cmd = Args.PopUInt32(r, 0);
+                        var reply = new rpc.Rpc { index = FbInviteClientCmd };
+                        Args.PushUInt32(reply, cmd + 1);
+                        Args.PushUInt32(reply, 0);
+                        Args.PushString(reply, "{}");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case DailyMissisonList:
+                    {
+                        // no missions today; the list resets at the next 00:00 UTC
+                        var reply = new rpc.Rpc { index = ReplyDailyMissisonList };
+                        Args.PushUInt32(reply, World.Now - World.Now % 86400 + 86400);
+                        Args.PushString(reply, "{}");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case Evaluation:
+                    {
+                        // rewards got (Android, iOS, Facebook), played today, shown today, reset time
+                        var reply = new rpc.Rpc { index = ReplyEvaluation };
+                        Args.PushUInt32(reply, 0);
+                        Args.PushUInt32(reply, 0);
+                        Args.PushUInt32(reply, 0);
+                        Args.PushUInt32(reply, P.PlayedToday ? 1u : 0u);
+                        Args.PushUInt32(reply, 0);
+                        Args.PushUInt32(reply, World.Now - World.Now % 86400 + 86400);
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case DownloadReward:
+                    {
+                        // granted once per player
+                        uint result = P.DownloadRewardTaken ? 1u : 0u;
+                        if (!P.DownloadRewardTaken)
+                        {
+                            P.DownloadRewardTaken = true;
+                            P.Gold += DownloadRewardGold;
+                            _conn.SendRpc(Money(0));
+                        }
+                        var reply = new rpc.Rpc { index = ReplyDownloadReward };
+                        Args.PushUInt32(reply, result);
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case MachineSignIn:
+                case MachineAutoSignIn:
+                    {
+                        uint wanted = r.index == MachineSignIn ? Args.PopUInt32(r, 0) : 0;
+                        var reply = new rpc.Rpc { index = MachineReplySignIn };
+                        Args.PushString(reply, SitDown(wanted).ToString(Newtonsoft.Json.Formatting.None));
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case MachineSignOut:
+                    {
+                        // the argument keeps the machine reserved (1) or frees it (0)
+                        bool keep = Args.PopUInt32(r, 0) != 0;
+                        lock (MachineSeats)
+                        {
+                            if (!keep && P.Machine != 0)
+                            {
+                                MachineSeats.Remove(P.Machine);
+                                P.Machine = 0;
+                            }
+                        }
+                        var reply = new rpc.Rpc { index = MachineReplySignOut };
+                        Args.PushString(reply, "{\"errno\":0}");
+                        _conn.SendRpc(reply);
+                    }
+                    break;
+
+                case CheckSystemNotice:
+                    // no system notice is up: nothing to show
+                    break;
+
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
@@ -340,6 +455,39 @@ namespace GameServer
                 default:
                     Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Seats the player at machine wanted (0: the first free one): {"errno", "no",
+        /// "reserve_time"}; errno 1 when it is taken or none is free.
+        /// </summary>
+        JObject SitDown(uint wanted)
+        {
+            lock (MachineSeats)
+            {
+                Player holder;
+                if (wanted == 0)
+                {
+                    for (uint no = 1; no <= MachineCount && wanted == 0; no++)
+                    {
+                        if (!MachineSeats.TryGetValue(no, out holder) || holder == P)
+                        {
+                            wanted = no;
+                        }
+                    }
+                }
+                if (wanted == 0 || wanted > MachineCount || (MachineSeats.TryGetValue(wanted, out holder) && holder != P))
+                {
+                    return new JObject { ["errno"] = 1 };
+                }
+                if (P.Machine != 0 && P.Machine != wanted)
+                {
+                    MachineSeats.Remove(P.Machine);
+                }
+                MachineSeats[wanted] = P;
+                P.Machine = wanted;
+                return new JObject { ["errno"] = 0, ["no"] = wanted, ["reserve_time"] = World.Now + MachineKeepSeconds };
             }
         }
 

@@ -25,6 +25,9 @@ namespace GameServer
         public uint LastLoginTime;
         public uint Platform = 1;
         public uint TitleInUse;
+        public bool PlayedToday;
+        public bool DownloadRewardTaken;
+        public uint Machine;
         public int Device;
     }
 
