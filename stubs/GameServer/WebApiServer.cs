@@ -134,6 +134,15 @@ namespace GameServer
             fields.TryGetValue("data", out data);
             fields.TryGetValue("cs", out cs);
 
+            if (string.IsNullOrEmpty(idText) && data == null)
+            {
+                // not an API call (a patch file or a page): nothing is served here
+                Console.WriteLine("web: {0} not found", ctx.Request.Url.AbsolutePath);
+                ctx.Response.StatusCode = 404;
+                ctx.Response.OutputStream.Close();
+                return;
+            }
+
             JObject request = null;
             try
             {
