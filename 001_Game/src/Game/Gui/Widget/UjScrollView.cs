@@ -48,7 +48,9 @@ public class UjScrollView : UIScrollView
         UIPanel p = panel;
         _startClipOffset = p != null ? p.clipOffset : Vector2.zero;
         _awake = true;
+        // the cells keep the places they were given until the view first lays them out
         CollectCells();
+        AssignSlots(0, false);
     }
 
     /// <summary>Turned back on: cells turned on or off by others meanwhile join or leave the pool.</summary>
@@ -56,7 +58,7 @@ public class UjScrollView : UIScrollView
     {
         if (_awake && CollectCells())
         {
-            Layout(0);
+            AssignSlots(0, true);
             Wrap(true);
         }
     }
@@ -69,8 +71,9 @@ public class UjScrollView : UIScrollView
         }
     }
 
-    /// <summary>Back to the start: the view at its first place, cells in slots 0, 1, 2...
-    /// A given callback becomes the update callback and fills the cells at once.</summary>
+    /// <summary>Lays the cells out again in slots 0, 1, 2... from the start, and puts the view
+    /// where its scroll bar points (the start when it has none or it reads 0). A given callback
+    /// becomes the update callback and fills the cells at once.</summary>
     public void Reposition()
     {
         Reposition(null);
@@ -78,6 +81,8 @@ public class UjScrollView : UIScrollView
 
     public void Reposition(OnItemUpdate onItemUpdate)
     {
+        UIProgressBar bar = ScrollBar;
+        float barValue = bar != null ? bar.value : 0f;
         CollectCells();
         Vector3 back = _startPosition - transform.localPosition;
         base.MoveRelative(back);
@@ -86,7 +91,13 @@ public class UjScrollView : UIScrollView
         {
             p.clipOffset = _startClipOffset;
         }
-        Layout(0);
+        AssignSlots(0, true);
+        float to = barValue * ScrollRange();
+        if (to > 0f)
+        {
+            base.MoveRelative(Vertical ? new Vector3(0f, to, 0f) : new Vector3(-to, 0f, 0f));
+            Wrap(false);
+        }
         _lastPosition = transform.localPosition;
         if (onItemUpdate != null)
         {
@@ -102,10 +113,9 @@ public class UjScrollView : UIScrollView
     {
         _count = count < 0 ? 0 : count;
         _onItemUpdate = onItemUpdate;
-        CollectCells();
-        if (resetIndex)
+        if (CollectCells() || resetIndex)
         {
-            Layout(0);
+            AssignSlots(0, true);
         }
         Wrap(true);
     }
@@ -143,9 +153,7 @@ public class UjScrollView : UIScrollView
         if (!looping)
         {
             float scrolled = Scrolled();
-            float viewLength = ViewLength();
-            float max = Mathf.Max(0f, ItemCount * Step - viewLength);
-            float target = Mathf.Clamp(scrolled - move, 0f, max);
+            float target = Mathf.Clamp(scrolled - move, 0f, ScrollRange());
             move = scrolled - target;
         }
         MoveRelative(Vertical ? new Vector3(0f, -move, 0f) : new Vector3(move, 0f, 0f));
@@ -161,11 +169,45 @@ public class UjScrollView : UIScrollView
         Wrap(false);
     }
 
+    /// <summary>The scroll bar reads how far the view is along the whole list: 0 at the start,
+    /// 1 where the last item reaches the end of the view.</summary>
+    public override void UpdateScrollbars(bool recalculateBounds)
+    {
+        UIProgressBar bar = ScrollBar;
+        if (bar == null)
+        {
+            return;
+        }
+        float range = ScrollRange();
+        bar.value = range > 0f ? Mathf.Clamp01(Scrolled() / range) : 0f;
+    }
+
+    private UIProgressBar ScrollBar { get { return Vertical ? verticalScrollBar : horizontalScrollBar; } }
+
+    /// <summary>How far the view can move on from its start before the last item leaves its end.</summary>
+    private float ScrollRange()
+    {
+        return Mathf.Max(0f, ItemCount * Step - ViewLength());
+    }
+
     /// <summary>How far the content has moved on from its start, along the line of cells.</summary>
     private float Scrolled()
     {
         Vector3 moved = transform.localPosition - _startPosition;
         return Vertical ? moved.y : -moved.x;
+    }
+
+    /// <summary>Middle of the view along the line of cells, in the cells' space (slot n stands at
+    /// n cells).</summary>
+    private float ViewMiddle()
+    {
+        UIPanel p = panel;
+        if (p == null)
+        {
+            return Scrolled() + (ViewLength() - Step) * 0.5f;
+        }
+        Vector2 middle = p.clipCenter + p.clipOffset;
+        return Vertical ? -middle.y : middle.x;
     }
 
     private float ViewLength()
@@ -209,18 +251,20 @@ public class UjScrollView : UIScrollView
         _cells.Clear();
         _cells.AddRange(found);
         _hiddenByView.RemoveWhere(t => !_cells.Contains(t));
-        Layout(0);
         return true;
     }
 
-    /// <summary>Cells in slots first, first + 1, ... in child order.</summary>
-    private void Layout(int first)
+    /// <summary>Cells in slots first, first + 1, ... in child order, moved there when place.</summary>
+    private void AssignSlots(int first, bool place)
     {
         _slots.Clear();
         for (int i = 0; i < _cells.Count; i++)
         {
             _slots.Add(first + i);
-            Place(i);
+            if (place)
+            {
+                Place(i);
+            }
         }
     }
 
@@ -242,10 +286,8 @@ public class UjScrollView : UIScrollView
         {
             return;
         }
-        // first slot of the window the pool covers: the view, with the spare cells split
-        // before and after it
-        int visible = Mathf.Min(n, Mathf.CeilToInt(ViewLength() / Step) + 1);
-        int first = Mathf.FloorToInt(Scrolled() / Step) - (n - visible) / 2;
+        // first slot of the window the pool covers, centred on the middle of the view
+        int first = Mathf.RoundToInt(ViewMiddle() / Step - (n - 1) * 0.5f);
         if (!looping)
         {
             first = Mathf.Clamp(first, 0, Mathf.Max(0, ItemCount - n));
