@@ -9,7 +9,7 @@ namespace GameServer
     /// The RPCs of one connection: answers to the client's calls (ids of SolbeNix.ServerRpc) and
     /// the pushes after login, with the argument slots the client's handlers pop.
     /// </summary>
-    public sealed class GameRpc
+    public sealed partial class GameRpc
     {
         // client -> server (SolbeNix.ServerRpc)
         public const int PlayerSessionServerCmd = -1862137685;
@@ -146,7 +146,7 @@ namespace GameServer
             return new List<string> { InfoJson(), "[]", TitlesJson() };
         }
 
-        rpc.Rpc Money(uint outType)
+        internal rpc.Rpc Money(uint outType)
         {
             var o = new JObject
             {
@@ -453,7 +453,10 @@ namespace GameServer
                     break;
 
                 default:
-                    Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
+                    if (!AnswerMore(r))
+                    {
+                        Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
+                    }
                     break;
             }
         }

@@ -28,6 +28,11 @@ namespace GameServer
         public bool PlayedToday;
         public bool DownloadRewardTaken;
         public uint Machine;
+        public uint BackpackCapacity = 50;
+        public Dictionary<uint, uint> Items = new Dictionary<uint, uint>();
+        public uint LastDailyReward;
+        public uint DailyRewardCount;
+        public uint NextBankruptcyProtect;
         public int Device;
     }
 
@@ -170,6 +175,17 @@ namespace GameServer
                     return p;
                 }
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Every player, for rankings.
+        /// </summary>
+        public List<Player> AllPlayers()
+        {
+            lock (_lock)
+            {
+                return new List<Player>(_byAuid.Values);
             }
         }
 
