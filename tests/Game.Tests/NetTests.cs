@@ -60,6 +60,93 @@ namespace Game.Tests
             return done();
         }
 
+        // A raw client on the game's wire code (SolbeNix.Protocol on the TitanProto model, the
+        // titan/rpc contracts, TitanUtil.RC4): login frames, the session notice and a heartbeat
+        // answered by the stand-in server.
+        [Fact]
+        public void WireLoginAndHeartbeatRoundTrip()
+        {
+            var world = new GameServer.World();
+            var server = new GameServer.TcpGameServer(world, 0);
+            server.Start();
+            try
+            {
+                string token = world.NewToken(world.AccountOfDevice("wire-test-device"));
+                using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", server.Port))
+                {
+                    var stream = client.GetStream();
+                    stream.ReadTimeout = 5000;
+                    var send = new TitanUtil.RC4(new byte[8]);
+                    var recv = new TitanUtil.RC4(new byte[8]);
+
+                    Action<byte, titan.Client> write = (type, msg) =>
+                    {
+                        int size;
+                        byte[] body = SolbeNix.Protocol.encode(msg, out size);
+                        var frame = new byte[GameServer.Wire.HeaderLength + size];
+                        GameServer.Wire.EncodeHeader(type, (ushort)size, frame);
+                        Buffer.BlockCopy(body, 0, frame, GameServer.Wire.HeaderLength, size);
+                        send.crypt(frame, 0, frame.Length);
+                        stream.Write(frame, 0, frame.Length);
+                    };
+                    Func<byte[], byte[]> readFully = buf =>
+                    {
+                        for (int off = 0; off < buf.Length;)
+                        {
+                            int n = stream.Read(buf, off, buf.Length - off);
+                            Assert.True(n > 0, "connection closed");
+                            off += n;
+                        }
+                        recv.crypt(buf, 0, buf.Length);
+                        return buf;
+                    };
+                    Func<titan.Client> read = () =>
+                    {
+                        byte type;
+                        ushort size;
+                        Assert.True(GameServer.Wire.DecodeHeader(readFully(new byte[GameServer.Wire.HeaderLength]), out type, out size));
+                        byte[] body = readFully(new byte[size]);
+                        return SolbeNix.Protocol.decode(body, body.Length);
+                    };
+
+                    write(121, new titan.Client { cmd = 11, login = new titan.Login { username = token, password = new byte[0], json_data = "{}" } });
+                    titan.Client reply = read();
+                    Assert.Equal(12u, reply.cmd);
+                    Assert.True(reply.login_reply.success);
+
+                    // the first push is the session-established notice (PlayerSessionClientCmd, cmd 1)
+                    rpc.Rpc notice = read().rpc_pack[0];
+                    Assert.Equal(-1867675843, notice.index);
+                    Assert.Equal(1u, notice.uint32[0].args[0]);
+
+                    var beat = new rpc.Rpc { index = -1862137685 };
+                    beat.uint32.Add(new rpc.Rpc.UInt32());
+                    beat.uint32[0].args.Add(16);
+                    beat.uint64.Add(new rpc.Rpc.UInt64());
+                    beat.uint64[0].args.Add(424242UL);
+                    var call = new titan.Client { cmd = 13 };
+                    call.rpc_pack.Add(beat);
+                    write(131, call);
+
+                    rpc.Rpc answer = null;
+                    for (int i = 0; i < 20 && answer == null; i++)
+                    {
+                        rpc.Rpc r = read().rpc_pack[0];
+                        if (r.index == -1867675843 && r.uint32[0].args[0] == 17)
+                        {
+                            answer = r;
+                        }
+                    }
+                    Assert.NotNull(answer);
+                    Assert.Equal(424242UL, answer.uint64[0].args[0]);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
         // The game's own PlayerSession against the stand-in server on 127.0.0.1: a refused login,
         // a login with a web-API token, the heartbeat RPC out and its answer back, then a
         // heartbeat left unanswered, which the session reports.
