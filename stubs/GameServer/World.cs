@@ -155,7 +155,7 @@ namespace GameServer
 
         /// <summary>
         /// The player a TCP login names: a token from the web API (valid for reconnects too), or
-        /// an account name with its password.
+        /// an account name with its password (a new name with a password opens an account).
         /// </summary>
         public Player Authenticate(string username, string password)
         {
@@ -170,8 +170,19 @@ namespace GameServer
                 {
                     return p;
                 }
-                if (_byAcc.TryGetValue(username, out p) && !string.IsNullOrEmpty(p.Pwd) && p.Pwd == password)
+                if (_byAcc.TryGetValue(username, out p))
                 {
+                    return !string.IsNullOrEmpty(p.Pwd) && p.Pwd == password ? p : null;
+                }
+                if (username.Length > 0 && !string.IsNullOrEmpty(password))
+                {
+                    // an account name not seen before, with a password (the editor login): the
+                    // first login opens the account
+                    p = Create(null);
+                    _byAcc.Remove(p.Acc);
+                    p.Acc = username;
+                    p.Pwd = password;
+                    _byAcc[p.Acc] = p;
                     return p;
                 }
                 return null;
