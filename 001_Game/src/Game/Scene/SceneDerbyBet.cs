@@ -64,7 +64,7 @@ namespace Game.Scene
             SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().BetData.Clear();
             SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().IngameData.Clear();
             SingletonBase<PlayerData>.Instance.Evaluation.Check();
-            PlayerRanking.Game = (int)PlayerDataType.Derby;
+            PlayerRanking.Game = Project.Player.Ranking.RankingGameType.DERBY;
         }
 
         protected override void OnSceneStart()
@@ -78,7 +78,7 @@ namespace Game.Scene
         protected override void OnSceneEnabled()
         {
             //重新取得賠率
-            RpcSender.DerbyServerCmd((int)DerbyCmd_tos.GetDerbyOdd, string.Empty);
+            RpcSender.DerbyServerCmd(DerbyRpcCmdDefine.RequestFirstDerbyData, string.Empty);
             PreloadSubScene();
             StartCoroutine(LoadAsset());
         }
@@ -91,7 +91,7 @@ namespace Game.Scene
             }
             // The listener is removed so that state changes raised while the scene is disabled
             // don't play music or switch scenes.
-            SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.RemoveListener((int)PlatformEventType.TimeStateChanged, OnTimeStateChange);
+            SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.RemoveListener(DerbyEvent.DERBY_TIMESTATE, OnTimeStateChange);
         }
 
         protected override void OnSceneDestroy()
@@ -168,7 +168,7 @@ namespace Game.Scene
                     //重連時，會等Connect callback 才送cmd
                     if (StackCore.Instance.IsConnected)
                     {
-                        RpcSender.DerbyServerCmd((int)DerbyCmd_tos.GetDerbyOdd, string.Empty);
+                        RpcSender.DerbyServerCmd(DerbyRpcCmdDefine.RequestFirstDerbyData, string.Empty);
                     }
                     recheckTimer = Time.time;
                 }
@@ -188,9 +188,9 @@ namespace Game.Scene
 
             // The HasListener check keeps repeated enablings from registering the handler twice.
             // OnSceneDisabled removes it.
-            if (!SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.HasListener((int)PlatformEventType.TimeStateChanged, OnTimeStateChange))
+            if (!SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.HasListener(DerbyEvent.DERBY_TIMESTATE, OnTimeStateChange))
             {
-                SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.AddListener((int)PlatformEventType.TimeStateChanged, OnTimeStateChange);
+                SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.AddListener(DerbyEvent.DERBY_TIMESTATE, OnTimeStateChange);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Game.Scene
             SceneBase[] subScenes = GetComponentsInChildren<SceneBase>();
             for (int i = 0; i < subScenes.Length; i++)
             {
-                if (subScenes[i].SceneType == SceneType.Self)
+                if (subScenes[i].SceneType == SceneType.Main)
                 {
                     continue;
                 }
@@ -313,7 +313,7 @@ namespace Game.Scene
                 // this state can be signalled repeatedly.
                 if (Time.time > _timeStateCheckTimer + TimeStateCheckInterval)
                 {
-                    RpcSender.DerbyServerCmd((int)DerbyCmd_tos.GetDerbyOdd, string.Empty);
+                    RpcSender.DerbyServerCmd(DerbyRpcCmdDefine.RequestFirstDerbyData, string.Empty);
                     _timeStateCheckTimer = Time.time;
                 }
             }

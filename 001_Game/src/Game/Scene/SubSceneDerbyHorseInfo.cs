@@ -37,7 +37,7 @@ namespace Game.Scene
         {
             // Tells the server the player has entered the horse info view on every enable, even if
             // the panel is not loaded yet.
-            RpcImplement.RpcSender.DerbyServerCmd((int)Form.Enum.GameEnum.DerbyServerCmd.DERBY_CMD_GOIN, string.Empty);
+            RpcImplement.RpcSender.DerbyServerCmd(Project.Player.DerbyRpcCmdDefine.RequestHorseDataAndHistory, string.Empty);
             if (_panelHorseInfo != null)
             {
                 _panelHorseInfo.Show();

@@ -62,7 +62,7 @@ namespace Game.Gui.Component
 			_itemAmountLabel.text = obj.Item.Amount.ToString();
 			// Character rewards use the character atlas and a stamp instead of the plain item
 			// sprite; each branch sets all three visibilities so reused rows stay consistent.
-			if ( item.Type == ITEM_TYPE.MM_CHARACTER ) {
+			if ( item.Type == ItemType.Stamp ) {
 				_itemIcon.gameObject.SetActive(false);
 				_iconMM.gameObject.SetActive(true);
 				_stampIcon.gameObject.SetActive(true);

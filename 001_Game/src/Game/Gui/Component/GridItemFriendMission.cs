@@ -140,7 +140,7 @@ namespace Game.Gui.Component
             }
             // Stamp rewards use the character icon atlas, with CaseNo as the character number;
             // every other type uses its own Icon sprite name.
-            if (data.Type == (int)Team.Msg.Item.Type.STAMP)
+            if (data.Type == Game.Project.Definition.ItemType.Stamp)
             {
                 _rewardStampIcon.gameObject.SetActive(true);
                 _rewardIconSprite.spriteName = string.Empty;

@@ -152,10 +152,10 @@ namespace Game.Gui.Panel
 			if( _uiMarquee != null )
 				_uiMarquee.gameObject.SetActive( false );
 
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(PlayerInfo.EVENT.Gold, RefreshQuickPlayInfo);
-			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RacePlayer.EVENT.Refresh, ReplyRaceList);
-			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupManager.EVENT.PopupClosed, OnPopupClosed) == false)
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.AddListener(MjLobbyPopupManager.EVENT.PopupClosed, OnPopupClosed);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshGold, RefreshQuickPlayInfo);
+			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEventType.ReplyRaceList, ReplyRaceList);
+			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed) == false)
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.AddListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed);
 
 			sLobby = SingletonBase<SceneManager>.Instance.CurScene as SceneLobby;
 			if( sLobby.panelNameFromLastScene == "panel_lobby" )
@@ -172,10 +172,10 @@ namespace Game.Gui.Panel
 				return;
 			_enteringTweenReady = true;
 
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(PlayerInfo.EVENT.Gold, RefreshQuickPlayInfo);
-			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener(RacePlayer.EVENT.Refresh, ReplyRaceList);
-			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupManager.EVENT.PopupClosed, OnPopupClosed) == true)
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.RemoveListener(MjLobbyPopupManager.EVENT.PopupClosed, OnPopupClosed);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshGold, RefreshQuickPlayInfo);
+			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener(RaceEventType.ReplyRaceList, ReplyRaceList);
+			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed) == true)
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.RemoveListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed);
 			SingletonBase<LoginManager>.Instance.LoginResultCb = null;
 
 		}
@@ -409,7 +409,7 @@ namespace Game.Gui.Panel
 			}
 			else
 			{
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupManager.EVENT.PopupClosed);
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupEventType.PopupClosed);
 			}
 		}
 
@@ -460,7 +460,7 @@ namespace Game.Gui.Panel
 			}
 			System.Action callback = delegate() 
 			{
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupManager.EVENT.PopupClosed);
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupEventType.PopupClosed);
 				SingletonBase<PlayerData>.Instance.Info.ShowFacebookShareFlag = 0;
 			};
 
@@ -516,13 +516,13 @@ namespace Game.Gui.Panel
 			}
 			else
 			{
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupManager.EVENT.PopupClosed);
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupEventType.PopupClosed);
 			}
 		}
 
 		private void ShowRanking()
 		{
-			SingletonBase<PlayerData>.Instance.PlayerRanking.Event.AddListener(RankingPlayer.EVENT.RefreshPopupData, OnReplyGetPopupData);
+			SingletonBase<PlayerData>.Instance.PlayerRanking.Event.AddListener(RankingEventType.GET_POPUP_DATA_REPLY, OnReplyGetPopupData);
 			PanelRanking.SetForOpenPopupInMjLobby();
 			PanelRanking.RequestRankingPopupData();
 		}
@@ -670,7 +670,7 @@ namespace Game.Gui.Panel
 		private void OnReplyGetPopupData(RankingEvent e)
 		{
 			SingletonBase<LockManager>.Instance.UnlockAll("RankingRpc");
-			SingletonBase<PlayerData>.Instance.PlayerRanking.Event.RemoveListener(RankingPlayer.EVENT.RefreshPopupData, OnReplyGetPopupData);
+			SingletonBase<PlayerData>.Instance.PlayerRanking.Event.RemoveListener(RankingEventType.GET_POPUP_DATA_REPLY, OnReplyGetPopupData);
 			
 			if (SingletonBase<SceneManager>.Instance.CurScene.GetSubScene("ranking") != null)
 			{
@@ -679,7 +679,7 @@ namespace Game.Gui.Panel
 			else
 			{
 				Log.Warn("scene({0}) doesn't have subscene({1})", SingletonBase<SceneManager>.Instance.CurScene.SceneName, "ranking");
-				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupManager.EVENT.PopupClosed);
+				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupEventType.PopupClosed);
 			}
 		}
 

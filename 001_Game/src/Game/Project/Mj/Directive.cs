@@ -9,6 +9,21 @@ namespace Game.Project.Mj
     /// </summary>
     public class Directive
     {
+        /// <summary>
+        /// ActionTypeNum's values (MjDefine.ActionType) as the table names them: KONG is the kong
+        /// on a discard, EXPOSED_KONG the one from the hand.
+        /// </summary>
+        public enum Number : int {
+            CHOW = MjDefine.ActionType.CHOW,
+            PONG = MjDefine.ActionType.PONG,
+            KONG = MjDefine.ActionType.EXPOSED_KONG,
+            EXPOSED_KONG = MjDefine.ActionType.CONCEALED_KONG,
+            READY_HANDS = MjDefine.ActionType.READY_HANDS,
+            WIN = MjDefine.ActionType.WIN,
+            ADD_KONG = MjDefine.ActionType.ADD_KONG,
+            PASS = MjDefine.ActionType.PASS,
+        }
+
         //---------------------------------------------------------------------CLASS METHODS
         private List<MjDefine.ActionType> _checkTypeOrder;
         public Directive()

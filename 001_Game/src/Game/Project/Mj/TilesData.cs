@@ -102,7 +102,7 @@ namespace Game.Project.Mj
 
         /// <summary>
         /// A meld of the seat with this wind, rebuilt after a reconnect: each tile goes to the open
-        /// tiles with the meld's type and the meld's number.
+        /// tiles with its open type and the meld's number.
         /// </summary>
         public void ReconstructOpenTile(uint wind, uint meldType, List<uint> meldTiles)
         {
@@ -112,10 +112,17 @@ namespace Game.Project.Mj
                 return;
             }
             uint meldNo = tiles.openPos.Count == 0 ? 1u : tiles.openPos[tiles.openPos.Count - 1] + 1u;
-            foreach (uint tile in meldTiles)
+            for (int i = 0; i < meldTiles.Count; i++)
             {
-                tiles.open.Add(tile);
-                tiles.openStatus.Add(meldType);
+                // openStatus holds MjDefine.TileOpenType: a kong's fourth tile lies on top, a
+                // concealed kong shows three backs and a top only its owner sees.
+                MjDefine.TileOpenType openType = MjDefine.TileOpenType.NORMAL;
+                if (meldType == (uint)MjDefine.ActionType.CONCEALED_KONG)
+                    openType = i < 3 ? MjDefine.TileOpenType.CONCEALED_KONG : MjDefine.TileOpenType.CONCEALED_KONG4;
+                else if (i == 3)
+                    openType = MjDefine.TileOpenType.KONG4;
+                tiles.open.Add(meldTiles[i]);
+                tiles.openStatus.Add((uint)openType);
                 tiles.openPos.Add(meldNo);
             }
         }

@@ -109,12 +109,10 @@ namespace Game.Project.Player
     /// Values are event ids passed to the dispatcher as ints; changing them breaks listeners
     /// registered by number.
     /// </summary>
-    public enum MessageEventType
+    public static class MessageEventType
     {
-        ReplyMessageList = 1,
-        Delete = 3,
-        ReplyMessageConfirmError = 5,
-        CountChange = 6,
+        public const int ReplyMessageList = 1, Delete = 3, ReplyMessageConfirmError = 5, CountChange = 6;
+        public const int ON_DELETE_MESSAGE_SUCCESS = Delete, ON_ITEMBOX_IS_FULL = 4, ON_REPLY_MESSAGE_CONFIRM_ERROR = ReplyMessageConfirmError;
     }
 
     public class MessageEvent : EventBase

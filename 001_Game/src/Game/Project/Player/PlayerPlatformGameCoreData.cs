@@ -28,6 +28,12 @@ namespace Game.Project.Player
 
 
 
+		/// <summary>
+		/// Win bets: one per horse; double-win bets: one per pair of horses.
+		/// </summary>
+		public const int FirstWinCount = DerbyDefine.MAX_HORSE_COUNT;
+		public const int DoubleWinCount = FirstWinCount * (FirstWinCount - 1) / 2;
+
 		#region TimeStamp
 		/// <summary>
 		/// Phase ids 2 and 4 are not used. The same ids serve as keys in the server's
@@ -185,7 +191,7 @@ namespace Game.Project.Player
 				// 0 means no local value, so the platform's jp is shown. A real jackpot of 0
 				// therefore cannot be stored here.
 				if (_jpMoney == 0) {
-					return SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo((uint)PlatformID.Derby).jp;
+					return SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo((uint)GamePlatform.GamePlatformEnum.Derby).jp;
 				}
 				else {
 					return _jpMoney;
