@@ -99,8 +99,8 @@ namespace Game.Gui.Panel
             _facebookLoginBtn_3.gameObject.GetAddComponent<UJUIEventListener>().onClick = OnClickChangeFacebookLogin;
 
             // These listeners are added on awake and are not removed in OnPanelDestroy.
-            PlayerData.Instance.Info.Event.AddListener(InfoEventType.NeedCreateNickname, OnNeedCreateNickname);
-            PlayerData.Instance.Info.Event.AddListener(InfoEventType.ReplyCreateNickname, OnReplyCreateNickname);
+            PlayerData.Instance.Info.Event.AddListener(PlayerInfoEvent.EVENT_NEED_CREATE_NICKNAME, OnNeedCreateNickname);
+            PlayerData.Instance.Info.Event.AddListener(PlayerInfoEvent.EVENT_REPLY_CREATE_NICKNAME, OnReplyCreateNickname);
 
             // The screen is kept awake for as long as the game runs, not just while this panel is
             // shown.
@@ -390,7 +390,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_NICKNAME_CONFIRM_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             string nickname = _loginNickname.GetNickname();
 
@@ -409,7 +409,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_NICKNAME_RND_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             Form.Table.NameAutoDesignTable nameAutoDesignTable = SingletonBase<Core.Form.DesignTableManager>.Instance.GetDesignTable<Form.Table.NameAutoDesignTable>();
             string name = nameAutoDesignTable.GetSuggestNickname();
@@ -420,7 +420,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_LOGIN_PASSWORD_RIGHT_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             _account = _loginPassword.GetAccount();
             _password = _loginPassword.GetPassword();
@@ -441,7 +441,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_LOGIN_PASSWORD_LEFT_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             _loginPassword.Hide();
 
@@ -451,7 +451,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_CLOSE_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
             
             _loginScreenshot.SetCloseBtnDisplay(false);
             _loginScreenshot.Hide();
@@ -466,7 +466,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_LEFT_BTN);
             
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             //禁用所有UI的響應
             SingletonBase<Manager.LockManager>.Instance.LockAll(LockKey.ScreenshotProcess); //開始截圖之前先鎖定全部UI
@@ -488,7 +488,7 @@ namespace Game.Gui.Panel
         {
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_SCREENSHOT_RIGHT_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             _loginScreenshot.Hide();
             _loginNickname.Show();
@@ -523,7 +523,7 @@ namespace Game.Gui.Panel
             // 先鎖住UI，為了寫相關Screen頁面開關
             SingletonBase<Manager.LockManager>.Instance.LockUI(LockKey.LoginLock, false); //進入登入程式碼之前先鎖定登入UI
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             // The callback is replaced on each click, so only the most recent click's finish
             // handler hides the loading popup.
@@ -561,7 +561,7 @@ namespace Game.Gui.Panel
         {            
             TracePointer.Instance.AddLog(Form.Table.TracePointDesignTable.PANEL_LOGIN_CHANGE_ACCOUNT_LOGIN_BTN);
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             PlayerAcc acc = PlayerData.Instance.Account;
 
@@ -613,7 +613,7 @@ namespace Game.Gui.Panel
             }
 
 
-            SceneGlobal.Instance.PlaySound(SoundName.GameClick);
+            SceneGlobal.Instance.PlaySound(EnumSound.GAME_CLICK);
 
             // The panel chosen from the current account is hidden while the change-account view is
             // open. Cancelling shows that panel again.

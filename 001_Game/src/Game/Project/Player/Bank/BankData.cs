@@ -401,7 +401,7 @@ namespace Game.Project.Player.Bank
         {
             // The listener removes itself when the reply arrives, so each call of this method
             // handles exactly one reply.
-            this.Event.AddListener((int)BankEventType.ReplyGetTransferList, this.OnReplyGetTransferList);
+            this.Event.AddListener((int)BankEventId.ON_REPLY_TRANSFER_LIST, this.OnReplyGetTransferList);
             RpcSender.BankGetTransferList();
         }
 
@@ -535,7 +535,7 @@ namespace Game.Project.Player.Bank
         {
             // The listener is removed through the PlayerData singleton's bank, which must be this
             // instance for the removal to match the AddListener call.
-            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEventType.ReplyGetTransferList, this.OnReplyGetTransferList);
+            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEventId.ON_REPLY_TRANSFER_LIST, this.OnReplyGetTransferList);
 
             // The first event parameter must be a boxed int error code, where 0 means success.
             int err = (int)e.paramsList[0];
