@@ -22,7 +22,7 @@ namespace SolbeNix
 
         public static void Raise(int eventType, params object[] args)
         {
-            Data.Event.Dispatch(eventType, new MjEvent(args));
+            Data.Event.Dispatch(eventType, new MjEvent(args) { EventType = eventType });
         }
 
         public static void Log(string name, params object[] args)

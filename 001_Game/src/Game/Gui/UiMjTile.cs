@@ -175,7 +175,7 @@ namespace Game.Gui
             /// queued; finishCb runs once both tweens finish. Does nothing in State.NONE, where no
             /// tweens exist.
             /// </summary>
-            public void PlayMoveIn(Vector3 beginPos, Vector3 endPos, float beginAlpha, float endAlpha, Action finishCb, float startDelay = 0)
+            public void PlayMoveIn(Vector3 beginPos, Vector3 endPos, float beginAlpha, float endAlpha, Action finishCb = null, float startDelay = 0)
             {
                 TweenPosition tp = GetTweenPositionByStatus(CurrentState);
                 TweenAlpha ta = GetTweenAlphaByStatus(CurrentState);
@@ -318,7 +318,7 @@ namespace Game.Gui
             /// <summary>
             /// Plays the hop using the jump settings; queued the same way as the other actions.
             /// </summary>
-            public void PlayJump(Vector3 beginPos, Vector3 endPos, float beginAlpha, float endAlpha, Action finishCb, float startDelay = 0)
+            public void PlayJump(Vector3 beginPos, Vector3 endPos, float beginAlpha, float endAlpha, Action finishCb = null, float startDelay = 0)
             {
                 TweenPosition tp = GetTweenPositionByStatus(CurrentState);
                 TweenAlpha ta = GetTweenAlphaByStatus(CurrentState);
@@ -433,7 +433,7 @@ namespace Game.Gui
             /// later shows the same tile. A number that fails IsCorrectTileNum is only warned about
             /// and still applied.
             /// </summary>
-            public void SetTile(uint tileNum)
+            public void SetTile(uint tileNum = 0)
             {
                 if (!IsCorrectTileNum(tileNum))
                 {

@@ -1549,7 +1549,7 @@ namespace Game.Gui.Component
         /// <summary>
         /// 花牌標示を標示する
         /// </summary>
-        public void ShowFillOneFlowerIndicate(Pos pos, Action showDoneCb)
+        public void ShowFillOneFlowerIndicate(Pos pos, Action showDoneCb = null)
         {
             if (_fillOneFlowerTitle == null)
             {

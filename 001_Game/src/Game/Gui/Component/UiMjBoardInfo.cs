@@ -54,13 +54,13 @@ namespace Game.Gui.Component {
             Func<uint, string> GetWindSpriteName = (windId) => {
                 switch (windId)
                 {
-                case (uint)CommonConst.WindDirection_t.EAST:
+                case (uint)Project.Mj.GameInfo.Wind.EAST:
                     return "icon_windeast";
-                case (uint)CommonConst.WindDirection_t.SOUTH:
+                case (uint)Project.Mj.GameInfo.Wind.SOUTH:
                     return "icon_windsouth";
-                case (uint)CommonConst.WindDirection_t.WEST:
+                case (uint)Project.Mj.GameInfo.Wind.WEST:
                     return "icon_windwest";
-                case (uint)CommonConst.WindDirection_t.NORTH:
+                case (uint)Project.Mj.GameInfo.Wind.NORTH:
                     return "icon_windnorth";
                 default:
                     return string.Empty;
@@ -101,16 +101,16 @@ namespace Game.Gui.Component {
         {
             string windRoundText = string.Empty;
             switch (winRound) {
-            case (uint)CommonConst.WindDirection_t.EAST:
+            case (uint)Project.Mj.GameInfo.Wind.EAST:
                 windRoundText = DefString.GetString(1207);
                 break;
-            case (uint)CommonConst.WindDirection_t.SOUTH:
+            case (uint)Project.Mj.GameInfo.Wind.SOUTH:
                 windRoundText = DefString.GetString(1208);
                 break;
-            case (uint)CommonConst.WindDirection_t.WEST:
+            case (uint)Project.Mj.GameInfo.Wind.WEST:
                 windRoundText = DefString.GetString(1209);
                 break;
-            case (uint)CommonConst.WindDirection_t.NORTH:
+            case (uint)Project.Mj.GameInfo.Wind.NORTH:
                 windRoundText = DefString.GetString(1210);
                 break;
             default:
@@ -126,16 +126,16 @@ namespace Game.Gui.Component {
         {
             string dealerPosText = string.Empty;
             switch (dealerPos) {
-            case (uint)CommonConst.WindDirection_t.EAST:
+            case (uint)Project.Mj.GameInfo.Wind.EAST:
                 dealerPosText = DefString.GetString(1207);
                 break;
-            case (uint)CommonConst.WindDirection_t.SOUTH:
+            case (uint)Project.Mj.GameInfo.Wind.SOUTH:
                 dealerPosText = DefString.GetString(1208);
                 break;
-            case (uint)CommonConst.WindDirection_t.WEST:
+            case (uint)Project.Mj.GameInfo.Wind.WEST:
                 dealerPosText = DefString.GetString(1209);
                 break;
-            case (uint)CommonConst.WindDirection_t.NORTH:
+            case (uint)Project.Mj.GameInfo.Wind.NORTH:
                 dealerPosText = DefString.GetString(1210);
                 break;
             default:

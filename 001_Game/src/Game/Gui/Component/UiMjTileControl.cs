@@ -384,7 +384,7 @@ namespace Game.Gui.Component
         /// <param name="pos">座位</param>
         /// <param name="tileNum">牌值</param>
         /// <param name="isListenTile">是否聽牌</param>
-        public void DiscardAtListen(UiMjTileControl.Pos pos, uint tileNum, bool isListenTile)
+        public void DiscardAtListen(UiMjTileControl.Pos pos, uint tileNum, bool isListenTile = false)
         {
             if (pos != UiMjTileControl.Pos.MAIN)
             {

@@ -94,13 +94,13 @@ namespace Game.Gui.Component
 				mm.enabled = true;
 				if (mmEmotion == MMEmotion.WIN)
 					GameFunc.SetMMHalfInGameAtlas( mm, roleId, clothes, false,
-						(int)GameFunc.INGAME_AVATAR_INDEX.IMG_AVATAR_INGAME_HAPPY );
+						(int)UiMjBoardControl.MMEmotion.LargeHappy );
 				else if (mmEmotion == MMEmotion.LOSE)
 					GameFunc.SetMMHalfInGameAtlas( mm, roleId, clothes, false,
-						(int)GameFunc.INGAME_AVATAR_INDEX.IMG_AVATAR_INGAME_SAD );
+						(int)UiMjBoardControl.MMEmotion.Tired );
 				else
 					GameFunc.SetMMHalfInGameAtlas( mm, roleId, clothes, false,
-						(int)GameFunc.INGAME_AVATAR_INDEX.IMG_AVATAR_INGAME_NORMAL );
+						(int)UiMjBoardControl.MMEmotion.Idle );
 			}
 		}
 

@@ -450,11 +450,11 @@ namespace Game.Gui.Component
                 // match signs up for its fixed table.
                 if (raceData != null && raceData.IsStartRace())
                 {
-                    if (raceData.RaceType == (int)RaceType.NORMAL_RACE)
+                    if (raceData.RaceType == (int)Race.RaceType.mahjong)
                     {
                         SingletonBase<SceneManager>.Instance.CurScene.CheckQueueAndSwitchSubScene("tableList", false);
                     }
-                    else if (raceData.RaceType == (int)RaceType.PACKED_MATCH)
+                    else if (raceData.RaceType == (int)Race.RaceType.celebrity)
                     {
                         SignUpForPicking(raceData.GetRaceTableId());
                     }

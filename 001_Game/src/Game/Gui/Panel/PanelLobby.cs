@@ -657,9 +657,9 @@ namespace Game.Gui.Panel
 
 				TableInfo table = SingletonBase<PlayerData>.Instance.GetPlatformGameData<MjData>().TableListsData.GetTableInfo(tabelIndex);
 				float money = (float)GameFunc.GetMoney((uint)table.signUpLimitInfo.coin_type);
-				TableInfo.SIGN_UP_LIMIT_RESULT checkResult = table.CheckSighUpProperLimit(money);
+				int checkResult = table.CheckSighUpProperLimit(money);
 				 
-				if (checkResult == TableInfo.SIGN_UP_LIMIT_RESULT.OVER_LOW)
+				if (checkResult == (int)GAME_MENU_STATUS.NO_ENOUGH_CHIP)
 				{
 					return true;
 				}

@@ -16,6 +16,18 @@ namespace Game.Project.Data
     public class RaceData
     {
         /// <summary>
+        /// RaceType values (Race.RaceType): the mahjong king race is the regular one, played at
+        /// the race tables of the table list; None while no race runs.
+        /// </summary>
+        public enum eRaceType
+        {
+            None = 0,
+            MAHJONGKING = Player.Race.RaceType.mahjong,
+            CELEBRITY = Player.Race.RaceType.celebrity,
+            Regular = MAHJONGKING,
+        }
+
+        /// <summary>
         /// Cached design rows. A lookup that returns null is stored as null, so the next access
         /// repeats the lookup and logs the error again.
         /// </summary>

@@ -19,5 +19,9 @@ namespace Game.Project.Mj
         {
             get;private set;
         }
+        /// <summary>
+        /// The MjData.Event id it was raised with (set by the raiser).
+        /// </summary>
+        public int EventType { get; set; }
     }
 }

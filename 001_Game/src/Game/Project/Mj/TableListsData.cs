@@ -40,13 +40,13 @@ namespace Game.Project.Mj
             List<TableInfo> result = new List<TableInfo>();
             // Race tables appear in the list only while a started race of Regular type is running.
             bool isRaceStart = PlayerData.Instance.Race.RaceId != 0 && PlayerData.Instance.Race.GetRaceData(PlayerData.Instance.Race.RaceId).IsStartRace();
-            int iRaceType = isRaceStart ? PlayerData.Instance.Race.GetRaceData(PlayerData.Instance.Race.RaceId).RaceType : (int)RaceData.RaceType.None;
+            int iRaceType = isRaceStart ? PlayerData.Instance.Race.GetRaceData(PlayerData.Instance.Race.RaceId).RaceType : (int)Data.RaceData.eRaceType.None;
 
             Dictionary<uint, TableInfo>.Enumerator enumerator = tables.GetEnumerator();
             while(enumerator.MoveNext())
             {
                 KeyValuePair<uint, TableInfo> kKeyValue = enumerator.Current;
-                if(kKeyValue.Value.tableSetting.gg_type == (int)TableType.RACE && iRaceType != (int)RaceData.RaceType.Regular) //判斷特賽類型
+                if(kKeyValue.Value.tableSetting.gg_type == (int)TableType.RACE && iRaceType != (int)Data.RaceData.eRaceType.Regular) //判斷特賽類型
                     continue;
                 result.Add(kKeyValue.Value);
             }
