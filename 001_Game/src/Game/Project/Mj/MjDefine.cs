@@ -176,35 +176,6 @@ namespace Game.Project.Mj
             REJECT_CHANGE_CARD = OtherActionType.WithoutSkill,
         }
 
-        /// <summary>
-        /// The MjData events the table listens to, by the MjEventType id each one is raised with.
-        /// </summary>
-        public enum EventType : int {
-            MJ_DealAllTilesRpc = MjEventType.MJ_DealAllTiles,
-            SHOW_PLAYER_INFO = MjEventType.MJ_UpdatePlayerInfo,
-            SHOW_CURRENT_TURN = MjEventType.MJ_WhosTurn,
-            DO_ACTION = MjEventType.MJ_Action,
-            SHOW_TAKE_TILE = MjEventType.MJ_DealOne,
-            SHOW_TAKE_FLOWER = MjEventType.MJ_GetFlowerTile,
-            SHOW_DISCARD = MjEventType.MJ_ShowActionDiscard,
-            SHOW_CHOW = MjEventType.MJ_ShowActionChow,
-            SHOW_PONG = MjEventType.MJ_ShowActionPong,
-            SHOW_EXPOSED_KONG = MjEventType.MJ_ShowActionExposedKong,
-            SHOW_CONCEALED_KONG = MjEventType.MJ_ShowActionConcealedKong,
-            SHOW_ADD_KONG = MjEventType.MJ_ShowActionAddKong,
-            SHOW_READY_HANDS = MjEventType.MJ_ShowActionReadyHands,
-            SHOW_WIN = MjEventType.MJ_ShowActionWin,
-            DO_DISCARD = MjEventType.MJ_DoDiscard,
-            ASK_PLAY_ACK = MjEventType.MJ_AskPlayAck,
-            ROUND_OVER = MjEventType.MJ_RoundOver,
-            SHOW_BIG_CARD = MjEventType.MJ_ShowBigCardEffect,
-            ROUND_CHANGE_POINT = MjEventType.MJ_RoundChangePoint,
-            GAME_OVER_AND_FINAL_RESULT = MjEventType.MJ_GameOverAndFinalResult,
-            MJ_RetransmittalRpc = MjEventType.MJ_Reconstruct,
-            SHOW_CHANGE_CARD = MjEventType.MJ_ShowChangeCard,
-            REPLY_CHANGE_CARD = MjEventType.MJ_ReplyChangeCard,
-        }
-
         public enum PlayerTypeId : int {
             PLAYER = 1,
             RIGHT_PLAYER = 2,
