@@ -39,6 +39,7 @@ namespace Game.Project.Mj
             ADD_KONG = 7,
             DISCARD = 8,
             PASS = 9,
+            KONG = EXPOSED_KONG,
         }
 
         public enum AskPlayType : int {
@@ -194,11 +195,26 @@ namespace Game.Project.Mj
         /// <summary>
         /// Seats are numbered from the local player going round: right 2, front 3, left 4.
         /// </summary>
+        /// <summary>
+        /// OtherActionType under the names the table panel sends: AI play is the pinch hitter.
+        /// </summary>
+        public enum OtherAction : int {
+            PLAY_AGAIN = OtherActionType.Continue,
+            AI = OtherActionType.PinchHitOn,
+            CANCEL_AI = OtherActionType.PinchHitOff,
+            ACCEPT_CHANGE_CARD = OtherActionType.ChangCard,
+            REJECT_CHANGE_CARD = OtherActionType.WithoutSkill,
+        }
+
         public enum PlayerTypeId : int {
             PLAYER = 1,
             RIGHT_PLAYER = 2,
             FRONT_PLAYER = 3,
             LEFT_PLAYER = 4,
+            MAIN = PLAYER,
+            RIGHT = RIGHT_PLAYER,
+            OPPOSITE = FRONT_PLAYER,
+            LEFT = LEFT_PLAYER,
         }
 
         public enum ReconstructSPStageType : int {
@@ -211,6 +227,7 @@ namespace Game.Project.Mj
             SELF_DRAW_WIN = 1,
             WIN = 2,
             DRAW = 3,
+            FISH_MOON = DRAW,
         }
 
         public enum SignUpType : int {
