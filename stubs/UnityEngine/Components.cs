@@ -338,8 +338,11 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
+
+    public class SphereCollider : Collider { }
     public class CharacterController : Collider { public Vector3 velocity { get; set; } }
 
     public class Collider2D : Behaviour
