@@ -25,6 +25,14 @@ namespace GameServer
         public uint LastLoginTime;
         public uint Platform = 1;
         public uint TitleInUse;
+        public bool PlayedToday;
+        public bool DownloadRewardTaken;
+        public uint Machine;
+        public uint BackpackCapacity = 50;
+        public Dictionary<uint, uint> Items = new Dictionary<uint, uint>();
+        public uint LastDailyReward;
+        public uint DailyRewardCount;
+        public uint NextBankruptcyProtect;
         public int Device;
     }
 
@@ -147,7 +155,7 @@ namespace GameServer
 
         /// <summary>
         /// The player a TCP login names: a token from the web API (valid for reconnects too), or
-        /// an account name with its password.
+        /// an account name with its password (a new name with a password opens an account).
         /// </summary>
         public Player Authenticate(string username, string password)
         {
@@ -162,11 +170,33 @@ namespace GameServer
                 {
                     return p;
                 }
-                if (_byAcc.TryGetValue(username, out p) && !string.IsNullOrEmpty(p.Pwd) && p.Pwd == password)
+                if (_byAcc.TryGetValue(username, out p))
                 {
+                    return !string.IsNullOrEmpty(p.Pwd) && p.Pwd == password ? p : null;
+                }
+                if (username.Length > 0 && !string.IsNullOrEmpty(password))
+                {
+                    // an account name not seen before, with a password (the editor login): the
+                    // first login opens the account
+                    p = Create(null);
+                    _byAcc.Remove(p.Acc);
+                    p.Acc = username;
+                    p.Pwd = password;
+                    _byAcc[p.Acc] = p;
                     return p;
                 }
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Every player, for rankings.
+        /// </summary>
+        public List<Player> AllPlayers()
+        {
+            lock (_lock)
+            {
+                return new List<Player>(_byAuid.Values);
             }
         }
 

@@ -139,7 +139,6 @@ namespace UnityEngine
             int index = SceneIndex(name);
             ActiveSceneName = name;
             ActiveSceneIndex = index;
-            Time.LevelLoaded();
             try { _scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
             foreach (var mb in _components.OfType<MonoBehaviour>().Where(m => m._awoken && !m._destroyed && Msg(m).OnLevelWasLoaded != null).ToArray())
@@ -154,7 +153,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> WalkObjects(GameObject go, bool includeInactive)
         {
-            if (go == null || (!includeInactive && !go.activeInHierarchy)) yield break;
+            if (go == null || go._destroyed || (!includeInactive && !go.ActiveChain)) yield break;
             yield return go;
             foreach (var c in go._transform._children.ToArray())
                 foreach (var g in WalkObjects(c._gameObject, includeInactive))
