@@ -63,6 +63,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TextWithNoRowShowsItsId()
+        {
+            Assert.Equal("#" + Game.Common.DefString.D3355, Game.Common.DefString.GetString(Game.Common.DefString.D3355));
+            Assert.Equal("#90019", Game.Common.DefString.GetSystemString(90019));
+        }
+
+        [Fact]
         public void SingletonIsTheComponentAlreadyThereElseAKeptNewOne()
         {
             var go = new GameObject("runtime");
