@@ -65,7 +65,7 @@ namespace Game.Gui.Panel
 			// only after this branch has added them, so add and remove stay balanced.
 			_enteringTweenReady = false;
 
-			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener((int)StoreEvent.EventType.LOAD_STORE, new System.Action<StoreEvent>(ReplyLoadStore));
+			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener((int)StoreEventType.ReplyLoadStore, new System.Action<StoreEvent>(ReplyLoadStore));
 			SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener((int)BackpackEventType.ReplyItemList, new System.Action<BackpackEvent>(ReplyItemList));
 			SingletonBase<PlayerData>.Instance.Race.Event.AddListener((int)RaceEvent.EventType.REPLY_RACE_LIST, new System.Action<RaceEvent>(ReplyRaceList));
 			InitPanel();
@@ -84,7 +84,7 @@ namespace Game.Gui.Panel
 
 			_enteringTweenReady = true;
 
-			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener((int)StoreEvent.EventType.LOAD_STORE, ReplyLoadStore);
+			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener((int)StoreEventType.ReplyLoadStore, ReplyLoadStore);
 			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener((int)BackpackEventType.ReplyItemList, ReplyItemList);
 			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener((int)RaceEvent.EventType.REPLY_RACE_LIST, ReplyRaceList);
 		}

@@ -69,9 +69,9 @@ namespace Game.Gui.Panel {
         {
             // 設定事件監聽
             SingletonBase<PlayerData>.Instance.DailyReward.Event.AddListener(
-                DailyRewardEvent.GET_DAILY_REWARD, ReplyGetDailyReward);
+                DailyRewardEventType.DAILY_REWARD, ReplyGetDailyReward);
             SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(
-                BackpackEvent.EXTENDS, ReplyBackpackExtends);
+                BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
         }
 
         protected override void OnPanelDisable()
@@ -82,9 +82,9 @@ namespace Game.Gui.Panel {
 
             // 取消事件監聽
             SingletonBase<PlayerData>.Instance.DailyReward.Event.RemoveListener(
-                DailyRewardEvent.GET_DAILY_REWARD, ReplyGetDailyReward);
+                DailyRewardEventType.DAILY_REWARD, ReplyGetDailyReward);
             SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(
-                BackpackEvent.EXTENDS, ReplyBackpackExtends);
+                BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
         }
 
         protected override void OnPanelUpdate()

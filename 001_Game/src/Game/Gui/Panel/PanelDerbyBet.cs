@@ -495,13 +495,13 @@ namespace Game.Gui.Panel
                 SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.AddListener(DerbyDataEvent.KICK, new Action<DerbyDataEvent>(UpdateNoticeLabel));
             }
 
-            if (!SingletonBase<PlayerData>.Instance.Info.Event.HasListener(InfoEvent.UPDATE_GOLD, new Action<InfoEvent>(UpdateOwnMoney)))
+            if (!SingletonBase<PlayerData>.Instance.Info.Event.HasListener(InfoEventType.RefreshGold, new Action<InfoEvent>(UpdateOwnMoney)))
             {
-                SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.UPDATE_GOLD, new Action<InfoEvent>(UpdateOwnMoney));
+                SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshGold, new Action<InfoEvent>(UpdateOwnMoney));
             }
-            if (!SingletonBase<PlayerData>.Instance.Info.Event.HasListener(InfoEvent.UPDATE_VIPINFO, new Action<InfoEvent>(RefreshVip)))
+            if (!SingletonBase<PlayerData>.Instance.Info.Event.HasListener(InfoEventType.RefreshVip, new Action<InfoEvent>(RefreshVip)))
             {
-                SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.UPDATE_VIPINFO, new Action<InfoEvent>(RefreshVip));
+                SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshVip, new Action<InfoEvent>(RefreshVip));
             }
         }
 
@@ -516,8 +516,8 @@ namespace Game.Gui.Panel
             SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.RemoveListener(DerbyDataEvent.UPDATE_TIME_STATE, new Action<DerbyDataEvent>(OnTimeStateChange));
             SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().Event.RemoveListener(DerbyDataEvent.KICK, new Action<DerbyDataEvent>(UpdateNoticeLabel));
 
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.UPDATE_GOLD, new Action<InfoEvent>(UpdateOwnMoney));
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.UPDATE_VIPINFO, new Action<InfoEvent>(RefreshVip));
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshGold, new Action<InfoEvent>(UpdateOwnMoney));
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshVip, new Action<InfoEvent>(RefreshVip));
 
             // Also removes the ranking reply listener in case the panel is hidden before the reply
             // arrives.

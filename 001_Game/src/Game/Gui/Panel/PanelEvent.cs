@@ -77,7 +77,7 @@ namespace Game.Gui.Panel
 			_enteringTweenReady = false;
 
 			// Add Event
-			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener (StoreEvent.ID.LoadStore, ReplyLoadStore);
+			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener (StoreEventType.ReplyLoadStore, ReplyLoadStore);
 			SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemList, ReplyItemList);
 			SingletonBase<PlayerData> .Instance .Backpack .Event .AddListener (BackpackEvent .ID .Expand, ReplyBackpackExtends);
 			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEvent.ID.List, ReplyRaceList);
@@ -108,7 +108,7 @@ namespace Game.Gui.Panel
 			_enteringTweenReady = true;
 
 			// Remove Event
-			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener (StoreEvent.ID.LoadStore, ReplyLoadStore);
+			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener (StoreEventType.ReplyLoadStore, ReplyLoadStore);
 			SingletonBase<PlayerData> .Instance .Backpack .Event .RemoveListener (BackpackEvent .ID .ItemList, ReplyItemList);
 			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
 			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener (RaceEvent.ID.List, ReplyRaceList);

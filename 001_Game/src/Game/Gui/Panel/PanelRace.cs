@@ -101,9 +101,9 @@ namespace Game.Gui.Panel
             PlayerData.Instance.Race.Event.AddListener((uint) RaceEvent.MAHJONGKING_RECORD, ReplyRaceRecord);
             PlayerData.Instance.Race.Event.AddListener((uint) RaceEvent.LEADERBOARD_LIST, ReplyLeaderBoardList);
 
-            PlayerData.Instance.Backpack.Event.AddListener((uint) BackpackEvent.BACKPACK_EXTENDS,
+            PlayerData.Instance.Backpack.Event.AddListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends,
                 ReplyBackpackExtends);
-            PlayerData.Instance.Backpack.Event.AddListener((uint) BackpackEvent.ITEM_COMPOSITE,
+            PlayerData.Instance.Backpack.Event.AddListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyItemComposite,
                 ReplyItemComposite);
 
 
@@ -127,9 +127,9 @@ namespace Game.Gui.Panel
             PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEvent.MAHJONGKING_RECORD, ReplyRaceRecord);
             PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEvent.LEADERBOARD_LIST, ReplyLeaderBoardList);
 
-            PlayerData.Instance.Backpack.Event.RemoveListener((uint) BackpackEvent.BACKPACK_EXTENDS,
+            PlayerData.Instance.Backpack.Event.RemoveListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends,
                 ReplyBackpackExtends);
-            PlayerData.Instance.Backpack.Event.RemoveListener((uint) BackpackEvent.ITEM_COMPOSITE,
+            PlayerData.Instance.Backpack.Event.RemoveListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyItemComposite,
                 ReplyItemComposite);
         }
 

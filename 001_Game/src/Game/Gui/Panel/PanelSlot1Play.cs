@@ -382,9 +382,9 @@ namespace Game.Gui.Panel
 
 			// Guarded so that enabling the panel again does not register the same handler twice.
 			// OnPanelDisable removes every handler added here.
-			if( !PlayerData.Instance.Info.Event.HasListener((int)InfoEvent.UPDATE_GOLD, InitOwnMoney) )
+			if( !PlayerData.Instance.Info.Event.HasListener((int)InfoEventType.RefreshGold, InitOwnMoney) )
 			{
-				PlayerData.Instance.Info.Event.AddListener((int)(InfoEvent.UPDATE_GOLD), InitOwnMoney);
+				PlayerData.Instance.Info.Event.AddListener((int)(InfoEventType.RefreshGold), InitOwnMoney);
 			}
 			
 			if( !PlayerData.Instance.GetPlatformGameData<Slot1Data>().Event.HasListener( Slot1Event.UPDATE_JP1, InitJackpot ) )
@@ -435,7 +435,7 @@ namespace Game.Gui.Panel
 			_betTableBtn.gameObject.GetAddComponent<UJUIEventListener>().onClick = null;
 			_betMoneyBtn.gameObject.GetAddComponent<UJUIEventListener>().onClick = null;
 			_betLineBtn.gameObject.GetAddComponent<UJUIEventListener>().onClick = null;
-			PlayerData.Instance.Info.Event.RemoveListener((int)(InfoEvent.UPDATE_GOLD), InitOwnMoney);
+			PlayerData.Instance.Info.Event.RemoveListener((int)(InfoEventType.RefreshGold), InitOwnMoney);
 			PlayerData.Instance.GetPlatformGameData<Slot1Data>().Event.RemoveListener(Slot1Event.UPDATE_JP1, InitJackpot);
 			PlayerData.Instance.GetPlatformGameData<Slot1Data>().Event.RemoveListener(Slot1Event.UPDATE_JP2, InitJackpot);
 			PlayerData.Instance.GetPlatformGameData<Slot1Data>().Event.RemoveListener( Slot1Event.REPLY_SPIN, OnRplySpin);

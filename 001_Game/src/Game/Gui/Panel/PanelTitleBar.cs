@@ -125,15 +125,15 @@ namespace Game.Gui.Panel
             }
 
             //註冊事件
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerGoldChanged, RefreshGold);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerBonusChanged, RefreshBonus);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerVipRankChanged, RefreshVip);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshVip, RefreshVip);
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.CheckTitle, OpenTilteMenu);
             SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEvent.EventMessage.PlayerRoleChanged, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.Message.Event.AddListener(MessageEvent.EventMessage.WorldMessageChanged, UpdateAllRemind);
             SingletonBase<ChatManager>.Instance.Event.AddListener(ChatEvent.EventMessage.NewChatMessageChanged, UpdateAllRemind);
 
-            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEvent.EventMessage.GetNewItem, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.DailyMission.Event.AddListener(DailyMissionEvent.EventMessage.DailyMissionChanged, UpdateAllRemind);
             // The friend events are added only when not already present, so enabling the panel
             // twice never hooks UpdateAllRemind twice for these two messages.
@@ -173,14 +173,14 @@ namespace Game.Gui.Panel
             }
 
             //註銷事件
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerGoldChanged, RefreshGold);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerBonusChanged, RefreshBonus);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerVipRankChanged, RefreshVip);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshVip, RefreshVip);
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.CheckTitle, OpenTilteMenu);
             SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEvent.EventMessage.PlayerRoleChanged, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.Message.Event.RemoveListener(MessageEvent.EventMessage.WorldMessageChanged, UpdateAllRemind);
             SingletonBase<ChatManager>.Instance.Event.RemoveListener(ChatEvent.EventMessage.NewChatMessageChanged, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventMessage.GetNewItem, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
 
             SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.EventMessage.FriendMessageCountChanged, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.EventMessage.FriendInvitationCountChanged, UpdateAllRemind);
