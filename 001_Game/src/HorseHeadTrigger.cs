@@ -18,12 +18,6 @@ public class HorseHeadTrigger : MonoBehaviour
         _horseCtrl = horseCtrl;
         gameObject.tag = TAG;
         gameObject.name = string.Format("{0}_{1}", TAG, horseCtrl.data.id);
-        SphereCollider trigger = gameObject.GetComponent<SphereCollider>();
-        if (trigger == null)
-        {
-            trigger = gameObject.AddComponent<SphereCollider>();
-        }
-        trigger.isTrigger = true;
     }
 
     void OnTriggerEnter(Collider other)

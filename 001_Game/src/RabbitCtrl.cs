@@ -113,8 +113,9 @@ public class RabbitCtrl : MonoBehaviour
             _target = _racingMgr.GetNextBaitForRabbit(_target);
             return;
         }
+        float step = _racingMgr.rabbitCtrlSpeed * Time.deltaTime;
         transform.rotation = Quaternion.LookRotation(to);
-        transform.position = Vector3.MoveTowards(transform.position, _target.transform.position, _racingMgr.rabbitCtrlSpeed * Time.deltaTime);
+        transform.position = to.magnitude <= step ? _target.transform.position : transform.position + to.normalized * step;
     }
 
     private void PlaceBait(Rabbit rabbit)
