@@ -330,7 +330,7 @@ namespace Game.Gui.Component
                 // The UI is locked before the request goes out so a second tap cannot claim twice;
                 // the unlock is not performed in this class.
                 SingletonBase<LockManager>.Instance.LockAll("FriendGetitem");
-                RpcSender.FbInviteServerCmd((uint)Cmd.FBINVITE_GETQUEST_CMD, json);
+                RpcSender.FbInviteServerCmd((uint)FriendActivityRpcCmdDefine.GET_REWARD, json);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Game.Gui.Component
                 var json = JsonConvert.SerializeObject(arg);
 
                 SingletonBase<LockManager>.Instance.LockAll("FriendGetitem");
-                RpcSender.FbInviteServerCmd((uint)Cmd.FBINVITE_GETQUEST_CMD, json);
+                RpcSender.FbInviteServerCmd((uint)FriendActivityRpcCmdDefine.GET_REWARD, json);
             }
         }
 
@@ -358,7 +358,7 @@ namespace Game.Gui.Component
                 var json = JsonConvert.SerializeObject(arg);
 
                 SingletonBase<LockManager>.Instance.LockAll("FriendGetitem");
-                RpcSender.FbInviteServerCmd((uint)Cmd.FBINVITE_GETQUEST_CMD, json);
+                RpcSender.FbInviteServerCmd((uint)FriendActivityRpcCmdDefine.GET_REWARD, json);
             }
         }
     }

@@ -185,24 +185,24 @@ namespace Game.Gui.Component
 		{
 			// Checked before adding so repeated Show calls register each handler once; they are
 			// removed only in OnDestroy.
-			if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEvent.FRIEND_GET_REWARD_REPLY, OnGetRewardReply)) {
-				SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEvent.FRIEND_GET_REWARD_REPLY, OnGetRewardReply);
+			if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_REWARD_REPLY, OnGetRewardReply)) {
+				SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_REWARD_REPLY, OnGetRewardReply);
 			}
 
-			if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEvent.FRIEND_REFRESH_UI, OnRefreshUI)) {
-				SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEvent.FRIEND_REFRESH_UI, OnRefreshUI);
+			if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_REWARD_DATA_REPLY, OnRefreshUI)) {
+				SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_REWARD_DATA_REPLY, OnRefreshUI);
 			}
 
-			if (!SingletonBase<PlayerData>.Instance.Backpack.Event.HasListener(Project.Player.Backpack.BackpackEvent.BACKPACK_REPLY_EXTENDS, ReplyBackpackExtends)) {
-				SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Project.Player.Backpack.BackpackEvent.BACKPACK_REPLY_EXTENDS, ReplyBackpackExtends);
+			if (!SingletonBase<PlayerData>.Instance.Backpack.Event.HasListener(Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends)) {
+				SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
 			}
 		}
 
 		private void UninitEvent ()
 		{
-			SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.FRIEND_GET_REWARD_REPLY, OnGetRewardReply);
-			SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.FRIEND_REFRESH_UI, OnRefreshUI);
-			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Project.Player.Backpack.BackpackEvent.BACKPACK_REPLY_EXTENDS, ReplyBackpackExtends);
+			SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_REWARD_REPLY, OnGetRewardReply);
+			SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_REWARD_DATA_REPLY, OnRefreshUI);
+			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
 		}
 
 		private void OnTipBtnClick(GameObject btn)
@@ -374,7 +374,7 @@ namespace Game.Gui.Component
 			uint capacity = (uint)e.paramsList[1];
 			
 			string str = string.Empty;
-			if (ercCode != (uint)ERC.ERC_SUCCEEDED) {
+			if (ercCode != (uint)SYS_ERROR.OK) {
 				str = string.Format("Error:{0}", ercCode);
 
                 var btnAry = new List<PopupBtnData>();

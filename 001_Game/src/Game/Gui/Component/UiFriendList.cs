@@ -81,11 +81,11 @@ namespace Game.Gui.Component
 
             // The HasListener checks stop a repeated Show or a refresh from Init adding the same
             // handler twice. OnDisable removes the handlers again.
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.DeleteFriend, OnDeleteFriendReply))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.DeleteFriend, OnDeleteFriendReply);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.DELETE_FRIEND_REPLY, OnDeleteFriendReply))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.DELETE_FRIEND_REPLY, OnDeleteFriendReply);
 
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.GetFriendList, OnGetFriendList))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.GetFriendList, OnGetFriendList);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_FRIEND_DATA_REPLY, OnGetFriendList))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_FRIEND_DATA_REPLY, OnGetFriendList);
         }
 
         private void OnUpdateFriendCount(int count, int max)
@@ -180,8 +180,8 @@ namespace Game.Gui.Component
 
         private void OnDisable()
         {
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.DeleteFriend, OnDeleteFriendReply);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.GetFriendList, OnGetFriendList);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.DELETE_FRIEND_REPLY, OnDeleteFriendReply);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_FRIEND_DATA_REPLY, OnGetFriendList);
         }
     }
 }

@@ -159,20 +159,20 @@ namespace Game.Gui.Component
         {
             // Each event is added only when missing, because Init runs on every Show. OnDisable
             // removes all five.
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.RecmdList, OnRecmdList))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.RecmdList, OnRecmdList);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_RECMD_LIST_REPLY, OnRecmdList))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_RECMD_LIST_REPLY, OnRecmdList);
 
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.SendInvitation, OnSendInvitationReply))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.SendInvitation, OnSendInvitationReply);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.SEND_INVITATION_REPLY, OnSendInvitationReply))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.SEND_INVITATION_REPLY, OnSendInvitationReply);
 
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.ReplyInvitation, OnReplyInvitationReply))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.ReplyInvitation, OnReplyInvitationReply);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.REPLY_INVITATION_REPLY, OnReplyInvitationReply))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.REPLY_INVITATION_REPLY, OnReplyInvitationReply);
 
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.FindFriend, OnFindFriendReply))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.FindFriend, OnFindFriendReply);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.FIND_FRIEND_REPLY, OnFindFriendReply))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.FIND_FRIEND_REPLY, OnFindFriendReply);
 
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(EventID.GetInvitationList, OnGetInvitationReply))
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(EventID.GetInvitationList, OnGetInvitationReply);
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_INVITATIONS_REPLY, OnGetInvitationReply))
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_INVITATIONS_REPLY, OnGetInvitationReply);
         }
 
 
@@ -353,11 +353,11 @@ namespace Game.Gui.Component
 
         private void OnDisable()
         {
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.FindFriend, OnFindFriendReply);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.SendInvitation, OnSendInvitationReply);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.ReplyInvitation, OnReplyInvitationReply);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.GetInvitationList, OnGetInvitationReply);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(EventID.RecmdList, OnRecmdList);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.FIND_FRIEND_REPLY, OnFindFriendReply);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.SEND_INVITATION_REPLY, OnSendInvitationReply);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.REPLY_INVITATION_REPLY, OnReplyInvitationReply);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_INVITATIONS_REPLY, OnGetInvitationReply);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_RECMD_LIST_REPLY, OnRecmdList);
         }
     }
 }

@@ -97,13 +97,13 @@ namespace Game.Gui.Panel
 
             // Listeners are added here and removed in OnPanelDisable with the same delegates; both
             // lists must stay in step or replies reach a hidden panel or are lost.
-            PlayerData.Instance.Race.Event.AddListener((uint) RaceEvent.RACE_INFO, ReplyRaceInfo);
-            PlayerData.Instance.Race.Event.AddListener((uint) RaceEvent.MAHJONGKING_RECORD, ReplyRaceRecord);
-            PlayerData.Instance.Race.Event.AddListener((uint) RaceEvent.LEADERBOARD_LIST, ReplyLeaderBoardList);
+            PlayerData.Instance.Race.Event.AddListener((uint) RaceEventType.ReplyRaceInfo, ReplyRaceInfo);
+            PlayerData.Instance.Race.Event.AddListener((uint) RaceEventType.ReplyRaceRecord, ReplyRaceRecord);
+            PlayerData.Instance.Race.Event.AddListener((uint) RaceEventType.ReplyLeaderBoardList, ReplyLeaderBoardList);
 
-            PlayerData.Instance.Backpack.Event.AddListener((uint) BackpackEvent.BACKPACK_EXTENDS,
+            PlayerData.Instance.Backpack.Event.AddListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends,
                 ReplyBackpackExtends);
-            PlayerData.Instance.Backpack.Event.AddListener((uint) BackpackEvent.ITEM_COMPOSITE,
+            PlayerData.Instance.Backpack.Event.AddListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyItemComposite,
                 ReplyItemComposite);
 
 
@@ -123,13 +123,13 @@ namespace Game.Gui.Panel
 
             _enteringTweenReady = true;
 
-            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEvent.RACE_INFO, ReplyRaceInfo);
-            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEvent.MAHJONGKING_RECORD, ReplyRaceRecord);
-            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEvent.LEADERBOARD_LIST, ReplyLeaderBoardList);
+            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEventType.ReplyRaceInfo, ReplyRaceInfo);
+            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEventType.ReplyRaceRecord, ReplyRaceRecord);
+            PlayerData.Instance.Race.Event.RemoveListener((uint) RaceEventType.ReplyLeaderBoardList, ReplyLeaderBoardList);
 
-            PlayerData.Instance.Backpack.Event.RemoveListener((uint) BackpackEvent.BACKPACK_EXTENDS,
+            PlayerData.Instance.Backpack.Event.RemoveListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyBackpackExtends,
                 ReplyBackpackExtends);
-            PlayerData.Instance.Backpack.Event.RemoveListener((uint) BackpackEvent.ITEM_COMPOSITE,
+            PlayerData.Instance.Backpack.Event.RemoveListener((uint) Game.Project.Player.Backpack.BackpackEventType.ReplyItemComposite,
                 ReplyItemComposite);
         }
 
@@ -204,7 +204,7 @@ namespace Game.Gui.Panel
             {
                 PlayTweener(false, _playTweenTopBtn, () =>
                 {
-                    SceneManager.Instance.CurScene.CheckQueueAndSwitchSubScene("raceList");
+                    SceneManager.Instance.CurScene.CheckQueueAndSwitchSubScene("raceList", false);
                 });
             });
         }

@@ -8,6 +8,15 @@ namespace Game.Project.Player
     {
         CheckHasNewInvitation = 15,
     }
+
+    /// <summary>
+    /// The "option" of a reply to a friend invitation (FriendsServerCmd 7): accept or refuse.
+    /// </summary>
+    public enum CREQ
+    {
+        EBOOL_TYPE_NO = 0,
+        EBOOL_TYPE_YES = 1,
+    }
 }
 
 namespace Team.Defs

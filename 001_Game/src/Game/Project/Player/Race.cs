@@ -512,7 +512,7 @@ namespace Game.Project.Player
 
             if (data.RaceTimeType == (uint)RaceTimeType.AssignTime)
             {
-                switch (data.RaceTimeParam)
+                switch ((uint)data.RaceTimeParam)
                 {
                     case (uint)RaceTimeParam.Everyday:
                         // Example: a daily race from 20:00 to 22:00 that has ended moves to 20:00
