@@ -57,7 +57,7 @@ namespace Game.Scene
             
             // The listener must be in place before GetMessageList is called, or a quick reply
             // would be missed.
-            PlayerData.Instance.Message.Event.AddListener((UInt32)MessageEvent.EventCode.ReplyMessageList, this.OnReplyMessageList);
+            PlayerData.Instance.Message.Event.AddListener((UInt32)MessageEventType.ReplyMessageList, this.OnReplyMessageList);
             // This must use the same key as the UnlockAll call in OnReplyMessageList.
             LockManager.Instance.LockAll("LobbyToMessageCenter");
             RpcSender.GetMessageList();
@@ -65,7 +65,7 @@ namespace Game.Scene
                 
         protected override void OnSceneDisabled() {        
             // Removed first so that a reply arriving after close does not reopen the panel.
-            PlayerData.Instance.Message.Event.RemoveListener((UInt32)MessageEvent.EventCode.ReplyMessageList, this.OnReplyMessageList);
+            PlayerData.Instance.Message.Event.RemoveListener((UInt32)MessageEventType.ReplyMessageList, this.OnReplyMessageList);
             
             if (this.IsPreloading) { return; }
             

@@ -540,8 +540,8 @@ namespace Game.Gui.Panel
 		{
 			// Resource and case attachments skip the bag space check; any other type with a full
 			// bag offers a bag expansion instead of claiming.
-			if (data.Attachments[0].Type != (Int32)MessageAttachmentType.ATTACHMENT_RESOURCE 
-			    && data.Attachments[0].Type != (Int32)MessageAttachmentType.ATTACHMENT_MM_CASE 
+			if (data.Attachments[0].Type != Game.Project.Definition.ItemType.Money 
+			    && data.Attachments[0].Type != Game.Project.Definition.ItemType.Stamp 
 			    && !PlayerData.Instance.Backpack.IsSpaceEnough) {
 				// The current capacity is kept so the expansion result can show old and new
 				// capacity side by side.

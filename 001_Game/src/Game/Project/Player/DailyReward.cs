@@ -112,7 +112,7 @@ namespace Game.Project.Player
 			// Ordered by box id ascending, so day boxes appear in table order.
 			DailyRewardDataComparer.ComparerStruct[] arr =
 			{
-				new DailyRewardDataComparer.ComparerStruct(DailyRewardDataSortFunc.BoxId, OrderType.ASC)
+				new DailyRewardDataComparer.ComparerStruct(DailyRewardDataSortFunc.BoxId, Definition.OrderType.ASC)
 			};
 			DailyRewardDataComparer comp = new DailyRewardDataComparer(arr);
 			dailyRewardDataList.Sort(comp);
