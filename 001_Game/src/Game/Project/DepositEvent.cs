@@ -35,6 +35,10 @@ namespace Game.Project
 		/// value in this class.
 		/// </summary>
 		public const int ReplyUnlockProcess = 8;
+		// The names LuckyDeposit listens by.
+		public const int UNLOCK_PROCESS = ReplyUnlockProcess;
+		public const int REPLY_LUCKY_DEPOSIT = ReplyLoadLuckyDeposit;
+		public const int REPLY_PREPAID_PROMOTION = ReplyLoadPrepaidPromotion;
 		
 		object _value;
 

@@ -69,9 +69,9 @@ namespace Game.Gui.Panel {
         {
             // 設定事件監聽
             SingletonBase<PlayerData>.Instance.DailyReward.Event.AddListener(
-                DailyRewardEvent.GET_DAILY_REWARD, ReplyGetDailyReward);
+                DailyRewardEventType.DAILY_REWARD, ReplyGetDailyReward);
             SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(
-                BackpackEvent.EXTENDS, ReplyBackpackExtends);
+                BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
         }
 
         protected override void OnPanelDisable()
@@ -82,9 +82,9 @@ namespace Game.Gui.Panel {
 
             // 取消事件監聽
             SingletonBase<PlayerData>.Instance.DailyReward.Event.RemoveListener(
-                DailyRewardEvent.GET_DAILY_REWARD, ReplyGetDailyReward);
+                DailyRewardEventType.DAILY_REWARD, ReplyGetDailyReward);
             SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(
-                BackpackEvent.EXTENDS, ReplyBackpackExtends);
+                BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
         }
 
         protected override void OnPanelUpdate()
@@ -181,7 +181,7 @@ namespace Game.Gui.Panel {
         void ClosePanel()
         {
             // Tells the lobby popup queue this popup is done, so the next one can open.
-            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEvent.ON_CLOSE_FIRST_POPUP);
+            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
             SetActive(false);
             SingletonBase<LockManager>.Instance.UnlockUI("DailyReward", false);
             SingletonBase<LockManager>.Instance.UnlockSystemUI("DailyReward");
