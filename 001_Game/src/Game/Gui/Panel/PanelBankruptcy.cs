@@ -116,7 +116,7 @@ namespace Game.Gui.Panel
             this.PlayTweener(false, new EventDelegate.Callback(() =>
                 {
                     Game.Core.Common.SingletonBase<Game.Project.Manager.LockManager>.Instance.UnlockUI("BankruptcyPopup", false);
-                    Game.Core.Common.SingletonBase<Game.Project.PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)EventKey.BankruptcyPopupProcessFinished);
+                    Game.Core.Common.SingletonBase<Game.Project.PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(Game.Project.Player.PlatformLobbyPopupEventType.PopupClosed);
 
                     this.SetActive(false);
                 }));
