@@ -181,7 +181,7 @@ namespace Game.Gui.Panel {
         void ClosePanel()
         {
             // Tells the lobby popup queue this popup is done, so the next one can open.
-            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEvent.ON_CLOSE_FIRST_POPUP);
+            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
             SetActive(false);
             SingletonBase<LockManager>.Instance.UnlockUI("DailyReward", false);
             SingletonBase<LockManager>.Instance.UnlockSystemUI("DailyReward");
