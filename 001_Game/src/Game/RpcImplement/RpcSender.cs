@@ -438,7 +438,7 @@ namespace Game.RpcImplement
             ServerRpc.MJ_ReplyAction(action, actionParam);
         }
 
-        public static void MJ_SignUp(uint gid, uint type)
+        public static void MJ_SignUp(uint gid, uint type = 0)
         {
             ServerRpc.MJ_SignUp(gid, type);
         }

@@ -70,7 +70,7 @@ namespace Game.Core.Build {
                     CtrlBase ctrl = CtrlBase.Clone(obj as CtrlBase);
                     
                     // By default, the GameObject instanced is active.
-                    if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Inactive)) {
+                    if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Hiding)) {
                         ctrl.gameObject.SetActive(false);
                     }
                     
@@ -237,7 +237,7 @@ namespace Game.Core.Build {
                 handle.Callback(ctrl, exception);
 
                 // Cache mechanism
-                if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Cache)) {
+                if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.PreservePrototype)) {
                     // We don't need trace the caching callback
                     System.Collections.Generic.Dictionary<string, UnityEngine.Object> addressMapping = new System.Collections.Generic.Dictionary<string, UnityEngine.Object>();
                     // This runs even when building failed, in which case ctrl is null and a null

@@ -116,7 +116,7 @@ public sealed class FxBuilder {
             fxCtrl = BuildFromFxAsset(handle.FxAsset);
             // The Inactive option deactivates the object right after instantiation, before the
             // user callback sees it.
-            if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)FxBuilderOption.Inactive)) {
+            if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)FxBuilderOption.Hiding)) {
                 fxCtrl.gameObject.SetActive(false);
             }
         }

@@ -8,6 +8,14 @@ namespace Game.Form.Table
 	/// </summary>
 	public class DepositBannerDesignTable : DesignTable<DepositBannerDesignData>
 	{
+		/// <summary>
+		/// Row ids the deposit panel reads: the first-deposit banner row.
+		/// </summary>
+		public enum type
+		{
+			BANNER = 1,
+		}
+
 		public DepositBannerDesignTable()
 		{
 			fileName = @"deposit_banner";

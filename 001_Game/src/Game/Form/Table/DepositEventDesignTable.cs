@@ -8,6 +8,14 @@ namespace Game.Form.Table
 	/// </summary>
 	public class DepositEventDesignTable : DesignTable<DepositEventDesignData>
 	{
+		/// <summary>
+		/// Row ids the deposit panel reads: the row naming the deposit event in force.
+		/// </summary>
+		public enum type
+		{
+			EVENT_ID = 1,
+		}
+
 		public DepositEventDesignTable()
 		{
 			fileName = @"deposit_event";

@@ -141,11 +141,11 @@ namespace Game.Gui.Component
 
             NGUITools.AddMissingComponent<UJUIEventListener>(_creditSprite.gameObject).onClick = OnCreditBtnClick;
 
-            SingletonBase<PlayerData>.Instance.Bank.Event.AddListener((int)BankEvent.eventType.REPLY_TRANSFER, ReplyTransfer);
-            SingletonBase<PlayerData>.Instance.Bank.Event.AddListener((int)BankEvent.eventType.REPLY_GET_CREDIT, ReplyGetCredit);
+            SingletonBase<PlayerData>.Instance.Bank.Event.AddListener((int)BankEventType.ReplyTransfer, ReplyTransfer);
+            SingletonBase<PlayerData>.Instance.Bank.Event.AddListener((int)BankEventType.ReplyGetCredit, ReplyGetCredit);
 
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEvent.eventType.TYPE_VIP_RANK_CHANGE, RefreshInfo);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEvent.eventType.TYPE_BIND_MOBILE_NUM_CHANGE, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEventType.RefreshVip, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEventType.BindMobileNumChange, RefreshInfo);
 
             InitData();
             ClosePayeeNameSelectOption();
@@ -170,11 +170,11 @@ namespace Game.Gui.Component
             UIButton enterBtn = SingletonBase<SceneGlobal>.Instance.PanelGoldBank.EnterBtn;
             NGUITools.AddMissingComponent<UJUIEventListener>(enterBtn.gameObject).onClick = null;
 
-            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEvent.eventType.REPLY_TRANSFER, ReplyTransfer);
-            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEvent.eventType.REPLY_GET_CREDIT, ReplyGetCredit);
+            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEventType.ReplyTransfer, ReplyTransfer);
+            SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEventType.ReplyGetCredit, ReplyGetCredit);
 
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEvent.eventType.TYPE_VIP_RANK_CHANGE, RefreshInfo);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEvent.eventType.TYPE_BIND_MOBILE_NUM_CHANGE, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEventType.RefreshVip, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEventType.BindMobileNumChange, RefreshInfo);
 
             if (IsInvoking(_CHECK_FUNCTION_NAME))
             {

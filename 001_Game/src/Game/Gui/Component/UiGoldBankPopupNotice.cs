@@ -4,6 +4,7 @@ using Game.Core.Scene;
 using Game.Project;
 using Game.Project.Data;
 using Game.Project.Definition;
+using Game.Project.Player.Bank;
 using Game.Project.Manager;
 using Game.RpcImplement;
 using System.Collections.Generic;
@@ -134,13 +135,13 @@ namespace Game.Gui.Component
 
                 // The listener must be added before the first request so the reply is not missed;
                 // every exit path removes it.
-                PlayerData.Instance.Bank.Event.AddListener(BankEventDefine.REPLY_UPDATE_TRANSFER, ReplyBatchUpdateTransfer);
+                PlayerData.Instance.Bank.Event.AddListener(BankEventType.ReplyUpdateTransfer, ReplyBatchUpdateTransfer);
 
                 _transferInfoListIndex = 0;
                 // Requests are sent one at a time starting at index 0, and each later one only
                 // after a reply.
                 TransferInfoData info = _transferInfoList[_transferInfoListIndex];
-                RpcSender.BankUpdateTransfer(info.Uid, BankDefine.TransferStatus.Accepted);
+                RpcSender.BankUpdateTransfer(info.Uid, (int)BankDefine.TransferStatus.Accepted);
             }
         }
 
@@ -153,7 +154,7 @@ namespace Game.Gui.Component
             {
                 SceneGlobal.Instance.Loading.Hide();
 
-                PlayerData.Instance.Bank.Event.RemoveListener(BankEventDefine.REPLY_UPDATE_TRANSFER, ReplyBatchUpdateTransfer);
+                PlayerData.Instance.Bank.Event.RemoveListener(BankEventType.ReplyUpdateTransfer, ReplyBatchUpdateTransfer);
                 LockManager.Instance.UnlockSystemUI("GoldBankPopupNotice");
                 return;
             }
@@ -165,14 +166,14 @@ namespace Game.Gui.Component
             if (_transferInfoListIndex < _transferInfoList.Count)
             {
                 TransferInfoData info = _transferInfoList[_transferInfoListIndex];
-                RpcSender.BankUpdateTransfer(info.Uid, BankDefine.TransferStatus.Accepted);
+                RpcSender.BankUpdateTransfer(info.Uid, (int)BankDefine.TransferStatus.Accepted);
             }
             else
             {
                 SceneGlobal.Instance.Loading.Hide();
 
                 LockManager.Instance.UnlockSystemUI("GoldBankPopupNotice");
-                PlayerData.Instance.Bank.Event.RemoveListener(BankEventDefine.REPLY_UPDATE_TRANSFER, ReplyBatchUpdateTransfer);
+                PlayerData.Instance.Bank.Event.RemoveListener(BankEventType.ReplyUpdateTransfer, ReplyBatchUpdateTransfer);
 
                 EventDelegate.Callback finishCb = () =>
                 {

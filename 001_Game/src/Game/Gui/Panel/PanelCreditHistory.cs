@@ -439,7 +439,7 @@ namespace Game.Gui.Panel
                 };
             }
 
-            func((int)BankEventType.GetCreditHistory, ReplyBankGetCreditHistory);
+            func((int)BankEventType.ReplyBankGetCreditHistory, ReplyBankGetCreditHistory);
         }
 
         /// <summary>

@@ -122,13 +122,13 @@ namespace Game.Gui.Panel
             _productList = GetProductList();
 
             // 註冊儲值 Event
-            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositManager.ActionType.UPDATE_DEPOSIT, UpdateDeposit);
+            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositEvent.UpdateDeposit, UpdateDeposit);
 
             // 註冊購買儲值 Event
-            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositManager.ActionType.REPLY_UPDATE_DEPOSIT, ReplyUpdateDeposit);
+            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositEvent.ReplyUpdateDeposit, ReplyUpdateDeposit);
 
             // 註冊更新產品清單 Event
-            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositManager.ActionType.REPLY_GET_PRODUCT_LIST, ReplyUpdateDepositList);
+            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositEvent.ReplyUpdateDepositList, ReplyUpdateDepositList);
 
             // The close handler is added with "+=" on enable and removed with "-=" on disable, so
             // the add and remove must stay paired to avoid double calls.
@@ -137,9 +137,9 @@ namespace Game.Gui.Panel
 
         protected override void OnPanelDisable()
         {
-            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositManager.ActionType.UPDATE_DEPOSIT, UpdateDeposit);
-            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositManager.ActionType.REPLY_UPDATE_DEPOSIT, ReplyUpdateDeposit);
-            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositManager.ActionType.REPLY_GET_PRODUCT_LIST, ReplyUpdateDepositList);
+            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositEvent.UpdateDeposit, UpdateDeposit);
+            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositEvent.ReplyUpdateDeposit, ReplyUpdateDeposit);
+            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositEvent.ReplyUpdateDepositList, ReplyUpdateDepositList);
 
             _closeBtn.gameObject.AddMissingComponent<UJUIEventListener>().onClick -= ClickButton;
         }
@@ -417,7 +417,7 @@ namespace Game.Gui.Panel
 
                 ClosePanel();
 
-                SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupManager.ActionType.END);
+                SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(Game.Project.Player.PlatformLobbyPopupEventType.PopupClosed);
 
                 // 埋紀錄
                 SingletonBase<TracePointer>.Instance.AddLog(TracePointDesignTable.PANEL_DEPOSIT_CLOSE_BTN);
@@ -427,7 +427,7 @@ namespace Game.Gui.Panel
                 {
                     // 取消跳出此面板
                     SingletonBase<DepositManager>.Instance.DepositShowType = DepositManager.ShowType.NONE;
-                    SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(MjLobbyPopupManager.ActionType.END);
+                    SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(Game.Project.Player.MjLobbyPopupEventType.PopupClosed);
                 }
                 else if (SingletonBase<DepositManager>.Instance.DepositShowType == DepositManager.ShowType.AUTO)
                 {

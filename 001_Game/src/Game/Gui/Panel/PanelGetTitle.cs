@@ -137,7 +137,7 @@ namespace Game.Gui.Panel
             {
                 // The HUD event is sent only after the closing tween ends, just before the panel
                 // is deactivated.
-                SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)LobbyPopupEventType.HUD);
+                SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.Dispatch(Game.Project.Player.PlatformLobbyPopupEventType.PopupClosed);
                 this.SetActive(false);
             });
         }
@@ -162,7 +162,7 @@ namespace Game.Gui.Panel
             // Hide runs first so its locks are released before the title event is sent.
             this.Hide();
 
-            SingletonBase<PlayerData>.Instance.Info.Event.Dispatch((int)PlayerPopupEventType.PlayerTitle);
+            SingletonBase<PlayerData>.Instance.Info.Event.Dispatch(Game.Project.Player.InfoEventType.TitleMenu);
         }
 
         private void ShowNowTitle()

@@ -116,17 +116,17 @@ namespace Game.Gui.Panel
 
             // The HasListener checks keep the handlers from being added twice when enable runs
             // more than once.
-            if (!SingletonBase<PlayerData>.Instance.Role.Event.HasListener(RoleEventType.DOWNLOAD_ALL_REWARD,
+            if (!SingletonBase<PlayerData>.Instance.Role.Event.HasListener(RoleEventType.DOWNLOAD_REWARD,
                 DownloadReward))
             {
-                SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEventType.DOWNLOAD_ALL_REWARD,
+                SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEventType.DOWNLOAD_REWARD,
                     DownloadReward);
             }
             if (!SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.HasListener(
-                BankruptcyProtectEventType.REPLY,
+                BankruptcyProtectEventType.ReplyBankruptcyProtect,
                 OnReplyBankruptProtect))
             {
-                SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.AddListener(BankruptcyProtectEventType.REPLY,
+                SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.AddListener(BankruptcyProtectEventType.ReplyBankruptcyProtect,
                     OnReplyBankruptProtect);
             }
 
@@ -147,18 +147,18 @@ namespace Game.Gui.Panel
 
             _enteringTweenReady = true;
 
-            if (SingletonBase<PlayerData>.Instance.Role.Event.HasListener(RoleEventType.DOWNLOAD_ALL_REWARD,
+            if (SingletonBase<PlayerData>.Instance.Role.Event.HasListener(RoleEventType.DOWNLOAD_REWARD,
                 DownloadReward))
             {
-                SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEventType.DOWNLOAD_ALL_REWARD,
+                SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEventType.DOWNLOAD_REWARD,
                     DownloadReward);
             }
             if (SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.HasListener(
-                BankruptcyProtectEventType.REPLY,
+                BankruptcyProtectEventType.ReplyBankruptcyProtect,
                 OnReplyBankruptProtect))
             {
                 SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.RemoveListener(
-                    BankruptcyProtectEventType.REPLY, OnReplyBankruptProtect);
+                    BankruptcyProtectEventType.ReplyBankruptcyProtect, OnReplyBankruptProtect);
             }
 
             // FinishedCallback fires once and is then cleared, so a caller has to set it again for

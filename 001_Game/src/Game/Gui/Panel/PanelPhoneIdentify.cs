@@ -859,7 +859,7 @@ namespace Game.Gui.Panel
 			// The local flag and the server notice are sent before the active check, so binding is
 			// recorded even if the panel has already closed.
 			SingletonBase<PlayerData>.Instance.Info.TelephoneIdentifyIsBind = true;
-			RpcImplement.RpcSender.TelephoneIdentifyInfo((uint)PhoneType.PHONE_IDEN_TYPE_01_COMPLETE_BIND, 0, string.Empty);
+			RpcImplement.RpcSender.TelephoneIdentifyInfo(RpcImplement.RpcSender.TelephoneIdentifyInfoType.SYN, 0, string.Empty);
 
 			if (!IsActive)
 			{

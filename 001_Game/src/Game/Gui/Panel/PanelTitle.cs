@@ -86,17 +86,17 @@ namespace Game.Gui.Panel
         {
             // Listeners are added on enable and removed in OnPanelDisable with the same handlers,
             // so a hidden title never updates and handlers are never registered twice.
-            SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEvent.eType.MoneyChanged, RefreshGold);
-            SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEvent.eType.BonusChanged, RefreshBonus);
-            SingletonBase<Project.PlayerData>.Instance.Role.Event.AddListener(Project.Player.RoleEvent.eType.RemindEntryChanged, RefreshMenuRemind);
+            SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<Project.PlayerData>.Instance.Role.Event.AddListener(Project.Player.RoleEventType.DOWNLOAD_REWARD, RefreshMenuRemind);
             _uiMarquee.Show();
         }
 
         protected override void OnPanelDisable()
         {
-            SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEvent.eType.MoneyChanged, RefreshGold);
-            SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEvent.eType.BonusChanged, RefreshBonus);
-            SingletonBase<Project.PlayerData>.Instance.Role.Event.RemoveListener(Project.Player.RoleEvent.eType.RemindEntryChanged, RefreshMenuRemind);
+            SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<Project.PlayerData>.Instance.Role.Event.RemoveListener(Project.Player.RoleEventType.DOWNLOAD_REWARD, RefreshMenuRemind);
             _uiMarquee.Hide();
         }
 

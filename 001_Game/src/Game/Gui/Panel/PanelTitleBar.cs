@@ -125,25 +125,25 @@ namespace Game.Gui.Panel
             }
 
             //註冊事件
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerGoldChanged, RefreshGold);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerBonusChanged, RefreshBonus);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.PlayerVipRankChanged, RefreshVip);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEvent.EventMessage.CheckTitle, OpenTilteMenu);
-            SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEvent.EventMessage.PlayerRoleChanged, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.Message.Event.AddListener(MessageEvent.EventMessage.WorldMessageChanged, UpdateAllRemind);
-            SingletonBase<ChatManager>.Instance.Event.AddListener(ChatEvent.EventMessage.NewChatMessageChanged, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshVip, RefreshVip);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.TitleMenu, OpenTilteMenu);
+            SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEventType.CLOTHES_CHANGE, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Message.Event.AddListener(MessageEventType.CountChange, UpdateAllRemind);
+            SingletonBase<ChatManager>.Instance.Event.AddListener(ChatEventType.UpdatePrivateChatMessage, UpdateAllRemind);
 
-            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEvent.EventMessage.GetNewItem, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.DailyMission.Event.AddListener(DailyMissionEvent.EventMessage.DailyMissionChanged, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.DailyMission.Event.AddListener(DailyMissionEventType.MISSISON_COMPLETE, UpdateAllRemind);
             // The friend events are added only when not already present, so enabling the panel
             // twice never hooks UpdateAllRemind twice for these two messages.
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEvent.EventMessage.FriendMessageCountChanged, UpdateAllRemind))
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_REMIND_FLAG_REPLY, UpdateAllRemind))
             {
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEvent.EventMessage.FriendMessageCountChanged, UpdateAllRemind);
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_REMIND_FLAG_REPLY, UpdateAllRemind);
             }
-            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEvent.EventMessage.FriendInvitationCountChanged, UpdateAllRemind))
+            if (!SingletonBase<PlayerData>.Instance.PlayerFriend.Event.HasListener(FriendEventType.GET_INVITATION_REMIND_REPLY, UpdateAllRemind))
             {
-                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEvent.EventMessage.FriendInvitationCountChanged, UpdateAllRemind);
+                SingletonBase<PlayerData>.Instance.PlayerFriend.Event.AddListener(FriendEventType.GET_INVITATION_REMIND_REPLY, UpdateAllRemind);
             }
 
             // Runs after the listeners above are in place, so a FriendInvitationCountChanged
@@ -173,19 +173,19 @@ namespace Game.Gui.Panel
             }
 
             //註銷事件
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerGoldChanged, RefreshGold);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerBonusChanged, RefreshBonus);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.PlayerVipRankChanged, RefreshVip);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEvent.EventMessage.CheckTitle, OpenTilteMenu);
-            SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEvent.EventMessage.PlayerRoleChanged, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.Message.Event.RemoveListener(MessageEvent.EventMessage.WorldMessageChanged, UpdateAllRemind);
-            SingletonBase<ChatManager>.Instance.Event.RemoveListener(ChatEvent.EventMessage.NewChatMessageChanged, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEvent.EventMessage.GetNewItem, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshGold, RefreshGold);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshBonus, RefreshBonus);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshVip, RefreshVip);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.TitleMenu, OpenTilteMenu);
+            SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEventType.CLOTHES_CHANGE, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Message.Event.RemoveListener(MessageEventType.CountChange, UpdateAllRemind);
+            SingletonBase<ChatManager>.Instance.Event.RemoveListener(ChatEventType.UpdatePrivateChatMessage, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
 
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.EventMessage.FriendMessageCountChanged, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEvent.EventMessage.FriendInvitationCountChanged, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_REMIND_FLAG_REPLY, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_INVITATION_REMIND_REPLY, UpdateAllRemind);
 
-            SingletonBase<PlayerData>.Instance.DailyMission.Event.RemoveListener(DailyMissionEvent.EventMessage.DailyMissionChanged, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.DailyMission.Event.RemoveListener(DailyMissionEventType.MISSISON_COMPLETE, UpdateAllRemind);
 
             _uiMarquee.Hide();
             _uiLobbyCertificate.Hide();
@@ -745,7 +745,7 @@ namespace Game.Gui.Panel
             TitanUtil.Log.Debug("OnBtnHomeClick");
 
             // Neither a click sound nor the prelogin check runs before the platform switch.
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Lobby);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Lobby);
         }
 
         public void OnBtnPlayerInfoClick()

@@ -724,7 +724,7 @@ namespace Game.Project.Manager
 
             btnDataList.Add(new PopupBtnData("確定", () =>
             {
-                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)PlatformLobbyPopupManager.EventType.EnterStoreSlotGame);
+                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
             }));
             
             SceneGlobal.Instance.PopupWndMgr.MsgBox.ShowWithLogId(912, DefString.GetString(912), btnDataList);
@@ -735,7 +735,7 @@ namespace Game.Project.Manager
             DepositManager.Instance.Event.Dispatch((int)Define.DEPOSIT_EVENT_TYPE.DEPOSIT_FINISH);
             Loading = false;
 
-            PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)PlatformLobbyPopupManager.EventType.EnterStoreSlotGame);
+            PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
         }
 
         public void doEventPurchaseSucceeded()
@@ -761,7 +761,7 @@ namespace Game.Project.Manager
 
             btnDataList.Add(new PopupBtnData("確定", () =>
             {
-                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)PlatformLobbyPopupManager.EventType.EnterStoreSlotGame);
+                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
             }));
 
             SceneGlobal.Instance.PopupWndMgr.MsgBox.Show(DefString.GetString(918), btnDataList);
@@ -777,7 +777,7 @@ namespace Game.Project.Manager
             
             btnDataList.Add(new PopupBtnData("確定", () =>
             {
-                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch((int)PlatformLobbyPopupManager.EventType.EnterStoreSlotGame);
+                PlayerData.Instance.PlatformLobbyPopupManager.Event.Dispatch(PlatformLobbyPopupEventType.PopupClosed);
             }));
 
             SceneGlobal.Instance.PopupWndMgr.MsgBox.Show(DefString.GetString(917), btnDataList);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Game.Project.Player {
 	/// <summary>
-	/// Event IDs for refreshing and replying to player info, numbered 1 to 12.
+	/// Event IDs for refreshing and replying to player info, numbered 1 to 13.
 	/// </summary>
 	public static class InfoEventType {
 		public const int RefreshGold = 1;
@@ -21,5 +21,6 @@ namespace Game.Project.Player {
 
 		public const int TitleExpired = 11;
 		public const int TitleMenu = 12;
+		public const int BindMobileNumChange = 13;
 	}
 }

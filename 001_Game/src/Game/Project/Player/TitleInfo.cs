@@ -118,7 +118,7 @@ namespace Game.Project.Player
         /// Id 0 leaves the sprite untouched. The grey version uses the black-and-white atlas and
         /// the "_bw" sprite suffix.
         /// </summary>
-        public void SetTileIcon(int id , UISprite titleSprite , bool isColor)
+        public void SetTileIcon(int id , UISprite titleSprite , bool isColor = true)
         {
             if (id == 0) return;
             var designTable = SingletonBase<DesignTableManager>.Instance.GetDesignTable<TitleDesignTable>();

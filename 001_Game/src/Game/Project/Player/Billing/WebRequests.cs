@@ -173,6 +173,11 @@ namespace Game.Project.Player.Billing
 	{
 		public BillingWebRequest(ulong id, float timeout) : base(id, timeout) { }
 
+		/// <summary>
+		/// True when the request ended because its time ran out.
+		/// </summary>
+		public bool TimeOut { get { return InternalError != null && InternalError.No == AsyncOpExceptionNo.OP_TIMEOUT; } }
+
 		protected void Send(ConfigWebApis.WebApiID apiID, JObject data)
 		{
 			ConfigWebApis conf = SingletonBase<ConfigManager>.Instance.GetConfig<ConfigWebApis>();
