@@ -145,7 +145,7 @@ namespace Game.Gui.Component
             SingletonBase<PlayerData>.Instance.Bank.Event.AddListener((int)BankEventType.ReplyGetCredit, ReplyGetCredit);
 
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEventType.RefreshVip, RefreshInfo);
-            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEvent.eventType.TYPE_BIND_MOBILE_NUM_CHANGE, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener((int)InfoEventType.BindMobileNumChange, RefreshInfo);
 
             InitData();
             ClosePayeeNameSelectOption();
@@ -174,7 +174,7 @@ namespace Game.Gui.Component
             SingletonBase<PlayerData>.Instance.Bank.Event.RemoveListener((int)BankEventType.ReplyGetCredit, ReplyGetCredit);
 
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEventType.RefreshVip, RefreshInfo);
-            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEvent.eventType.TYPE_BIND_MOBILE_NUM_CHANGE, RefreshInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener((int)InfoEventType.BindMobileNumChange, RefreshInfo);
 
             if (IsInvoking(_CHECK_FUNCTION_NAME))
             {

@@ -88,7 +88,7 @@ namespace Game.Gui.Panel
             // so a hidden title never updates and handlers are never registered twice.
             SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEventType.RefreshGold, RefreshGold);
             SingletonBase<Project.PlayerData>.Instance.Info.Event.AddListener(Project.Player.InfoEventType.RefreshBonus, RefreshBonus);
-            SingletonBase<Project.PlayerData>.Instance.Role.Event.AddListener(Project.Player.RoleEvent.eType.RemindEntryChanged, RefreshMenuRemind);
+            SingletonBase<Project.PlayerData>.Instance.Role.Event.AddListener(Project.Player.RoleEventType.DOWNLOAD_REWARD, RefreshMenuRemind);
             _uiMarquee.Show();
         }
 
@@ -96,7 +96,7 @@ namespace Game.Gui.Panel
         {
             SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEventType.RefreshGold, RefreshGold);
             SingletonBase<Project.PlayerData>.Instance.Info.Event.RemoveListener(Project.Player.InfoEventType.RefreshBonus, RefreshBonus);
-            SingletonBase<Project.PlayerData>.Instance.Role.Event.RemoveListener(Project.Player.RoleEvent.eType.RemindEntryChanged, RefreshMenuRemind);
+            SingletonBase<Project.PlayerData>.Instance.Role.Event.RemoveListener(Project.Player.RoleEventType.DOWNLOAD_REWARD, RefreshMenuRemind);
             _uiMarquee.Hide();
         }
 

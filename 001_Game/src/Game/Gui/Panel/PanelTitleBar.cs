@@ -129,11 +129,11 @@ namespace Game.Gui.Panel
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshBonus, RefreshBonus);
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshVip, RefreshVip);
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.TitleMenu, OpenTilteMenu);
-            SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEventType.ROLE_STAMP_LIST, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Role.Event.AddListener(RoleEventType.CLOTHES_CHANGE, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.Message.Event.AddListener(MessageEventType.CountChange, UpdateAllRemind);
             SingletonBase<ChatManager>.Instance.Event.AddListener(ChatEventType.UpdatePrivateChatMessage, UpdateAllRemind);
 
-            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.DailyMission.Event.AddListener(DailyMissionEventType.MISSISON_COMPLETE, UpdateAllRemind);
             // The friend events are added only when not already present, so enabling the panel
             // twice never hooks UpdateAllRemind twice for these two messages.
@@ -177,10 +177,10 @@ namespace Game.Gui.Panel
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshBonus, RefreshBonus);
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshVip, RefreshVip);
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.TitleMenu, OpenTilteMenu);
-            SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEventType.ROLE_STAMP_LIST, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Role.Event.RemoveListener(RoleEventType.CLOTHES_CHANGE, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.Message.Event.RemoveListener(MessageEventType.CountChange, UpdateAllRemind);
             SingletonBase<ChatManager>.Instance.Event.RemoveListener(ChatEventType.UpdatePrivateChatMessage, UpdateAllRemind);
-            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(Game.Project.Player.Backpack.BackpackEventType.NotifyItemAdd, UpdateAllRemind);
 
             SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_REMIND_FLAG_REPLY, UpdateAllRemind);
             SingletonBase<PlayerData>.Instance.PlayerFriend.Event.RemoveListener(FriendEventType.GET_INVITATION_REMIND_REPLY, UpdateAllRemind);
@@ -745,7 +745,7 @@ namespace Game.Gui.Panel
             TitanUtil.Log.Debug("OnBtnHomeClick");
 
             // Neither a click sound nor the prelogin check runs before the platform switch.
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Project.Player.GamePlatform.GamePlatformEnum.Lobby);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Lobby);
         }
 
         public void OnBtnPlayerInfoClick()
