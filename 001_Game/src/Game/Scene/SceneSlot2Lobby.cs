@@ -76,7 +76,7 @@ namespace Game.Scene
 			if(!PlayerData.Instance.GetPlatformGameData<Slot2Data>().Event.HasListener((int)eSlotEvent.SignIn, OnReplySignIn))
 				PlayerData.Instance.GetPlatformGameData<Slot2Data>().Event.AddListener((int)eSlotEvent.SignIn, OnReplySignIn);
 
-            PlayerRanking.Game = (int)RankingType.RankingSlot2;
+            PlayerRanking.Game = (int)Game.Project.Player.Ranking.RankingGameType.SLOT2;
         }
 
         protected override void OnSceneDisabled()
@@ -180,7 +180,7 @@ namespace Game.Scene
 			_panelSlot2Lobby.SetActive(true);
 
             bool showTitleBarDone = false;
-			SceneGlobal.Instance.PanelTitleBar.Show(callback: ()=>
+			SceneGlobal.Instance.PanelTitleBar.Show(finishCb: ()=>
 			{
 				showTitleBarDone = true;
 			});

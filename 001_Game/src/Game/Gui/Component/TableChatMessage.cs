@@ -3,6 +3,7 @@ using Game.Core.Common;
 using Game.Core.Util;
 using Game.Project;
 using Game.Project.Data;
+using Game.Project.Definition;
 using System;
 using System.Text;
 using UnityEngine;

@@ -5,6 +5,7 @@ using Game.Core.Common;
 using Game.Core.Extension;
 using Game.Core.Scene;
 using Game.Project.Data;
+using Game.Project.Definition;
 using Game.Project.Manager;
 using UnityEngine;
 

@@ -534,7 +534,7 @@ namespace Game.Gui.Component
         /// <param name="pos">座位</param>
         /// <param name="touchCb">關於手牌的Callback</param>
         /// <param name="choiceDirective">選牌指示</param>
-        public void OpenHandTilesTouch(UiMjTileControl.Pos pos, Action<int> touchCb, int choiceDirective = -1)
+        public void OpenHandTilesTouch(UiMjTileControl.Pos pos, Action<int> touchCb = null, int choiceDirective = -1)
         {
             UiMjHandTiles handTiles = this.GetHandTiles(pos);
 

@@ -44,7 +44,7 @@ namespace Game.Gui.Component
             _itemAmountLabel.text = _data.Amount.ToString();
             // An MM item shows its character icon over a stamp frame; any other item uses its own
             // icon sprite name.
-            if (data.Type == ItemInfo.ItemType.MM)
+            if (data.Type == ItemType.Stamp)
             {
                 _stampSprite.gameObject.SetActive(true);
                 _mmSprite.gameObject.SetActive(true);

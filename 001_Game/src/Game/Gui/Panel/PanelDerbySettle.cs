@@ -684,7 +684,7 @@ namespace Game.Gui.Panel
                 // end button is not moved again.
                 if (SingletonBase<SceneManager>.Instance.CurScene.SceneName == "derbyplay")
                 {
-                    SingletonBase<SceneManager>.Instance.CurScene.SwitchToLastMainScene();
+                    SingletonBase<SceneManager>.Instance.CurScene.SwitchToLastMainScene(true);
                 }
             }
         }

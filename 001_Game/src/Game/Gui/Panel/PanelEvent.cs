@@ -21,6 +21,7 @@ using Game.Gui.Component;
 using Game.Utility;
 
 
+using GamePlatform = Game.Project.Player.GamePlatform;
 namespace Game.Gui.Panel
 {
 	public class PanelEvent : PanelBase
@@ -667,7 +668,7 @@ namespace Game.Gui.Panel
 
 			// break if platform do maintenance 
 			if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-				platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance) {
+				platformId).status == (uint)GamePlatform.GamePlatformStatusEnum.Maintain) {
 				return;
 			}
 
@@ -711,7 +712,7 @@ namespace Game.Gui.Panel
 
 			// break if platform do maintenance 
 			if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-				platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance) {
+				platformId).status == (uint)GamePlatform.GamePlatformStatusEnum.Maintain) {
 				return;
 			}
 			
@@ -755,7 +756,7 @@ namespace Game.Gui.Panel
 
             // break if platform do maintenance 
             if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-                platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance)
+                platformId).status == (uint)GamePlatform.GamePlatformStatusEnum.Maintain)
             {
                 return;
             }
@@ -803,7 +804,7 @@ namespace Game.Gui.Panel
 
             // break if platform do maintenance 
             if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-                platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance)
+                platformId).status == (uint)GamePlatform.GamePlatformStatusEnum.Maintain)
             {
                 return;
             }

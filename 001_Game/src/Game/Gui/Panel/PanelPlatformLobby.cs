@@ -35,6 +35,40 @@ namespace Game.Gui.Panel
             get;
             private set;
         }
+
+        /// <summary>What the photo scene listens for (PanelPhotoEventType values).</summary>
+        public static class EventType
+        {
+            public const int ZoomIn = PanelPhotoEventType.ROLEZOOMIN;
+            public const int ZoomOut = PanelPhotoEventType.ROLEZOOMOUT;
+            public const int TurnRight = PanelPhotoEventType.ROLETURNRIGHT;
+            public const int TurnLeft = PanelPhotoEventType.ROLETURNLEFT;
+            public const int CameraChange = PanelPhotoEventType.CAMERACHANGE;
+            public const int TakePic = PanelPhotoEventType.TAKEPIC;
+            public const int RoleNext = PanelPhotoEventType.ROLENEXT;
+            public const int RolePevious = PanelPhotoEventType.ROLEPREVIOUS;
+            public const int Share = PanelPhotoEventType.SHARE;
+            public const int Album = PanelPhotoEventType.ALBUM;
+            public const int CameraBack = PanelPhotoEventType.CAMERA_BACK;
+            public const int InitCamera = PanelPhotoEventType.CAMERA_BTN;
+        }
+
+        /// <summary>What the photo panel raises: the camera buttons; the scene handles those it has a handler for.</summary>
+        public static class Func
+        {
+            public const int GOTO_PHOTO = EventType.InitCamera;
+            public const int CAMERA_BACK = EventType.CameraBack;
+            public const int TAKE_PHOTO = EventType.TakePic;
+            public const int SCREEN_CHANGE = EventType.CameraChange;
+            public const int SHOW_UI = 10;
+            public const int HIDE_UI = 11;
+            public const int RESET_ROTATION = 12;
+            public const int ADJUST_ROTATION = 13;
+            public const int INITIAL_CAMERA = 14;
+            public const int TOOGLE_UI = 15;
+            public const int OPEN_DISTANCE = 19;
+            public const int LIGHT_SWITCH = 20;
+        }
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using TitanUtil;
 using UnityEngine;
 using Game.Project.Player;
+using Game.Project.Player.Ranking;
 
 namespace Game.Gui.Panel
 {

@@ -508,7 +508,7 @@ namespace Game.Gui.Panel
         {
             if (SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot1Data>().KeepingData.endTime > GameTime.instance.GetAdjustTime())
             {
-                Slot1KeepingData keepingData = _dataBase.KeepingData;
+                slot1_keeping_data keepingData = _dataBase.KeepingData;
 
                 // 转换时间
                 int adjustTime = GameTime.instance.GetAdjustTime();

@@ -22,5 +22,19 @@ namespace Game.Project.Definition
 
         // 憑證
         public const int CERTIFICATE = 10;
+
+        // Kinds the message boards tell apart (numbers of this client, after the server's).
+        public const int PUBLIC_NOTICE = 11;
+        public const int PRIVATE_NOTICE = 12;
+        public const int MALL_CALL = 13;
+        public const int NOTIFY_FIVE_GAME = 14;
+    }
+
+    /// <summary>
+    /// Chat kinds under the names the table chat line uses.
+    /// </summary>
+    public static class ENUM_CHAT_TYPE
+    {
+        public const int ENUM_CHAT_TYPE_BULLETIN_BOARD = ChatType.NOTICE;
     }
 }

@@ -322,5 +322,11 @@ namespace Game.Project.Player {
 		/// </summary>
 		public object[] paramsList { get; private set; }
 
+		public const int UPDATE_GOLD = InfoEventType.RefreshGold;
+		/// <summary>Profile replies (battle record and card type record).</summary>
+		public enum EventCode : uint {
+			ReplyProfileInfo = InfoEventType.ReplyBattleRecord,
+			ReplyProfileInfo2 = InfoEventType.ReplyCardTypeRecord,
+		}
 	}
 }

@@ -21,6 +21,9 @@ namespace Game.Project.Player
 
         public EventDispatcher<PlatformLobbyPopupEvent> Event { get; private set; }
 
+        /// <summary>Event ids: Reset is the "popup closed" id, so the next queued popup runs.</summary>
+        public static class ID { public const int Reset = PlatformLobbyPopupEventType.PopupClosed; }
+
         public bool Processing
         {
             

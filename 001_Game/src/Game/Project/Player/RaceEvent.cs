@@ -6,6 +6,10 @@ namespace Game.Project.Player
 	{
 		public object[] paramsList{get;private set;}
 
+		// Event ids under the names the event and activity panels use (RaceEventType values).
+		public static class ID { public const int List = RaceEventType.ReplyRaceList; }
+		public static class EventType { public const int REPLY_RACE_LIST = RaceEventType.ReplyRaceList; }
+
 		public RaceEvent()
 		{
 		}

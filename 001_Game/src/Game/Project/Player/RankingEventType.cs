@@ -13,5 +13,6 @@ namespace Game.Project.Player
         public const int GET_RANK_DATA_REPLY = 3;
         public const int GET_POPUP_DATA_REPLY = 4;
         public const int GET_POPUP_DATA_BY_UID_REPLY = 5;
+        public const int GetPopupData = GET_POPUP_DATA_REPLY;
     }
 }

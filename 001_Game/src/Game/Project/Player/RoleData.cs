@@ -142,6 +142,13 @@ namespace Game.Project.Player {
         public object Value {
             get { return _value; }
         }
+
+        /// <summary>Reply ids under the names the photo panel uses (RoleEventType values).</summary>
+        public enum Func {
+            EXCHAGE_CLOTHES_SUCCESS = RoleEventType.CLOTHES_CHANGE,
+            EXCHAGE_SUCCESS = RoleEventType.CLOTHES_EXCHANGE,
+            BUY_SUCCESS = RoleEventType.BUY_STAMP_BY_GOLD,
+        }
     }
 
     public class ClothStatus {

@@ -21,6 +21,22 @@ namespace Game.Project.Player
     /// </summary>
     public sealed class Slot1Data : IPlatfomGameData
     {
+        /// <summary>
+        /// Reward case of a spin (pattern_data "case"). 10 and 11 pick the bonus panels
+        /// (SubSceneSlot1Bonus), 20 is the scatter (slot1_award_case); the others are this client's numbers.
+        /// </summary>
+        public enum RewardCase
+        {
+            LinesWinReward = 1,
+            Bonus2 = 10,
+            Bonus1 = 11,
+            Bonus3 = 12,
+            Jp1Win = 13,
+            Jp2Win = 14,
+            Item = slot1_award_case.case_scatter,
+            ScatterFinish = 21,
+        }
+
         private string _roomId = string.Empty;
 
         private EventDispatcher<Slot1Event> _event = null;

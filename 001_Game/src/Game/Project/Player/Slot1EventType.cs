@@ -39,5 +39,12 @@ namespace Game.Project.Player
         public const int OnReplySpin = 103;
         public const int OnReplyResult = 104;
 
+        // Names the lobby panel listens by.
+        public const int UpdateJpToLobby = OnUpdateJp1Money;
+        public const int UpdateJp2ToLobby = OnUpdateJp2Money;
+        public const int UpdateAutoMatchBtn = OnUpdateKeppingData;
+        public const int LobbyReconnect = OnLobbyReconnect;
+        public const int SwitchRoom = OnLobbySwitchRoom;
+
 	}
 }

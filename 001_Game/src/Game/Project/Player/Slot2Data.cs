@@ -20,6 +20,26 @@ namespace Game.Project.Player
         /// </summary>
         public const int MAX_LINE = 8;
 
+        /// <summary>Machine states under the names the machine grid uses (MachineData.MACHINE_STATE_*).</summary>
+        public enum MachineState
+        {
+            EMPTY = MachineData.MACHINE_STATE_EMPTY,
+            PLAYING = MachineData.MACHINE_STATE_PLAY,
+            KEEPING = MachineData.MACHINE_STATE_RESERVE,
+        }
+
+        /// <summary>"sign_in_type" of a sign-in: the machine given by machine_no, or one the server picks.</summary>
+        public enum SignInType
+        {
+            MACHINE_NO = 1,
+            AUTO = 2,
+        }
+
+        public enum Slot2GameEvent
+        {
+            UPDATE_MACHINE_INFO = Slot2EventType.OnUpdateMachineData,
+        }
+
         /// <summary>
         /// 遊戲模式
         /// </summary>

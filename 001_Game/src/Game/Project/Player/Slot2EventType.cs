@@ -41,5 +41,22 @@ namespace Game.Project.Player
         public const int OnReplySpin = 103;
         public const int OnReplyResult = 104;
 
+        // Names Slot2Data raises by.
+        public const int UPDATE_MACHINE = OnUpdateMachineData;
+        public const int CHANGE_AWARD_RECORD = OnUpdateAwardRecord;
+        public const int CHANGE_KEEPING_MACHINE = OnUpdateKeepingData;
+        public const int LOBBY_RECONNECT = OnLobbyReconnect;
+        public const int LOBBY_SWITCH_ROOM = OnLobbySwitchRoom;
+        public const int CHANGE_JP1 = OnUpdateJp1Money;
+        public const int CHANGE_JP2 = OnUpdateJp2Money;
+        public const int UPDATE_FINISH_NOTICE_CLOSE = OnSystemNotice;
+        public const int UPDATE_FINISH_NOTICE_READY = OnPlayingMachineData;
+        public const int CHANGE_BET_TYPE = OnUpdateBetType;
+        public const int CHANGE_BET_LINE_TYPE = OnUpdateBetLineType;
+        public const int CHANGE_TICKET = OnUpdateTicketSpinCount;
+        public const int GAME_RECONNECT = OnGameReconnect;
+        public const int DO_BET = OnReplySpin;
+        public const int DO_PLAY = OnReplyResult;
+
 	}
 }

@@ -62,6 +62,7 @@ namespace Game.Project.Player
     {
         public Slot2LobbyPopupEvent() { }
         public Slot2LobbyPopupEvent(params object[] list) { this.paramsList = list; }
+        public const int Closed = Slot2LobbyPopupEventType.PopupClosed;
         public object[] paramsList { get; private set; }
     }
 }

@@ -19,7 +19,7 @@ namespace Game.Project.Global.Popup
         /// <summary>
         /// The reward sound plays even when a designer replacement popup is shown instead.
         /// </summary>
-        public void Show(ItemDetail itemDetail, string contentText, System.Action btnCb = null)
+        public void Show(ItemDetail itemDetail, string contentText = null, System.Action btnCb = null)
         {
             SingletonBase<SceneGlobal>.Instance.PlaySound ("sys_getreward");
 

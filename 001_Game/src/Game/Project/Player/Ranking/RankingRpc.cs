@@ -83,6 +83,12 @@ namespace Game.Project.Player.Ranking
         public const int SLOT1 = 2;
         public const int SLOT2 = 3;
         public const int DERBY = 4;
+
+        // Names the ranking panel uses.
+        public const int Mj = MJ;
+        public const int Slot1 = SLOT1;
+        public const int Slot2 = SLOT2;
+        public const int DerbyBet = DERBY;
     }
 
 }

@@ -1,0 +1,12 @@
+namespace Game.Gui.Panel
+{
+    /// <summary>
+    /// String-table ids of the slot1 lobby texts (DefString.GetString); a missing row shows "#id".
+    /// </summary>
+    public enum eText
+    {
+        BtnAutoMatch = 5301,
+        Btn_keepinf = 5302,
+        Slot1MachineNoXX = 5303,
+    }
+}
