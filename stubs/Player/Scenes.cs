@@ -36,6 +36,9 @@ namespace Player
         /// panels that no code loads (field of SceneGlobal -> prefab).</summary>
         public static readonly Dictionary<string, string> GlobalHeld = new Dictionary<string, string>
         {
+            { "_panelLoadingBar", "Assets/Game/ngui/prefabs/panels/Panel_loadingbar.prefab" },
+            { "_panelTransitions", "Assets/Game/ngui/prefabs/panels/Panel_transitions.prefab" },
+            { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
