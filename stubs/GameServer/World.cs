@@ -123,6 +123,14 @@ namespace GameServer
                     return p;
                 }
                 p = Create(duid);
+                // the sign-in's token names its player id ("mars1:<id>"): that id is the account
+                int cut = marsToken.IndexOf(':');
+                if (cut >= 0)
+                {
+                    _byAcc.Remove(p.Acc);
+                    p.Acc = marsToken.Substring(cut + 1);
+                    _byAcc[p.Acc] = p;
+                }
                 _byMarsToken[marsToken] = p;
                 return p;
             }
