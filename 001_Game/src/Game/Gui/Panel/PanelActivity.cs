@@ -473,7 +473,7 @@ namespace Game.Gui.Panel
 				SingletonBase<SceneGlobal>.Instance.PlaySound("sys_ui"); 
 				if(SingletonBase<SceneManager>.Instance.CurScene.SceneName != "lobby")
 				{
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 				}
 			}
 			
@@ -573,7 +573,7 @@ namespace Game.Gui.Panel
 				SingletonBase<SceneGlobal>.Instance.PlaySound ("sys_ui"); 
 				if(SingletonBase<SceneManager>.Instance.CurScene.SceneName != "lobby")
 				{
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 				}
 			}
 		}

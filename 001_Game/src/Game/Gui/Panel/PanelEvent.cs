@@ -79,10 +79,10 @@ namespace Game.Gui.Panel
 			// Add Event
 			SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener (StoreEventType.ReplyLoadStore, ReplyLoadStore);
 			SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyItemList, ReplyItemList);
-			SingletonBase<PlayerData> .Instance .Backpack .Event .AddListener (BackpackEvent .ID .Expand, ReplyBackpackExtends);
-			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEvent.ID.List, ReplyRaceList);
-			SingletonBase<PlayerData>.Instance.EventInfo.Event.AddListener(EventInfoEvent.ID.GetReward, ReplyGetReward);
-			SingletonBase<PlayerData>.Instance.EventInfo.Event.AddListener(EventInfoEvent.ID.Expired, EventExpired);
+			SingletonBase<PlayerData> .Instance .Backpack .Event .AddListener (BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
+			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEventType.ReplyRaceList, ReplyRaceList);
+			SingletonBase<PlayerData>.Instance.EventInfo.Event.AddListener(EventInfoEventType.ReplyGetReward, ReplyGetReward);
+			SingletonBase<PlayerData>.Instance.EventInfo.Event.AddListener(EventInfoEventType.EventExpired, EventExpired);
 			
 			// ui btn listener
 			_closeBtn.gameObject.AddMissingComponent<UJUIEventListener>().onClick += ClickCloseButton;
@@ -109,11 +109,11 @@ namespace Game.Gui.Panel
 
 			// Remove Event
 			SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener (StoreEventType.ReplyLoadStore, ReplyLoadStore);
-			SingletonBase<PlayerData> .Instance .Backpack .Event .RemoveListener (BackpackEvent .ID .ItemList, ReplyItemList);
+			SingletonBase<PlayerData> .Instance .Backpack .Event .RemoveListener (BackpackEventType.ReplyItemList, ReplyItemList);
 			SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
-			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener (RaceEvent.ID.List, ReplyRaceList);
-			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEvent.ID.GetReward, ReplyGetReward);
-			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEvent.ID.Expired, EventExpired);
+			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener (RaceEventType.ReplyRaceList, ReplyRaceList);
+			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEventType.ReplyGetReward, ReplyGetReward);
+			SingletonBase<PlayerData>.Instance.EventInfo.Event.RemoveListener(EventInfoEventType.EventExpired, EventExpired);
 
 			// ui btn listener
 			_closeBtn.gameObject.AddMissingComponent<UJUIEventListener>().onClick -= ClickCloseButton;
@@ -555,7 +555,7 @@ namespace Game.Gui.Panel
 					// the platform knows which sub-scene to open after the switch.
 					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchSubscene = 1u;
 
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 				}
 			}
 		}
@@ -667,7 +667,7 @@ namespace Game.Gui.Panel
 
 			// break if platform do maintenance 
 			if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-				platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance) {
+				platformId).status == (uint)Game.Project.Player.GamePlatform.GamePlatformStatusEnum.Maintain) {
 				return;
 			}
 
@@ -691,13 +691,13 @@ namespace Game.Gui.Panel
 			// check should download package or not, then download request
 			if (!SingletonBase< ABDownloadManager>.Instance .CheckIsDownloadSplit("lobby")) {
 				OnDownloadSplitAB ("lobby", ()=>{
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 					});
 				return;
 			}
 			
 			// send to server to switch scene
-			SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform (GamePlatform.GamePlatformEnum.Mahjong);
+			SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform (Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 		}
 
 		private void DoSlot1(){
@@ -711,7 +711,7 @@ namespace Game.Gui.Panel
 
 			// break if platform do maintenance 
 			if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-				platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance) {
+				platformId).status == (uint)Game.Project.Player.GamePlatform.GamePlatformStatusEnum.Maintain) {
 				return;
 			}
 			
@@ -734,13 +734,13 @@ namespace Game.Gui.Panel
 			// check should download package or not, then download request
 			if (!SingletonBase< ABDownloadManager>.Instance .CheckIsDownloadSplit("slot1lobby")) {
 				OnDownloadSplitAB ("slot1lobby", ()=>{
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot1);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot1);
 				});
 				return;
 			}
 
 			// send to server to switch scene
-			SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform (GamePlatform.GamePlatformEnum.Slot1);
+			SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform (Game.Project.Player.GamePlatform.GamePlatformEnum.Slot1);
 		}
 
 
@@ -755,7 +755,7 @@ namespace Game.Gui.Panel
 
             // break if platform do maintenance 
             if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-                platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance)
+                platformId).status == (uint)Game.Project.Player.GamePlatform.GamePlatformStatusEnum.Maintain)
             {
                 return;
             }
@@ -782,13 +782,13 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("slot2lobby", () =>
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot2);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot2);
                 });
                 return;
             }
 
             // send to server to switch scene
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot2);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot2);
         }
 
 
@@ -803,7 +803,7 @@ namespace Game.Gui.Panel
 
             // break if platform do maintenance 
             if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(
-                platformId).status == (uint)GamePlatform.GamePlatformStatus.Maintenance)
+                platformId).status == (uint)Game.Project.Player.GamePlatform.GamePlatformStatusEnum.Maintain)
             {
                 return;
             }
@@ -830,13 +830,13 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("derbybet", () =>
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Derby);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Derby);
                 });
                 return;
             }
 
             // send to server to switch scene
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Derby);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Derby);
         }
 
         private void DoWeb(string url)
@@ -872,7 +872,7 @@ namespace Game.Gui.Panel
 					// 1 for the table list.
 					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchSubscene = 2u;
 					
-					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+					SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
 				}
 			}
 		}

@@ -459,12 +459,12 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("lobby", delegate ()
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
                 });
                 return;
             }
 
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Mahjong);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Mahjong);
         }
 
         public void OnBtnCutieSlot()
@@ -476,12 +476,12 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("slot1lobby", delegate ()
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot1);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot1);
                 });
                 return;
             }
 
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot1);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot1);
         }
 
         public void OnBtnFruitSlot()
@@ -493,12 +493,12 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("slot2lobby", delegate ()
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot2);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot2);
                 });
                 return;
             }
 
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Slot2);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Slot2);
         }
 
         public void OnBtnDerbyClick()
@@ -508,12 +508,12 @@ namespace Game.Gui.Panel
             {
                 OnDownloadSplitAB("derbybet", delegate ()
                 {
-                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Derby);
+                    SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Derby);
                 });
                 return;
             }
 
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Derby);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Derby);
         }
         #endregion
     }

@@ -745,7 +745,7 @@ namespace Game.Gui.Panel
             TitanUtil.Log.Debug("OnBtnHomeClick");
 
             // Neither a click sound nor the prelogin check runs before the platform switch.
-            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(GamePlatform.GamePlatformEnum.Lobby);
+            SingletonBase<PlayerData>.Instance.GamePlatform.SwitchingGamePlatform(Game.Project.Player.GamePlatform.GamePlatformEnum.Lobby);
         }
 
         public void OnBtnPlayerInfoClick()
