@@ -5,9 +5,9 @@ namespace Game.Gui.Panel
     /// </summary>
     public static class DefastLangDefine
     {
-        public const int Download_All_Every_Download = 5301;
-        public const int Download_All_Not_Reward = 5302;
-        public const int Download_All_Have_Reward = 5303;
-        public const int Download_Succeed = 5304;
+        public const int Download_All_Every_Download = 5501;
+        public const int Download_All_Not_Reward = 5502;
+        public const int Download_All_Have_Reward = 5503;
+        public const int Download_Succeed = 5504;
     }
 }
