@@ -670,7 +670,7 @@ namespace Game.Gui.Panel
 
           // A stamp-type product is drawn with the MM icon and stamp overlay, using CaseNo as the
           // icon id, instead of a sprite name.
-          if (itemDetail.Type == (int)BackpackData.ItemType.MMSTAMP)
+          if (itemDetail.Type == Game.Project.Definition.ItemType.Stamp)
           {
             itemChild.Icon.gameObject.SetActive(false);
             itemChild.IconMM.gameObject.SetActive(true);
@@ -1264,8 +1264,8 @@ namespace Game.Gui.Panel
         var item = e.paramsList[1] as ItemDetail;
 
         // These item types give no reward popup, so no reward list is read for them.
-        if (item.Type == (int)BackpackData.ItemType.DONATE_ITEM ||
-            item.Type == (int)BackpackData.ItemType.RECOMMEND_ITEM)
+        if (item.Type == Game.Project.Definition.ItemType.DonateItem ||
+            item.Type == Game.Project.Definition.ItemType.RecommendItem)
         {
           // AddCoupon, AddRecommend 跳過彈窗
           return;

@@ -74,12 +74,12 @@ namespace Game.Gui.Panel
             _goldpriceSetupDesignTable = SingletonBase<DesignTableManager>.Instance.GetDesignTable<GoldpriceSetupDesignTable>();
             // Listener lives only while the panel is enabled; OnPanelDisable removes the same
             // delegate so purchase replies are never handled by a hidden panel.
-            SingletonBase<DepositManager>.Instance.Event.AddListener((int)DepositEventType.BuyLuckyDepositSuccess, ReplyBuyLuckyDeposit);
+            SingletonBase<DepositManager>.Instance.Event.AddListener(DepositEvent.ReplyBuyLuckyDeposit, ReplyBuyLuckyDeposit);
         }
 
         protected override void OnPanelDisable()
         {
-            SingletonBase<DepositManager>.Instance.Event.RemoveListener((int)DepositEventType.BuyLuckyDepositSuccess, ReplyBuyLuckyDeposit);
+            SingletonBase<DepositManager>.Instance.Event.RemoveListener(DepositEvent.ReplyBuyLuckyDeposit, ReplyBuyLuckyDeposit);
         }
 
         protected override void OnPanelDestroy()
@@ -199,7 +199,7 @@ namespace Game.Gui.Panel
                 {
                     if (SingletonBase<PanelManager>.Instance.PanelIsExist("panel_lobby"))
                     {
-                        SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch((int)MjLobbyPopupManager.JobIndex.LUCKYDEPOSIT);
+                        SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.Dispatch(Game.Project.Player.MjLobbyPopupEventType.PopupClosed);
                     }
                 }
             }
@@ -207,14 +207,14 @@ namespace Game.Gui.Panel
             {
                 if (SingletonBase<PanelManager>.Instance.PanelIsExist("panel_slot1_lobby"))
                 {
-                    SingletonBase<PlayerData>.Instance.Slot1LobbyPopupManager.Event.Dispatch((int)MjLobbyPopupManager.JobIndex.LUCKYDEPOSIT);
+                    SingletonBase<PlayerData>.Instance.Slot1LobbyPopupManager.Event.Dispatch(Game.Project.Player.Slot1LobbyPopupEventType.PopupClosed);
                 }
             }
             else if(SceneManager.Instance.CurScene.SceneName == "slot2lobby")
             {
                 if (SingletonBase<PanelManager>.Instance.PanelIsExist("panel_slot2_lobby"))
                 {
-                    SingletonBase<PlayerData>.Instance.Slot2LobbyPopupManager.Event.Dispatch((int)MjLobbyPopupManager.JobIndex.LUCKYDEPOSIT);
+                    SingletonBase<PlayerData>.Instance.Slot2LobbyPopupManager.Event.Dispatch(Game.Project.Player.Slot2LobbyPopupEventType.PopupClosed);
                 }
             }
             else
@@ -280,7 +280,7 @@ namespace Game.Gui.Panel
         
         private void ShowCloseMsgbox()
         {
-            int id = SingletonBase<LuckyDeposit>.Instance.Id;
+            uint id = SingletonBase<LuckyDeposit>.Instance.Id;
             // Asks the server for the offer's status as soon as it is seen to have expired, before
             // the user confirms the message box.
             RpcSender.GetLuckyDepositStatus(id);

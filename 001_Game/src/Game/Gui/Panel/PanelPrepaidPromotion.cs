@@ -146,12 +146,12 @@ namespace Game.Gui.Panel {
         {
             // The purchase reply is heard only while the panel is enabled. A reply arriving after
             // it is disabled shows no confirmation and sends no BUY log.
-            DepositManager.Instance.Event.AddListener((int)DepositEvent.EventType.PREPAID_PROMOTION, ReplyBuyPrepaidPromotion);
+            DepositManager.Instance.Event.AddListener(DepositEvent.ReplyBuyPrepaidPromotion, ReplyBuyPrepaidPromotion);
         }
 
         protected override void OnPanelDisable()
         {
-            DepositManager.Instance.Event.RemoveListener((int)DepositEvent.EventType.PREPAID_PROMOTION, ReplyBuyPrepaidPromotion);
+            DepositManager.Instance.Event.RemoveListener(DepositEvent.ReplyBuyPrepaidPromotion, ReplyBuyPrepaidPromotion);
         }
 
         protected override void OnPanelDestroy()
@@ -206,9 +206,9 @@ namespace Game.Gui.Panel {
             // Only an automatically shown promotion chains to the first-deposit popup, and only in
             // the lobby scene. A panel opened some other way just closes.
             if (SingletonBase<SceneManager>.Instance.CurScene.SceneName == "lobby" 
-                && PlayerData.Instance.PrepaidPromotion.ShowUIStatus == Player.PrepaidPromotion.ShowStatusAuto)
+                && PlayerData.Instance.PrepaidPromotion.ShowUIStatus == Game.Project.Player.PrepaidPromotion.ShowStatusAuto)
             {
-                PlayerData.Instance.MjLobbyPopupManager.Event.Dispatch(MJLobbyPopupManager.LobbyPopupEvents.ShowFirstDepositActivity);
+                PlayerData.Instance.MjLobbyPopupManager.Event.Dispatch(Game.Project.Player.MjLobbyPopupEventType.PopupClosed);
             }
         }
 

@@ -812,9 +812,9 @@ namespace Game.Gui.Panel
             NGUITools.AddMissingComponent<UIEventListener>(_goldStoreBtn.gameObject).onClick += GoldShopBtnOnClick;
             NGUITools.AddMissingComponent<UIEventListener>(_bonusStoreBtn.gameObject).onClick += BnousShopBtnOnClick;
 
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener((int)StoreEventKey.BUY_STORE_ITEM, ReplyBuyStoreItem);
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener((int)StoreEventKey.REFRESH_STORE, ReplyRefreshStore);
-            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener((int)BackpackEventKey.EXTENDS, ReplyBackpackExtends);
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener(StoreEventType.ReplyBuyStoreItem, ReplyBuyStoreItem);
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.AddListener(StoreEventType.ReplyRefreshStore, ReplyRefreshStore);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.AddListener(BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
 
             PlayEnteringTweenAndStart();
         }
@@ -837,9 +837,9 @@ namespace Game.Gui.Panel
             NGUITools.AddMissingComponent<UIEventListener>(_goldStoreBtn.gameObject).onClick -= GoldShopBtnOnClick;
             NGUITools.AddMissingComponent<UIEventListener>(_bonusStoreBtn.gameObject).onClick -= BnousShopBtnOnClick;
 
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener((int)StoreEventKey.BUY_STORE_ITEM, ReplyBuyStoreItem);
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener((int)StoreEventKey.REFRESH_STORE, ReplyRefreshStore);
-            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener((int)BackpackEventKey.EXTENDS, ReplyBackpackExtends);
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener(StoreEventType.ReplyBuyStoreItem, ReplyBuyStoreItem);
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.RemoveListener(StoreEventType.ReplyRefreshStore, ReplyRefreshStore);
+            SingletonBase<PlayerData>.Instance.Backpack.Event.RemoveListener(BackpackEventType.ReplyBackpackExtends, ReplyBackpackExtends);
             // The current tab and the goods list are reset, so the next open starts again from the
             // gold tab with freshly fetched data.
             _storeWndType = StoreWndType.NONE;

@@ -16,6 +16,8 @@ namespace Game.Project.Definition
 		public const int Slot2Ticket = 7;   //slot2轉蛋
 		public const int Title = 8;   //稱號
 		public const int Slot3Ticket = 9;   //slot3轉蛋
+		public const int DonateItem = 10;   //coupon, used without a reward popup
+		public const int RecommendItem = 11;   //recommendation, used without a reward popup
 	}
 
 	///<summary>
