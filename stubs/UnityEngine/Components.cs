@@ -151,7 +151,7 @@ namespace UnityEngine
     // ---------------- animation ----------------
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-    internal sealed class ClipState
+    public sealed class ClipState
     {
         internal readonly Animation _owner;
         internal float _startedAt = -1f;
@@ -203,6 +203,8 @@ namespace UnityEngine
             return s.time < s.length;
         }
 
+        // the state of a clip by name (Unity's AnimationState); null for a name the component has no clip of
+        public ClipState this[string name] { get { return State(name, clip != null && clip.name == name); } }
         public bool IsPlaying(string name) { var s = State(name, false); return s != null && Playing(s); }
         public bool Play() { return Play(clip == null ? null : clip.name); }
         public bool Play(PlayMode mode) { return Play(); }
