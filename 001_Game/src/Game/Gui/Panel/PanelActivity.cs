@@ -21,7 +21,6 @@ using Game.Project.Player.Backpack;
 using Game.Core.Gui.Component;
 using TitanUtil;
 
-using GamePlatform = Game.Project.Player.GamePlatform;
 namespace Game.Gui.Panel
 {
 	/// <summary>

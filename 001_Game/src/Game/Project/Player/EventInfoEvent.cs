@@ -25,11 +25,5 @@ namespace Game.Project.Player
 		/// num[1] - eventId
 		/// </summary>
 		public object[] paramsList { get; private set; }
-
-		// Event ids under the names the event panel uses (EventInfoEventType values).
-		public static class ID {
-			public const int GetReward = EventInfoEventType.ReplyGetReward;
-			public const int Expired = EventInfoEventType.EventExpired;
-		}
 	}
 }

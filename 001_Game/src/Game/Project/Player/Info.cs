@@ -322,7 +322,6 @@ namespace Game.Project.Player {
 		/// </summary>
 		public object[] paramsList { get; private set; }
 
-		public const int UPDATE_GOLD = InfoEventType.RefreshGold;
 		/// <summary>Profile replies (battle record and card type record).</summary>
 		public enum EventCode : uint {
 			ReplyProfileInfo = InfoEventType.ReplyBattleRecord,

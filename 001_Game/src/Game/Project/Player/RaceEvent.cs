@@ -6,8 +6,7 @@ namespace Game.Project.Player
 	{
 		public object[] paramsList{get;private set;}
 
-		// Event ids under the names the event and activity panels use (RaceEventType values).
-		public static class ID { public const int List = RaceEventType.ReplyRaceList; }
+		// Event ids under the names the activity panel uses (RaceEventType values).
 		public static class EventType { public const int REPLY_RACE_LIST = RaceEventType.ReplyRaceList; }
 
 		public RaceEvent()

@@ -285,13 +285,6 @@ namespace Game.Project.Player.Backpack
         /// </summary>
         public object[] paramsList {get; private set;}
 
-        // Event ids under the names the event panel uses (BackpackEventType values).
-        public static class ID
-        {
-            public const int ItemList = BackpackEventType.ReplyItemList;
-            public const int Expand = BackpackEventType.ReplyBackpackExtends;
-        }
-
         /// <summary>
         /// 创建 <see cref="BackpackEvent"/> 类的新实例。
         /// </summary>
