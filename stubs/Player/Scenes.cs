@@ -66,6 +66,7 @@ namespace Player
 
         public static Type Find(string name)
         {
+            Assembly.Load("Game"); // the game's types are looked up by name before any of them is touched
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 var t = asm.GetType(name);
@@ -121,6 +122,7 @@ namespace Player
         {
             var type = Find("Game.Core.Scene.SceneGlobal");
             var root = UiRoot("SceneGlobal");
+            UnityEngine.Object.DontDestroyOnLoad(root); // the global scene outlives every scene load, as the singletons find it
             var global = root.AddComponent(type);
             var fx = new GameObject("FxPoint");
             fx.transform.parent = root.transform;
@@ -133,6 +135,7 @@ namespace Player
                 var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
                 go.name = prefab.name;
                 go.transform.parent = center;
+                go.SetActive(true); // held active in the scene, so each panel wakes (and hides itself) at load
                 var field = FieldOf(type, held.Key);
                 SetField(global, held.Key, typeof(Component).IsAssignableFrom(field.FieldType)
                     ? (object)go.GetComponent(field.FieldType) : go);
