@@ -1,0 +1,91 @@
+// Job 2: the guest one-click login through the game's own LoginManager, the Mars SDK stand-in and the
+// stand-in server's classes started in-process on free ports.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using com.telveza.mars;
+using Game.Conf;
+using Game.Core.Common;
+using Game.Core.Scene;
+using Game.Project;
+using Game.Project.Manager;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class LoginTests
+    {
+        static bool Pump(Func<bool> done, double seconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Host.Step(1f / 30f);
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void GuestOneClickLoginEstablishesTheSessionAndFillsThePlayerInfo()
+        {
+            Host.Reset();
+            string oldPath = Application.persistentDataPath;
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
+            var world = new GameServer.World();
+            var tcp = new GameServer.TcpGameServer(world, 0);
+            tcp.Start();
+            int webPort = FreePort();
+            var web = new GameServer.WebApiServer(world, GameServer.ChecksumKeys.Load(null), webPort, tcp.Port, "local");
+            web.Start();
+            try
+            {
+                // the setting the game reads its web root from (loaded once, like the editor's asset database)
+                var setup = UnityEditor.AssetDatabase.LoadAssetAtPath<ConfigSetup>("Assets/Game/Resources/config/setup_config.asset");
+                typeof(ConfigSetup).GetField("_askUris", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(setup, new[] { "http://127.0.0.1:" + webPort + "/game/service.php?" });
+                global::Player.Scenes.Register();
+                global::Player.Scenes.Open(global::Player.Scenes.First);
+                Assert.True(Pump(() => GameRuntime.LoadedSceneName == "login" && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1, 90), "login scene not reached: " + GameRuntime.LoadedSceneName + " / " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+                TitanUtil.Log.ShowDebug = true;
+                LoginManager login = SingletonBase<LoginManager>.Instance;
+                login.LoginByOneClick_Mars();
+
+                PlayerData player = SingletonBase<PlayerData>.Instance;
+                Assert.True(Pump(() => player.Session.IsSessionEstablished && !string.IsNullOrEmpty(player.Info.PlayerUid), 15), "no session or player info");
+                Assert.Equal(player.Account.Auid, player.Info.PlayerUid);
+                Assert.True(player.Info.Level >= 1);
+
+                // a new guest is asked for a nickname (Login_InitName); PanelLogin's confirm sends it
+                string name = "g" + player.Account.Acc;
+                Game.RpcImplement.RpcSender.CreateName(name);
+                Assert.True(Pump(() => player.Info.Nickname == name, 10), "nickname not taken");
+                Assert.True(Pump(() => GameRuntime.LoadedSceneName == "platformlobby", 30), "platform lobby not reached: " + GameRuntime.LoadedSceneName);
+            }
+            finally
+            {
+                MarsPlatform.doMsgProcessDelegateSuccess = null;
+                web.Stop();
+                tcp.Stop();
+                Host.Reset();
+                Application.persistentDataPath = oldPath;
+            }
+        }
+    }
+}
