@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -32,6 +33,20 @@ namespace Game.Tests
             return done();
         }
 
+        static bool Shown(string name, Transform t = null)
+        {
+            if (t == null)
+                return Host.Roots().Any(r => Shown(name, r.transform));
+            if (!t.gameObject.activeInHierarchy)
+                return false;
+            if (t.name.StartsWith(name))
+                return true;
+            for (int i = 0; i < t.childCount; i++)
+                if (Shown(name, t.GetChild(i)))
+                    return true;
+            return false;
+        }
+
         static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -41,6 +56,9 @@ namespace Game.Tests
             return port;
         }
 
+        // Boots in-process to the login scene (web root from setup_config pointed at a free port), then
+        // drives LoginManager.LoginByOneClick_Mars: Mars SDK, web API 65, PlayerSession, the login
+        // pushes, the nickname a new guest is asked for, and the switch to the platform lobby.
         [Fact]
         public void GuestOneClickLoginEstablishesTheSessionAndFillsThePlayerInfo()
         {
@@ -76,7 +94,9 @@ namespace Game.Tests
                 string name = "g" + player.Account.Acc;
                 Game.RpcImplement.RpcSender.CreateName(name);
                 Assert.True(Pump(() => player.Info.Nickname == name, 10), "nickname not taken");
-                Assert.True(Pump(() => GameRuntime.LoadedSceneName == "platformlobby", 30), "platform lobby not reached: " + GameRuntime.LoadedSceneName);
+                Assert.True(Pump(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "platformlobby"
+                    && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1 && Shown("panel_platform_lobby"), 30),
+                    "platform lobby not shown: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " " + SingletonBase<SceneManager>.Instance.CurScene.Progress + " " + SingletonBase<SceneManager>.Instance.LoadSceneProgress + " " + Shown("panel_platform_lobby"));
             }
             finally
             {
