@@ -13,7 +13,6 @@ using Game.Conf;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project;
-using Game.Project.Manager;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +30,28 @@ namespace Game.Tests
                 Thread.Sleep(10);
             }
             return done();
+        }
+
+        static GameObject Active(string name, Transform t = null)
+        {
+            if (t == null)
+                return Host.Roots().Select(r => Active(name, r.transform)).FirstOrDefault(g => g != null);
+            if (!t.gameObject.activeInHierarchy)
+                return null;
+            if (t.name == name)
+                return t.gameObject;
+            for (int i = 0; i < t.childCount; i++)
+            {
+                GameObject found = Active(name, t.GetChild(i));
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         static bool Shown(string name, Transform t = null)
@@ -81,9 +102,10 @@ namespace Game.Tests
                 global::Player.Scenes.Open(global::Player.Scenes.First);
                 Assert.True(Pump(() => GameRuntime.LoadedSceneName == "login" && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1, 90), "login scene not reached: " + GameRuntime.LoadedSceneName + " / " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-                TitanUtil.Log.ShowDebug = true;
-                LoginManager login = SingletonBase<LoginManager>.Instance;
-                login.LoginByOneClick_Mars();
+                // the player's touch on panel_login's guest button (PanelLogin -> LoginManager.LoginByOneClick_Mars)
+                GameObject button = Active("BtnLoginNoAccount");
+                Assert.NotNull(button);
+                Assert.True(global::Player.Commands.Click(PathOf(button.transform)));
 
                 PlayerData player = SingletonBase<PlayerData>.Instance;
                 Assert.True(Pump(() => player.Session.IsSessionEstablished && !string.IsNullOrEmpty(player.Info.PlayerUid), 15), "no session or player info");
@@ -96,7 +118,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => player.Info.Nickname == name, 10), "nickname not taken");
                 Assert.True(Pump(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "platformlobby"
                     && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1 && Shown("panel_platform_lobby"), 30),
-                    "platform lobby not shown: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " " + SingletonBase<SceneManager>.Instance.CurScene.Progress + " " + SingletonBase<SceneManager>.Instance.LoadSceneProgress + " " + Shown("panel_platform_lobby"));
+                    "platform lobby not shown: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " progress " + SingletonBase<SceneManager>.Instance.LoadSceneProgress);
             }
             finally
             {
