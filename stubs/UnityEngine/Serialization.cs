@@ -392,6 +392,9 @@ namespace UnityEngine
                     else if (ft == typeof(Transform)) blank = child.transform;
                     else
                     {
+                        // a blank of one of the game's own behaviours stays switched off until the game
+                        // switches it on: its Awake/OnEnable/Update would run on a configuration nobody made
+                        if (typeof(MonoBehaviour).IsAssignableFrom(ft) && !EngineSide(ft)) child._activeSelf = false;
                         var nc = Host.CreateComponent(ft, child);
                         FillBlanks(nc, depth + 1, chain);
                         blank = nc;
@@ -403,6 +406,13 @@ namespace UnityEngine
                 if (blank != null) f.SetValue(c, blank);
             }
             chain.RemoveAt(chain.Count - 1);
+        }
+
+        /// <summary>Types of the engine or of the NGUI stand-in (not the game's own).</summary>
+        private static bool EngineSide(Type t)
+        {
+            var a = t.Assembly.GetName().Name;
+            return a == "UnityEngine" || a == "NGUI";
         }
 
         private static bool IsArtBase(Type t) { return t == typeof(Texture); }
