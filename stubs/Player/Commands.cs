@@ -125,7 +125,9 @@ namespace Player
             for (int i = 0; i < t.childCount; i++)
             {
                 var child = t.GetChild(i);
-                if (child.gameObject.activeSelf) Dump(child, path + "/" + child.name, text);
+                // blank objects that fill a prefab's unset references are not on screen
+                if (child.gameObject.activeSelf && (child.gameObject.hideFlags & HideFlags.HideInHierarchy) == 0)
+                    Dump(child, path + "/" + child.name, text);
             }
         }
     }

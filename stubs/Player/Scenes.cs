@@ -50,9 +50,11 @@ namespace Player
             foreach (var scene in List)
             {
                 var types = scene.Value;
-                bool init = scene.Key == First;
-                Host.RegisterScene(scene.Key, () =>
+                string name = scene.Key;
+                bool init = name == First;
+                Host.RegisterScene(name, () =>
                 {
+                    Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
                     BuildMain(types);
                 });

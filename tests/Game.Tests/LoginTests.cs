@@ -103,6 +103,10 @@ namespace Game.Tests
                 Assert.True(Pump(() => GameRuntime.LoadedSceneName == "login" && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1, 90), "login scene not reached: " + GameRuntime.LoadedSceneName + " / " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
                 // the player's touch on panel_login's guest button (PanelLogin -> LoginManager.LoginByOneClick_Mars)
+                // the start brought Lua up: the game's own call into a Lua module answers
+                Assert.True(HLUA.IsLuaReady);
+                Assert.Equal(new object[] { false }, HLUA.CallMethod("ZENROTOR/managers/LuaSceneMgr.lua", "LuaSceneMgr", "CsCallSwitchScene", "login"));
+
                 GameObject button = Active("BtnLoginNoAccount");
                 Assert.NotNull(button);
                 Assert.True(global::Player.Commands.Click(PathOf(button.transform)));

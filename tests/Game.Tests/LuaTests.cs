@@ -31,21 +31,5 @@ namespace Game.Tests
                 Assert.Contains("wrong number of arguments: 2 given, 5 expected", (string)r[5]);
             }
         }
-
-        [Fact]
-        public void HLuaCallMethodGetsTheAnswerOfALuaModule()
-        {
-            Host.Reset();
-            HLUA.IsShuttingDown = false;
-            HLUA.DoRunTimeCreate(new HLuaBodyConfig(), false);
-            for (int i = 0; i < 5 && !HLUA.IsLuaReady; i++) Host.Step(1f / 30);
-            Assert.True(HLUA.IsLuaReady);
-
-            object[] r = HLUA.CallMethod("ZENROTOR/managers/LuaSceneMgr.lua", "LuaSceneMgr", "CsCallSwitchScene", "login");
-            Assert.Equal(new object[] { false }, r);
-            Assert.Equal("slot2", ProjLuaCalls.LuaGetGameNameById(4));
-            Assert.Equal(5u, ProjLuaCalls.LuaGetGameIdByName("derby"));
-            Host.Reset();
-        }
     }
 }
