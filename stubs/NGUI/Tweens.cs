@@ -186,6 +186,16 @@ public abstract class UITweener : MonoBehaviour
 		return comp;
 	}
 
+	/// <summary>A tween begun with no duration takes its end value at once and stops.</summary>
+	protected void SnapIfInstant()
+	{
+		if (duration <= 0f)
+		{
+			Sample(1f, true);
+			enabled = false;
+		}
+	}
+
 	public abstract void SetStartToCurrentValue();
 	public abstract void SetEndToCurrentValue();
 }
@@ -213,11 +223,7 @@ public class TweenPosition : UITweener
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
 		comp.from = comp.value;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.SnapIfInstant();
 		return comp;
 	}
 
@@ -253,11 +259,7 @@ public class TweenScale : UITweener
 		TweenScale comp = Begin<TweenScale>(go, duration);
 		comp.from = comp.value;
 		comp.to = scale;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.SnapIfInstant();
 		return comp;
 	}
 
@@ -299,11 +301,7 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.SnapIfInstant();
 		return comp;
 	}
 
@@ -333,11 +331,7 @@ public class TweenRotation : UITweener
 		TweenRotation comp = Begin<TweenRotation>(go, duration);
 		comp.from = comp.value.eulerAngles;
 		comp.to = rot.eulerAngles;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.SnapIfInstant();
 		return comp;
 	}
 
