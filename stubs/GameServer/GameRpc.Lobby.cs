@@ -18,6 +18,7 @@ namespace GameServer
         const int BankruptcyProtect = 2018564375;
         const int DepositList = 1119462232;
         const int RankingServerCmd = 2136282938;
+        const int EventSystemRequest = -890879898;
 
         // server -> client
         const int ReplyItemList = -720967042;
@@ -26,6 +27,10 @@ namespace GameServer
         const int ReplyBankruptcyProtect = -1801219675;
         const int ReplyDepositList = -2034355450;
         const int RankingClientCmd = 2130352300;
+        const int ReplyEventSystem = -37238086;
+
+        // EventSystemRequest: 1 lists the player's events, 2 claims an event's reward
+        const uint EventList = 1;
 
         const double DailyRewardGold = 500;
         const double BankruptcyLine = 1000;
@@ -111,6 +116,34 @@ namespace GameServer
                         // no store connection: nothing is on sale
                         var reply = new rpc.Rpc { index = ReplyDepositList };
                         Args.PushString(reply, "[]");
+                        _conn.SendRpc(reply);
+                    }
+                    return true;
+
+                case EventSystemRequest:
+                    {
+                        // the player's events {"id": {"value", "status", "remind", "finish"}}; a
+                        // claim counts one more reward taken, refused (1) for an event the player
+                        // is not in or has finished
+                        uint request = Args.PopUInt32(r, 0);
+                        uint result = 0;
+                        if (request != EventList)
+                        {
+                            var ev = P.Events[Args.PopUInt32(r, 1).ToString()] as JObject;
+                            if (ev == null || (bool)ev["finish"])
+                            {
+                                result = 1;
+                            }
+                            else
+                            {
+                                ev["status"] = (int)ev["status"] + 1;
+                                ev["remind"] = false;
+                            }
+                        }
+                        var reply = new rpc.Rpc { index = ReplyEventSystem };
+                        Args.PushUInt32(reply, request);
+                        Args.PushUInt32(reply, result);
+                        Args.PushString(reply, P.Events.ToString(Formatting.None));
                         _conn.SendRpc(reply);
                     }
                     return true;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
@@ -33,6 +34,7 @@ namespace GameServer
         public uint LastDailyReward;
         public uint DailyRewardCount;
         public uint NextBankruptcyProtect;
+        public JObject Events = new JObject();
         public int Device;
     }
 

@@ -116,6 +116,10 @@ namespace Game.Tests
                 Assert.Equal(player.Account.Auid, player.Info.PlayerUid);
                 Assert.True(player.Info.Level >= 1);
 
+                // entering the lobby lists the player's events (SubSceneEvents -> EventSystemRequest)
+                bool eventsListed = false;
+                player.EventInfo.Event.AddListener(Game.Project.Player.EventInfoEventType.ReplyEventList, e => eventsListed = true);
+
                 // a new guest is asked for a nickname (Login_InitName); PanelLogin's confirm sends it
                 string name = "g" + player.Account.Acc;
                 Game.RpcImplement.RpcSender.CreateName(name);
@@ -123,6 +127,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "platformlobby"
                     && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1 && Shown("panel_platform_lobby"), 30),
                     "platform lobby not shown: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " progress " + SingletonBase<SceneManager>.Instance.LoadSceneProgress);
+                Assert.True(Pump(() => eventsListed, 10), "the lobby's event list was not answered");
             }
             finally
             {
