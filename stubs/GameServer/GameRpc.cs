@@ -341,7 +341,7 @@ namespace GameServer
                 case RaceList:
                     {
                         // one daily race running from today 00:00 UTC for a day
-                        uint start = World.Now - World.Now % 86400;
+                        uint start = Today;
                         var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
                         var reply = new rpc.Rpc { index = ReplyRaceList };
                         Args.PushString(reply, races.ToString(Newtonsoft.Json.Formatting.None));
@@ -375,7 +375,7 @@ namespace GameServer
                     {
                         // no missions today; the list resets at the next 00:00 UTC
                         var reply = new rpc.Rpc { index = ReplyDailyMissisonList };
-                        Args.PushUInt32(reply, World.Now - World.Now % 86400 + 86400);
+                        Args.PushUInt32(reply, Today + 86400);
                         Args.PushString(reply, "{}");
                         _conn.SendRpc(reply);
                     }
@@ -390,7 +390,7 @@ namespace GameServer
                         Args.PushUInt32(reply, 0);
                         Args.PushUInt32(reply, P.PlayedToday ? 1u : 0u);
                         Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, World.Now - World.Now % 86400 + 86400);
+                        Args.PushUInt32(reply, Today + 86400);
                         _conn.SendRpc(reply);
                     }
                     break;
