@@ -439,10 +439,6 @@ namespace GameServer
                     }
                     break;
 
-                case CheckSystemNotice:
-                    // no system notice is up: nothing to show
-                    break;
-
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
@@ -453,7 +449,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -5,6 +5,7 @@
 //    protobuf contracts and TitanProto model, in the frames of SolbeNix.Header.
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
+//   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
 using System;
 using System.Threading;
 
@@ -22,6 +23,7 @@ namespace GameServer
             int tcpPort = DefaultTcpPort;
             string serverName = DefaultServerName;
             string assets = null;
+            var admin = new SystemState();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -30,6 +32,10 @@ namespace GameServer
                     case "--tcp-port": tcpPort = int.Parse(args[i + 1]); break;
                     case "--server-name": serverName = args[i + 1]; break;
                     case "--assets": assets = args[i + 1]; break;
+                    case "--notice": admin.AddNotice(args[i + 1]); break;
+                    case "--enable-list": admin.EnableList = args[i + 1]; break;
+                    case "--titan-console": admin.TitanConsole = args[i + 1] == "on"; break;
+                    case "--trace-pointer": admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;
@@ -43,7 +49,7 @@ namespace GameServer
                 return 1;
             }
 
-            var world = new World();
+            var world = new World(admin);
             var tcp = new TcpGameServer(world, tcpPort);
             var web = new WebApiServer(world, keys, webPort, tcpPort, serverName);
             tcp.Start();

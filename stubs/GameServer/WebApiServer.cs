@@ -226,7 +226,9 @@ namespace GameServer
                 ["disabled"] = false,
                 ["downwardCapatible"] = true,
                 ["getNewApp"] = false,
-                ["titanConsole"] = false,
+                ["titanConsole"] = _world.Admin.TitanConsole,
+                ["forceEnableTracePointer"] = _world.Admin.ForceEnableTracePointer,
+                ["enableList"] = _world.Admin.EnableList,
             };
             return ErrnoOk;
         }

@@ -51,6 +51,16 @@ namespace GameServer
         readonly Dictionary<string, Player> _byToken = new Dictionary<string, Player>();
         int _nextAuid = 100001;
 
+        /// <summary>
+        /// The operator's switches and notices.
+        /// </summary>
+        public readonly SystemState Admin;
+
+        public World(SystemState admin = null)
+        {
+            Admin = admin ?? new SystemState();
+        }
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

@@ -126,6 +126,7 @@ namespace Player
             var root = UiRoot("SceneGlobal");
             UnityEngine.Object.DontDestroyOnLoad(root); // the global scene outlives every scene load, as the singletons find it
             var global = root.AddComponent(type);
+            root.AddComponent(Find("Game.Project.Notification.NotificationBehaviour")); // schedules the local notices when the app goes away
             var fx = new GameObject("FxPoint");
             fx.transform.parent = root.transform;
             SetField(global, "_fxPoint", fx.transform);
@@ -143,6 +144,19 @@ namespace Player
                     ? (object)go.GetComponent(field.FieldType) : go);
             }
             root.SetActive(true);
+            BuildTitanConsole();
+        }
+
+        /// <summary>The debug console of the init scene: its camera stays off until ConfigSetupAgent.SetTitanConsole turns it on.</summary>
+        static void BuildTitanConsole()
+        {
+            var console = new GameObject("TitanConsole");
+            UnityEngine.Object.DontDestroyOnLoad(console);
+            console.AddComponent<UIRoot>();
+            var camera = new GameObject("Camera");
+            camera.transform.parent = console.transform;
+            camera.AddComponent<Camera>();
+            camera.SetActive(false);
         }
 
         /// <summary>The scene's own serialized fields that the scene asset sets: its anchors and its UI root.</summary>
