@@ -77,6 +77,17 @@ namespace GameServer
                     }
                     return true;
 
+                case ClientLogMsg:
+                case ClientTracePoint:
+                    {
+                        // the client's error lines and trace points ("id[:time][@params],...")
+                        string kind = r.index == ClientLogMsg ? "log" : "trace points";
+                        string text = Args.PopString(r, 0);
+                        Admin.Report(P, kind, text);
+                        Console.WriteLine("client {0} {1}: {2}", P.Acc, kind, text);
+                    }
+                    return true;
+
                 case C2SLuaCmd:
                     {
                         uint protocol = Args.PopUInt32(r, 0);

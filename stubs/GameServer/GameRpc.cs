@@ -443,11 +443,6 @@ namespace GameServer
                     Gm(Args.PopString(r, 0));
                     break;
 
-                case ClientLogMsg:
-                case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
-                    break;
-
                 default:
                     if (!AnswerMore(r) && !AnswerSystem(r))
                     {

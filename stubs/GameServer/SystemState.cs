@@ -29,6 +29,8 @@ namespace GameServer
         readonly List<Notice> _notices = new List<Notice>();
         readonly Dictionary<Player, int> _lastShown = new Dictionary<Player, int>();
 
+        readonly List<string> _reports = new List<string>();
+
         public bool TitanConsole { get; set; }
         public bool ForceEnableTracePointer { get; set; }
         public string EnableList { get; set; } = string.Empty;
@@ -63,6 +65,25 @@ namespace GameServer
             lock (_lock)
             {
                 return _notices.FindAll(n => n.Start <= now && now < n.End);
+            }
+        }
+
+        /// <summary>
+        /// Keeps a client's report (its error lines, its trace points) as "acc kind: text".
+        /// </summary>
+        public void Report(Player p, string kind, string text)
+        {
+            lock (_lock)
+            {
+                _reports.Add(string.Format("{0} {1}: {2}", p.Acc, kind, text));
+            }
+        }
+
+        public List<string> Reports()
+        {
+            lock (_lock)
+            {
+                return new List<string>(_reports);
             }
         }
 
