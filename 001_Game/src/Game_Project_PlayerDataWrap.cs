@@ -2,7 +2,8 @@ using System;
 using LuaInterface;
 
 /// <summary>
-/// Lua binding of the PlayerData members the scripts call (the game platform state and its jackpots).
+/// Lua binding of the PlayerData members the scripts call (the game platform state and its jackpots, the
+/// player's info on the title bar).
 /// Written in the generated style of the other *Wrap.cs files.
 /// </summary>
 public class Game_Project_PlayerDataWrap
@@ -13,6 +14,7 @@ public class Game_Project_PlayerDataWrap
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.RegVar("Instance", get_Instance, null);
 		L.RegVar("GamePlatform", get_GamePlatform, null);
+		L.RegVar("Info", get_Info, null);
 		L.EndClass();
 	}
 
@@ -45,6 +47,24 @@ public class Game_Project_PlayerDataWrap
 		catch(Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index GamePlatform on a nil value" : e.Message);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_Info(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = ToLua.ToObject(L, 1);
+			Game.Project.PlayerData obj = (Game.Project.PlayerData)o;
+			ToLua.PushObject(L, obj.Info);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index Info on a nil value" : e.Message);
 		}
 	}
 }

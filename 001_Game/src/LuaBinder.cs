@@ -11,7 +11,7 @@ public static class LuaBinder
     // module path, then the wrap classes registered in it
     static readonly string[][] Modules =
     {
-        new[] { "", "TitanRpcUtilforLuaWrapWrap", "TitanServerRpcSenderWrap", "HLUAWrap", "HLuaBehaviourWrap", "UISpriteWrap", "UIEventListenerWrap" },
+        new[] { "", "TitanRpcUtilforLuaWrapWrap", "TitanServerRpcSenderWrap", "HLUAWrap", "HLuaBehaviourWrap", "UISpriteWrap", "UILabelWrap", "UIEventListenerWrap" },
         new[] { "rpc", "rpc_RpcWrap" },
         new[] { "com.telveza.mars", "com_telveza_mars_TelephoneVerifyPlatformWrap" },
         new[] { "System.Collections.Generic", "System_Collections_Generic_List_Game_Project_Data_DailyRewardDataWrap",

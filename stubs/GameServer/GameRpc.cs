@@ -172,16 +172,22 @@ namespace GameServer
             return r;
         }
 
-        static rpc.Rpc Platforms()
+        /// <summary>
+        /// The platform lobby's games (GamePlatformLobbyRpcCmdEnum cmd: 1 at login, 2 a refresh):
+        /// string[0] = {"platform": [status, racing, jackpot, money limit, item limit]}.
+        /// </summary>
+        internal static rpc.Rpc Platforms(World world, uint cmd)
         {
-            // every game open: [status Normal, racing, jackpot]
             var o = new JObject();
-            foreach (uint platform in new uint[] { 2, 3, 4, 5 })
+            lock (world.Platforms)
             {
-                o[platform.ToString()] = new JArray { 1, 0, 0 };
+                foreach (var kv in world.Platforms)
+                {
+                    o[kv.Key.ToString()] = new JArray(kv.Value);
+                }
             }
             var r = new rpc.Rpc { index = PlayerGamePlatformLobbyClientCmd };
-            Args.PushUInt32(r, 1); // GamePlatformLobbyRpcCmdEnum.GamePlatformInfo
+            Args.PushUInt32(r, cmd);
             Args.PushString(r, o.ToString(Newtonsoft.Json.Formatting.None));
             return r;
         }
@@ -212,7 +218,7 @@ namespace GameServer
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
-            _conn.SendRpc(Platforms());
+            _conn.SendRpc(Platforms(_conn.Server.World, 1));
             var count = new rpc.Rpc { index = MessageCount };
             Args.PushUInt32(count, 0);
             _conn.SendRpc(count);

@@ -5,6 +5,7 @@
 //    protobuf contracts and TitanProto model, in the frames of SolbeNix.Header.
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
+//                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
 using System;
 using System.Threading;
 
@@ -22,6 +23,7 @@ namespace GameServer
             int tcpPort = DefaultTcpPort;
             string serverName = DefaultServerName;
             string assets = null;
+            var world = new World();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -30,6 +32,12 @@ namespace GameServer
                     case "--tcp-port": tcpPort = int.Parse(args[i + 1]); break;
                     case "--server-name": serverName = args[i + 1]; break;
                     case "--assets": assets = args[i + 1]; break;
+                    case "--platform":
+                        {
+                            string[] f = args[i + 1].Split(':');
+                            world.Platforms[uint.Parse(f[0])] = new long[] { long.Parse(f[1]), 0, 0, f.Length > 2 ? long.Parse(f[2]) : 0, 0 };
+                            break;
+                        }
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;
@@ -43,7 +51,6 @@ namespace GameServer
                 return 1;
             }
 
-            var world = new World();
             var tcp = new TcpGameServer(world, tcpPort);
             var web = new WebApiServer(world, keys, webPort, tcpPort, serverName);
             tcp.Start();

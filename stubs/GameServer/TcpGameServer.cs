@@ -110,6 +110,25 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Sends the platform lobby's games again to every logged-in player (after World.Platforms
+        /// changed).
+        /// </summary>
+        public void RefreshPlatforms()
+        {
+            lock (_connections)
+            {
+                foreach (var c in _connections)
+                {
+                    if (c.Player != null)
+                    {
+                        c.SendRpc(GameRpc.Platforms(_world, 2));
+                    }
+                }
+            }
+            Console.WriteLine("platforms refreshed");
+        }
+
+        /// <summary>
         /// Another live connection of the same player, if any.
         /// </summary>
         internal Connection OtherConnectionOf(Player p, Connection self)

@@ -51,6 +51,19 @@ namespace GameServer
         readonly Dictionary<string, Player> _byToken = new Dictionary<string, Player>();
         int _nextAuid = 100001;
 
+        /// <summary>
+        /// The games of the platform lobby: platform id (2 mahjong, 3 slot1, 4 slot2, 5 derby) ->
+        /// [status (1 open, 2 maintenance, 3 coming soon, 4 new, 5 hot), racing, jackpot, the
+        /// least gold to enter, item limit]. Lock it to change it.
+        /// </summary>
+        public readonly SortedDictionary<uint, long[]> Platforms = new SortedDictionary<uint, long[]>
+        {
+            { 2, new long[] { 1, 0, 0, 0, 0 } },
+            { 3, new long[] { 1, 0, 0, 0, 0 } },
+            { 4, new long[] { 1, 0, 0, 0, 0 } },
+            { 5, new long[] { 1, 0, 0, 0, 0 } },
+        };
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

@@ -36,6 +36,7 @@ public class AppFacade
     /// <summary>Adds the Lua manager (once) and starts it: state, binding, Main.lua.</summary>
     public void StartUp()
     {
+        HLUA.IsShuttingDown = false; // the body that brings Lua up again ends the last one's shutdown
         LuaManager mgr = GetManager<LuaManager>(LuaManager.Name);
         if (!mgr)
         {
@@ -51,7 +52,7 @@ public class AppFacade
         if (!managers.TryGetValue(typeName, out m)) return null;
         T t = m as T;
         Object u = m as Object;
-        if (u != null && !u) { managers.Remove(typeName); return null; }
+        if (!ReferenceEquals(u, null) && !u) { managers.Remove(typeName); return null; }
         return t;
     }
 

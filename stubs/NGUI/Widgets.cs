@@ -156,7 +156,8 @@ public class UIAtlas : MonoBehaviour
 		if (spriteList == null || string.IsNullOrEmpty(name)) return null;
 		for (int i = 0; i < spriteList.Count; ++i)
 			if (spriteList[i] != null && spriteList[i].name == name) return spriteList[i];
-		return null;
+		// a blank atlas (its art is missing) holds every sprite asked of it, blank
+		return spriteList.Count == 0 ? new UISpriteData { name = name } : null;
 	}
 
 	/// <summary>Names of the sprites starting with the prefix (all when empty), sorted.</summary>

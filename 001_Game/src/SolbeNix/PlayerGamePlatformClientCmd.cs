@@ -10,7 +10,7 @@ namespace SolbeNix
 
     /// <summary>
     /// Platform-lobby command: uint32[0] = GamePlatformLobbyRpcCmdEnum, string[0] = JSON object
-    /// {"platform": [status, racing, jackpot], ...}.
+    /// {"platform": [status, racing, jackpot, money limit, item limit], ...}.
     /// </summary>
     public class PlayerGamePlatformLobbyClientCmdRT : ClientRpcRTBase
     {

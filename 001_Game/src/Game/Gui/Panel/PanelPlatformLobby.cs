@@ -14,6 +14,7 @@ using Game.Project;
 using Game.Project.Data;
 using Game.Project.Manager;
 using Game.Project.Player;
+using Game.Project.Player.GamePlatform;
 using System;
 using System.Collections.Generic;
 using TitanUtil;
@@ -98,13 +99,28 @@ namespace Game.Gui.Panel
 
         }
 
+        /// <summary>
+        /// Each time the lobby shows: the listeners, the game buttons from the platform data, and
+        /// the show tween, which then starts the popup queue and the system notice check.
+        /// </summary>
         protected override void OnPanelEnable()
         {
+            SingletonBase<PlayerData>.Instance.GamePlatform.Event.AddListener(GamePlatformEventType.UpdatePlatformInfo, OnUpdateGameList);
+            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.AddListener(PlatformLobbyPopupEventType.PopupClosed, OnPopupClosed);
+            SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.AddListener(BankruptcyProtectEventType.ReplyBankruptcyProtect, ReplyBankruptcyProtect);
+
+            Init();
+            PlayTweener(true, delegate ()
+            {
+                SingletonBase<PlayerData>.Instance.SystemNotice.Check();
+            });
         }
 
         protected override void OnPanelDisable()
         {
-
+            SingletonBase<PlayerData>.Instance.GamePlatform.Event.RemoveListener(GamePlatformEventType.UpdatePlatformInfo, OnUpdateGameList);
+            SingletonBase<PlayerData>.Instance.PlatformLobbyPopupManager.Event.RemoveListener(PlatformLobbyPopupEventType.PopupClosed, OnPopupClosed);
+            SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.RemoveListener(BankruptcyProtectEventType.ReplyBankruptcyProtect, ReplyBankruptcyProtect);
         }
 
         protected override void OnPanelUpdate()

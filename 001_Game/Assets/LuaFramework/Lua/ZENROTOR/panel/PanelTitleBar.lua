@@ -1,11 +1,51 @@
--- PanelTitleBar: the Lua table bound to panel_title_bar (its C# PanelTitleBar does the work). SceneGlobal
--- waits until IsReady answers true, which is after the panel's first Start.
+-- PanelTitleBar: the Lua table bound to panel_title_bar. While Lua runs, the C# PanelTitleBar hands its Show and
+-- Hide here: Show puts the player's name, gold and VIP rank on the bar and shows the buttons of the current game
+-- (home outside the platform lobby, the machine buttons in the slot lobbies); the buttons' clicks run the C#
+-- PanelTitleBar's handlers (their UIButton.onClick). The gold follows the player's while the bar shows.
+-- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
+local LOBBY, SLOT1, SLOT2 = 1, 3, 4
+
 function PanelTitleBar.New(cls, behaviour, args)
-    local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false }
+    local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false, gold = nil }
+    local root = behaviour.transform
+
+    local function set_text(path, text)
+        root:Find(path).gameObject:GetComponent("UILabel").text = text
+    end
+
+    local function refresh()
+        local info = Game.Project.PlayerData.Instance.Info
+        self.gold = info.Gold
+        set_text("Nickname", info.Nickname)
+        set_text("Money", info:GetMoneyString(info.Gold))
+        set_text("Vip", tostring(info.VipRank))
+    end
+
     function self.Start(this) self.ready = true end
     function self.IsReady() return self.ready end
+
+    function self.Update()
+        if self.gold ~= Game.Project.PlayerData.Instance.Info.Gold then refresh() end
+    end
+
+    function self.Show(finishCb)
+        local platform = PlayerScene.get_now_platform()
+        local slot = platform == SLOT1 or platform == SLOT2
+        root:Find("BtnHome").gameObject:SetActive(platform ~= LOBBY)
+        root:Find("BtnMachineInfo").gameObject:SetActive(slot)
+        root:Find("BtnBigWinList").gameObject:SetActive(slot)
+        behaviour.gameObject:SetActive(true)
+        refresh()
+        if finishCb ~= nil then finishCb() end
+    end
+
+    function self.Hide(finishCb)
+        behaviour.gameObject:SetActive(false)
+        if finishCb ~= nil then finishCb() end
+    end
+
     return self
 end
 

@@ -282,13 +282,13 @@ namespace Game.Core.Gui.Panel
         }
 
         /// <summary>
-        /// Loads the panel.
+        /// Loads the panel, hidden until it is shown.
         /// </summary>
         /// <param name="panelName">Panel name.</param>
         /// <param name="parent">Parent.</param>
         public LoadPanelRequest LoadPanel(string panelName, Transform parent)
         {
-            return DoLoadPanel(panelName, parent, AfterPanelLoaded.dontDo);
+            return DoLoadPanel(panelName, parent, AfterPanelLoaded.invisiblePanel);
         }
 
         /// <summary>

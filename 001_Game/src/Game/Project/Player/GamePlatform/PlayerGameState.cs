@@ -76,11 +76,13 @@ namespace Game.Project.Player.GamePlatform {
                 _platform_dic[platform] = new PlatformInfo(0, 0, 0, 0, 0);
             }
 
-            // The list needs at least three entries in the order status, racing, jackpot; a
-            // shorter list throws before the dictionary entry is overwritten.
+            // The list needs five entries in the order status, racing, jackpot, money limit, item
+            // limit; a shorter list throws before the dictionary entry is overwritten.
             uint status = Convert.ToUInt32(list[0]);
             uint racing = Convert.ToUInt32(list[1]);
             uint jp = Convert.ToUInt32(list[2]);
+            long moneyLimit = Convert.ToInt64(list[3]);
+            uint isItemLimit = Convert.ToUInt32(list[4]);
 
             // Each of these three picks equals the incoming value either way, so the stored entry
             // always takes the new status, racing and jackpot values.
@@ -88,9 +90,7 @@ namespace Game.Project.Player.GamePlatform {
             uint tmp_racing = (_platform_dic[platform].racing != racing) ? racing : _platform_dic[platform].racing;
             uint tmp_jp = (_platform_dic[platform].jp != jp) ? jp : _platform_dic[platform].jp;
                                             
-            // The last two fields are always reset to zero here, so any earlier values in them are
-            // dropped on every update.
-            PlatformInfo info = new PlatformInfo(tmp_status, tmp_racing, tmp_jp, 0, 0);
+            PlatformInfo info = new PlatformInfo(tmp_status, tmp_racing, tmp_jp, moneyLimit, isItemLimit);
 
             _platform_dic[platform] = info;
         }
