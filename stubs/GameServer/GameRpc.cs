@@ -186,9 +186,11 @@ namespace GameServer
                     o[kv.Key.ToString()] = new JArray(kv.Value);
                 }
             }
+            string json = o.ToString(Newtonsoft.Json.Formatting.None);
+            Console.WriteLine("platforms (cmd {0}): {1}", cmd, json);
             var r = new rpc.Rpc { index = PlayerGamePlatformLobbyClientCmd };
             Args.PushUInt32(r, cmd);
-            Args.PushString(r, o.ToString(Newtonsoft.Json.Formatting.None));
+            Args.PushString(r, json);
             return r;
         }
 

@@ -125,7 +125,6 @@ namespace GameServer
                     }
                 }
             }
-            Console.WriteLine("platforms refreshed");
         }
 
         /// <summary>
