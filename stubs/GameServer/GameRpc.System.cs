@@ -31,6 +31,9 @@ namespace GameServer
 
         const int BulletinPageSize = 5;
 
+        // the last notice this session has shown
+        int _lastNotice;
+
         SystemState Admin
         {
             get { return _conn.Server.World.Admin; }
@@ -41,9 +44,14 @@ namespace GameServer
             switch (r.index)
             {
                 case CheckSystemNotice:
-                    // each running notice the player has not seen comes as a marquee line
-                    foreach (Notice n in Admin.Unshown(P))
+                    // each running notice this session has not shown comes as a marquee line
+                    foreach (Notice n in Admin.Running())
                     {
+                        if (n.Id <= _lastNotice)
+                        {
+                            continue;
+                        }
+                        _lastNotice = n.Id;
                         var line = new JObject
                         {
                             ["1"] = MarqueeHoldDown,

@@ -27,7 +27,6 @@ namespace GameServer
 
         readonly object _lock = new object();
         readonly List<Notice> _notices = new List<Notice>();
-        readonly Dictionary<Player, int> _lastShown = new Dictionary<Player, int>();
 
         readonly List<string> _reports = new List<string>();
 
@@ -87,23 +86,5 @@ namespace GameServer
             }
         }
 
-        /// <summary>
-        /// The running notices the player has not been shown yet; they count as shown from now on.
-        /// </summary>
-        public List<Notice> Unshown(Player p)
-        {
-            var list = Running();
-            lock (_lock)
-            {
-                int last;
-                _lastShown.TryGetValue(p, out last);
-                list.RemoveAll(n => n.Id <= last);
-                if (list.Count > 0)
-                {
-                    _lastShown[p] = list[list.Count - 1].Id;
-                }
-            }
-            return list;
-        }
     }
 }
