@@ -447,21 +447,12 @@ namespace GameServer
                     }
                     break;
 
-                case CheckSystemNotice:
-                    // no system notice is up: nothing to show
-                    break;
-
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
 
-                case ClientLogMsg:
-                case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
-                    break;
-
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

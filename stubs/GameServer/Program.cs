@@ -6,6 +6,7 @@
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
+//                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
 using System;
 using System.Threading;
 
@@ -38,6 +39,10 @@ namespace GameServer
                             world.Platforms[uint.Parse(f[0])] = new long[] { long.Parse(f[1]), 0, 0, f.Length > 2 ? long.Parse(f[2]) : 0, 0 };
                             break;
                         }
+                    case "--notice": world.Admin.AddNotice(args[i + 1]); break;
+                    case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
+                    case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
+                    case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;

@@ -64,6 +64,11 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>
+        /// The operator's switches and notices.
+        /// </summary>
+        public readonly SystemState Admin = new SystemState();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
