@@ -128,7 +128,7 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
-                ["19"] = false,
+                ["19"] = P.PhoneBound,
                 ["22"] = P.Pwd ?? string.Empty,
                 ["23"] = P.Auid,
             };
@@ -453,7 +453,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerAccount(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

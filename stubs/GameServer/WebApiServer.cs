@@ -16,7 +16,7 @@ namespace GameServer
     /// (JSON) and cs = md5(id + time + data + key), by GET query or POST form; the answer is
     /// {"errno": n, "data": ...}. A request without id is the version holder.
     /// </summary>
-    public sealed class WebApiServer
+    public sealed partial class WebApiServer
     {
         const int ErrnoOk = 0;
         const int ErrnoBadInput = 2;
@@ -311,7 +311,7 @@ namespace GameServer
                     return ErrnoOk;
 
                 default:
-                    return ErrnoBadInput;
+                    return AccountApi((ConfigWebApis.WebApiID)id, request, out answer);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace GameServer
     /// <summary>
     /// One player account and its game state, kept in memory.
     /// </summary>
-    public sealed class Player
+    public sealed partial class Player
     {
         public string Auid;
         public string Acc;
