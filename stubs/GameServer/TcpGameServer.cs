@@ -74,6 +74,11 @@ namespace GameServer
             {
                 foreach (var c in _connections.ToArray())
                 {
+                    // the players are told the server shuts down before their connections close
+                    if (c.Player != null)
+                    {
+                        c.SendRpc(GameRpc.SessionCmd(GameRpc.SessionClosed, 2)); // LogoutReason.ServerInShutdown
+                    }
                     c.Close();
                 }
             }
