@@ -1,5 +1,6 @@
 // Stand-in for the Mars sign-in SDK's calls (not the real SDK): one-click, password and Facebook
-// logins, Facebook binding, ids, nickname and web billing. Accounts live in MarsService's file;
+// logins, Facebook binding, ids, nickname and web billing. Accounts live in MarsService's file; a
+// login or binding first reaches the service URL the game set, else answers a network error;
 // each login answers through MarsPlatform's callbacks with the access token "mars1:<playerId>"
 // (player id: 9 digits, the account's UID for the password login).
 using UnityEngine;
@@ -20,6 +21,8 @@ namespace com.telveza.mars
         /// </summary>
         public static void LoginByOneClickV2()
         {
+            if (!MarsPlatform.ServiceAnswers())
+                return;
             MarsDevice device = MarsService.Device;
             MarsAccount account = MarsService.Sys;
             if (account == null)
@@ -39,6 +42,8 @@ namespace com.telveza.mars
         /// </summary>
         public static void LoginByTelvezaFacebook()
         {
+            if (!MarsPlatform.ServiceAnswers())
+                return;
             string facebookUid = FacebookFunction.DeviceFacebookUid();
             MarsAccount account = MarsService.FindByFacebook(facebookUid);
             if (account == null)
@@ -59,6 +64,8 @@ namespace com.telveza.mars
         /// </summary>
         public static void BindByTelvezaFacebook(bool replace)
         {
+            if (!MarsPlatform.ServiceAnswers())
+                return;
             MarsAccount account = MarsService.Current;
             if (account == null)
             {
@@ -86,6 +93,8 @@ namespace com.telveza.mars
 
         public static void LoginByPlayerIDWithPassword(string playerId, string password)
         {
+            if (!MarsPlatform.ServiceAnswers())
+                return;
             MarsAccount account = MarsService.Find(playerId);
             string platformError = MarsPlatform.STATUS_GET_PLATFORM_MGR_EXCEPTION.ToString();
             if (account == null || string.IsNullOrEmpty(account.Password))

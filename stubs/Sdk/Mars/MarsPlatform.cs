@@ -49,6 +49,21 @@ namespace com.telveza.mars
             });
         }
 
+        /// <summary>False, answering a network error, when the sign-in service cannot be reached.</summary>
+        internal static bool ServiceAnswers()
+        {
+            string error = MarsService.Unreachable();
+            if (error == null)
+                return true;
+            UnityEngine.Debug.LogWarning("[Mars] service " + MarsService.ServiceUrl + " not reached: " + error);
+            SdkMessages.Post(() =>
+            {
+                if (doMsgProcessDelegateNetError != null)
+                    doMsgProcessDelegateNetError(new string[] { "1", STATUS_GET_UNKNOWN_EXCEPTION.ToString(), error });
+            });
+            return false;
+        }
+
         internal static void AnswerBindSuccess(string playerId, string facebookUid)
         {
             SdkMessages.Post(() =>

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text.Json;
 using UnityEngine;
@@ -96,6 +97,28 @@ namespace com.telveza.mars
             string path = StorePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonSerializer.Serialize(Store, _json));
+        }
+
+        /// <summary>
+        /// The sign-in service is reached at ServiceUrl (the one the game sets) before each login, as
+        /// the real SDK's calls go there; its accounts are kept here. Null when it answers, else why not.
+        /// </summary>
+        public static string Unreachable()
+        {
+            Uri uri;
+            if (string.IsNullOrEmpty(ServiceUrl) || !Uri.TryCreate(ServiceUrl, UriKind.Absolute, out uri))
+                return null;
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    return client.ConnectAsync(uri.Host, uri.Port).Wait(3000) ? null : "connect timeout";
+                }
+            }
+            catch (Exception e)
+            {
+                return (e.InnerException ?? e).Message;
+            }
         }
 
         public static string DeviceId
