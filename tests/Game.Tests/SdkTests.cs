@@ -20,6 +20,8 @@ namespace Game.Tests
             Application.persistentDataPath = path;
             try
             {
+                // no service URL set by a game: the SDK's own (local) service
+                MarsFunction.SetServiceUrl(string.Empty);
                 MarsFunction.LoginByOneClickV2();
                 Host.Step(1f / 30);
 
