@@ -1,6 +1,6 @@
 // Stand-in server's account answers (not the game's real server): the account redeem codes of the
 // web API (an account's owner asks for a code; a device that submits the account and the code takes
-// the account over, once) and the phone-verification notice of the TCP side.
+// the account over, once), the phone-verification notice and the player's Facebook user on the TCP side.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -16,6 +16,7 @@ namespace GameServer
         public uint RedeemCodeCooldown;
         public bool PhoneBound;
         public uint PhoneVerifyTime;
+        public string FbUid = string.Empty;
     }
 
     public sealed partial class WebApiServer
@@ -117,6 +118,15 @@ namespace GameServer
 
         // RpcSender.TelephoneIdentifyInfoType
         const uint TelephoneIdentifySyn = 1;
+
+        // FbInviteServerCmd: the Facebook user the player's account is bound to ({"fb_id"})
+        const uint FbInviteSendFbUid = 1;
+
+        void SetFbUid(string json)
+        {
+            P.FbUid = (string)JObject.Parse(json)["fb_id"] ?? string.Empty;
+            Console.WriteLine("rpc FbInviteServerCmd 1 from {0}: Facebook user {1}", P.Acc, P.FbUid);
+        }
 
         bool AnswerAccount(rpc.Rpc r)
         {

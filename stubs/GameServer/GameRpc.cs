@@ -129,6 +129,7 @@ namespace GameServer
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
                 ["19"] = P.PhoneBound,
+                ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
                 ["23"] = P.Auid,
             };
@@ -371,6 +372,10 @@ namespace GameServer
                         // every invite command is taken (reply = command + 1, code 0); no
                         // Facebook friends here, so the answers carry no entries
                         uint cmd = Args.PopUInt32(r, 0);
+                        if (cmd == FbInviteSendFbUid)
+                        {
+                            SetFbUid(Args.PopString(r, 0));
+                        }
                         var reply = new rpc.Rpc { index = FbInviteClientCmd };
                         Args.PushUInt32(reply, cmd + 1);
                         Args.PushUInt32(reply, 0);
