@@ -1,7 +1,8 @@
 -- PanelTitleBar: the Lua table bound to panel_title_bar. While Lua runs, the C# PanelTitleBar hands its Show and
 -- Hide here: Show puts the player's name, gold and VIP rank on the bar and shows the buttons of the current game
--- (home outside the platform lobby, the machine buttons in the slot lobbies); the buttons' clicks run the C#
--- PanelTitleBar's handlers (their UIButton.onClick). The gold follows the player's while the bar shows.
+-- (home outside the platform lobby, the machine buttons in the slot lobbies, phone verification until the phone is
+-- verified); the buttons' clicks run the C# PanelTitleBar's handlers (their UIButton.onClick). The gold follows the
+-- player's while the bar shows.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
@@ -36,6 +37,7 @@ function PanelTitleBar.New(cls, behaviour, args)
         root:Find("BtnHome").gameObject:SetActive(platform ~= LOBBY)
         root:Find("BtnMachineInfo").gameObject:SetActive(slot)
         root:Find("BtnBigWinList").gameObject:SetActive(slot)
+        root:Find("BtnPhoneIdentify").gameObject:SetActive(not com.telveza.mars.TelephoneVerifyPlatform.Instance():IsBind())
         behaviour.gameObject:SetActive(true)
         refresh()
         if finishCb ~= nil then finishCb() end
