@@ -199,6 +199,14 @@ namespace Game.Project.Player.Session
         /// </summary>
         public void Tick()
         {
+            // the connection object went with the game's singletons (LoginManager's reset on the way
+            // to prelogin): the session is over and nothing more is sent on it
+            if (_state != State.Disconnected && _stack == null)
+            {
+                Reset();
+                return;
+            }
+
             float now = Now;
             if (_dropRequested)
             {
