@@ -128,7 +128,8 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
-                ["19"] = false,
+                ["19"] = P.PhoneBound,
+                ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
                 ["23"] = P.Auid,
             };
@@ -371,6 +372,10 @@ namespace GameServer
                         // every invite command is taken (reply = command + 1, code 0); no
                         // Facebook friends here, so the answers carry no entries
                         uint cmd = Args.PopUInt32(r, 0);
+                        if (cmd == FbInviteSendFbUid)
+                        {
+                            SetFbUid(Args.PopString(r, 0));
+                        }
                         var reply = new rpc.Rpc { index = FbInviteClientCmd };
                         Args.PushUInt32(reply, cmd + 1);
                         Args.PushUInt32(reply, 0);
@@ -452,7 +457,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }
