@@ -6,6 +6,7 @@
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
+//                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
 using System;
 using System.Threading;
 
@@ -36,6 +37,13 @@ namespace GameServer
                         {
                             string[] f = args[i + 1].Split(':');
                             world.Platforms[uint.Parse(f[0])] = new long[] { long.Parse(f[1]), 0, 0, f.Length > 2 ? long.Parse(f[2]) : 0, 0 };
+                            break;
+                        }
+                    case "--start":
+                        {
+                            string[] f = args[i + 1].Split(':');
+                            world.StartGold = double.Parse(f[0]);
+                            world.StartVipRank = f.Length > 1 ? uint.Parse(f[1]) : 0;
                             break;
                         }
                     default:

@@ -64,6 +64,17 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>
+        /// The gold transfers between players.
+        /// </summary>
+        public readonly BankBook Bank = new BankBook();
+
+        /// <summary>
+        /// What a new account starts with: gold and VIP rank.
+        /// </summary>
+        public double StartGold = 10000;
+        public uint StartVipRank;
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -82,6 +93,8 @@ namespace GameServer
             p.Auid = (_nextAuid++).ToString();
             p.Acc = "acc" + p.Auid;
             p.Duid = duid ?? string.Empty;
+            p.Gold = StartGold;
+            p.VipRank = StartVipRank;
             _byAuid[p.Auid] = p;
             _byAcc[p.Acc] = p;
             if (!string.IsNullOrEmpty(p.Duid) && !_byDuid.ContainsKey(p.Duid))

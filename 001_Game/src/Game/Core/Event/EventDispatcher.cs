@@ -5,8 +5,9 @@ namespace Game.Core.Event
 {
     /// <summary>
     /// Listeners by event type number. Dispatch calls the listeners of that type in the order they
-    /// were added; a listener added during a dispatch is first called by the next one, one removed
-    /// during a dispatch is not called again.
+    /// were added, as they were when it began (as a C# event does): a listener added during a
+    /// dispatch is first called by the next one, one removed during a dispatch is still called by
+    /// it (PanelGoldBank's transfer answer hides UiGoldBankInfo, whose own answer still runs).
     /// The same handler is added once per type.
     /// </summary>
     public class EventDispatcher<TEvent>
@@ -99,11 +100,7 @@ namespace Game.Core.Event
             Action<TEvent>[] snapshot = list.ToArray();
             for (int i = 0; i < snapshot.Length; i++)
             {
-                // A listener removed by an earlier one in this dispatch is skipped.
-                if (list.Contains(snapshot[i]))
-                {
-                    snapshot[i](e);
-                }
+                snapshot[i](e);
             }
         }
     }
