@@ -457,7 +457,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -7,6 +7,7 @@
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
+//                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
 using System;
 using System.Threading;
 
@@ -43,6 +44,13 @@ namespace GameServer
                     case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
                     case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
                     case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
+                    case "--start":
+                        {
+                            string[] f = args[i + 1].Split(':');
+                            world.StartGold = double.Parse(f[0]);
+                            world.StartVipRank = f.Length > 1 ? uint.Parse(f[1]) : 0;
+                            break;
+                        }
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;

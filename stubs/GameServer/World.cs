@@ -69,6 +69,17 @@ namespace GameServer
         /// </summary>
         public readonly SystemState Admin = new SystemState();
 
+        /// <summary>
+        /// The gold transfers between players.
+        /// </summary>
+        public readonly BankBook Bank = new BankBook();
+
+        /// <summary>
+        /// What a new account starts with: gold and VIP rank.
+        /// </summary>
+        public double StartGold = 10000;
+        public uint StartVipRank;
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -87,6 +98,8 @@ namespace GameServer
             p.Auid = (_nextAuid++).ToString();
             p.Acc = "acc" + p.Auid;
             p.Duid = duid ?? string.Empty;
+            p.Gold = StartGold;
+            p.VipRank = StartVipRank;
             _byAuid[p.Auid] = p;
             _byAcc[p.Acc] = p;
             if (!string.IsNullOrEmpty(p.Duid) && !_byDuid.ContainsKey(p.Duid))
