@@ -6,8 +6,8 @@ using Newtonsoft.Json.Linq;
 namespace GameServer
 {
     /// <summary>
-    /// Answers to the lobby's calls: backpack, daily reward, bankruptcy relief, VIP reward,
-    /// deposit list and rankings (players ranked by their gold).
+    /// Answers to the lobby's calls: backpack, daily reward, VIP reward and rankings (players
+    /// ranked by their gold).
     /// </summary>
     public sealed partial class GameRpc
     {
@@ -33,9 +33,6 @@ namespace GameServer
         const uint EventList = 1;
 
         const double DailyRewardGold = 500;
-        const double BankruptcyLine = 1000;
-        const double BankruptcyGold = 3000;
-        const uint BankruptcyWait = 4 * 3600;
         const double VipDailyGoldPerRank = 1000;
 
         static uint Today
@@ -90,32 +87,6 @@ namespace GameServer
                         var reply = new rpc.Rpc { index = ReplyGetVipDailyReward };
                         Args.PushUInt32(reply, result);
                         Args.PushUInt32(reply, (uint)gold);
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
-                case BankruptcyProtect:
-                    {
-                        // relief for a player below the line, once every few hours
-                        uint result = P.Gold < BankruptcyLine && World.Now >= P.NextBankruptcyProtect ? 0u : 1u;
-                        if (result == 0)
-                        {
-                            P.Gold += BankruptcyGold;
-                            P.NextBankruptcyProtect = World.Now + BankruptcyWait;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyBankruptcyProtect };
-                        Args.PushUInt32(reply, result);
-                        Args.PushUInt32(reply, P.NextBankruptcyProtect);
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
-                case DepositList:
-                    {
-                        // no store connection: nothing is on sale
-                        var reply = new rpc.Rpc { index = ReplyDepositList };
-                        Args.PushString(reply, "[]");
                         _conn.SendRpc(reply);
                     }
                     return true;

@@ -232,6 +232,7 @@ namespace GameServer
             {
                 _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
             }
+            AfterLoginMoney();
         }
 
         public void Handle(rpc.Rpc r)
@@ -461,7 +462,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerMoney(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

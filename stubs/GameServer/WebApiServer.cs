@@ -16,7 +16,7 @@ namespace GameServer
     /// (JSON) and cs = md5(id + time + data + key), by GET query or POST form; the answer is
     /// {"errno": n, "data": ...}. A request without id is the version holder.
     /// </summary>
-    public sealed class WebApiServer
+    public sealed partial class WebApiServer
     {
         const int ErrnoOk = 0;
         const int ErrnoBadInput = 2;
@@ -134,6 +134,11 @@ namespace GameServer
             fields.TryGetValue("data", out data);
             fields.TryGetValue("cs", out cs);
 
+            if (ctx.Request.Url.AbsolutePath == "/mars/pay")
+            {
+                MarsPay(ctx, fields);
+                return;
+            }
             if (string.IsNullOrEmpty(idText) && data == null)
             {
                 // not an API call (a patch file or a page): nothing is served here
@@ -304,6 +309,13 @@ namespace GameServer
                         ["device"] = p.Device,
                     };
                     return ErrnoOk;
+
+                case ConfigWebApis.WebApiID.BillingGetList:
+                case ConfigWebApis.WebApiID.BillingGetGold:
+                case ConfigWebApis.WebApiID.BillingPurchaseUpdate:
+                case ConfigWebApis.WebApiID.BillingGetMPPrepay:
+                case ConfigWebApis.WebApiID.BillingGetMPReport:
+                    return Billing((ConfigWebApis.WebApiID)id, request, out answer);
 
                 case ConfigWebApis.WebApiID.SendABFailed:
                 case ConfigWebApis.WebApiID.TracePointerLog:

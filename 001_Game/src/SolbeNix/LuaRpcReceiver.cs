@@ -81,7 +81,6 @@ namespace SolbeNix
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_BACKPACK:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_COMPOSITEDATE:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_STOREMANAGER:
-                case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_BANKRUPTCYPROTECT:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_DAILYREWARD:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_DAILYMISSION:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_PREPAIDPROMOTION:
@@ -89,6 +88,12 @@ namespace SolbeNix
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_SYSTEM_NOTICE:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_EVALUATION:
                 case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_GAMEPLATFORM:
+                    break;
+
+                // The relief's player data: p2 = the feature is on (1), p4[0] = when it can be asked next.
+                case S2C_LUA_PROTOCOL.LUA_S2C_PROTOCOL_PLAYERDATA_BANKRUPTCYPROTECT:
+                    SingletonBase<PlayerData>.Instance.BankruptcyProtect.Enabled = p2 == 1;
+                    SingletonBase<PlayerData>.Instance.BankruptcyProtect.NextGetTime = p4.Count > 0 ? (int)p4[0] : 0;
                     break;
 
                 default:

@@ -144,28 +144,30 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// The player's deposit state: uint32[0] = first deposit done (1) or not (0).
+    /// The player's deposit state: uint32[0] = first deposit done (1) or not (0), [1] = the product
+    /// (price list row) just bought, 0 for none; the deposit panel drops it from its list.
     /// </summary>
     public class ReplyUpdateDepositRT : ClientRpcRTBase
     {
         public override Action build(rpc.Rpc r)
         {
             uint p1 = RpcUtil.pop_uint32(r, 0);
-            return () => this.Invoke(p1);
+            uint p2 = RpcUtil.pop_uint32(r, 1);
+            return () => this.Invoke(p1, p2);
         }
 
-        protected virtual void Invoke(uint p1)
+        protected virtual void Invoke(uint p1, uint p2)
         {
         }
     }
 
     public sealed class ReplyUpdateDeposit : ReplyUpdateDepositRT
     {
-        protected override void Invoke(uint p1)
+        protected override void Invoke(uint p1, uint p2)
         {
             var deposit = SingletonBase<DepositManager>.Instance;
             deposit.IsFirstDepositDone = p1 != 0;
-            deposit.Event.Dispatch(DepositEvent.ReplyUpdateDeposit, new DepositEvent());
+            deposit.Event.Dispatch(DepositEvent.ReplyUpdateDeposit, new DepositEvent(p2));
         }
     }
 

@@ -530,7 +530,7 @@ namespace SolbeNix{
             // Discount status is worked out only after all items are added, so it reflects the
             // full new list.
             SingletonBase<PlayerData>.Instance.Info.StoreDiscountStatue = SingletonBase<PlayerData>.Instance.StoreManager.CheckStoreDiscount();
-            SingletonBase<PlayerData>.Instance.StoreManager.Event.Dispatch(Game.Project.Player.StoreEventType.ReplyLoadStore, new Game.Project.Player.StoreEvent());
+            SingletonBase<PlayerData>.Instance.StoreManager.Event.Dispatch(Game.Project.Player.StoreEventType.ReplyRefreshStore, new Game.Project.Player.StoreEvent());
         }
     }
     // ==============================================

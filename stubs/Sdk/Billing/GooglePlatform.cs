@@ -1,7 +1,10 @@
 // Stand-in for the Mars SDK's Google in-app billing bridge (not Google Play): the store initialises,
 // but no payment is ever made; every purchase answers as cancelled by the user (unpaid). Only a
-// test's own call to PurchaseDesk.ApproveNextPurchase makes the next purchase answer as paid.
+// test's own call to PurchaseDesk.ApproveNextPurchase makes the next purchase answer as paid; a paid
+// purchase is reported to the Mars service (POST <service>pay: pid, key), whose billing then
+// credits it when the game asks for its gold.
 using System.Collections.Generic;
+using System.Net.Http;
 using UnityEngine;
 
 namespace com.telveza.mars
@@ -63,17 +66,11 @@ namespace com.telveza.mars
             return _supplied;
         }
 
+        /// <summary>The purchase sheet; the SDK connects to the store itself if InitGoogleIAB has not run.</summary>
         public void DoPurchase(string productKey)
         {
-            if (!_supplied)
-            {
-                Debug.LogWarning("[GooglePlay] purchase before the store is ready: " + productKey);
-                SdkMessages.Post(() => Raise(doEventPurchaseFailed));
-                return;
-            }
-
             Debug.Log("[GooglePlay] purchase sheet for product " + productKey);
-            AnswerPurchase("google:" + productKey);
+            AnswerPurchase("google:" + productKey, productKey);
         }
 
         /// <summary>Raises the gold request for paid orders that have not been reported yet.</summary>
@@ -90,11 +87,24 @@ namespace com.telveza.mars
             });
         }
 
+        /// <summary>Tells the Mars service the signed-in player paid for the product.</summary>
+        private static void ReportPaid(string productKey)
+        {
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "pid", MarsFunction.GetPlayerId() }, { "key", productKey } });
+            using (var http = new HttpClient())
+            {
+                HttpResponseMessage answer = http.PostAsync(MarsService.ServiceUrl + "pay", form).Result;
+                Debug.Log("[GooglePlay] paid order reported: " + (int)answer.StatusCode);
+            }
+        }
+
         /// <summary>The answer of a purchase (store or web billing), through these events.</summary>
-        internal static void AnswerPurchase(string order)
+        internal static void AnswerPurchase(string order, string productKey = null)
         {
             bool paid = PurchaseDesk.TakeApproval();
             Debug.Log("[GooglePlay] order " + order + (paid ? ": paid (approved by a test)" : ": cancelled, not paid"));
+            if (paid && productKey != null)
+                ReportPaid(productKey);
             SdkMessages.Post(() =>
             {
                 if (!paid)

@@ -672,7 +672,12 @@ namespace Game.Core.Scene
             if (curSubScene == subScene)
             {
                 curSubScene.SetActive(false);
-                curSubScene = null;
+                // Turning it off already cleared curSubScene (SubSceneDisabled), and what that
+                // showed may have opened the next sub-scene, which stays current.
+                if (curSubScene == subScene)
+                {
+                    curSubScene = null;
+                }
             }
         }
 

@@ -6,22 +6,23 @@ namespace Game.Project.Definition
     public static class Define
     {
         /// <summary>
-        /// Steps of a deposit, kept by BillingManager and raised on DepositManager.Event. DEPOSIT_REQUEST_GOLD,
-        /// raised once the bought gold is credited, is the deposit panel's UpdateDeposit; the others are
-        /// numbered apart from the DepositEvent ids.
+        /// Steps of a deposit, kept by BillingManager and raised on DepositManager.Event: each is the DepositEvent id
+        /// its listener waits for (the deposit panel's UpdateDeposit once the bought gold is credited, the product
+        /// list's replies that open the monthly card, prepaid promotion and lucky deposit, their purchase replies,
+        /// and the unlock at the end of a purchase).
         /// </summary>
         public enum DEPOSIT_EVENT_TYPE
         {
             DEPOSIT_REQUEST_GOLD = Game.Project.DepositEvent.UpdateDeposit,
-            DEPOSIT_INIT_REQUEST = 101,
-            DEPOSIT_PRODUCT_LIST_REQUEST = 102,
-            MONTHLYCARD_REQUEST = 103,
-            PREPAIDPROMOTION_REQUEST = 104,
-            LUCKYDEPOSIT_REQUEST = 105,
-            MONTHLYCARD_REQUEST_GOLD = 106,
-            PREPAIDPROMOTION_REQUEST_GOLD = 107,
-            LUCKYDEPOSIT_REQUEST_GOLD = 108,
-            DEPOSIT_FINISH = 109,
+            DEPOSIT_INIT_REQUEST = Game.Project.DepositEvent.ReplyInitDeposit,
+            DEPOSIT_PRODUCT_LIST_REQUEST = Game.Project.DepositEvent.ReplyLoadDeposit,
+            MONTHLYCARD_REQUEST = Game.Project.DepositEvent.ReplyLoadMonthlyCard,
+            PREPAIDPROMOTION_REQUEST = Game.Project.DepositEvent.ReplyLoadPrepaidPromotion,
+            LUCKYDEPOSIT_REQUEST = Game.Project.DepositEvent.ReplyLoadLuckyDeposit,
+            MONTHLYCARD_REQUEST_GOLD = Game.Project.DepositEvent.ReplyBuyMonthlyCard,
+            PREPAIDPROMOTION_REQUEST_GOLD = Game.Project.DepositEvent.ReplyBuyPrepaidPromotion,
+            LUCKYDEPOSIT_REQUEST_GOLD = Game.Project.DepositEvent.ReplyBuyLuckyDeposit,
+            DEPOSIT_FINISH = Game.Project.DepositEvent.ReplyUnlockProcess,
         }
 
         /// <summary>

@@ -223,6 +223,10 @@ namespace Game.Project.Manager
         {
             Loading = true;
 
+            // The store's answer (cancelled, failed, paid) comes back through these callbacks, also
+            // when no product list or deposit check registered them first.
+            InitBillingEvent();
+
             ConfigBilling config = ConfigManager.Instance.GetConfig<ConfigBilling>();
 
             if (config.BillingType == Game.Conf.BillingType.Google)
