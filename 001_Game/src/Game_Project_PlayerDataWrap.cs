@@ -3,7 +3,7 @@ using LuaInterface;
 
 /// <summary>
 /// Lua binding of the PlayerData members the scripts call (the game platform state and its jackpots, the
-/// player's info on the title bar).
+/// player's info on the title bar, the prepaid promotion behind the title bar's offer button).
 /// Written in the generated style of the other *Wrap.cs files.
 /// </summary>
 public class Game_Project_PlayerDataWrap
@@ -15,6 +15,7 @@ public class Game_Project_PlayerDataWrap
 		L.RegVar("Instance", get_Instance, null);
 		L.RegVar("GamePlatform", get_GamePlatform, null);
 		L.RegVar("Info", get_Info, null);
+		L.RegVar("PrepaidPromotion", get_PrepaidPromotion, null);
 		L.EndClass();
 	}
 
@@ -65,6 +66,24 @@ public class Game_Project_PlayerDataWrap
 		catch(Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index Info on a nil value" : e.Message);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_PrepaidPromotion(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = ToLua.ToObject(L, 1);
+			Game.Project.PlayerData obj = (Game.Project.PlayerData)o;
+			ToLua.PushObject(L, obj.PrepaidPromotion);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index PrepaidPromotion on a nil value" : e.Message);
 		}
 	}
 }

@@ -27,7 +27,7 @@ public static class LuaBinder
         new[] { "Game.Gui.Component", "Game_Gui_Component_UiSlotDiskWrap" },
         new[] { "Game.Gui.Panel", "Game_Gui_Panel_PanelRankingWrap" },
         new[] { "Game.Core.Scene", "Game_Core_Scene_SceneManagerWrap", "Game_Core_Scene_SceneGlobalWrap" },
-        new[] { "Game.Project", "Game_Project_PlayerDataWrap" },
+        new[] { "Game.Project", "Game_Project_PlayerDataWrap", "Game_Project_LuckyDepositWrap" },
         new[] { "Game.RpcImplement", "Game_RpcImplement_RpcSenderWrap" },
         new[] { "Game.Form.Row", "Game_Form_Row_RankingDesignDataWrap", "Game_Form_Row_RankingRewardDesignDataWrap" },
         new[] { "Game.Project.Definition", "Game_Project_Definition_ItemTypeWrap" },

@@ -174,6 +174,7 @@ namespace GameServer
             {
                 M.FirstLoginToday = M.LoginDay != Today;
                 M.LoginDay = Today;
+                OfferLucky();
             }
             // the backpack the store's goods go into
             var bag = new rpc.Rpc { index = ReplyItemList };
@@ -239,7 +240,6 @@ namespace GameServer
                         OfferLucky();
                     }
                     _conn.SendRpc(LuckyStatus(ReplyLuckyDeposit));
-                    Note("lucky deposit: " + M.LuckyId);
                     return true;
 
                 case GetLuckyDepositStatus:
@@ -651,9 +651,9 @@ namespace GameServer
         // ---- offers --------------------------------------------------------------------------
 
         /// <summary>
-        /// A lucky deposit row whose deposit range (lower_cost..upper_cost NT) holds the player's
-        /// deposits draws (show_percent) an offer lasting buy_time seconds; after it ends or is
-        /// bought the next comes reset_time seconds later.
+        /// A lucky deposit row whose range (lower_cost..upper_cost; the table does not say of what,
+        /// here the player's gold) holds the player draws (show_percent) an offer lasting buy_time
+        /// seconds; after it ends or is bought the next comes reset_time seconds later.
         /// </summary>
         void OfferLucky()
         {
@@ -672,12 +672,13 @@ namespace GameServer
             foreach (var kv in Design.Rows("lucky_deposit"))
             {
                 JObject row = kv.Value;
-                if (M.DepositedNtd >= Design.Int(row, "lower_cost") && M.DepositedNtd <= Design.Int(row, "upper_cost")
+                if (P.Gold >= Design.Int(row, "lower_cost") && P.Gold <= Design.Int(row, "upper_cost")
                     && rng.Next(100) < Design.Int(row, "show_percent"))
                 {
                     M.LuckyId = (uint)kv.Key;
                     M.LuckyEnd = now + (uint)Design.Int(row, "buy_time");
                     M.NextLucky = now + (uint)Design.Int(row, "reset_time");
+                    Note(string.Format("lucky deposit {0} offered until {1}", M.LuckyId, M.LuckyEnd));
                     return;
                 }
             }

@@ -1,11 +1,24 @@
 -- PanelTitleBar: the Lua table bound to panel_title_bar. While Lua runs, the C# PanelTitleBar hands its Show and
 -- Hide here: Show puts the player's name, gold and VIP rank on the bar and shows the buttons of the current game
--- (home outside the platform lobby, the machine buttons in the slot lobbies); the buttons' clicks run the C#
--- PanelTitleBar's handlers (their UIButton.onClick). The gold follows the player's while the bar shows.
+-- (home outside the platform lobby, the machine buttons in the slot lobbies, the offer button while a lucky deposit or
+-- a prepaid promotion is on, as the C# bar's lucky deposit button); the buttons' clicks run the C#
+-- PanelTitleBar's handlers (their UIButton.onClick). The gold and the offer follow the player's while the bar shows.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
 local LOBBY, SLOT1, SLOT2 = 1, 3, 4
+-- LuckyDeposit.ShowType
+local LUCKY_DEPOSIT, PREPAID_PROMOTION = 1, 2
+
+-- a lucky deposit with its id, or a prepaid promotion the player may still buy
+local function offer_on()
+    local lucky = Game.Project.LuckyDeposit.Instance
+    if lucky.NowType == LUCKY_DEPOSIT then return lucky.Id ~= 0 end
+    if lucky.NowType == PREPAID_PROMOTION then
+        return Game.Project.PlayerData.Instance.PrepaidPromotion:CheckShowPrepaidPromotion(false)
+    end
+    return false
+end
 
 function PanelTitleBar.New(cls, behaviour, args)
     local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false, gold = nil }
@@ -21,13 +34,19 @@ function PanelTitleBar.New(cls, behaviour, args)
         set_text("Nickname", info.Nickname)
         set_text("Money", info:GetMoneyString(info.Gold))
         set_text("Vip", tostring(info.VipRank))
+        root:Find("BtnLuckyDeposit").gameObject:SetActive(offer_on())
     end
 
     function self.Start(this) self.ready = true end
     function self.IsReady() return self.ready end
 
     function self.Update()
-        if self.gold ~= Game.Project.PlayerData.Instance.Info.Gold then refresh() end
+        local lucky = Game.Project.LuckyDeposit.Instance
+        local offer = lucky.NowType .. ":" .. lucky.Id
+        if self.gold ~= Game.Project.PlayerData.Instance.Info.Gold or self.offer ~= offer then
+            self.offer = offer
+            refresh()
+        end
     end
 
     function self.Show(finishCb)
