@@ -2,7 +2,9 @@
 // store, run from the shared start (StartFixture) by the player's clicks against the stand-in server.
 using Game.Common;
 using Game.Core.Common;
+using Game.Core.Scene;
 using Game.Project;
+using Game.Project.Manager;
 using GameServer;
 using Xunit;
 
@@ -126,6 +128,51 @@ namespace Game.Tests
             Assert.Equal(before + gold + gold * Design.Int(row, "preferential_percent") / 100, _start.ServerPlayer.Gold);
             Assert.Contains(type, GameRpc.MoneyOf(_start.ServerPlayer).PromotionsBought);
             _start.Must(() => _start.Find(StartFixture.TitleBar + "/BtnLuckyDeposit") == null, 5, "the kind bought");
+        }
+
+        // Job 34, from what the mahjong lobby's monthly card button calls (PanelLobby.DoMonthlyCard): the
+        // buy popup's purchase ends cancelled, an approved one starts the card (30 days) and offers the
+        // day's gold (define_value 31); it is taken once, the next claim the same day is refused and the
+        // lobby would show the card's end instead.
+        [Fact]
+        public void MonthlyCardGivesItsDailyGoldOncePerDay()
+        {
+            const string Card = Global + "/Panel_special_popup(Clone)";
+            for (int paid = 0; paid < 2; paid++)
+            {
+                SingletonBase<LockManager>.Instance.LockUI("MonthCardRPC", true);
+                SingletonBase<BillingManager>.Instance.RequestMonthlyCard();
+                _start.Must(() => _start.Find(Card + "/BuyMonthlyCard/BtnBuy") != null, 10, "the monthly card's buy popup");
+                Assert.Equal(DefString.GetString(901), _start.Text(Card + "/BuyMonthlyCard/Title"));
+                if (paid == 1)
+                {
+                    com.telveza.mars.PurchaseDesk.ApproveNextPurchase();
+                }
+                Assert.True(_start.Click(Card + "/BuyMonthlyCard/BtnBuy"));
+                _start.Must(() => _start.Text(Popup + "/Content") == DefString.GetString(912) || _start.Find(Card + "/GetMonthlyCard/BtnGet") != null, 10, "the purchase's answer");
+                if (paid == 0)
+                {
+                    Assert.True(_start.Click(Popup + "/BtnMiddle"));
+                    Assert.Equal(0u, GameRpc.MoneyOf(_start.ServerPlayer).MonthCardEnd);
+                }
+            }
+            Assert.Equal(DefString.GetString(903), _start.Text(Card + "/GetMonthlyCard/Title"));
+            Assert.Equal(Design.Define(31).ToString(), _start.Text(Card + "/GetMonthlyCard/Gold"));
+            _start.Must(() => _start.Player.Info.MonthCardEndTime > GameTime.instance.GetAdjustTime() + 29 * 86400, 5, "the card's end");
+
+            double gold = _start.ServerPlayer.Gold;
+            Assert.True(_start.Click(Card + "/GetMonthlyCard/BtnGet"));
+            _start.Must(() => _start.Player.Info.MonthCardGemDailyTime > GameTime.instance.GetAdjustTime(), 5, "the day's gold taken");
+            Assert.Equal(gold + Design.Define(31), _start.ServerPlayer.Gold);
+            SolbeNix.ServerRpc.GetMonthlyCardReward();
+            _start.Wait(1);
+            Assert.Equal(gold + Design.Define(31), _start.ServerPlayer.Gold);
+
+            SingletonBase<SceneGlobal>.Instance.PopupWndMgr.MonthlyCard.ShowMonthlyCardInfo();
+            _start.Must(() => _start.Find(Card + "/MonthlyCardInfo/BtnClose") != null, 5, "the card's info");
+            Assert.Equal(DefString.GetString(905), _start.Text(Card + "/MonthlyCardInfo/Title"));
+            Assert.True(_start.Click(Card + "/MonthlyCardInfo/BtnClose"));
+            _start.Must(() => _start.Find(Card) == null, 5, "the popup closed");
         }
 
         // Job 36: the store's pages come from the server's draw of the design tables; two buys take the

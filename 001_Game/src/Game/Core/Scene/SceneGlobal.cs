@@ -220,7 +220,7 @@ namespace Game.Core.Scene
         {
             get
             {
-                return null;
+                return SingletonBase<PanelManager>.Instance.GetPanel<PanelSpecialPopup>("Panel_special_popup");
             }
         }
         public PanelGetItem PanelGetItem
