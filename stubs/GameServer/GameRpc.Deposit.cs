@@ -16,7 +16,7 @@ namespace GameServer
     /// <summary>
     /// The game's design tables as the game ships them (Game/design/*.json: rows by id, values as text).
     /// </summary>
-    public static class Design
+    public static class DesignRows
     {
         /// <summary>The game's assets folder (--assets); else GAME_DATA_PATH, else 001_Game/Assets.</summary>
         public static string AssetsDir;
@@ -271,13 +271,13 @@ namespace GameServer
 
         static bool OnSale(JObject row, uint now)
         {
-            int year = Design.Int(row, "start_year");
+            int year = DesignRows.Int(row, "start_year");
             if (year == 0)
             {
                 return true;
             }
-            var start = new DateTime(year, Design.Int(row, "start_month"), Design.Int(row, "start_day"), Design.Int(row, "start_hour"), Design.Int(row, "start_minute"), 0, DateTimeKind.Utc);
-            var end = new DateTime(Design.Int(row, "end_year"), Design.Int(row, "end_month"), Design.Int(row, "end_day"), Design.Int(row, "end_hour"), Design.Int(row, "end_minute"), 59, DateTimeKind.Utc);
+            var start = new DateTime(year, DesignRows.Int(row, "start_month"), DesignRows.Int(row, "start_day"), DesignRows.Int(row, "start_hour"), DesignRows.Int(row, "start_minute"), 0, DateTimeKind.Utc);
+            var end = new DateTime(DesignRows.Int(row, "end_year"), DesignRows.Int(row, "end_month"), DesignRows.Int(row, "end_day"), DesignRows.Int(row, "end_hour"), DesignRows.Int(row, "end_minute"), 59, DateTimeKind.Utc);
             var at = DateTimeOffset.FromUnixTimeSeconds(now).UtcDateTime;
             return at >= start && at <= end;
         }
@@ -291,23 +291,23 @@ namespace GameServer
             var list = new JArray();
             lock (M)
             {
-                foreach (var kv in Design.Rows("goldprice_list"))
+                foreach (var kv in DesignRows.Rows("goldprice_list"))
                 {
                     JObject row = kv.Value;
-                    if (!OnSale(row, World.Now) || (Design.Int(row, "preferential_count") == 1 && M.FirstBuysTaken.Contains(kv.Key)))
+                    if (!OnSale(row, World.Now) || (DesignRows.Int(row, "preferential_count") == 1 && M.FirstBuysTaken.Contains(kv.Key)))
                     {
                         continue;
                     }
                     list.Add(new JObject
                     {
                         ["id"] = kv.Key,
-                        ["product_id"] = Design.Int(row, "product_id"),
-                        ["preferential_percent"] = Design.Int(row, "preferential_percent"),
-                        ["preferential_count"] = Design.Int(row, "preferential_count"),
-                        ["item_id"] = Design.Int(row, "item_id"),
-                        ["item_number"] = Design.Int(row, "item_number"),
-                        ["sort"] = Design.Int(row, "sort"),
-                        ["email_string_id"] = Design.Int(row, "email_string_id"),
+                        ["product_id"] = DesignRows.Int(row, "product_id"),
+                        ["preferential_percent"] = DesignRows.Int(row, "preferential_percent"),
+                        ["preferential_count"] = DesignRows.Int(row, "preferential_count"),
+                        ["item_id"] = DesignRows.Int(row, "item_id"),
+                        ["item_number"] = DesignRows.Int(row, "item_number"),
+                        ["sort"] = DesignRows.Int(row, "sort"),
+                        ["email_string_id"] = DesignRows.Int(row, "email_string_id"),
                     });
                 }
             }
@@ -326,7 +326,7 @@ namespace GameServer
         /// <summary>Gold of a product (goldprice_setup) with its extra percent.</summary>
         static int GoldOf(int product, int percent)
         {
-            int gold = Design.Int(Design.Row("goldprice_setup", product), "gold");
+            int gold = DesignRows.Int(DesignRows.Row("goldprice_setup", product), "gold");
             return gold + gold * percent / 100;
         }
 
@@ -346,22 +346,22 @@ namespace GameServer
                 {
                     case BillingCommon:
                         {
-                            JObject row = Design.Row("goldprice_list", key);
+                            JObject row = DesignRows.Row("goldprice_list", key);
                             if (row == null)
                             {
                                 break;
                             }
-                            int product = Design.Int(row, "product_id");
-                            int gold = GoldOf(product, Design.Int(row, "preferential_percent"));
+                            int product = DesignRows.Int(row, "product_id");
+                            int gold = GoldOf(product, DesignRows.Int(row, "preferential_percent"));
                             p.Gold += gold;
                             p.PrepaidGold += gold;
-                            m.DepositedNtd += Design.Int(Design.Row("goldprice_setup", product), "NTD");
-                            if (Design.Int(row, "preferential_count") == 1)
+                            m.DepositedNtd += DesignRows.Int(DesignRows.Row("goldprice_setup", product), "NTD");
+                            if (DesignRows.Int(row, "preferential_count") == 1)
                             {
                                 m.FirstBuysTaken.Add(key);
                             }
-                            int item = Design.Int(row, "item_id");
-                            int amount = Design.Int(row, "item_number");
+                            int item = DesignRows.Int(row, "item_id");
+                            int amount = DesignRows.Int(row, "item_number");
                             if (item != 0 && amount != 0)
                             {
                                 pushes.Add(AddItem(p, (uint)item, (uint)amount));
@@ -379,11 +379,11 @@ namespace GameServer
                         break;
 
                     case BillingPromotion:
-                        foreach (var kv in Design.Rows("prepaid_promotion"))
+                        foreach (var kv in DesignRows.Rows("prepaid_promotion"))
                         {
-                            if (Design.Int(kv.Value, "sdk_product_id") == key && !m.PromotionsBought.Contains(kv.Key))
+                            if (DesignRows.Int(kv.Value, "sdk_product_id") == key && !m.PromotionsBought.Contains(kv.Key))
                             {
-                                int gold = GoldOf(Design.Int(kv.Value, "product_id"), Design.Int(kv.Value, "preferential_percent"));
+                                int gold = GoldOf(DesignRows.Int(kv.Value, "product_id"), DesignRows.Int(kv.Value, "preferential_percent"));
                                 p.Gold += gold;
                                 p.PrepaidGold += gold;
                                 m.PromotionsBought.Add(kv.Key);
@@ -395,18 +395,18 @@ namespace GameServer
 
                     case BillingLuckyDeposit:
                         {
-                            JObject row = Design.Row("lucky_deposit", (int)m.LuckyId);
-                            if (row == null || Design.Int(row, "sdk_product_id") != key || World.Now > m.LuckyEnd)
+                            JObject row = DesignRows.Row("lucky_deposit", (int)m.LuckyId);
+                            if (row == null || DesignRows.Int(row, "sdk_product_id") != key || World.Now > m.LuckyEnd)
                             {
                                 break;
                             }
-                            int gold = GoldOf(Design.Int(row, "product_id"), Design.Int(row, "preferential_percent"));
+                            int gold = GoldOf(DesignRows.Int(row, "product_id"), DesignRows.Int(row, "preferential_percent"));
                             p.Gold += gold;
                             p.PrepaidGold += gold;
                             done = string.Format("lucky deposit {0}: {1} gold", m.LuckyId, gold);
                             m.LuckyId = 0;
                             m.LuckyEnd = 0;
-                            m.NextLucky = World.Now + (uint)Design.Int(row, "reset_time");
+                            m.NextLucky = World.Now + (uint)DesignRows.Int(row, "reset_time");
                         }
                         break;
                 }
@@ -471,31 +471,31 @@ namespace GameServer
         static JObject MakeStore(int storeId, Random rng)
         {
             var items = new JObject();
-            JObject store = Design.Rows("store").Values.FirstOrDefault(s => Design.Int(s, "store_id") == storeId);
+            JObject store = DesignRows.Rows("store").Values.FirstOrDefault(s => DesignRows.Int(s, "store_id") == storeId);
             if (store == null)
             {
                 return items;
             }
             for (int shelf = 1; shelf <= 10; shelf++)
             {
-                int group = Design.Int(store, "shelf" + shelf + "_group");
-                var rows = Design.Rows("store_group").Values.Where(g => group != 0 && Design.Int(g, "group_id") == group).ToList();
-                int total = rows.Sum(g => Design.Int(g, "ratio"));
+                int group = DesignRows.Int(store, "shelf" + shelf + "_group");
+                var rows = DesignRows.Rows("store_group").Values.Where(g => group != 0 && DesignRows.Int(g, "group_id") == group).ToList();
+                int total = rows.Sum(g => DesignRows.Int(g, "ratio"));
                 if (total <= 0)
                 {
                     continue;
                 }
                 int roll = rng.Next(total);
-                JObject pick = rows.First(g => (roll -= Design.Int(g, "ratio")) < 0);
+                JObject pick = rows.First(g => (roll -= DesignRows.Int(g, "ratio")) < 0);
                 items[(storeId * 100 + shelf).ToString(CultureInfo.InvariantCulture)] = new JObject
                 {
-                    ["item_number"] = Design.Int(pick, "item_number"),
-                    ["vip"] = Design.Int(store, "shelf" + shelf + "_vip"),
+                    ["item_number"] = DesignRows.Int(pick, "item_number"),
+                    ["vip"] = DesignRows.Int(store, "shelf" + shelf + "_vip"),
                     ["store_id"] = storeId,
-                    ["sell_number"] = Design.Int(pick, "sell_number"),
-                    ["sell_type"] = Design.Int(pick, "sell_type"),
-                    ["item_id"] = Design.Int(pick, "item_id"),
-                    ["discount"] = Design.Int(store, "discount"),
+                    ["sell_number"] = DesignRows.Int(pick, "sell_number"),
+                    ["sell_type"] = DesignRows.Int(pick, "sell_type"),
+                    ["item_id"] = DesignRows.Int(pick, "item_id"),
+                    ["discount"] = DesignRows.Int(store, "discount"),
                     ["buy"] = false,
                     ["sort"] = shelf,
                 };
@@ -621,10 +621,10 @@ namespace GameServer
             lock (M)
             {
                 NewDayStores();
-                var rows = Design.Rows("store_refresh");
-                JObject row = rows.Count == 0 ? null : Design.Row("store_refresh", (int)Math.Min(M.StoreRefreshCount + 1, (uint)rows.Keys.Max()));
-                int cost = Design.Int(row, "sell_number");
-                bool bonus = Design.Int(row, "sell_type") == SellBonus;
+                var rows = DesignRows.Rows("store_refresh");
+                JObject row = rows.Count == 0 ? null : DesignRows.Row("store_refresh", (int)Math.Min(M.StoreRefreshCount + 1, (uint)rows.Keys.Max()));
+                int cost = DesignRows.Int(row, "sell_number");
+                bool bonus = DesignRows.Int(row, "sell_type") == SellBonus;
                 if (row != null && (bonus ? P.Bonus : P.Gold) >= cost)
                 {
                     if (bonus)
@@ -669,15 +669,15 @@ namespace GameServer
                 return;
             }
             var rng = new Random();
-            foreach (var kv in Design.Rows("lucky_deposit"))
+            foreach (var kv in DesignRows.Rows("lucky_deposit"))
             {
                 JObject row = kv.Value;
-                if (P.Gold >= Design.Int(row, "lower_cost") && P.Gold <= Design.Int(row, "upper_cost")
-                    && rng.Next(100) < Design.Int(row, "show_percent"))
+                if (P.Gold >= DesignRows.Int(row, "lower_cost") && P.Gold <= DesignRows.Int(row, "upper_cost")
+                    && rng.Next(100) < DesignRows.Int(row, "show_percent"))
                 {
                     M.LuckyId = (uint)kv.Key;
-                    M.LuckyEnd = now + (uint)Design.Int(row, "buy_time");
-                    M.NextLucky = now + (uint)Design.Int(row, "reset_time");
+                    M.LuckyEnd = now + (uint)DesignRows.Int(row, "buy_time");
+                    M.NextLucky = now + (uint)DesignRows.Int(row, "reset_time");
                     Note(string.Format("lucky deposit {0} offered until {1}", M.LuckyId, M.LuckyEnd));
                     return;
                 }
@@ -710,7 +710,7 @@ namespace GameServer
             var r = new rpc.Rpc { index = ReplyPrepaidPromotion };
             lock (M)
             {
-                bool left = Design.Rows("prepaid_promotion").Keys.Any(type => !M.PromotionsBought.Contains(type));
+                bool left = DesignRows.Rows("prepaid_promotion").Keys.Any(type => !M.PromotionsBought.Contains(type));
                 Args.PushString(r, new JObject
                 {
                     ["is_buy_type_1"] = M.PromotionsBought.Contains(1) ? 1 : 0,
@@ -739,7 +739,7 @@ namespace GameServer
         void MonthCardReward()
         {
             uint result;
-            int gold = Design.Define(31);
+            int gold = DesignRows.Define(31);
             lock (M)
             {
                 uint now = World.Now;
@@ -772,10 +772,10 @@ namespace GameServer
             uint result;
             lock (M)
             {
-                result = P.Gold < Design.Define(21) && World.Now >= P.NextBankruptcyProtect ? 0u : 1u;
+                result = P.Gold < DesignRows.Define(21) && World.Now >= P.NextBankruptcyProtect ? 0u : 1u;
                 if (result == 0)
                 {
-                    P.Bonus += Design.Define(41);
+                    P.Bonus += DesignRows.Define(41);
                     P.NextBankruptcyProtect = Today + 86400;
                 }
                 Note(string.Format("bankruptcy relief: result {0}, gold {1}, bonus {2}, next {3}", result, P.Gold, P.Bonus, P.NextBankruptcyProtect));

@@ -44,7 +44,7 @@ namespace GameServer
                 }
             }
 
-            Design.AssetsDir = assets;
+            DesignRows.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {

@@ -47,8 +47,8 @@ namespace GameServer
 
         static JObject Product(int key, int product, int percent, string icon, int item, int itemAmount)
         {
-            JObject setup = Design.Row("goldprice_setup", product);
-            int gold = Design.Int(setup, "gold");
+            JObject setup = DesignRows.Row("goldprice_setup", product);
+            int gold = DesignRows.Int(setup, "gold");
             return new JObject
             {
                 ["key"] = key,
@@ -59,7 +59,7 @@ namespace GameServer
                 ["itemID"] = item,
                 ["itemParam1"] = itemAmount,
                 ["itemParam2"] = 0,
-                ["price"] = Design.Int(setup, "NTD"),
+                ["price"] = DesignRows.Int(setup, "NTD"),
             };
         }
 
@@ -74,17 +74,17 @@ namespace GameServer
                         // every product key the billing knows: the price list's rows, the monthly card,
                         // the prepaid promotions and the lucky deposits
                         var list = new JArray();
-                        foreach (var kv in Design.Rows("goldprice_list"))
+                        foreach (var kv in DesignRows.Rows("goldprice_list"))
                         {
-                            list.Add(Product(kv.Key, Design.Int(kv.Value, "product_id"), Design.Int(kv.Value, "preferential_percent"),
-                                (string)kv.Value["ICON"], Design.Int(kv.Value, "item_id"), Design.Int(kv.Value, "item_number")));
+                            list.Add(Product(kv.Key, DesignRows.Int(kv.Value, "product_id"), DesignRows.Int(kv.Value, "preferential_percent"),
+                                (string)kv.Value["ICON"], DesignRows.Int(kv.Value, "item_id"), DesignRows.Int(kv.Value, "item_number")));
                         }
-                        list.Add(new JObject { ["key"] = GameRpc.MonthCardKey, ["productID"] = "product" + GameRpc.MonthCardKey, ["amount"] = Design.Define(31) });
+                        list.Add(new JObject { ["key"] = GameRpc.MonthCardKey, ["productID"] = "product" + GameRpc.MonthCardKey, ["amount"] = DesignRows.Define(31) });
                         foreach (string table in new[] { "prepaid_promotion", "lucky_deposit" })
                         {
-                            foreach (var row in Design.Rows(table).Values)
+                            foreach (var row in DesignRows.Rows(table).Values)
                             {
-                                list.Add(Product(Design.Int(row, "sdk_product_id"), Design.Int(row, "product_id"), Design.Int(row, "preferential_percent"), null, 0, 0));
+                                list.Add(Product(DesignRows.Int(row, "sdk_product_id"), DesignRows.Int(row, "product_id"), DesignRows.Int(row, "preferential_percent"), null, 0, 0));
                             }
                         }
                         answer = new JObject { ["list"] = list };

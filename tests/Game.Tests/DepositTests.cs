@@ -55,7 +55,7 @@ namespace Game.Tests
             _start.Must(() => _start.Find(Deposit + "/Products/Pack3") != null, 10, "the deposit packs");
             Assert.Equal(new[] { "NT 30", "NT 150", "NT 300" }, new[] { _start.Text(Deposit + "/Products/Pack1/Price"), _start.Text(Deposit + "/Products/Pack2/Price"), _start.Text(Deposit + "/Products/Pack3/Price") });
             Assert.NotNull(_start.Find(Deposit + "/Products/Pack1/FirstBuy"));
-            Assert.False(_start.Player.Info.Gold != _start.ServerPlayer.Gold);
+            Assert.Equal(_start.ServerPlayer.Gold, _start.Player.Info.Gold);
             double gold = _start.Player.Info.Gold;
 
             Assert.True(_start.Click(Deposit + "/Products/Pack2"));
@@ -117,15 +117,15 @@ namespace Game.Tests
             Game.RpcImplement.RpcSender.PrepaidPromotion();
             _start.Must(() => _start.Find(StartFixture.TitleBar + "/BtnLuckyDeposit") != null, 10, "the offer button");
             int type = _start.Player.PrepaidPromotion.GetShowType();
-            var row = Design.Row("prepaid_promotion", type);
-            int gold = Design.Int(Design.Row("goldprice_setup", Design.Int(row, "product_id")), "gold");
+            var row = DesignRows.Row("prepaid_promotion", type);
+            int gold = DesignRows.Int(DesignRows.Row("goldprice_setup", DesignRows.Int(row, "product_id")), "gold");
             Assert.True(_start.Click(StartFixture.TitleBar + "/BtnLuckyDeposit"));
             _start.Must(() => _start.Find(Promotion + "/BtnBuy") != null, 10, "the prepaid promotion");
-            Assert.Equal(Design.Int(row, "preferential_percent") + "%", _start.Text(Promotion + "/ExtraPercent"));
+            Assert.Equal(DesignRows.Int(row, "preferential_percent") + "%", _start.Text(Promotion + "/ExtraPercent"));
             Assert.Equal(gold.ToString("N0"), _start.Text(Promotion + "/Gold"));
             double before = _start.ServerPlayer.Gold;
             BuyOfferTwice(Promotion + "/BtnBuy");
-            Assert.Equal(before + gold + gold * Design.Int(row, "preferential_percent") / 100, _start.ServerPlayer.Gold);
+            Assert.Equal(before + gold + gold * DesignRows.Int(row, "preferential_percent") / 100, _start.ServerPlayer.Gold);
             Assert.Contains(type, GameRpc.MoneyOf(_start.ServerPlayer).PromotionsBought);
             _start.Must(() => _start.Find(StartFixture.TitleBar + "/BtnLuckyDeposit") == null, 5, "the kind bought");
         }
@@ -157,16 +157,16 @@ namespace Game.Tests
                 }
             }
             Assert.Equal(DefString.GetString(903), _start.Text(Card + "/GetMonthlyCard/Title"));
-            Assert.Equal(Design.Define(31).ToString(), _start.Text(Card + "/GetMonthlyCard/Gold"));
+            Assert.Equal(DesignRows.Define(31).ToString(), _start.Text(Card + "/GetMonthlyCard/Gold"));
             _start.Must(() => _start.Player.Info.MonthCardEndTime > GameTime.instance.GetAdjustTime() + 29 * 86400, 5, "the card's end");
 
             double gold = _start.ServerPlayer.Gold;
             Assert.True(_start.Click(Card + "/GetMonthlyCard/BtnGet"));
             _start.Must(() => _start.Player.Info.MonthCardGemDailyTime > GameTime.instance.GetAdjustTime(), 5, "the day's gold taken");
-            Assert.Equal(gold + Design.Define(31), _start.ServerPlayer.Gold);
+            Assert.Equal(gold + DesignRows.Define(31), _start.ServerPlayer.Gold);
             SolbeNix.ServerRpc.GetMonthlyCardReward();
             _start.Wait(1);
-            Assert.Equal(gold + Design.Define(31), _start.ServerPlayer.Gold);
+            Assert.Equal(gold + DesignRows.Define(31), _start.ServerPlayer.Gold);
 
             SingletonBase<SceneGlobal>.Instance.PopupWndMgr.MonthlyCard.ShowMonthlyCardInfo();
             _start.Must(() => _start.Find(Card + "/MonthlyCardInfo/BtnClose") != null, 5, "the card's info");
@@ -223,7 +223,7 @@ namespace Game.Tests
         public void BankruptcyReliefIsOfferedUnderTheLineOncePerDay()
         {
             double bonus = _start.Player.Info.Bonus;
-            SetGold(Design.Define(21) - 500);
+            SetGold(DesignRows.Define(21) - 500);
             for (int round = 0; round < 2; round++)
             {
                 Assert.True(_start.Click(StartFixture.TitleBar + "/BtnStore"));
@@ -232,7 +232,7 @@ namespace Game.Tests
                 if (round == 0)
                 {
                     _start.Must(() => _start.Find(Relief) != null, 10, "the relief popup");
-                    Assert.Equal(Design.Define(41).ToString(), _start.Text(Relief + "/Bonus"));
+                    Assert.Equal(DesignRows.Define(41).ToString(), _start.Text(Relief + "/Bonus"));
                     Assert.Equal(DefString.GetString(605), _start.Text(Relief + "/Text"));
                     _start.Must(() => _start.Player.BankruptcyProtect.NextGetTime > 0, 10, "the relief's answer");
                     Assert.True(_start.Click(Relief + "/BtnClose"));
@@ -241,7 +241,7 @@ namespace Game.Tests
             }
             _start.Wait(2);
             Assert.Null(_start.Find(Relief));
-            Assert.Equal(bonus + Design.Define(41), _start.Player.Info.Bonus);
+            Assert.Equal(bonus + DesignRows.Define(41), _start.Player.Info.Bonus);
             Assert.Equal(_start.ServerPlayer.NextBankruptcyProtect, (uint)_start.Player.BankruptcyProtect.NextGetTime);
             Assert.NotNull(_start.Find(StartFixture.Lobby + "/BankruptcyProtect/Countdown"));
             SetGold(10000);
