@@ -106,7 +106,6 @@ namespace GameServer
         const int ReplyBuyStoreItem = -133785431;
         const int ReplyRefreshStore = -1662110074;
         const int ReplyUpdateDeposit = 2142689064;
-        const int ReplyUpdateDepositList = 2074056401;
         const int ReplyGetMonthlyCardReward = 61278899;
         const int ReplyLuckyDeposit = 485911441;
         const int ReplyLuckyDepositStatus = -230297345;
@@ -118,7 +117,6 @@ namespace GameServer
         const int GoldStore = 1;
         const int BonusStore = 2;
         const int SellBonus = 1;
-        const int SellGold = 2;
 
         // ReplyBuyStoreItem results
         const uint BuyOk = 0;
