@@ -233,6 +233,7 @@ namespace GameServer
             {
                 _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
             }
+            AfterLoginMoney();
         }
 
         public void Handle(rpc.Rpc r)
@@ -457,7 +458,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -57,6 +57,7 @@ namespace GameServer
                 }
             }
 
+            DesignRows.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {

@@ -134,6 +134,11 @@ namespace GameServer
             fields.TryGetValue("data", out data);
             fields.TryGetValue("cs", out cs);
 
+            if (ctx.Request.Url.AbsolutePath == "/mars/pay")
+            {
+                MarsPay(ctx, fields);
+                return;
+            }
             if (string.IsNullOrEmpty(idText) && data == null)
             {
                 // not an API call (a patch file or a page): nothing is served here
@@ -306,6 +311,13 @@ namespace GameServer
                         ["device"] = p.Device,
                     };
                     return ErrnoOk;
+
+                case ConfigWebApis.WebApiID.BillingGetList:
+                case ConfigWebApis.WebApiID.BillingGetGold:
+                case ConfigWebApis.WebApiID.BillingPurchaseUpdate:
+                case ConfigWebApis.WebApiID.BillingGetMPPrepay:
+                case ConfigWebApis.WebApiID.BillingGetMPReport:
+                    return Billing((ConfigWebApis.WebApiID)id, request, out answer);
 
                 case ConfigWebApis.WebApiID.SendABFailed:
                 case ConfigWebApis.WebApiID.TracePointerLog:
