@@ -6,8 +6,8 @@ using Newtonsoft.Json.Linq;
 namespace GameServer
 {
     /// <summary>
-    /// Answers to the lobby's calls: backpack, daily reward, bankruptcy relief, VIP reward,
-    /// deposit list and rankings (players ranked by their gold).
+    /// Answers to the lobby's calls: bankruptcy relief, deposit list and rankings (players ranked
+    /// by their gold).
     /// </summary>
     public sealed partial class GameRpc
     {
@@ -32,11 +32,9 @@ namespace GameServer
         // EventSystemRequest: 1 lists the player's events, 2 claims an event's reward
         const uint EventList = 1;
 
-        const double DailyRewardGold = 500;
         const double BankruptcyLine = 1000;
         const double BankruptcyGold = 3000;
         const uint BankruptcyWait = 4 * 3600;
-        const double VipDailyGoldPerRank = 1000;
 
         static uint Today
         {
@@ -47,53 +45,6 @@ namespace GameServer
         {
             switch (r.index)
             {
-                case ItemList:
-                    {
-                        var reply = new rpc.Rpc { index = ReplyItemList };
-                        Args.PushUInt32(reply, P.BackpackCapacity);
-                        Args.PushString(reply, JsonConvert.SerializeObject(P.Items));
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
-                case GetDailyReward:
-                    {
-                        // one box a day
-                        int box = (int)Args.PopUInt32(r, 0);
-                        int err = P.LastDailyReward >= Today ? 1 : 0;
-                        if (err == 0)
-                        {
-                            P.LastDailyReward = World.Now;
-                            P.DailyRewardCount++;
-                            P.Gold += DailyRewardGold;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyGetDailyReward };
-                        Args.PushSInt32(reply, err);
-                        Args.PushSInt32(reply, box);
-                        Args.PushUInt32(reply, P.DailyRewardCount);
-                        Args.PushUInt32(reply, Today + 86400);
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
-                case GetVipDailyReward:
-                    {
-                        // VIP ranks get rank x 1000 gold a day; others nothing (result 1)
-                        uint result = P.VipRank > 0 && P.LastDailyReward < Today ? 0u : 1u;
-                        double gold = result == 0 ? P.VipRank * VipDailyGoldPerRank : 0;
-                        if (result == 0)
-                        {
-                            P.Gold += gold;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyGetVipDailyReward };
-                        Args.PushUInt32(reply, result);
-                        Args.PushUInt32(reply, (uint)gold);
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
                 case BankruptcyProtect:
                     {
                         // relief for a player below the line, once every few hours
@@ -116,34 +67,6 @@ namespace GameServer
                         // no store connection: nothing is on sale
                         var reply = new rpc.Rpc { index = ReplyDepositList };
                         Args.PushString(reply, "[]");
-                        _conn.SendRpc(reply);
-                    }
-                    return true;
-
-                case EventSystemRequest:
-                    {
-                        // the player's events {"id": {"value", "status", "remind", "finish"}}; a
-                        // claim counts one more reward taken, refused (1) for an event the player
-                        // is not in or has finished
-                        uint request = Args.PopUInt32(r, 0);
-                        uint result = 0;
-                        if (request != EventList)
-                        {
-                            var ev = P.Events[Args.PopUInt32(r, 1).ToString()] as JObject;
-                            if (ev == null || (bool)ev["finish"])
-                            {
-                                result = 1;
-                            }
-                            else
-                            {
-                                ev["status"] = (int)ev["status"] + 1;
-                                ev["remind"] = false;
-                            }
-                        }
-                        var reply = new rpc.Rpc { index = ReplyEventSystem };
-                        Args.PushUInt32(reply, request);
-                        Args.PushUInt32(reply, result);
-                        Args.PushString(reply, P.Events.ToString(Formatting.None));
                         _conn.SendRpc(reply);
                     }
                     return true;

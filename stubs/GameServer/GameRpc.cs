@@ -55,9 +55,6 @@ namespace GameServer
         const uint MachineKeepSeconds = 600;
         static readonly Dictionary<uint, Player> MachineSeats = new Dictionary<uint, Player>();
 
-        // the all-roles-downloaded reward
-        const double DownloadRewardGold = 1000;
-
         // SceneRpcCmd
         const uint SceneEntryEnter = 33;
         const uint GamePlatformEnterReq = 34;
@@ -224,6 +221,7 @@ namespace GameServer
             var count = new rpc.Rpc { index = MessageCount };
             Args.PushUInt32(count, 0);
             _conn.SendRpc(count);
+            ItemsAfterLogin();
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
@@ -379,46 +377,6 @@ namespace GameServer
                     }
                     break;
 
-                case DailyMissisonList:
-                    {
-                        // no missions today; the list resets at the next 00:00 UTC
-                        var reply = new rpc.Rpc { index = ReplyDailyMissisonList };
-                        Args.PushUInt32(reply, Today + 86400);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case Evaluation:
-                    {
-                        // rewards got (Android, iOS, Facebook), played today, shown today, reset time
-                        var reply = new rpc.Rpc { index = ReplyEvaluation };
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, P.PlayedToday ? 1u : 0u);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, Today + 86400);
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case DownloadReward:
-                    {
-                        // granted once per player
-                        uint result = P.DownloadRewardTaken ? 1u : 0u;
-                        if (!P.DownloadRewardTaken)
-                        {
-                            P.DownloadRewardTaken = true;
-                            P.Gold += DownloadRewardGold;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyDownloadReward };
-                        Args.PushUInt32(reply, result);
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
                 case MachineSignIn:
                 case MachineAutoSignIn:
                     {
@@ -461,7 +419,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerItems(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

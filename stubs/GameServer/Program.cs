@@ -44,6 +44,7 @@ namespace GameServer
                 }
             }
 
+            Design.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {

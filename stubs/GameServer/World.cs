@@ -35,6 +35,7 @@ namespace GameServer
         public uint DailyRewardCount;
         public uint NextBankruptcyProtect;
         public JObject Events = new JObject();
+        public Rewards Rewards = new Rewards();
         public int Device;
     }
 

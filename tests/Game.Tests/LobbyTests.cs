@@ -67,7 +67,7 @@ namespace Game.Tests
         [Fact]
         public void TitleBarAndMenuOpenTheirPanelsAlone()
         {
-            Assert.Equal(new[] { "panel_first_deposit(Clone)", "panel_deposit(Clone)", "panel_event(Clone)" }, _start.StartPopups);
+            Assert.Equal(new[] { "panel_getoneitem(Clone)", "panel_dailyReward(Clone)", "panel_first_deposit(Clone)", "panel_deposit(Clone)", "panel_event(Clone)" }, _start.StartPopups);
             Assert.Equal(_start.Nickname, _start.Text(StartFixture.TitleBar + "/Nickname"));
             double gold = _start.ServerPlayer.Gold;
             Assert.Equal(_start.Player.Info.GetMoneyString(gold), _start.Text(StartFixture.TitleBar + "/Money"));

@@ -11,6 +11,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using com.telveza.mars;
+using Game.Common;
 using Game.Conf;
 using Game.Core.Common;
 using Game.Core.Scene;
@@ -93,11 +94,19 @@ namespace Game.Tests
                 Must(() => Player.Info.Nickname == Nickname && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "platformlobby", 30, "the nickname and the platform lobby");
 
                 // the start's lobby popups (PlatformLobbyPopupManager), each closed by its own button
-                string[] popups = { "SceneGlobal/Center/panel_first_deposit(Clone)", "SceneGlobal/Center/panel_deposit(Clone)", "ScenePlatformLobby/Center/panel_event(Clone)" };
+                string[] popups = { "SceneGlobal/Center/panel_getoneitem(Clone)", "ScenePlatformLobby/Center/panel_dailyReward(Clone)", "SceneGlobal/Center/panel_first_deposit(Clone)", "SceneGlobal/Center/panel_deposit(Clone)", "ScenePlatformLobby/Center/panel_event(Clone)" };
                 Must(() =>
                 {
                     foreach (string popup in popups)
                     {
+                        // a sub-scene's popup is up while its sub-scene is open; the daily reward claims today's
+                        // box as it shows and is closed once the claim is answered
+                        var sub = SingletonBase<SceneManager>.Instance.CurScene.CurSubScene;
+                        if ((popup.EndsWith("panel_dailyReward(Clone)") && (sub == null || sub.SceneName != "dailyReward" || Player.DailyReward.NextGetRewardTime <= GameTime.instance.GetAdjustTime()))
+                            || (popup.EndsWith("panel_event(Clone)") && (sub == null || sub.SceneName != "events")))
+                        {
+                            continue;
+                        }
                         if (Find(popup) != null)
                         {
                             StartPopups.Add(popup.Substring(popup.LastIndexOf('/') + 1));

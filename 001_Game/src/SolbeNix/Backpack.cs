@@ -89,7 +89,7 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// uint32[0] = error, [1] = item id, [2] = amount sold.
+    /// uint32[0] = error, [1] = item id, [2] = amount sold, [3] = item got for it, [4] = amount got.
     /// </summary>
     public class ReplyItemSellRT : ClientRpcRTBase
     {
@@ -98,28 +98,32 @@ namespace SolbeNix
             uint p1 = RpcUtil.pop_uint32(r, 0);
             uint p2 = RpcUtil.pop_uint32(r, 1);
             uint p3 = RpcUtil.pop_uint32(r, 2);
-            return () => this.Invoke(p1, p2, p3);
+            uint p4 = RpcUtil.pop_uint32(r, 3);
+            uint p5 = RpcUtil.pop_uint32(r, 4);
+            return () => this.Invoke(p1, p2, p3, p4, p5);
         }
 
-        protected virtual void Invoke(uint p1, uint p2, uint p3)
+        protected virtual void Invoke(uint p1, uint p2, uint p3, uint p4, uint p5)
         {
         }
     }
 
     public sealed class ReplyItemSell : ReplyItemSellRT
     {
-        protected override void Invoke(uint p1, uint p2, uint p3)
+        protected override void Invoke(uint p1, uint p2, uint p3, uint p4, uint p5)
         {
             if (p1 == 0)
             {
                 BackpackRpc.Backpack.DeleteItem(new ItemDetail(p2, p3));
             }
-            BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemSell, new BackpackEvent(p1, p2, p3));
+            // the panel shows what the sale brought
+            BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemSell, new BackpackEvent(p1, p4, p5));
         }
     }
 
     /// <summary>
-    /// uint32[0] = error, [1] = item id, [2] = amount used.
+    /// uint32[0] = error, [1] = item id, [2] = amount used, string[0] = items got {"itemId": amount}
+    /// (pushed into the backpack on their own).
     /// </summary>
     public class ReplyItemUseRT : ClientRpcRTBase
     {
@@ -128,23 +132,25 @@ namespace SolbeNix
             uint p1 = RpcUtil.pop_uint32(r, 0);
             uint p2 = RpcUtil.pop_uint32(r, 1);
             uint p3 = RpcUtil.pop_uint32(r, 2);
-            return () => this.Invoke(p1, p2, p3);
+            string p4 = RpcUtil.pop_string(r, 0);
+            return () => this.Invoke(p1, p2, p3, p4);
         }
 
-        protected virtual void Invoke(uint p1, uint p2, uint p3)
+        protected virtual void Invoke(uint p1, uint p2, uint p3, string p4)
         {
         }
     }
 
     public sealed class ReplyItemUse : ReplyItemUseRT
     {
-        protected override void Invoke(uint p1, uint p2, uint p3)
+        protected override void Invoke(uint p1, uint p2, uint p3, string p4)
         {
             if (p1 == 0)
             {
                 BackpackRpc.Backpack.DeleteItem(new ItemDetail(p2, p3));
             }
-            BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemUse, new BackpackEvent(p1, p2, p3));
+            var got = new List<ItemDetail>(BackpackRpc.ParseItems(p4).Values);
+            BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemUse, new BackpackEvent(p1, new ItemDetail(p2, p3), got));
         }
     }
 
@@ -204,7 +210,7 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// uint32[0] = error, [1] = item made, [2] = amount.
+    /// uint32[0] = error, [1] = item made, [2] = amount; the backpack after it comes first (ReplyItemList).
     /// </summary>
     public class ReplyItemCompositeRT : ClientRpcRTBase
     {
@@ -225,16 +231,13 @@ namespace SolbeNix
     {
         protected override void Invoke(uint p1, uint p2, uint p3)
         {
-            if (p1 == 0)
-            {
-                BackpackRpc.Backpack.AddItem(new ItemDetail(p2, p3));
-            }
             BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemComposite, new BackpackEvent(p1, p2, p3));
         }
     }
 
     /// <summary>
-    /// string[0] = composites {"id": {"end": end time stamp, "materials": {"itemId": amount}}}.
+    /// string[0] = composites {"id": {"end": end time stamp, "item": item made, "amount": amount made,
+    /// "materials": {"itemId": amount}}}; answered like the item list (the backpack's ReplyItemList).
     /// </summary>
     public class ReplyItemCompositeListRT : ClientRpcRTBase
     {
@@ -254,6 +257,8 @@ namespace SolbeNix
         class Entry
         {
             public int end = 0;
+            public uint item = 0;
+            public uint amount = 0;
             public Dictionary<uint, uint> materials = null;
         }
 
@@ -267,6 +272,7 @@ namespace SolbeNix
                     var data = new ItemCompositeData();
                     data.ID = kv.Key;
                     data.EndTimeStamp = kv.Value.end;
+                    data.ItemData = new ItemDetail(kv.Value.item, kv.Value.amount);
                     if (kv.Value.materials != null)
                     {
                         foreach (var m in kv.Value.materials)
@@ -277,9 +283,8 @@ namespace SolbeNix
                     dict[kv.Key] = data;
                 }
             }
-            var composite = SingletonBase<PlayerData>.Instance.CompositeData;
-            composite.SetData(dict);
-            composite.Event.Dispatch(BackpackEventType.ReplyItemList, new BackpackEvent());
+            SingletonBase<PlayerData>.Instance.CompositeData.SetData(dict);
+            BackpackRpc.Backpack.Event.Dispatch(BackpackEventType.ReplyItemList, new BackpackEvent());
         }
     }
 }

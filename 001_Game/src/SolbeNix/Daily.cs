@@ -11,7 +11,7 @@ namespace SolbeNix
 
     /// <summary>
     /// The month's login reward state: uint32[0] = year, [1] = month, [2] = rewards taken,
-    /// [3] = time the next one can be taken.
+    /// [3] = time the next one can be taken, string[0] = the boxes taken {"boxId": every part taken}.
     /// </summary>
     public class ReplyDailyRewardRT : ClientRpcRTBase
     {
@@ -21,23 +21,35 @@ namespace SolbeNix
             uint p2 = RpcUtil.pop_uint32(r, 1);
             uint p3 = RpcUtil.pop_uint32(r, 2);
             uint p4 = RpcUtil.pop_uint32(r, 3);
-            return () => this.Invoke(p1, p2, p3, p4);
+            string p5 = RpcUtil.pop_string(r, 0);
+            return () => this.Invoke(p1, p2, p3, p4, p5);
         }
 
-        protected virtual void Invoke(uint p1, uint p2, uint p3, uint p4)
+        protected virtual void Invoke(uint p1, uint p2, uint p3, uint p4, string p5)
         {
         }
     }
 
     public sealed class ReplyDailyReward : ReplyDailyRewardRT
     {
-        protected override void Invoke(uint p1, uint p2, uint p3, uint p4)
+        protected override void Invoke(uint p1, uint p2, uint p3, uint p4, string p5)
         {
             var daily = SingletonBase<PlayerData>.Instance.DailyReward;
             daily.Year = (int)p1;
             daily.Month = (int)p2;
             daily.RewardCount = (int)p3;
             daily.NextGetRewardTime = (int)p4;
+            var taken = new Dictionary<int, DailyRewardData>();
+            var boxes = string.IsNullOrEmpty(p5) || p5 == "[]" ? new JObject() : JObject.Parse(p5);
+            foreach (DailyRewardData box in daily.GetSortDailyRewardData())
+            {
+                JToken all = boxes[box.BoxId.ToString()];
+                if (all != null)
+                {
+                    taken[box.BoxId] = new DailyRewardData(box.BoxId, box.ItemId, box.Amount, box.VipBonus, (bool)all);
+                }
+            }
+            daily.DailyRewardDic = taken;
         }
     }
 

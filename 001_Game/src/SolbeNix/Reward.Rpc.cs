@@ -5,6 +5,7 @@ namespace SolbeNix
     using Newtonsoft.Json;
     using Game.Core.Common;
     using Game.Project;
+    using Game.Project.Data;
     using Game.Project.Player;
 
     /// <summary>
@@ -97,31 +98,33 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// uint32[0] = result (0 granted) of the all-roles-downloaded reward.
+    /// The all-roles-downloaded reward: uint32[0] = result (0 granted), [1] = item got, [2] = amount.
     /// </summary>
     public class ReplyDownloadRewardRT : ClientRpcRTBase
     {
         public override Action build(rpc.Rpc r)
         {
             uint p1 = RpcUtil.pop_uint32(r, 0);
-            return () => this.Invoke(p1);
+            uint p2 = RpcUtil.pop_uint32(r, 1);
+            uint p3 = RpcUtil.pop_uint32(r, 2);
+            return () => this.Invoke(p1, p2, p3);
         }
 
-        protected virtual void Invoke(uint p1)
+        protected virtual void Invoke(uint p1, uint p2, uint p3)
         {
         }
     }
 
     public sealed class ReplyDownloadReward : ReplyDownloadRewardRT
     {
-        protected override void Invoke(uint p1)
+        protected override void Invoke(uint p1, uint p2, uint p3)
         {
             var role = SingletonBase<PlayerData>.Instance.Role;
             if (p1 == 0)
             {
                 role.GetDownloadReward = 1;
+                role.Event.Dispatch(RoleEventType.DOWNLOAD_REWARD, new RoleEvent(new ItemDetail(p2, p3)));
             }
-            role.Event.Dispatch(RoleEventType.DOWNLOAD_REWARD, new RoleEvent(p1));
         }
     }
 
@@ -157,7 +160,8 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// uint32[0] = result (0 received), [1] = gold received.
+    /// The VIP part of a daily reward box: uint32[0] = result (0 received), [1] = box id; answered as
+    /// the box's claim (the box state comes first, in ReplyDailyReward).
     /// </summary>
     public class ReplyGetVipDailyRewardRT : ClientRpcRTBase
     {
@@ -177,7 +181,7 @@ namespace SolbeNix
     {
         protected override void Invoke(uint p1, uint p2)
         {
-            SingletonBase<PlayerData>.Instance.Info.Event.Dispatch(InfoEventType.RefreshVip, new InfoEvent(p1, p2));
+            SingletonBase<PlayerData>.Instance.DailyReward.Event.Dispatch(DailyRewardEventType.DAILY_REWARD, new DailyRewardEvent((int)p1, (int)p2));
         }
     }
 }

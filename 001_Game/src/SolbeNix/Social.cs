@@ -6,7 +6,10 @@ namespace SolbeNix
     using Newtonsoft.Json.Linq;
     using Game.Core.Common;
     using Game.Core.Event;
+    using Game.Core.Form;
     using Game.Core.Scene;
+    using Game.Form.Row;
+    using Game.Form.Table;
     using Game.Gui.Panel;
     using Game.Project;
     using Game.Project.Data;
@@ -338,13 +341,24 @@ namespace SolbeNix
     {
         internal static void Store(string json)
         {
-            var events = SingletonBase<PlayerData>.Instance.EventInfo.PlayerEventList;
+            var eventInfo = SingletonBase<PlayerData>.Instance.EventInfo;
+            var events = eventInfo.PlayerEventList;
+            // the panel lists the design rows of the player's events, by rank
+            var rows = new List<EventDesignData>();
+            var table = SingletonBase<DesignTableManager>.Instance.GetDesignTable<EventDesignTable>();
             foreach (var kv in SocialRpc.Parse(json))
             {
                 JToken v = kv.Value;
                 int id = Convert.ToInt32(kv.Key);
                 events[id] = new EventData(id, (int?)v["value"] ?? 0, (int?)v["status"] ?? 0, (bool?)v["remind"] ?? false, (bool?)v["finish"] ?? false);
+                EventDesignData row = table.GetDesignData(id);
+                if (row != null)
+                {
+                    rows.Add(row);
+                }
             }
+            rows.Sort((a, b) => a.rank.CompareTo(b.rank));
+            eventInfo.EventDataList = rows;
         }
 
         protected override void Invoke(uint p1, uint p2, string p3)
