@@ -59,7 +59,7 @@ namespace GameServer
         const int MoneyGold = 2;
 
         /// <summary>What the daily missions and the events count (their "type" and "type1" columns).</summary>
-        public enum Action
+        public enum Activity
         {
             Login = 1,
             Spin = 2,
@@ -210,7 +210,7 @@ namespace GameServer
             _conn.SendRpc(ItemListReply());
             _conn.SendRpc(DailyRewardState());
             _conn.SendRpc(MissionList());
-            Count(Action.Login, 1);
+            Count(Activity.Login, 1);
         }
 
         // ---- backpack
@@ -345,8 +345,9 @@ namespace GameServer
             }
             else if (type == Box)
             {
-                var pool = RowItems(Design.Row("item_box", Design.Int(row, "case_no")), "item", "item_num", 5);
-                for (int i = Design.Int(Design.Row("item_box", Design.Int(row, "case_no")), "count"); i > 0 && pool.Count > 0; i--)
+                JObject box = Design.Row("item_box", Design.Int(row, "case_no"));
+                var pool = RowItems(box, "item", "item_num", 5);
+                for (int i = Design.Int(box, "count"); i > 0 && pool.Count > 0; i--)
                 {
                     int pick = Dice.Next(pool.Count);
                     rewards.Add(pool[pick]);
@@ -366,7 +367,7 @@ namespace GameServer
                     Give(reward.Key, reward.Value);
                     got[reward.Key.ToString()] = ((uint?)got[reward.Key.ToString()] ?? 0) + reward.Value;
                 }
-                Count(Action.ItemUsed, 1);
+                Count(Activity.ItemUsed, 1);
             }
             Console.WriteLine("item use of {0}: item {1} -> error {2}, got {3}", P.Acc, itemId, error, got.ToString(Formatting.None));
             var reply = new rpc.Rpc { index = ReplyItemUse };
@@ -393,7 +394,7 @@ namespace GameServer
             {
                 Take(itemId, amount);
                 Give(priceItem, price * amount);
-                Count(Action.ItemSold, amount);
+                Count(Activity.ItemSold, amount);
             }
             Console.WriteLine("item sell of {0}: {1} x item {2} (held {3}) -> error {4}, gold {5}", P.Acc, amount, itemId, held, error, P.Gold);
             var reply = new rpc.Rpc { index = ReplyItemSell };
@@ -701,9 +702,9 @@ namespace GameServer
         /// Counts what the player did for today's missions of that type (each change told to the
         /// client) and for the events that count it.
         /// </summary>
-        public void Count(Action action, uint amount)
+        public void Count(Activity action, uint amount)
         {
-            if (action == Action.Spin)
+            if (action == Activity.Spin)
             {
                 P.PlayedToday = true;
             }
