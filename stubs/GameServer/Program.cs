@@ -58,6 +58,7 @@ namespace GameServer
             }
 
             DesignRows.AssetsDir = assets;
+            Design.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {
