@@ -221,9 +221,7 @@ namespace GameServer
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms(_conn.Server.World, 1));
-            var count = new rpc.Rpc { index = MessageCount };
-            Args.PushUInt32(count, 0);
-            _conn.SendRpc(count);
+            _conn.SendRpc(MailCount(Social.Mailbox(P).Count));
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
@@ -357,28 +355,6 @@ namespace GameServer
                     }
                     break;
 
-                case GetMessageList:
-                    {
-                        // the mailbox: empty, complete
-                        var reply = new rpc.Rpc { index = ReplyMessageList };
-                        Args.PushString(reply, "{\"data\":{},\"flag\":0}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case FbInviteServerCmd:
-                    {
-                        // every invite command is taken (reply = command + 1, code 0); no
-                        // Facebook friends here, so the answers carry no entries
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = FbInviteClientCmd };
-                        Args.PushUInt32(reply, cmd + 1);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
                 case DailyMissisonList:
                     {
                         // no missions today; the list resets at the next 00:00 UTC
@@ -452,7 +428,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerSocial(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

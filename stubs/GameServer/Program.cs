@@ -7,6 +7,7 @@
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
+//                   [--mail "subject|content[|item:amount]"]... (an operator's mail every player gets)
 using System;
 using System.Threading;
 
@@ -40,6 +41,7 @@ namespace GameServer
                             break;
                         }
                     case "--notice": world.Admin.AddNotice(args[i + 1]); break;
+                    case "--mail": world.Social.AddOperatorMail(args[i + 1]); break;
                     case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
                     case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
                     case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;

@@ -137,6 +137,38 @@ namespace GameServer
                 return _connections.Find(c => c != self && c.Player == p);
             }
         }
+
+        public bool IsOnline(Player p)
+        {
+            lock (_connections)
+            {
+                return _connections.Exists(c => c.Player == p);
+            }
+        }
+
+        /// <summary>
+        /// Sends to the player's live connections (none when off line).
+        /// </summary>
+        internal void SendTo(Player p, rpc.Rpc r)
+        {
+            lock (_connections)
+            {
+                _connections.FindAll(c => c.Player == p).ForEach(c => c.SendRpc(r));
+            }
+        }
+
+        /// <summary>
+        /// Sends to every logged-in player; answers how many connections got it.
+        /// </summary>
+        internal int SendToAll(rpc.Rpc r)
+        {
+            lock (_connections)
+            {
+                var all = _connections.FindAll(c => c.Player != null);
+                all.ForEach(c => c.SendRpc(r));
+                return all.Count;
+            }
+        }
     }
 
     /// <summary>

@@ -69,6 +69,11 @@ namespace GameServer
         /// </summary>
         public readonly SystemState Admin = new SystemState();
 
+        /// <summary>
+        /// Mail, friendships, Facebook invites and the private chat lists.
+        /// </summary>
+        public readonly SocialState Social = new SocialState();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

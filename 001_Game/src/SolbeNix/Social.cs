@@ -106,19 +106,46 @@ namespace SolbeNix
 
     public sealed class PlayerChatClientCmd : PlayerChatClientCmdRT
     {
+        /// <summary>
+        /// 2: the player searched by name ({"result", "name", "credit_type", "payer_credit",
+        /// "payee_credit"}), put up for the search popup when found (result 0); 4 and 6: the
+        /// private chat list ({"list": [ChatPlayerInfo.JsonChatPlayer]}), each player keeping
+        /// the send cool-down they had.
+        /// </summary>
         protected override void Invoke(uint p1, string p2)
         {
-            int eventType;
+            ChatManager chat = SingletonBase<ChatManager>.Instance;
+            var data = SocialRpc.Parse(p2);
             switch (p1)
             {
-                case 2: eventType = ChatEventType.GetSearchPlayerInfo; break;
-                case 4: eventType = ChatEventType.GetChatPlayerList; break;
-                case 6: eventType = ChatEventType.UpdateChatPlayerList; break;
+                case 2:
+                    uint result = data.ContainsKey("result") ? (uint)data["result"] : 1;
+                    if (result == 0)
+                    {
+                        chat.SearchPlayerName = (string)data["name"];
+                        chat.SearchPlayerCredit.Update((int)data["credit_type"], (int)data["payer_credit"], (int)data["payee_credit"]);
+                    }
+                    chat.Event.Dispatch(ChatEventType.GetSearchPlayerInfo, new ChatEvent(result));
+                    return;
+                case 4:
+                case 6:
+                    var list = new List<ChatPlayerInfo>();
+                    JToken players;
+                    if (data.TryGetValue("list", out players))
+                    {
+                        foreach (var p in players.ToObject<List<ChatPlayerInfo.JsonChatPlayer>>())
+                        {
+                            ChatPlayerInfo had = chat.GetPlayerInfo(p.name);
+                            list.Add(new ChatPlayerInfo(p, had != null ? had.CDTime : 0));
+                        }
+                    }
+                    chat.SetPlayerInfoList(list);
+                    chat.Event.Dispatch(p1 == 4 ? ChatEventType.GetChatPlayerList : ChatEventType.UpdateChatPlayerList, new ChatEvent());
+                    return;
                 default:
                     Log.Warn("PlayerChatClientCmd: no process for cmd {0}: {1}", p1, p2);
                     return;
             }
-            SingletonBase<ChatManager>.Instance.Event.Dispatch(eventType, new ChatEvent(SocialRpc.Parse(p2)));
         }
     }
 

@@ -324,10 +324,10 @@ namespace Game.Gui.Component
         private void OnFindFriendReply(FriendEvent e)
         {
             FriendRecmdData data = e.paramsList[0] as FriendRecmdData;
-            // The find reply always fills a single slot. An empty player_uid means nothing was
+            // The find reply always fills a single slot. An empty acc_id means nothing was
             // found, so the count is 0 and the list is emptied. This expects paramsList[0] to be a
             // FriendRecmdData.
-            int count = (data.player_uid.Equals(string.Empty)) ? 0 : 1;
+            int count = (data.acc_id.Equals(string.Empty)) ? 0 : 1;
             _recmdScrollview.Reposition(null);
             // Search results replace the recommended list in the same scroll view. Command 13 or a
             // RecmdList event refills it with recommendations.

@@ -225,10 +225,7 @@ namespace Game.Gui.Panel
             }
             Hide(() =>
             {
-                if (!ZENROTOR.RunLua)
-                {
-                    SingletonBase<SceneGlobal>.Instance.PanelTitleBar.Show(0, null);
-                }
+                SingletonBase<SceneGlobal>.Instance.PanelTitleBar.Show(0, null);
             });
         }
 

@@ -23,9 +23,10 @@ namespace Game.Project.Definition
         // 憑證
         public const int CERTIFICATE = 10;
 
-        // Kinds the message boards tell apart (numbers of this client, after the server's).
-        public const int PUBLIC_NOTICE = 11;
-        public const int PRIVATE_NOTICE = 12;
+        // The notices ChatManager puts on the public and the private boards (AddPublicNoticeMessage,
+        // AddPrivateNoticeMessage); the other kinds the boards tell apart are this client's numbers.
+        public const int PUBLIC_NOTICE = NOTICE;
+        public const int PRIVATE_NOTICE = NOTICE;
         public const int MALL_CALL = 13;
         public const int NOTIFY_FIVE_GAME = 14;
     }
