@@ -267,7 +267,7 @@ namespace GameServer
                             {
                                 Social.Contact(P, other, true, false);
                             }
-                            answer = ChatListJson();
+                            answer = ChatListJson(P);
                         }
                         var reply = new rpc.Rpc { index = PlayerChatClientCmd };
                         Args.PushUInt32(reply, cmd + 1);
@@ -650,15 +650,13 @@ namespace GameServer
             Console.WriteLine("chat public {0} (to {1} players): {2}", P.Nickname, sent, shown);
         }
 
-        JObject ChatListJson()
-        {
-            return ChatListJson(_conn.Server, Social, P);
-        }
-
-        static JObject ChatListJson(TcpGameServer server, SocialState social, Player owner)
+        /// <summary>
+        /// The owner's private chat list as the client reads it (ChatPlayerInfo.JsonChatPlayer).
+        /// </summary>
+        JObject ChatListJson(Player owner)
         {
             var list = new JArray();
-            foreach (ChatContact c in social.ChatList(owner))
+            foreach (ChatContact c in Social.ChatList(owner))
             {
                 list.Add(new JObject
                 {
@@ -679,7 +677,7 @@ namespace GameServer
         {
             var r = new rpc.Rpc { index = PlayerChatClientCmd };
             Args.PushUInt32(r, ChatPlayerListUpdate + 1);
-            Args.PushString(r, ChatListJson(_conn.Server, Social, owner).ToString(Formatting.None));
+            Args.PushString(r, ChatListJson(owner).ToString(Formatting.None));
             return r;
         }
     }
