@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using Game.Common;
 using Game.Core.Common;
-using Game.Project.Manager;
 using Game.Project.Player;
 using Game.RpcImplement;
 using GameServer;
@@ -234,7 +233,6 @@ namespace Game.Tests
             _start.Must(() => codes.Count == 1, 5, "the answer to a second claim");
             Assert.Equal(3, codes[0]);
             Assert.Equal(before + 1000, me.Gold);
-            SingletonBase<LockManager>.Instance.UnlockAll("FriendGetitem");
             Back();
         }
 
