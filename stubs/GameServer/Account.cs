@@ -119,15 +119,6 @@ namespace GameServer
         // RpcSender.TelephoneIdentifyInfoType
         const uint TelephoneIdentifySyn = 1;
 
-        // FbInviteServerCmd: the Facebook user the player's account is bound to ({"fb_id"})
-        const uint FbInviteSendFbUid = 1;
-
-        void SetFbUid(string json)
-        {
-            P.FbUid = (string)JObject.Parse(json)["fb_id"] ?? string.Empty;
-            Console.WriteLine("rpc FbInviteServerCmd 1 from {0}: Facebook user {1}", P.Acc, P.FbUid);
-        }
-
         bool AnswerAccount(rpc.Rpc r)
         {
             switch (r.index)

@@ -46,8 +46,6 @@ namespace GameServer
         readonly List<Transfer> _transfers = new List<Transfer>();
         readonly Dictionary<Player, Account> _accounts = new Dictionary<Player, Account>();
         int _nextUid = 1;
-        JObject _vip;
-        JObject _defines;
 
         Account Of(Player p)
         {
@@ -70,33 +68,17 @@ namespace GameServer
             get { return World.Now - World.Now % 86400; }
         }
 
-        static JObject Table(string name)
-        {
-            string assets = Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? ChecksumKeys.DefaultAssetsDir();
-            string file = assets == null ? null : Path.Combine(assets, "Game", "design", name + ".json");
-            return file != null && File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
-        }
-
-        static int Field(JObject rows, int id, string field)
-        {
-            var row = rows[id.ToString()] as JObject;
-            int v;
-            return row != null && int.TryParse((string)row[field], out v) ? v : 0;
-        }
-
         /// <summary>A VIP rank's row of the VIP table (row id = rank + 1, as VipDesignTable reads it).</summary>
         int Vip(uint rank, string field)
         {
-            _vip = _vip ?? Table("vip");
-            return Field(_vip, (int)rank + 1, field);
+            return Design.Int(Design.Row("vip", rank + 1), field);
         }
 
         int TransferAmountMax
         {
             get
             {
-                _defines = _defines ?? Table("define_value");
-                return Field(_defines, 80, "value");
+                return Design.Int(Design.Row("define_value", 80), "value");
             }
         }
 

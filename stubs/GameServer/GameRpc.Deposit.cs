@@ -14,13 +14,10 @@ using Newtonsoft.Json.Linq;
 namespace GameServer
 {
     /// <summary>
-    /// The game's design tables as the game ships them (Game/design/*.json: rows by id, values as text).
+    /// The game's design tables (Design) as rows by their numeric id.
     /// </summary>
     public static class DesignRows
     {
-        /// <summary>The game's assets folder (--assets); else GAME_DATA_PATH, else 001_Game/Assets.</summary>
-        public static string AssetsDir;
-
         static readonly Dictionary<string, SortedDictionary<int, JObject>> _tables = new Dictionary<string, SortedDictionary<int, JObject>>();
 
         public static SortedDictionary<int, JObject> Rows(string table)
@@ -28,35 +25,27 @@ namespace GameServer
             lock (_tables)
             {
                 SortedDictionary<int, JObject> rows;
-                if (_tables.TryGetValue(table, out rows))
+                if (!_tables.TryGetValue(table, out rows))
                 {
-                    return rows;
-                }
-                rows = new SortedDictionary<int, JObject>();
-                string dir = AssetsDir ?? Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? ChecksumKeys.DefaultAssetsDir();
-                string file = dir == null ? null : Path.Combine(dir, "Game", "design", table + ".json");
-                if (file != null && File.Exists(file))
-                {
-                    foreach (var pair in JObject.Parse(File.ReadAllText(file)))
+                    rows = new SortedDictionary<int, JObject>();
+                    foreach (JObject row in Design.Rows(table))
                     {
-                        rows[int.Parse(pair.Key, CultureInfo.InvariantCulture)] = (JObject)pair.Value;
+                        rows[Design.Int(row, "id")] = row;
                     }
+                    _tables[table] = rows;
                 }
-                _tables[table] = rows;
                 return rows;
             }
         }
 
         public static JObject Row(string table, int id)
         {
-            JObject row;
-            return Rows(table).TryGetValue(id, out row) ? row : null;
+            return Design.Row(table, id);
         }
 
         public static int Int(JObject row, string column)
         {
-            int v;
-            return row != null && int.TryParse((string)row[column], NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
+            return Design.Int(row, column);
         }
 
         /// <summary>A define_value row's number (0 when the row is missing).</summary>
@@ -110,7 +99,6 @@ namespace GameServer
         const int ReplyLuckyDeposit = 485911441;
         const int ReplyLuckyDepositStatus = -230297345;
         const int ReplyPrepaidPromotion = 1303358770;
-        const int NotifyItemAdd = -1235063111;
 
         // the store pages (StoreType) and their money (sell_type)
         const int GoldStore = 1;

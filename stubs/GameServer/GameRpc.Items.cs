@@ -248,14 +248,15 @@ namespace GameServer
 
         /// <summary>
         /// Gives an item: money to the player's money (and the client's), others into the backpack,
-        /// announced by NotifyItemAdd when notify.
+        /// announced by NotifyItemAdd when notify. Refused (false) for an unknown item or a new kind
+        /// of item in a full backpack.
         /// </summary>
-        void Give(uint itemId, uint amount, bool notify = true)
+        bool Give(uint itemId, uint amount, bool notify = true)
         {
             JObject row = Design.Row("item", itemId);
             if (row == null || amount == 0)
             {
-                return;
+                return false;
             }
             if (Design.Int(row, "item_type") == MoneyType)
             {
@@ -268,7 +269,11 @@ namespace GameServer
                     P.Bonus += amount;
                 }
                 _conn.SendRpc(Money(0));
-                return;
+                return true;
+            }
+            if (!P.Items.ContainsKey(itemId) && P.Items.Count >= P.BackpackCapacity)
+            {
+                return false;
             }
             uint held;
             P.Items.TryGetValue(itemId, out held);
@@ -280,6 +285,7 @@ namespace GameServer
                 Args.PushUInt32(add, amount);
                 _conn.SendRpc(add);
             }
+            return true;
         }
 
         /// <summary>

@@ -8,6 +8,7 @@
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
 //                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
+//                   [--mail "subject|content[|item:amount]"]... (an operator's mail every player gets)
 using System;
 using System.Threading;
 
@@ -41,6 +42,7 @@ namespace GameServer
                             break;
                         }
                     case "--notice": world.Admin.AddNotice(args[i + 1]); break;
+                    case "--mail": world.Social.AddOperatorMail(args[i + 1]); break;
                     case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
                     case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
                     case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
@@ -57,7 +59,6 @@ namespace GameServer
                 }
             }
 
-            DesignRows.AssetsDir = assets;
             Design.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)

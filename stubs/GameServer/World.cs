@@ -81,6 +81,11 @@ namespace GameServer
         public double StartGold = 10000;
         public uint StartVipRank;
 
+        /// <summary>
+        /// Mail, friendships, Facebook invites and the private chat lists.
+        /// </summary>
+        public readonly SocialState Social = new SocialState();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
