@@ -177,12 +177,12 @@ namespace Game.Tests
         [Fact]
         public void RedeemCodeIsTakenOnceThroughTheLuaBinding()
         {
-            object[] r = HLUA.Runtime_LuaMgr.CurrState.DoString(@"
-                local acc = Game.Project.Player.Acc.PlayerAcc.New()
-                return acc:AskRedeemCode(acc.Auid, acc.Duid), acc:AskRedeemCodeStatus(acc.Auid, acc.Duid), acc.Acc, acc.Duid");
-            var code = (AskRedeemCodeRequest)r[0];
-            var status = (AskRedeemCodeStatusRequest)r[1];
-            _start.Must(() => code.IsDone && status.IsDone, 10, "the redeem code");
+            var code = (AskRedeemCodeRequest)HLUA.Runtime_LuaMgr.CurrState.DoString(
+                "local acc = Game.Project.Player.Acc.PlayerAcc.New() return acc:AskRedeemCode(acc.Auid, acc.Duid)")[0];
+            _start.Must(() => code.IsDone, 10, "the redeem code");
+            var status = (AskRedeemCodeStatusRequest)HLUA.Runtime_LuaMgr.CurrState.DoString(
+                "local acc = Game.Project.Player.Acc.PlayerAcc.New() return acc:AskRedeemCodeStatus(acc.Auid, acc.Duid)")[0];
+            _start.Must(() => status.IsDone, 10, "the redeem code's status");
             Assert.Equal(AccDefine.MIN_CODE_WIDTH, code.Code.Length);
             Assert.Equal(code.Code, status.Code);
             Assert.True(code.Lifetime > 0 && code.Cooldown > 0);
