@@ -461,7 +461,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerDerby(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

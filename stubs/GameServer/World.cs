@@ -64,6 +64,9 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>The derby's rounds.</summary>
+        public readonly DerbyTrack Derby = new DerbyTrack();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

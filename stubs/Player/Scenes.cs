@@ -41,6 +41,13 @@ namespace Player
             { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
+        /// <summary>What other scenes hold besides their main component: the objects their code finds by name or
+        /// type as the scene asset holds them (scene -> prefabs, each made a root object before the scene wakes).</summary>
+        public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
+        {
+            { "derbyplay", new[] { "Assets/Game/scene/derbyplay_racing.prefab" } },
+        };
+
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
             UIAnchor.Side.Left, UIAnchor.Side.Right, UIAnchor.Side.TopLeft, UIAnchor.Side.TopRight,
             UIAnchor.Side.BottomLeft, UIAnchor.Side.BottomRight };
@@ -56,6 +63,8 @@ namespace Player
                 {
                     Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
+                    string[] held;
+                    if (SceneHeld.TryGetValue(name, out held)) BuildHeld(held);
                     BuildMain(types);
                 });
             }
@@ -143,6 +152,16 @@ namespace Player
                     ? (object)go.GetComponent(field.FieldType) : go);
             }
             root.SetActive(true);
+        }
+
+        static void BuildHeld(string[] prefabs)
+        {
+            foreach (var path in prefabs)
+            {
+                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(path);
+                if (prefab == null) { Debug.LogError("missing prefab " + path); continue; }
+                UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+            }
         }
 
         /// <summary>The scene's own serialized fields that the scene asset sets: its anchors and its UI root.</summary>

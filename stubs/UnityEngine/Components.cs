@@ -336,16 +336,124 @@ namespace UnityEngine
         public bool IsAlive(bool withChildren) { return IsAlive(); }
     }
 
-    // ---------------- physics shapes (no simulation) ----------------
+    // ---------------- physics shapes and their triggers (no forces) ----------------
     public class Collider : Component
     {
+        [SerializeField] private bool m_IsTrigger;
+
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
+
+        /// <summary>The world box around the shape.</summary>
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+        /// <summary>The Rigidbody the collider moves with (on its object or a parent), or null.</summary>
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
-    public class SphereCollider : Collider { }
+    public class BoxCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center;
+        [SerializeField] private Vector3 m_Size = Vector3.one;
+
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public Vector3 size { get { return m_Size; } set { m_Size = value; } }
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
+                for (int i = 0; i < 8; i++)
+                {
+                    var corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
+                    Vector3 p = transform.TransformPoint(m_Center + Vector3.Scale(corner, m_Size));
+                    min = Vector3.Min(min, p);
+                    max = Vector3.Max(max, p);
+                }
+                return new Bounds((min + max) * 0.5f, max - min);
+            }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center;
+        [SerializeField] private float m_Radius = 0.5f;
+
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public float radius { get { return m_Radius; } set { m_Radius = value; } }
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+                return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (2 * r));
+            }
+        }
+    }
+
     public class CharacterController : Collider { public Vector3 velocity { get; set; } }
+
+    /// <summary>A body the physics moves; here it only marks the colliders that raise trigger messages.</summary>
+    public class Rigidbody : Component
+    {
+        [SerializeField] private bool m_IsKinematic;
+
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+    }
+
+    /// <summary>
+    /// The trigger messages of the physics step: when two colliders' boxes come to overlap, one of them
+    /// a trigger and one of them on a Rigidbody (or a CharacterController), each collider's object gets
+    /// OnTriggerEnter(the other collider), once until they part again.
+    /// </summary>
+    internal static class Triggers
+    {
+        private static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
+
+        private static Object Body(Collider c)
+        {
+            return c is CharacterController ? (Object)c : c.attachedRigidbody;
+        }
+
+        internal static void Step()
+        {
+            var colliders = Host.FindObjects(typeof(Collider), false).Cast<Collider>().Where(c => c.enabled).ToList();
+            var touching = new HashSet<(Collider, Collider)>();
+            var entered = new List<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider a = colliders[i];
+                Bounds ab = a.bounds;
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider b = colliders[j];
+                    if (!a.isTrigger && !b.isTrigger) continue;
+                    Object bodyA = Body(a), bodyB = Body(b);
+                    if (ReferenceEquals(bodyA, null) && ReferenceEquals(bodyB, null) || ReferenceEquals(bodyA, bodyB)) continue;
+                    if (!ab.Intersects(b.bounds)) continue;
+                    var pair = (a, b);
+                    touching.Add(pair);
+                    if (!_touching.Contains(pair) && !_touching.Contains((b, a))) entered.Add(pair);
+                }
+            }
+            _touching = touching;
+            foreach (var (a, b) in entered)
+            {
+                if (a._destroyed || b._destroyed) continue;
+                Host.Message(a.gameObject, "OnTriggerEnter", b);
+                if (!b._destroyed && !a._destroyed) Host.Message(b.gameObject, "OnTriggerEnter", a);
+            }
+        }
+
+        internal static void Clear()
+        {
+            _touching.Clear();
+        }
+    }
 
     public class Collider2D : Behaviour
     {

@@ -106,6 +106,7 @@ namespace UnityEngine
             _fixedAccumulator = 0;
             Time.ResetClock();
             Input.Clear();
+            Triggers.Clear();
             AssetLoader.ClearCache();
         }
 
@@ -300,6 +301,7 @@ namespace UnityEngine
             {
                 _fixedAccumulator -= Time.fixedDeltaTime;
                 foreach (var mb in Behaviours(m => m.FixedUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].FixedUpdate);
+                Triggers.Step();
             }
             if (n >= 5) _fixedAccumulator = 0;
         }

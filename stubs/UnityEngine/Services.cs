@@ -109,7 +109,16 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
-        public static void CaptureScreenshot(string filename) { Console.WriteLine("[Application] CaptureScreenshot " + filename); }
+        /// <summary>No renderer: the shot is a blank screen-sized PNG, written where the device's player writes it
+        /// (a relative name goes to persistentDataPath).</summary>
+        public static void CaptureScreenshot(string filename)
+        {
+            string path = System.IO.Path.IsPathRooted(filename) ? filename : System.IO.Path.Combine(persistentDataPath, filename);
+            var shot = new Texture2D(Screen.width, Screen.height);
+            shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            System.IO.File.WriteAllBytes(path, shot.EncodeToPNG());
+            Console.WriteLine("[Application] CaptureScreenshot " + path);
+        }
         public static void CaptureScreenshot(string filename, int superSize) { CaptureScreenshot(filename); }
 
         public static AsyncOperation RequestUserAuthorization(UserAuthorization mode)

@@ -6,8 +6,13 @@ LuaPanelMgr = {}
 local panels = {}
 local loading = {}
 
+-- A panel destroyed with its scene is still a userdata here; like every destroyed Unity object it prints "null".
+local function alive(panel)
+    return panel ~= nil and tostring(panel) ~= "null"
+end
+
 function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
-    if panels[panel_name] ~= nil or loading[panel_name] then return panels[panel_name] end
+    if alive(panels[panel_name]) or loading[panel_name] then return LuaPanelMgr.GetPanel(panel_name) end
     require(string.gsub(string.gsub(table_path, "%.lua$", ""), "/", "."))
     loading[panel_name] = true
     Game.Core.Gui.Panel.PanelManager.Instance:LoadPanelAndActive(panel_name, parent.transform,
@@ -24,7 +29,8 @@ function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
 end
 
 function LuaPanelMgr.GetPanel(panel_name)
-    return panels[panel_name]
+    if alive(panels[panel_name]) then return panels[panel_name] end
+    return nil
 end
 
 return LuaPanelMgr

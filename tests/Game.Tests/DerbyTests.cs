@@ -1,0 +1,196 @@
+// Jobs 19-22: the derby entered from the platform lobby's Derby button: bets, the race the server's result
+// gives, the settlement, horse info, history and tips, run from the shared start (StartFixture) against the
+// stand-in server's rounds (shortened here), in step with the clock the rounds run on.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using com.telveza.mars;
+using Game.Common;
+using Game.Core.Common;
+using Game.Core.Scene;
+using Game.Project;
+using Game.Project.Manager;
+using Game.Project.Player;
+using Game.RpcImplement;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Start")]
+    public class DerbyTests
+    {
+        const string Bet = "SceneDerbyBet/Center/panel_derby_bet(Clone)";
+        const string Bets = Bet + "/Group_AllBet/Btn_Bet_";
+        const string Info = "SceneDerbyBet/Center/panel_derby_horseinfo(Clone)";
+        const string Play = "SceneDerbyPlay/Center/panel_derby_play(Clone)";
+        const string Settle = "SceneDerbyPlay/Center/panel_derby_settle(Clone)";
+        const string Popup = "SceneGlobal/Center/Panel_popup(Clone)";
+
+        readonly StartFixture _start;
+
+        public DerbyTests(StartFixture start)
+        {
+            _start = start;
+            _start.ToLobby();
+            GameServer.DerbyTrack track = _start.World.Derby;
+            track.BetSeconds = 8;
+            track.CountdownSeconds = 3;
+            track.RaceSeconds = 45;
+        }
+
+        static DerbyData Derby
+        {
+            get { return SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>(); }
+        }
+
+        static SceneBase Scene
+        {
+            get { return SingletonBase<SceneManager>.Instance.CurScene; }
+        }
+
+        /// <summary>Runs frames in step with the clock (the server's rounds run on it) until done; fails with the screen.</summary>
+        void Live(Func<bool> done, double seconds, string what)
+        {
+            var watch = Stopwatch.StartNew();
+            double last = 0;
+            while (!done())
+            {
+                double now = watch.Elapsed.TotalSeconds;
+                Assert.True(now < seconds, what + " not reached; the screen shows:\n" + global::Player.Commands.Screen());
+                Host.Step((float)Math.Min(now - last, 0.1));
+                last = now;
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>From the lobby into the bet scene, its first ranking popup closed, betting open for a few seconds more.</summary>
+        void EnterToBet()
+        {
+            Assert.True(_start.Click(StartFixture.Lobby + "/Games/04_5/BtnDerby"));
+            Live(() => _start.Find(Bet) != null && Derby.BetData.dataReady && Scene.Progress >= 1, 30, "the bet panel");
+            Live(() =>
+            {
+                if (Scene.CurSubScene != null)
+                {
+                    Scene.CloseCurSubScene();
+                }
+                return Derby.TimeState == DerbyData.TimesStateBet && Derby.TimeStampBetEnd - GameTime.instance.GetAdjustTime() >= 5;
+            }, 70, "betting open");
+        }
+
+        /// <summary>The message box's button of that label.</summary>
+        void ClickPopup(string label)
+        {
+            string button = new[] { "BtnLeft", "BtnMiddle", "BtnRight" }.First(b => _start.Text(Popup + "/" + b + "/Label") == label);
+            Assert.True(_start.Click(Popup + "/" + button));
+            Live(() => _start.Find(Popup) == null, 5, "the message box closed");
+        }
+
+        string Odds(string key)
+        {
+            return _start.Text(Bets + key.Replace("|", "") + "/Label_Odd");
+        }
+
+        // Job 19: bets on a horse and on a pair take the stakes from the gold; a stake above the gold and a bet
+        // after betting closed are refused by the server's and the panel's checks with the game's messages.
+        [Fact]
+        public void BetsOnAHorseAndAPairAndRefusesWhatTheChecksRefuse()
+        {
+            EnterToBet();
+            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "10000", 10, "10000 gold");
+            Assert.Equal("money1000", _start.Find(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Sprite_Icon_Betmoney").GetComponent<UISprite>().spriteName);
+
+            Assert.True(_start.Click(Bets + "3"));
+            Assert.True(_start.Click(Bets + "25"));
+            Live(() => _start.Text(Bets + "3/Label_BetMoney") == "1000" && _start.Text(Bets + "25/Label_BetMoney") == "1000", 10, "both stakes");
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "8000", 10, "the stakes paid");
+            Assert.Equal("2000", _start.Text(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Label_JpMoney"));
+            Assert.Equal(8000, _start.ServerPlayer.Gold);
+
+            // ten times the bet value is more than the gold left
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(_start.Click(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Btn_AddBetValue"));
+            }
+            Assert.Equal("money10000", _start.Find(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Sprite_Icon_Betmoney").GetComponent<UISprite>().spriteName);
+            Assert.True(_start.Click(Bets + "1"));
+            Live(() => _start.Text(Popup + "/Content") == DefString.GetString(3064), 10, "the not-enough-gold message");
+            Assert.Equal(8000, _start.ServerPlayer.Gold);
+            Assert.Equal("0", _start.Text(Bets + "1/Label_BetMoney"));
+            ClickPopup(DefString.Cancel);
+            Assert.True(_start.Click(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Btn_ReduceBetValue"));
+
+            // betting closed: the panel refuses at once, the server refuses a bet that reaches it
+            Live(() => Derby.TimeState == DerbyData.TimeStateCountdown, 15, "betting closed");
+            Assert.True(_start.Click(Bets + "4"));
+            Live(() => _start.Text(Popup + "/Content") == DefString.GetString(3657), 5, "the betting-closed message");
+            ClickPopup(DefString.Confirm);
+            RpcSender.DerbyServerCmd(DerbyRpcCmdDefine.RequestBet, "{\"bet\":{\"4\":1000}}");
+            Live(() => _start.Text(Popup + "/Content") == DefString.GetString(3657), 5, "the server's refusal");
+            Assert.Equal(8000, _start.ServerPlayer.Gold);
+            Assert.Equal(new[] { "2|5", "3" }, Derby.BetData.BetKey2PlayerBet.Keys.OrderBy(k => k));
+            _start.ToLobby();
+        }
+
+        // Jobs 20 and 21: the race runs the server's result to the finish line, the settlement shows the payout the
+        // server computed from the bet and the result, the gold follows, and a big win is shared on Facebook.
+        [Fact]
+        public void RaceRunsTheServersResultAndTheSettlementPaysTheBet()
+        {
+            SingletonBase<LoginManager>.Instance.BindFacebook_Mars(false);
+            EnterToBet();
+            double gold = _start.ServerPlayer.Gold;
+
+            // the longest odds of a pair; the race is made to end with that pair in front
+            string pair = Enumerable.Range(1, 6).SelectMany(a => Enumerable.Range(a + 1, 6 - a).Select(b => a + "|" + b))
+                .OrderByDescending(k => float.Parse(Odds(k))).First();
+            int[] rank = pair.Split('|').Select(int.Parse).Concat(Enumerable.Range(1, 6).Where(h => !pair.Split('|').Contains(h.ToString()))).ToArray();
+            _start.World.Derby.FixNextResult(GameServer.DerbyTrack.Normal, rank);
+            long win = (long)Math.Round(1000 * float.Parse(Odds(pair)));
+            Assert.True(_start.Click(Bets + pair.Replace("|", "")));
+            Live(() => _start.Text(Bets + pair.Replace("|", "") + "/Label_BetMoney") == "1000", 10, "the stake");
+
+            // the race: the horses cross the line in the server's order, the first two are shown on their banners
+            Live(() => _start.Find(Play) != null, 30, "the race");
+            Live(() => _start.Find(Play + "/FinalRank/Banner_2") != null, 60, "the finish");
+            for (int place = 1; place <= 6; place++)
+            {
+                Assert.Equal("ingamenumber_" + rank[place - 1], _start.Find(Play + "/Ranking/Num_" + place).GetComponent<UISprite>().spriteName);
+            }
+            Assert.Equal(Derby.horseInfoData.horseNumber2horseDesignData[rank[0]].namech, _start.Text(Play + "/FinalRank/Banner_1/Name"));
+            Assert.Equal(DefString.GetString(3652), _start.Text(Play + "/FinalRank/Banner_1/Place"));
+
+            // the settlement: the winning pair's row and the total the server paid
+            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString(), 40, "the settlement");
+            Assert.Equal("1000", _start.Text(Settle + "/Detail/SecondWinRow(Clone)/Bet"));
+            Assert.Equal(win.ToString(), _start.Text(Settle + "/Detail/SecondWinRow(Clone)/Win"));
+
+            // a big win is offered for sharing: the screenshot goes to Facebook
+            var posted = new List<string>();
+            dMsgProcessDelegate listen = args => posted.Add(args[0]);
+            FacebookPlatform.doMsgProcessCallbackOnSuccess += listen;
+            try
+            {
+                Assert.True(_start.Click(Settle + "/BtnPostFB"));
+                Live(() => posted.Contains("Post_Photo"), 10, "the Facebook post");
+            }
+            finally
+            {
+                FacebookPlatform.doMsgProcessCallbackOnSuccess -= listen;
+            }
+            Assert.NotEmpty(Directory.GetFiles(Application.persistentDataPath, "Screenshot_*.png"));
+
+            // back to betting with the winnings in the gold
+            Assert.True(_start.Click(Settle + "/BtnEnd"));
+            Live(() => _start.Find(Bet) != null && Scene.Progress >= 1, 30, "the bet scene again");
+            Live(() => _start.ServerPlayer.Gold == gold - 1000 + win, 30, "the winnings paid");
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == ((long)(gold - 1000 + win)).ToString(), 10, "the gold shown");
+            _start.ToLobby();
+        }
+    }
+}
