@@ -20,6 +20,18 @@ public class HorseHeadTrigger : MonoBehaviour
         gameObject.name = string.Format("{0}_{1}", TAG, horseCtrl.data.id);
     }
 
+    /// <summary>
+    /// While the race is on (until the first horse crosses the line), the standings by distance are
+    /// kept up to date for the panel and the commentary.
+    /// </summary>
+    void Update()
+    {
+        if (_horseCtrl != null && _horseCtrl.data.racingMgr._isNeedRankingHorse)
+        {
+            _horseCtrl.data.racingMgr.RerankWhenOutride();
+        }
+    }
+
     void OnTriggerEnter(Collider other)
     {
         if (_horseCtrl == null)

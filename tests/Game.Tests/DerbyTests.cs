@@ -67,11 +67,25 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>From the lobby into the bet scene, its first ranking popup closed, betting open for a few seconds more.</summary>
-        void EnterToBet()
+        /// <summary>From the lobby into the bet scene, with its first ranking popup closed.</summary>
+        void Enter()
         {
             Assert.True(_start.Click(StartFixture.Lobby + "/Games/04_5/BtnDerby"));
             Live(() => _start.Find(Bet) != null && Derby.BetData.dataReady && Scene.Progress >= 1, 30, "the bet panel");
+            Live(() =>
+            {
+                if (Scene.CurSubScene != null)
+                {
+                    Scene.CloseCurSubScene();
+                }
+                return Scene.CurSubScene == null;
+            }, 10, "the bet scene alone");
+        }
+
+        /// <summary>Into the bet scene while betting is open for a few seconds more.</summary>
+        void EnterToBet()
+        {
+            Enter();
             Live(() =>
             {
                 if (Scene.CurSubScene != null)
@@ -88,6 +102,13 @@ namespace Game.Tests
             string button = new[] { "BtnLeft", "BtnMiddle", "BtnRight" }.First(b => _start.Text(Popup + "/" + b + "/Label") == label);
             Assert.True(_start.Click(Popup + "/" + button));
             Live(() => _start.Find(Popup) == null, 5, "the message box closed");
+        }
+
+        /// <summary>The lowest of the odds the bet panel shows for these keys, with its key.</summary>
+        KeyValuePair<string, string> Lowest(IEnumerable<string> keys)
+        {
+            string key = keys.OrderBy(k => float.Parse(Odds(k))).First();
+            return new KeyValuePair<string, string>(key, Odds(key));
         }
 
         string Odds(string key)
@@ -190,6 +211,77 @@ namespace Game.Tests
             Live(() => _start.Find(Bet) != null && Scene.Progress >= 1, 30, "the bet scene again");
             Live(() => _start.ServerPlayer.Gold == gold - 1000 + win, 30, "the winnings paid");
             Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == ((long)(gold - 1000 + win)).ToString(), 10, "the gold shown");
+            _start.ToLobby();
+        }
+    
+        // A dead heat (DoubleLine): the first two share first place on the banners, and the settlement pays a
+        // win bet on either of them and a pair of any two of the first three, as the server counted it.
+        [Fact]
+        public void DeadHeatSharesFirstPlaceAndPaysAsTheServerCounted()
+        {
+            EnterToBet();
+            if (_start.ServerPlayer.Gold < 3000)
+            {
+                SolbeNix.ServerRpc.GMCmd("/gold 3000");
+            }
+            _start.World.Derby.FixNextResult(GameServer.DerbyTrack.DoubleLine, 4, 1, 6, 2, 3, 5);
+            long win = (long)Math.Round(1000 * float.Parse(Odds("1"))) + (long)Math.Round(1000 * float.Parse(Odds("1|6")));
+            foreach (string key in new[] { "1", "6", "16" })
+            {
+                Assert.True(_start.Click(Bets + key));
+            }
+            Live(() => Derby.BetData.CaculateTotalBet() == 3000, 10, "the three stakes");
+
+            Live(() => _start.Find(Play + "/FinalRank/Banner_3") != null, 90, "the finish");
+            Assert.Equal(new[] { "4", "1", "6" }, new[] { 1, 2, 3 }.Select(b => _start.Find(Play + "/FinalRank/Banner_" + b + "/Number").GetComponent<UISprite>().spriteName.Replace("ingamenumber_", "")));
+            Assert.Equal(new[] { DefString.GetString(3652), DefString.GetString(3652), DefString.GetString(3653) },
+                new[] { 1, 2, 3 }.Select(b => _start.Text(Play + "/FinalRank/Banner_" + b + "/Place")));
+            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString(), 40, "the settlement");
+            Assert.Equal("title_3", _start.Find(Settle + "/Title").GetComponent<UISprite>().spriteName);
+            _start.ToLobby();
+        }
+
+        // Job 22: the horse info drawer shows the server's horses, the favourites by the odds, the races run and
+        // the tips; its tip page's close button closes the drawer.
+        [Fact]
+        public void HorseInfoShowsTheHorsesTheFavouritesTheHistoryAndTheTips()
+        {
+            Enter();
+            Assert.True(_start.Click(Info + "/BtnInfo"));
+            Live(() => _start.Text(Info + "/HorseInfo/Horse_6/Name") == "Golden Dawn", 10, "the horses");
+            Assert.Equal("derbyHorseInfo", Scene.CurSubScene.SceneName);
+            Assert.Equal(DefString.GetString(3613), _start.Text(Info + "/HorseInfo/Horse_6/Speed"));
+            Assert.Equal(DefString.GetString(3615), _start.Text(Info + "/HorseInfo/Horse_5/Speed"));
+            Assert.Equal(DateTime.UtcNow.DayOfYear, int.Parse(_start.Text(Info + "/RaceNumber")) / 1000000);
+
+            // the favourites: the lowest odds of a horse and of a pair
+            Assert.True(_start.Click(Info + "/Tabs/BtnHotInfo"));
+            Live(() => _start.Find(Info + "/HotInfo") != null, 5, "the favourites");
+            Assert.Null(_start.Find(Info + "/HorseInfo"));
+            var horse = Lowest(Enumerable.Range(1, 6).Select(h => h.ToString()));
+            Assert.Equal(horse.Value, _start.Text(Info + "/HotInfo/Alone_1/Odd"));
+            Assert.Equal("number_" + horse.Key, _start.Find(Info + "/HotInfo/Alone_1/Number").GetComponent<UISprite>().spriteName);
+            var pair = Lowest(Enumerable.Range(1, 6).SelectMany(a => Enumerable.Range(a + 1, 6 - a).Select(b => a + "|" + b)));
+            Assert.Equal(pair.Value, _start.Text(Info + "/HotInfo/Double_1/Odd"));
+
+            // the history, after a race was run: the newest first, its finishing order, the winner's places
+            Live(() => _start.World.Derby.LastRank != null, 70, "a race run");
+            List<int> rank = _start.World.Derby.LastRank;
+            Scene.CloseCurSubScene();
+            Assert.True(_start.Click(Info + "/BtnInfo"));
+            Assert.True(_start.Click(Info + "/Tabs/BtnHistory"));
+            Live(() => _start.Text(Info + "/History/ScrollView/Item_0/Result") == string.Join("-", rank), 10, "the last race in the history");
+            Assert.Equal("1", _start.Text(Info + "/History/ScrollView/Item_0/Order"));
+            Assert.True(_start.Click(Info + "/Tabs/BtnHorseInfo"));
+            Live(() => _start.Find(Info + "/HorseInfo") != null, 5, "the horses again");
+            Assert.StartsWith("1", _start.Text(Info + "/HorseInfo/Horse_" + rank[0] + "/Record"));
+
+            // the tips, closed by their own button
+            Assert.True(_start.Click(Info + "/Tabs/BtnTip"));
+            Live(() => _start.Find(Info + "/Tip/Text") != null, 5, "the tips");
+            Assert.Null(_start.Find(Info + "/History"));
+            Assert.True(_start.Click(Info + "/Tip/BtnClose"));
+            Live(() => Scene.CurSubScene == null, 5, "the drawer closed");
             _start.ToLobby();
         }
     }
