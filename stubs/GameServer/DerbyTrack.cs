@@ -16,7 +16,7 @@ namespace GameServer
         // DerbyRpcCmdDefine (client: DerbyClientCmd) and DerbyRpcErrorDefine
         public const int RequestFirstDerbyData = 1, ReplyFirstDerbyData = 2, RequestBet = 4, ReplyBet = 5,
             SendFinalResult = 6, RequestHorseDataAndHistory = 7, ReplyHorseDataAndHistory = 8, Ready = 12;
-        public const int Success = 0, ParamsError = 3, IsNotNormal = 4, NotBetStatus = 5, NoEnoughMoney = 6,
+        public const int Success = 0, ParamsError = 3, NotBetStatus = 5, NoEnoughMoney = 6,
             BetKeyNotValid = 8, BetValueNotValid = 9;
 
         // DerbyData's time states, the keys of "status"
@@ -43,18 +43,18 @@ namespace GameServer
         public int CountdownSeconds = 10;
         public int RaceSeconds = 50;
 
-        /// <summary>Draws the results and the race stories; a test may seed it.</summary>
-        public Random Random = new Random();
+        /// <summary>Draws the horses' form, the results and the race stories.</summary>
+        readonly Random Random = new Random();
 
-        /// <summary>Name and speed, start run, sprint, curve, breakout (1 weak .. 3 good) of horses 1 to 6.</summary>
-        static readonly object[][] Horses =
+        /// <summary>Horses 1 to 6: name and levels (1 weak .. 3 good) of speed, start run, sprint, curve, breakout.</summary>
+        static readonly (string Name, int[] Levels)[] Horses =
         {
-            new object[] { "Red Comet", 3, 2, 2, 1, 2 },
-            new object[] { "Jade Wind", 2, 2, 1, 3, 2 },
-            new object[] { "Iron Hoof", 1, 3, 2, 2, 1 },
-            new object[] { "Silver Tide", 2, 1, 3, 2, 3 },
-            new object[] { "Night Ember", 1, 1, 2, 1, 2 },
-            new object[] { "Golden Dawn", 3, 3, 2, 2, 3 },
+            ("Red Comet", new[] { 3, 2, 2, 1, 2 }),
+            ("Jade Wind", new[] { 2, 2, 1, 3, 2 }),
+            ("Iron Hoof", new[] { 1, 3, 2, 2, 1 }),
+            ("Silver Tide", new[] { 2, 1, 3, 2, 3 }),
+            ("Night Ember", new[] { 1, 1, 2, 1, 2 }),
+            ("Golden Dawn", new[] { 3, 3, 2, 2, 3 }),
         };
 
         sealed class Seat
@@ -98,24 +98,14 @@ namespace GameServer
         /// <summary>The result of the last race run (horse numbers, first place first), for a test to read.</summary>
         public List<int> LastRank { get; private set; }
 
-        /// <summary>The player's winnings of the last race run.</summary>
-        public long LastWin(Player p)
-        {
-            lock (this)
-            {
-                Round r = _history.Count > 0 ? _history[_history.Count - 1] : null;
-                Seat s;
-                return r != null && r.Seats.TryGetValue(p, out s) ? s.Win : 0;
-            }
-        }
-
         public void Answer(GameRpc rpc, World world, int cmd, string json)
         {
             lock (this)
             {
                 if (_timer == null)
                 {
-                    NewRound(World.Now);
+                    // the first round opens its betting at once
+                    NewRound(World.Now - 1);
                     _timer = new Timer(_ => Tick(), null, 200, 200);
                 }
                 switch (cmd)
@@ -237,15 +227,15 @@ namespace GameServer
             var horses = new JObject();
             for (int i = 0; i < Horses.Length; i++)
             {
-                object[] h = Horses[i];
+                int[] level = Horses[i].Levels;
                 horses[(i + 1).ToString()] = new JObject
                 {
-                    ["name_ch"] = (string)h[0],
-                    ["speed"] = (int)h[1],
-                    ["start_run"] = (int)h[2],
-                    ["sprint"] = (int)h[3],
-                    ["curve"] = (int)h[4],
-                    ["breakout"] = (int)h[5],
+                    ["name_ch"] = Horses[i].Name,
+                    ["speed"] = level[0],
+                    ["start_run"] = level[1],
+                    ["sprint"] = level[2],
+                    ["curve"] = level[3],
+                    ["breakout"] = level[4],
                 };
             }
             var history = new JObject();
@@ -488,7 +478,7 @@ namespace GameServer
             var s = new double[Horses.Length];
             for (int i = 0; i < s.Length; i++)
             {
-                s[i] = Horses[i].Skip(1).Sum(v => (int)v) + Random.Next(0, 4);
+                s[i] = Horses[i].Levels.Sum() + Random.Next(0, 4);
             }
             double all = s.Sum();
             return s.Select(v => v / all).ToArray();
