@@ -388,7 +388,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -86,6 +86,9 @@ namespace GameServer
         /// </summary>
         public readonly SocialState Social = new SocialState();
 
+        /// <summary>The derby's rounds.</summary>
+        public readonly DerbyTrack Derby = new DerbyTrack();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
