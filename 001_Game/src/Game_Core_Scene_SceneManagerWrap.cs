@@ -2,7 +2,8 @@ using System;
 using LuaInterface;
 
 /// <summary>
-/// Lua binding of the SceneManager members the scripts call (a game platform switch changes scene).
+/// Lua binding of the SceneManager members the scripts call (a game platform switch changes scene; a Lua
+/// theme closes its sub-scene through the scene now shown).
 /// Written in the generated style of the other *Wrap.cs files.
 /// </summary>
 public class Game_Core_Scene_SceneManagerWrap
@@ -13,6 +14,7 @@ public class Game_Core_Scene_SceneManagerWrap
 		L.RegFunction("SwitchScene", SwitchScene);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.RegVar("Instance", get_Instance, null);
+		L.RegVar("CurScene", get_CurScene, null);
 		L.EndClass();
 	}
 
@@ -62,6 +64,24 @@ public class Game_Core_Scene_SceneManagerWrap
 		catch(Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_CurScene(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = ToLua.ToObject(L, 1);
+			Game.Core.Scene.SceneManager obj = (Game.Core.Scene.SceneManager)o;
+			ToLua.Push(L, obj.CurScene);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index CurScene on a nil value" : e.Message);
 		}
 	}
 }

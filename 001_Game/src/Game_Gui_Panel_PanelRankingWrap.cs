@@ -2,7 +2,8 @@ using System;
 using LuaInterface;
 
 /// <summary>
-/// Lua binding of the PanelRanking members the scripts call (ThemeRanking opens its views).
+/// Lua binding of the PanelRanking members the scripts call (ThemeRanking opens its views and formats the
+/// scores).
 /// Written in the generated style of the other *Wrap.cs files.
 /// </summary>
 public class Game_Gui_Panel_PanelRankingWrap
@@ -13,6 +14,7 @@ public class Game_Gui_Panel_PanelRankingWrap
 		L.RegFunction("OpenRankList", OpenRankList);
 		L.RegFunction("OpenRewardList", OpenRewardList);
 		L.RegFunction("OpenRankTopPage", OpenRankTopPage);
+		L.RegFunction("GetCountingStringFormatByRankingType", GetCountingStringFormatByRankingType);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.EndClass();
 	}
@@ -88,6 +90,23 @@ public class Game_Gui_Panel_PanelRankingWrap
 			Game.Gui.Panel.PanelRanking obj = (Game.Gui.Panel.PanelRanking)ToLua.CheckObject(L, 1, typeof(Game.Gui.Panel.PanelRanking));
 			obj.OpenRankTopPage();
 			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int GetCountingStringFormatByRankingType(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			string o = Game.Gui.Panel.PanelRanking.GetCountingStringFormatByRankingType(arg0);
+			LuaDLL.lua_pushstring(L, o);
+			return 1;
 		}
 		catch(Exception e)
 		{

@@ -15,6 +15,7 @@ public class Game_Project_PlayerDataWrap
 		L.RegVar("Instance", get_Instance, null);
 		L.RegVar("GamePlatform", get_GamePlatform, null);
 		L.RegVar("Info", get_Info, null);
+		L.RegVar("PlayerRanking", get_PlayerRanking, null);
 		L.EndClass();
 	}
 
@@ -65,6 +66,24 @@ public class Game_Project_PlayerDataWrap
 		catch(Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index Info on a nil value" : e.Message);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_PlayerRanking(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = ToLua.ToObject(L, 1);
+			Game.Project.PlayerData obj = (Game.Project.PlayerData)o;
+			ToLua.PushObject(L, obj.PlayerRanking);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index PlayerRanking on a nil value" : e.Message);
 		}
 	}
 }

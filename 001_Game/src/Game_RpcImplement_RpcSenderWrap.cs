@@ -2,7 +2,8 @@ using System;
 using LuaInterface;
 
 /// <summary>
-/// Lua binding of the RpcSender members the scripts call (machine sign-in and sign-out of PlayerScene.lua).
+/// Lua binding of the RpcSender members the scripts call (machine sign-in and sign-out of PlayerScene.lua;
+/// the ranking, player-info and title requests of ThemeRanking.lua and ThemePlayerProfile.lua).
 /// Written in the generated style of the other *Wrap.cs files.
 /// </summary>
 public class Game_RpcImplement_RpcSenderWrap
@@ -13,6 +14,9 @@ public class Game_RpcImplement_RpcSenderWrap
 		L.RegFunction("MachineSignIn", MachineSignIn);
 		L.RegFunction("MachineAutoSignIn", MachineAutoSignIn);
 		L.RegFunction("MachineSignOut", MachineSignOut);
+		L.RegFunction("RankingServerCmd", RankingServerCmd);
+		L.RegFunction("PlayerInfoServerCmd", PlayerInfoServerCmd);
+		L.RegFunction("TitleSystemRequest", TitleSystemRequest);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.EndClass();
 	}
@@ -56,6 +60,58 @@ public class Game_RpcImplement_RpcSenderWrap
 			ToLua.CheckArgsCount(L, 1);
 			bool arg0 = LuaDLL.luaL_checkboolean(L, 1);
 			Game.RpcImplement.RpcSender.MachineSignOut(arg0);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int RankingServerCmd(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 2);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			string arg1 = ToLua.CheckString(L, 2);
+			Game.RpcImplement.RpcSender.RankingServerCmd(arg0, arg1);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int PlayerInfoServerCmd(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 3);
+			uint arg0 = (uint)LuaDLL.luaL_checknumber(L, 1);
+			System.Collections.Generic.List<uint> arg1 = (System.Collections.Generic.List<uint>)ToLua.CheckObject(L, 2, typeof(System.Collections.Generic.List<uint>));
+			System.Collections.Generic.List<string> arg2 = (System.Collections.Generic.List<string>)ToLua.CheckObject(L, 3, typeof(System.Collections.Generic.List<string>));
+			Game.RpcImplement.RpcSender.PlayerInfoServerCmd(arg0, arg1, arg2);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int TitleSystemRequest(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 2);
+			uint arg0 = (uint)LuaDLL.luaL_checknumber(L, 1);
+			uint arg1 = (uint)LuaDLL.luaL_checknumber(L, 2);
+			Game.RpcImplement.RpcSender.TitleSystemRequest(arg0, arg1);
 			return 0;
 		}
 		catch(Exception e)

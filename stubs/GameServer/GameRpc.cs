@@ -128,6 +128,7 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
+                ["8"] = TitleName(P),
                 ["19"] = P.PhoneBound,
                 ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
@@ -136,15 +137,9 @@ namespace GameServer
             return o.ToString(Newtonsoft.Json.Formatting.None);
         }
 
-        static string TitlesJson()
-        {
-            return new JObject { ["in_use_id"] = 0, ["is_show_today"] = 0, ["list"] = new JArray(), ["new_titles"] = new JArray() }
-                .ToString(Newtonsoft.Json.Formatting.None);
-        }
-
         List<string> InfoStrings()
         {
-            return new List<string> { InfoJson(), "[]", TitlesJson() };
+            return new List<string> { InfoJson(), "[]", TitlesInfo().ToString(Newtonsoft.Json.Formatting.None) };
         }
 
         internal rpc.Rpc Money(uint outType)
@@ -218,6 +213,7 @@ namespace GameServer
             _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
+            LoginStanding();
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
@@ -311,6 +307,10 @@ namespace GameServer
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
                         }
+                        else if (cmd == InfoViewPlayer)
+                        {
+                            _conn.SendRpc(ViewPlayer(PopStrings(r, 0)));
+                        }
                         else
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
@@ -335,16 +335,7 @@ namespace GameServer
                     break;
 
                 case TitleSystemRequest:
-                    {
-                        // the player's titles: none won yet, none in use
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
-                        Args.PushUInt32(reply, cmd);
-                        Args.PushUInt32(reply, P.TitleInUse);
-                        Args.PushString(reply, "{}");
-                        Args.PushString(reply, "[]");
-                        _conn.SendRpc(reply);
-                    }
+                    Titles(Args.PopUInt32(r, 0), Args.PopUInt32(r, 1));
                     break;
 
                 case RaceList:
@@ -457,7 +448,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerPlayer(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -7,6 +7,7 @@
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
+//                   [--player account:nickname:gold[:deposited gold[:mahjong wins]]]... (logged in with the account as password)
 using System;
 using System.Threading;
 
@@ -43,6 +44,7 @@ namespace GameServer
                     case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
                     case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
                     case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
+                    case "--player": GameRpc.AddPlayer(world, args[i + 1]); break;
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;

@@ -330,5 +330,20 @@ namespace LuaInterface
             LuaDLL.lua_pushinteger(L, a.Length);
             return 1;
         }
+
+        internal static int ListGet(IntPtr L)
+        {
+            IList a = (IList)CheckObject(L, 1, typeof(IList));
+            int i = (int)LuaDLL.luaL_checknumber(L, 2);
+            Push(L, a[i]);
+            return 1;
+        }
+
+        internal static int ListCount(IntPtr L)
+        {
+            IList a = (IList)CheckObject(L, 1, typeof(IList));
+            LuaDLL.lua_pushinteger(L, a.Count);
+            return 1;
+        }
     }
 }

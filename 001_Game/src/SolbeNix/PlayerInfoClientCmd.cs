@@ -67,6 +67,8 @@ namespace SolbeNix
 					break;
 				case CommandType.UPDATE_MONEY: DecodeUpdateMoney(p2, p3);
 					break;
+				case CommandType.VIEW_PLAYER_INFO: DecodePlayerInfo(p3, false);
+					break;
 				case CommandType.VIEW_RECORD: DecodeBattleRecord(p3);
 					break;
 				case CommandType.DO_NEW_BIE: DecodeTutorial(p2);
@@ -196,14 +198,15 @@ namespace SolbeNix
 			{
 				return;
 			}
-			// Only the player's own profile is applied; any other profile is just logged.
+			// Only the player's own profile is applied; any other profile is handed on to its viewer.
 			if (self)
 			{
 				this.DecodeBattleRecord(strArgs);
 			}
 			else
 			{
-				DebugTracer.Error(DebugTracer.KEY_ERROR, "get DecodePlayerInfo not self, need to parse.");
+				// a player's info as others see it (info JSON, statistics JSON) goes to the profile's viewer
+				PlayerData.Instance.Info.Event.Dispatch(Game.Project.Player.InfoEventType.ReplyBattleRecord, new Game.Project.Player.InfoEvent(strArgs.ToArray()));
 			}
 		}
 

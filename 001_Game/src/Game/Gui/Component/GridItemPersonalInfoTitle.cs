@@ -99,6 +99,9 @@ namespace Game.Gui.Component {
     }
 
     public void Show () {
+      gameObject.transform.localScale = Vector3.one;
+      InitData ();
+      SetTitleScrollView ();
     }
 
     public void Hide () {
@@ -122,7 +125,8 @@ namespace Game.Gui.Component {
     }
 
     public void RefreshTitle () {
-
+      InitData ();
+      SetTitleScrollView ();
     }
 
     public void TitleExpired(){

@@ -355,7 +355,8 @@ namespace Game.Project.Player
 
         /// <summary>
         /// One RankingClientCmd reply: cmd is a RankingRpcCmd reply, json its data with "code".
-        /// The data is stored, then the matching event is raised with (code, ...).
+        /// The data is stored, then the matching event is raised with (code, ...); the top and the
+        /// lists also hand on their JSON, which the Lua theme shows.
         /// </summary>
         public void OnReply(int cmd, string json)
         {
@@ -380,7 +381,7 @@ namespace Game.Project.Player
                         }
                         SetRankingTopData(top);
                     }
-                    Event.Dispatch((int)RankingEvent.EventCode.ReplyGetRankingTop, new RankingEvent(code));
+                    Event.Dispatch((int)RankingEvent.EventCode.ReplyGetRankingTop, new RankingEvent(code, json));
                     break;
 
                 case RankingRpcCmd.GET_RANKING_DATA_BY_GAME_REPLY:
@@ -426,7 +427,7 @@ namespace Game.Project.Player
                     }
                     Event.Dispatch(cmd == RankingRpcCmd.GET_RANK_DATA_REPLY
                         ? (int)RankingEvent.EventCode.ReplyGetRankData
-                        : (int)RankingEvent.EventCode.ReplyGetPopupDataByUid, new RankingEvent(code, uid));
+                        : (int)RankingEvent.EventCode.ReplyGetPopupDataByUid, new RankingEvent(code, uid, json));
                     break;
 
                 case RankingRpcCmd.GET_POPUP_DATA_REPLY:

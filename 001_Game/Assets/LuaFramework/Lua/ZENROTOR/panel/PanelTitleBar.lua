@@ -2,11 +2,12 @@
 -- Hide here: Show puts the player's name, gold and VIP rank on the bar and shows the buttons of the current game
 -- (home outside the platform lobby, the machine buttons in the slot lobbies, phone verification until the phone is
 -- verified); the buttons' clicks run the C# PanelTitleBar's handlers (their UIButton.onClick). The gold follows the
--- player's while the bar shows.
+-- player's while the bar shows. A new title's popup asking for the title menu opens the profile.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
 local LOBBY, SLOT1, SLOT2 = 1, 3, 4
+local TITLE_MENU = 12 -- InfoEventType.TitleMenu
 
 function PanelTitleBar.New(cls, behaviour, args)
     local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false, gold = nil }
@@ -24,7 +25,15 @@ function PanelTitleBar.New(cls, behaviour, args)
         set_text("Vip", tostring(info.VipRank))
     end
 
-    function self.Start(this) self.ready = true end
+    -- a new title's popup asks for the title menu: the profile, as the player-info button opens it
+    local function open_title_menu()
+        Game.Core.Scene.SceneManager.Instance.CurScene:CheckQueueAndSwitchSubScene("playerinfo", false)
+    end
+
+    function self.Start(this)
+        self.ready = true
+        Game.Project.PlayerData.Instance.Info.Event:AddListener(TITLE_MENU, open_title_menu)
+    end
     function self.IsReady() return self.ready end
 
     function self.Update()
