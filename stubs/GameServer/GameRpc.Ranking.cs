@@ -135,8 +135,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// At login: the player's VIP rank from the gold deposited, and for a VIP the certificate
-        /// (rank, first login of the month).
+        /// At login: the player's VIP rank from the gold deposited, the titles earned, the roles'
+        /// stamps, and for a VIP the certificate (rank, first login of the month).
         /// </summary>
         void LoginStanding()
         {
@@ -146,6 +146,7 @@ namespace GameServer
             bool firstThisMonth = P.LoginMonth != month;
             P.LoginMonth = month;
             GrantTitles();
+            _conn.SendRpc(Reply(ReplyRoleStamp, StampsJson()));
             if (P.VipRank > 0)
             {
                 var r = new rpc.Rpc { index = ReplyShowVipCertificate };

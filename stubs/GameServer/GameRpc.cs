@@ -154,12 +154,11 @@ namespace GameServer
 
         rpc.Rpc Roles()
         {
-            // every role owned, its first outfit worn
+            // the roles the player has, their clothes unlocked, the companion's worn
             var roles = new JObject();
-            for (uint id = 1; id <= 3; id++)
+            foreach (uint id in P.Roles.Keys)
             {
-                var clothes = new JObject { [(id * 100 + 1).ToString()] = new JObject { ["24"] = id == P.RoleId ? 1 : 0, ["26"] = false } };
-                roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
+                roles[id.ToString()] = RoleJson(id);
             }
             var r = new rpc.Rpc { index = RoleList };
             Args.PushUInt32(r, P.RoleId);
@@ -448,7 +447,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerPlayer(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerPlayer(r) && !AnswerRoles(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -41,6 +41,14 @@ namespace Player
             { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
+        /// <summary>Objects a scene asset holds outside its UI, off until the scene turns them on: scene name ->
+        /// { field of the scene's component, path of the object under the scene's root, type of the component on
+        /// the path's last object }.</summary>
+        public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
+        {
+            { "photo", new[] { "_roleCameraObj", "RoleCamera/CameraRender", "Game.Project.Player.RoleCamera" } },
+        };
+
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
             UIAnchor.Side.Left, UIAnchor.Side.Right, UIAnchor.Side.TopLeft, UIAnchor.Side.TopRight,
             UIAnchor.Side.BottomLeft, UIAnchor.Side.BottomRight };
@@ -56,7 +64,7 @@ namespace Player
                 {
                     Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
-                    BuildMain(types);
+                    BuildMain(types, name);
                 });
             }
         }
@@ -96,7 +104,7 @@ namespace Player
             return root;
         }
 
-        static void BuildMain(string[] typeNames)
+        static void BuildMain(string[] typeNames, string sceneName)
         {
             var main = Find(typeNames[0]);
             if (main == null)
@@ -117,6 +125,23 @@ namespace Player
                 child.AddComponent(type);
             }
             BindSceneFields(scene, root);
+            string[] held;
+            if (SceneHeld.TryGetValue(sceneName, out held))
+            {
+                string[] names = held[1].Split('/');
+                var top = new GameObject(names[0]);
+                top.transform.parent = root.transform;
+                top.SetActive(false);
+                var last = top;
+                foreach (var part in names.Skip(1))
+                {
+                    var child = new GameObject(part);
+                    child.transform.parent = last.transform;
+                    last = child;
+                }
+                last.AddComponent(Find(held[2]));
+                SetField(scene, held[0], top);
+            }
             root.SetActive(true);
         }
 

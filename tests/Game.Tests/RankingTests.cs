@@ -1,11 +1,14 @@
-// Jobs 48 to 51: the ranking, the profile, the titles and the VIP ranks, run from the shared start (StartFixture)
-// by the player's clicks; the other players are the stand-in server's (its --player accounts).
+// Jobs 48 to 52: the ranking, the profile, the titles, the VIP ranks and the companion girls' photo scene, run from
+// the shared start (StartFixture) by the player's clicks; the other players are the stand-in server's (its --player
+// accounts).
 using System.Collections.Generic;
 using System.Linq;
+using com.telveza.mars;
 using Game.Common;
 using Game.Core.Common;
 using Game.Core.Scene;
 using Game.Project.Manager;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -18,6 +21,8 @@ namespace Game.Tests
         const string VipList = "SceneGlobal/Center/panel_vip_list(Clone)";
         const string Certificate = "ScenePlatformLobby/Center/panel_vip_certificate(Clone)";
         const string Popup = "SceneGlobal/Center/Panel_popup(Clone)";
+        const string Photo = "ScenePhoto/Center/Panel_photo(Clone)";
+        const string Coin = "SceneGlobal/Center/Panel_coin_popup(Clone)";
 
         readonly StartFixture _start;
 
@@ -202,6 +207,93 @@ namespace Game.Tests
             {
                 _start.ServerPlayer.PrepaidGold = 0;
                 _start.ServerPlayer.VipRank = 0;
+            }
+        }
+
+        static string Stamps(int clothes, int count, int need)
+        {
+            return string.Format(DefString.GetString(122), clothes, count >= need ? "[FF0000]" : "[0075A9]", count, "[FF0000]", need);
+        }
+
+        // Job 52: the photo scene from the title bar: Mia's stamps bought with gold unlock her next clothes, whose
+        // popup shares them on Facebook; Yuna's stamps cost more gold than the guest has (the game's message); the
+        // companion switches to Yuna and back to Mia in her new clothes; back leads to the platform lobby.
+        [Fact]
+        public void PhotoUnlocksClothesWithStampsSharesThemAndSwitchesTheCompanion()
+        {
+            string menu = "SceneGlobal/Center/panel_menu(Clone)";
+            bool bound = FacebookFunction.IsBindFacebook();
+            if (!bound)
+            {
+                Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMenu"));
+                _start.Must(() => _start.Find(menu + "/Menu/btn_FB_binding") != null, 5, "the menu's Facebook binding");
+                Assert.True(_start.Click(menu + "/Menu/btn_FB_binding"));
+                _start.Must(() => FacebookFunction.IsBindFacebook(), 5, "the binding");
+                Assert.True(_start.Click(menu + "/Bk"));
+            }
+            GameServer.Player guest = _start.ServerPlayer;
+            var posts = new List<string>();
+            Application.LogCallback heard = (text, trace, type) => { if (text.StartsWith("[Facebook]")) posts.Add(text); };
+            Application.logMessageReceived += heard;
+            try
+            {
+                Assert.True(_start.Click(StartFixture.TitleBar + "/BtnPhoto"));
+                _start.Must(() => _start.Text(Photo + "/RoleName") == "Mia" && _start.Text(Photo + "/RoleInfo/StampCount") == Stamps(2, 0, 10), 30, "Mia in the photo scene");
+
+                Assert.True(_start.Click(Photo + "/RoleInfo/BtnStamp"));
+                _start.Must(() => _start.Text(Coin + "/Content") == string.Format(DefString.GetString(105), "Mia", 2), 5, "the stamps' price");
+                Assert.Equal("1000", _start.Text(Coin + "/Cost/Value"));
+                Assert.True(_start.Click(Coin + "/BtnRight"));
+                _start.Must(() => _start.Text(Photo + "/RoleInfo/StampCount") == Stamps(2, 10, 10), 10, "the stamps bought");
+                Assert.Equal(10, guest.Roles[1].Stamps);
+
+                Assert.True(_start.Click(Photo + "/RoleInfo/BtnStamp"));
+                _start.Must(() => _start.Text(Popup + "/Content") == string.Format(DefString.GetString(106), 2, "Summer dress"), 10, "the clothes unlocked");
+                Assert.Equal(2, guest.Roles[1].Unlocked);
+                Assert.Equal(DefString.GetString(1700), _start.Text(Popup + "/BtnLeft/Label"));
+                Assert.True(_start.Click(Popup + "/BtnLeft"));
+                _start.Must(() => posts.Any(p => p.Contains("Mia now wears the Summer dress.")), 5, "the post on Facebook");
+                _start.Must(() => _start.Text(Photo + "/RoleInfo/StampCount") == Stamps(3, 0, 20), 10, "the next clothes' stamps");
+
+                Assert.True(_start.Click(Photo + "/RoleIcon/Icons/Grid/Role2"));
+                _start.Must(() => _start.Text(Photo + "/RoleName") == "Yuna", 10, "Yuna");
+                Assert.True(_start.Click(Photo + "/RoleInfo/BtnStamp"));
+                _start.Must(() => _start.Text(Coin + "/Cost/Value") == "20000", 5, "Yuna's stamps' price");
+                Assert.True(_start.Click(Coin + "/BtnRight"));
+                _start.Must(() => _start.Text(Popup + "/Content") == DefString.GetString(301), 5, "too little gold");
+                Assert.True(_start.Click(Popup + "/BtnLeft"));
+                Assert.Equal(0, guest.Roles[2].Stamps);
+
+                Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
+                _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions");
+                Assert.True(_start.Click(Photo + "/Accompany/List/Grid/Role2"));
+                _start.Must(() => _start.Text(Photo + "/RoleClothes/Clothes/Grid/Cloth1/Name") == "School uniform", 10, "Yuna's clothes");
+                _start.Wait(1);
+                Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth1"));
+                _start.Must(() => _start.Player.Role.CharNo == 2 && _start.Player.Role.ClothNo == 1, 10, "Yuna the companion");
+                Assert.Equal(2u, guest.RoleId);
+
+                Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
+                _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions again");
+                Assert.True(_start.Click(Photo + "/Accompany/List/Grid/Role2"));
+                _start.Must(() => _start.Text(Photo + "/RoleClothes/Clothes/Grid/Cloth2/Name") == "Summer dress", 10, "Mia's clothes");
+                _start.Wait(1);
+                Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth2"));
+                _start.Must(() => _start.Player.Role.CharNo == 1 && _start.Player.Role.ClothNo == 2, 10, "Mia in her summer dress");
+                Assert.Equal(2u, guest.ClothNo);
+
+                Assert.True(_start.Click("SceneGlobal/Center/panel_Title(Clone)/BtnBack"));
+                _start.Must(() => _start.InLobby, 30, "the platform lobby");
+            }
+            finally
+            {
+                Application.logMessageReceived -= heard;
+                if (!bound)
+                {
+                    // the sign-in stand-in's account unbound again, as the start left it
+                    object account = typeof(FacebookFunction).Assembly.GetType("com.telveza.mars.MarsService").GetProperty("Current").GetValue(null);
+                    account.GetType().GetField("FacebookUid").SetValue(account, string.Empty);
+                }
             }
         }
     }

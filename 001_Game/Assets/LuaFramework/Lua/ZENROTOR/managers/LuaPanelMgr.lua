@@ -6,7 +6,13 @@ LuaPanelMgr = {}
 local panels = {}
 local loading = {}
 
+-- A panel destroyed with its scene (a Unity object gone prints as "null") is loaded again.
+local function forget_destroyed(panel_name)
+    if panels[panel_name] ~= nil and tostring(panels[panel_name]) == "null" then panels[panel_name] = nil end
+end
+
 function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
+    forget_destroyed(panel_name)
     if panels[panel_name] ~= nil or loading[panel_name] then return panels[panel_name] end
     require(string.gsub(string.gsub(table_path, "%.lua$", ""), "/", "."))
     loading[panel_name] = true
@@ -24,6 +30,7 @@ function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
 end
 
 function LuaPanelMgr.GetPanel(panel_name)
+    forget_destroyed(panel_name)
     return panels[panel_name]
 end
 
