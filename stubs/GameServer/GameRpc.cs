@@ -125,6 +125,7 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
+                ["8"] = TitleName(P),
                 ["19"] = P.PhoneBound,
                 ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
@@ -133,15 +134,9 @@ namespace GameServer
             return o.ToString(Newtonsoft.Json.Formatting.None);
         }
 
-        static string TitlesJson()
-        {
-            return new JObject { ["in_use_id"] = 0, ["is_show_today"] = 0, ["list"] = new JArray(), ["new_titles"] = new JArray() }
-                .ToString(Newtonsoft.Json.Formatting.None);
-        }
-
         List<string> InfoStrings()
         {
-            return new List<string> { InfoJson(), "[]", TitlesJson() };
+            return new List<string> { InfoJson(), "[]", TitlesInfo().ToString(Newtonsoft.Json.Formatting.None) };
         }
 
         internal rpc.Rpc Money(uint outType)
@@ -156,12 +151,11 @@ namespace GameServer
 
         rpc.Rpc Roles()
         {
-            // every role owned, its first outfit worn
+            // the roles the player has, their clothes unlocked, the companion's worn
             var roles = new JObject();
-            for (uint id = 1; id <= 3; id++)
+            foreach (uint id in P.Roles.Keys)
             {
-                var clothes = new JObject { [(id * 100 + 1).ToString()] = new JObject { ["24"] = id == P.RoleId ? 1 : 0, ["26"] = false } };
-                roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
+                roles[id.ToString()] = RoleJson(id);
             }
             var r = new rpc.Rpc { index = RoleList };
             Args.PushUInt32(r, P.RoleId);
@@ -215,6 +209,7 @@ namespace GameServer
             _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
+            LoginStanding();
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
@@ -308,6 +303,10 @@ namespace GameServer
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
                         }
+                        else if (cmd == InfoViewPlayer)
+                        {
+                            _conn.SendRpc(ViewPlayer(PopStrings(r, 0)));
+                        }
                         else
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
@@ -332,16 +331,7 @@ namespace GameServer
                     break;
 
                 case TitleSystemRequest:
-                    {
-                        // the player's titles: none won yet, none in use
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
-                        Args.PushUInt32(reply, cmd);
-                        Args.PushUInt32(reply, P.TitleInUse);
-                        Args.PushString(reply, "{}");
-                        Args.PushString(reply, "[]");
-                        _conn.SendRpc(reply);
-                    }
+                    Titles(Args.PopUInt32(r, 0), Args.PopUInt32(r, 1));
                     break;
 
                 case RaceList:
@@ -388,7 +378,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerPlayer(r) && !AnswerRoles(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -9,6 +9,7 @@
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
 //                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
 //                   [--mail "subject|content[|item:amount]"]... (an operator's mail every player gets)
+//                   [--player account:nickname:gold[:deposited gold[:mahjong wins]]]... (logged in with the account as password)
 using System;
 using System.Threading;
 
@@ -53,6 +54,7 @@ namespace GameServer
                             world.StartVipRank = f.Length > 1 ? uint.Parse(f[1]) : 0;
                             break;
                         }
+                    case "--player": GameRpc.AddPlayer(world, args[i + 1]); break;
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;

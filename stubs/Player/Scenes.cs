@@ -42,10 +42,12 @@ namespace Player
         };
 
         /// <summary>What other scenes hold besides their main component: the objects their code finds by name or
-        /// type as the scene asset holds them (scene -> prefabs, each made a root object before the scene wakes).</summary>
+        /// type, or a field of the scene's component names, as the scene asset holds them (scene -> prefabs, each
+        /// made a root object before the scene wakes; "field=prefab" is held under the scene's root, in that field).</summary>
         public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
         {
             { "derbyplay", new[] { "Assets/Game/scene/derbyplay_racing.prefab" } },
+            { "photo", new[] { "_roleCameraObj=Assets/Game/scene/photo_role_camera.prefab" } },
         };
 
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
@@ -63,9 +65,7 @@ namespace Player
                 {
                     Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
-                    string[] held;
-                    if (SceneHeld.TryGetValue(name, out held)) BuildHeld(held);
-                    BuildMain(types);
+                    BuildMain(types, name);
                 });
             }
         }
@@ -105,7 +105,7 @@ namespace Player
             return root;
         }
 
-        static void BuildMain(string[] typeNames)
+        static void BuildMain(string[] typeNames, string sceneName)
         {
             var main = Find(typeNames[0]);
             if (main == null)
@@ -113,6 +113,9 @@ namespace Player
                 Debug.LogError("scene class not built: " + typeNames[0]);
                 return;
             }
+            string[] held;
+            SceneHeld.TryGetValue(sceneName, out held);
+            BuildHeld(held, null, null);
             var root = UiRoot(main.Name);
             var scene = root.AddComponent(main);
             SetField(scene, "_type", Enum.Parse(Find("Game.Core.Scene.SceneType"), "Main"));
@@ -126,6 +129,7 @@ namespace Player
                 child.AddComponent(type);
             }
             BindSceneFields(scene, root);
+            BuildHeld(held, scene, root);
             root.SetActive(true);
         }
 
@@ -168,13 +172,22 @@ namespace Player
             camera.SetActive(false);
         }
 
-        static void BuildHeld(string[] prefabs)
+        /// <summary>The held objects of a scene: before the scene is made (scene null) the root ones, after it the
+        /// ones its fields name.</summary>
+        static void BuildHeld(string[] entries, Component scene, GameObject root)
         {
-            foreach (var path in prefabs)
+            foreach (var entry in entries ?? new string[0])
             {
+                int cut = entry.IndexOf('=');
+                if ((cut >= 0) != (scene != null)) continue;
+                string path = entry.Substring(cut + 1);
                 var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(path);
                 if (prefab == null) { Debug.LogError("missing prefab " + path); continue; }
-                UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+                var go = UnityEngine.Object.Instantiate(prefab);
+                go.name = prefab.name;
+                if (scene == null) continue;
+                go.transform.parent = root.transform;
+                SetField(scene, entry.Substring(0, cut), go);
             }
         }
 

@@ -255,8 +255,8 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
-        // Job 42: the menu's download button (every role is here in play mode); the reward once the roles
-        // are downloaded is paid once, shown by the open menu.
+        // Job 42: the menu's download button offers the roles' download with its gold; once they are downloaded
+        // the reward is paid once, shown by the open menu.
         [Fact]
         public void DownloadRewardIsPaidOnce()
         {
@@ -264,16 +264,15 @@ namespace Game.Tests
             Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMenu"));
             _start.Must(() => _start.Find(Menu + "/Menu/BtnDownload/Remind") != null, 5, "the menu's download button");
             Assert.True(_start.Click(Menu + "/Menu/BtnDownload"));
-            _start.Must(() => _start.Text(Popup + "/Content") == DefString.GetString(5501), 5, "the download message");
+            _start.Must(() => _start.Text(Coin + "/DownGold/Value") == "1000", 5, "the download offer and its gold");
 
             double gold = Server.Gold;
-            RpcSender.DownloadReward();
+            Assert.True(_start.Click(Coin + "/BtnRight"));
             _start.Must(() => _start.Text(OneItem + "/Content") == DefString.GetString(5504), 10, "the download reward");
             Assert.Equal("1000", _start.Text(OneItem + "/Amount"));
             Assert.Equal(gold + 1000, Server.Gold);
             Assert.Equal(1, _start.Player.Role.GetDownloadReward);
             Close(OneItem + "/BtnClose");
-            Close(Popup + "/BtnMiddle");
             RpcSender.DownloadReward();
             _start.Wait(1);
             Assert.Null(_start.Find(OneItem));
