@@ -163,10 +163,6 @@ namespace Game.Tests
                 {
                     global.PanelMsgBox.SetActive(false);
                 }
-                if (global.PanelGetTitle != null && global.PanelGetTitle.IsActive)
-                {
-                    Click("SceneGlobal/Center/panel_gettitle(Clone)/BtnClose");
-                }
                 if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "platformlobby" && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1)
                 {
                     Player.GamePlatform.SwitchingGamePlatform(GamePlatformEnum.Lobby);
