@@ -194,6 +194,7 @@ namespace UnityEngine
             if (type == typeof(Font)) return new Font(name) { material = new Material(Shader.Find("Font")) { name = name } };
             if (type == typeof(Material)) return new Material(Shader.Find("Unlit/Transparent Colored")) { name = name };
             if (type == typeof(Shader)) return Shader.Find(name);
+            if (type == typeof(RuntimeAnimatorController)) return RuntimeAnimatorController.FromFile(name, file);
             if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {

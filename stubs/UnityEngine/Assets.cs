@@ -367,7 +367,28 @@ namespace UnityEngine
         public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; normals = new Vector3[0]; }
     }
 
-    public class RuntimeAnimatorController : Object { }
+    /// <summary>
+    /// An animator controller: its states, each entered by name or by its trigger, with its clip's length and the
+    /// clip's events (a function called on the animator's object at a time). Read from the controller file, JSON
+    /// {"states": [{"name", "trigger", "length", "events": [{"time", "functionName"}]}]}; blank without one.
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        internal sealed class ClipEvent { public float time; public string functionName = ""; }
+        internal sealed class StateOf { public string name = ""; public string trigger; public float length = 1f; public List<ClipEvent> events = new List<ClipEvent>(); }
+
+        private List<StateOf> _states = new List<StateOf>();
+
+        internal static RuntimeAnimatorController FromFile(string name, string file)
+        {
+            var c = new RuntimeAnimatorController { name = name };
+            if (file != null) c._states = JObject.Parse(File.ReadAllText(file))["states"].ToObject<List<StateOf>>();
+            return c;
+        }
+
+        internal StateOf State(string name) { return _states.FirstOrDefault(s => s.name == name); }
+        internal StateOf StateOfTrigger(string trigger) { return _states.FirstOrDefault(s => s.trigger == trigger); }
+    }
 
     public class AnimationClip : Object
     {

@@ -256,7 +256,15 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { _params[name] = value; }
         public void SetFloat(string name, float value) { _params[name] = value; }
         public float GetFloat(string name) { object v; return _params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetTrigger(string name) { _params[name] = true; }
+        /// <summary>The controller whose states the triggers enter (and whose clip events fire); none plays nothing.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController;
+
+        public void SetTrigger(string name)
+        {
+            _params[name] = true;
+            var state = runtimeAnimatorController == null ? null : runtimeAnimatorController.StateOfTrigger(name);
+            if (state != null) Play(state.name);
+        }
         public void SetBool(int id, bool value) { _params["#" + id] = value; }
         public void SetTrigger(int id) { _params["#" + id] = true; }
 
@@ -267,6 +275,19 @@ namespace UnityEngine
         {
             _state = stateName ?? "";
             _stateStart = Time.time - normalizedTime;
+            var state = runtimeAnimatorController == null ? null : runtimeAnimatorController.State(_state);
+            if (state == null) return;
+            // the clip's events call their functions on this object at their times, while the state still plays
+            float start = _stateStart;
+            foreach (var e in state.events)
+            {
+                var ev = e;
+                Host.AddCall(ev.time - normalizedTime, () =>
+                {
+                    if (_state == state.name && _stateStart == start && !_destroyed && gameObject.activeInHierarchy)
+                        gameObject.SendMessage(ev.functionName, SendMessageOptions.DontRequireReceiver);
+                });
+            }
         }
 
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }

@@ -484,6 +484,7 @@ namespace UnityEngine
         {
             public MonoBehaviour Owner;
             public string Name;
+            public Action Act;
             public float Next, Rate;
             public bool Cancelled;
         }
@@ -492,6 +493,12 @@ namespace UnityEngine
         {
             if (rate == 0f) rate = 0.0001f;
             _invokes.Add(new InvokeTimer { Owner = mb, Name = name, Next = Time.time + Math.Max(0f, time), Rate = rate });
+        }
+
+        /// <summary>Runs act once, time seconds from now (an engine-side timer such as an animation event).</summary>
+        internal static void AddCall(float time, Action act)
+        {
+            _invokes.Add(new InvokeTimer { Act = act, Next = Time.time + Math.Max(0f, time), Rate = -1f });
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -513,6 +520,7 @@ namespace UnityEngine
                 int guard = 0;
                 while (!t.Cancelled && t.Next <= Time.time && guard++ < 100)
                 {
+                    if (t.Act != null) { t.Cancelled = true; t.Act(); break; }
                     if (t.Owner._destroyed) { t.Cancelled = true; break; }
                     if (t.Rate < 0) t.Cancelled = true;
                     else t.Next += t.Rate;
