@@ -230,7 +230,8 @@ namespace GameServer
             }
             else
             {
-                _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
+                _conn.SendRpc(Scene(SceneEntryEnter, AtTable ? MahjongPlatform : P.Platform, AtTable));
+                ResumeTable();
             }
         }
 
@@ -461,7 +462,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerMahjong(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

@@ -51,6 +51,9 @@ namespace GameServer
         readonly Dictionary<string, Player> _byToken = new Dictionary<string, Player>();
         int _nextAuid = 100001;
 
+        /// <summary>The mahjong tables and races.</summary>
+        public readonly MjHall Mahjong = new MjHall();
+
         /// <summary>
         /// The games of the platform lobby: platform id (2 mahjong, 3 slot1, 4 slot2, 5 derby) ->
         /// [status (1 open, 2 maintenance, 3 coming soon, 4 new, 5 hot), racing, jackpot, the

@@ -41,6 +41,12 @@ namespace Player
             { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
+        /// <summary>The panels a game scene holds in itself, as the scene asset does (scene class -> field of it -> prefab).</summary>
+        public static readonly Dictionary<string, Dictionary<string, string>> SceneHeld = new Dictionary<string, Dictionary<string, string>>
+        {
+            { "Game.Scene.ScenePlay", new Dictionary<string, string> { { "_panelPlay", "Assets/Game/ngui/prefabs/panels/panel_play.prefab" } } },
+        };
+
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
             UIAnchor.Side.Left, UIAnchor.Side.Right, UIAnchor.Side.TopLeft, UIAnchor.Side.TopRight,
             UIAnchor.Side.BottomLeft, UIAnchor.Side.BottomRight };
@@ -117,7 +123,24 @@ namespace Player
                 child.AddComponent(type);
             }
             BindSceneFields(scene, root);
+            Dictionary<string, string> held;
+            if (SceneHeld.TryGetValue(typeNames[0], out held)) Hold(scene, root.transform.Find("Center"), held);
             root.SetActive(true);
+        }
+
+        /// <summary>Puts each held panel's prefab under the anchor and into its field of the scene.</summary>
+        static void Hold(Component scene, Transform anchor, Dictionary<string, string> held)
+        {
+            foreach (var h in held)
+            {
+                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(h.Value);
+                if (prefab == null) { Debug.LogError("missing prefab " + h.Value); continue; }
+                var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+                go.name = prefab.name;
+                go.transform.parent = anchor;
+                var field = FieldOf(scene.GetType(), h.Key);
+                SetField(scene, h.Key, typeof(Component).IsAssignableFrom(field.FieldType) ? (object)go.GetComponent(field.FieldType) : go);
+            }
         }
 
         static void BuildGlobal()
