@@ -3,6 +3,7 @@ namespace SolbeNix
     using System;
     using System.Collections.Generic;
     using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using Game.Core.Common;
     using Game.Project;
     using Game.Project.Mj;
@@ -23,6 +24,18 @@ namespace SolbeNix
         public static void Raise(int eventType, params object[] args)
         {
             Data.Event.Dispatch(eventType, new MjEvent(args) { EventType = eventType });
+        }
+
+        /// <summary>
+        /// A list given by seat wind (1..4) in the order of the player's view (self, right, front, left).
+        /// </summary>
+        public static List<double> BySeat(JToken bySeat)
+        {
+            List<double> values = bySeat.ToObject<List<double>>();
+            var result = new List<double> { 0, 0, 0, 0 };
+            for (uint wind = 1; wind <= 4; wind++)
+                result[(int)GameInfoData.SwitchPosition(wind) - 1] = values[(int)wind - 1];
+            return result;
         }
 
         public static void Log(string name, params object[] args)
@@ -157,7 +170,7 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// One tile drawn: uint32[0] = tile serial.
+    /// One tile drawn by the seat whose turn it is: uint32[0] = the tile (99 when hidden).
     /// </summary>
     public class MJ_DealOneRT : ClientRpcRTBase
     {
@@ -176,12 +189,17 @@ namespace SolbeNix
     {
         protected override void Invoke(uint p1)
         {
-            MjRpc.Raise(MjEventType.MJ_DealOne, p1);
+            // the seat whose turn it is drew it: a flower shows, another tile joins the hand
+            TilesStruct tiles = MjRpc.Data.TilesData.Draw(MjRpc.Data.GameInfoData.WhosTurn, p1);
+            if (TilesData.IsFlower(p1))
+                MjRpc.Raise(MjEventType.MJ_GetFlowerTile, tiles, p1);
+            else
+                MjRpc.Raise(MjEventType.MJ_DealOne, tiles);
         }
     }
 
     /// <summary>
-    /// Final result of the game: string[0] = JSON.
+    /// Final result of the game: string[0] = JSON of the seats' totals (by wind, 1..4).
     /// </summary>
     public class MJ_GameOverAndFinalResultRT : ClientRpcRTBase
     {
@@ -200,7 +218,13 @@ namespace SolbeNix
     {
         protected override void Invoke(string p1)
         {
-            MjRpc.Raise(MjEventType.MJ_GameOverAndFinalResult, p1);
+            // {"point": [by seat], "money": [by seat], "again": can sign up again}
+            JObject o = JObject.Parse(p1);
+            GameInfoData info = MjRpc.Data.GameInfoData;
+            info.TotalGainPoint = MjRpc.BySeat(o["point"]);
+            info.TotalGainMoney = MjRpc.BySeat(o["money"]);
+            info.SignUpAgain.ShowBtn = o["again"] != null && (bool)o["again"];
+            MjRpc.Raise(MjEventType.MJ_GameOverAndFinalResult);
         }
     }
 
@@ -371,6 +395,10 @@ namespace SolbeNix
     {
         protected override void Invoke(string p1)
         {
+            // the board is started as for a sign-up, then rebuilt from the snapshot
+            SingletonBase<BoardManager>.Instance.StartUp();
+            MjRpc.Data.TilesData.Init();
+            Reconstructs.Parse(p1);
             MjRpc.Raise(MjEventType.MJ_Reconstruct, p1);
         }
     }
@@ -444,7 +472,14 @@ namespace SolbeNix
     {
         protected override void Invoke(string p1)
         {
-            MjRpc.Raise(MjEventType.MJ_RoundChangePoint, p1);
+            // {"point": [by seat], "money": [by seat], "basic": [[card type, tai], ...], "dealer": [...]}
+            JObject o = JObject.Parse(p1);
+            GameInfoData info = MjRpc.Data.GameInfoData;
+            info.RoundGainPoint = MjRpc.BySeat(o["point"]);
+            info.RoundGainMoney = MjRpc.BySeat(o["money"]);
+            info.RoundScoreBasic = o["basic"].ToObject<List<List<uint>>>();
+            info.RoundScoreDealer = o["dealer"].ToObject<List<List<uint>>>();
+            MjRpc.Raise(MjEventType.MJ_RoundChangePoint);
         }
     }
 
@@ -468,7 +503,16 @@ namespace SolbeNix
     {
         protected override void Invoke(string p1)
         {
-            MjRpc.Raise(MjEventType.MJ_RoundOver, p1);
+            // {"type": MjDefine.RoundOverType, "winner": seat, "chucker": seat, "hands": [by seat]}
+            JObject o = JObject.Parse(p1);
+            GameInfoData info = MjRpc.Data.GameInfoData;
+            info.RoundOverType = (uint)o["type"];
+            info.ResultWinner = (uint)o["winner"] == 0 ? 0 : GameInfoData.SwitchPosition((uint)o["winner"]);
+            info.ResultChucker = (uint)o["chucker"] == 0 ? 0 : GameInfoData.SwitchPosition((uint)o["chucker"]);
+            List<List<uint>> hands = o["hands"].ToObject<List<List<uint>>>();
+            for (uint wind = 1; wind <= 4; wind++)
+                MjRpc.Data.TilesData.GetTiles(wind).handList = hands[(int)wind - 1];
+            MjRpc.Raise(MjEventType.MJ_RoundOver);
         }
     }
 
@@ -593,13 +637,18 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// A call to act: string[0] = the actions open to the player (JSON).
+    /// A call to act: string[0] = the actions open to the player (JSON, see TilesData.SetDirective).
     /// </summary>
     public sealed class MJ_Action : MJ_ActionRT
     {
         protected override void Invoke(string p1)
         {
-            MjRpc.Raise(MjEventType.MJ_Action, p1);
+            // the directive's actions; a call to discard only is the discard, else the menu of them
+            List<string> actions = MjRpc.Data.TilesData.SetDirective(JObject.Parse(p1));
+            if (actions.Count == 1 && actions[0] == ((int)MjDefine.ActionType.DISCARD).ToString())
+                MjRpc.Raise(MjEventType.MJ_DoDiscard);
+            else
+                MjRpc.Raise(MjEventType.MJ_Action, actions);
         }
     }
 
@@ -691,8 +740,9 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// A player's action: uint32[0] = seat, [1] = action (0 discard, 1 chow, 2 pong, 3 exposed
-    /// kong, 4 concealed kong, 5 added kong, 6 ready hand, 7 win), [2] = tiles.
+    /// A player's action: uint32[0] = seat, [1] = MjDefine.ActionType, [2] = tiles (a discard, pong
+    /// or kong: the tile; a chow: its three; a win: the winning tile and the seat that dealt it in,
+    /// 0 on a self-draw).
     /// </summary>
     public class MJ_ShowActionRT : ClientRpcRTBase
     {
@@ -713,12 +763,52 @@ namespace SolbeNix
     {
         protected override void Invoke(uint p1, uint p2, List<uint> p3)
         {
-            if (p2 > MjEventType.MJ_ShowActionWin - MjEventType.MJ_ShowActionDiscard)
+            TilesData data = MjRpc.Data.TilesData;
+            switch ((MjDefine.ActionType)p2)
             {
-                TitanUtil.Log.Warn("MJ_ShowAction: unknown action {0}", p2);
-                return;
+                case MjDefine.ActionType.DISCARD:
+                    MjRpc.Raise(MjEventType.MJ_ShowActionDiscard, data.Discard(p1, p3[0]), p3[0]);
+                    break;
+                case MjDefine.ActionType.CHOW:
+                    {
+                        TilesStruct tiles = data.Meld(p1, p2, p3);
+                        uint claimed = data.TileNotInSea[data.TileNotInSea.Count - 1];
+                        MjRpc.Raise(MjEventType.MJ_ShowActionChow, tiles, claimed, new List<uint> { claimed });
+                    }
+                    break;
+                case MjDefine.ActionType.PONG:
+                    MjRpc.Raise(MjEventType.MJ_ShowActionPong, data.Meld(p1, p2, p3), p3[0], new List<uint> { p3[0] });
+                    break;
+                case MjDefine.ActionType.EXPOSED_KONG:
+                    MjRpc.Raise(MjEventType.MJ_ShowActionExposedKong, data.Meld(p1, p2, p3), p3[0]);
+                    break;
+                case MjDefine.ActionType.CONCEALED_KONG:
+                    MjRpc.Raise(MjEventType.MJ_ShowActionConcealedKong, data.Meld(p1, p2, p3), p3[0]);
+                    break;
+                case MjDefine.ActionType.ADD_KONG:
+                    MjRpc.Raise(MjEventType.MJ_ShowActionAddKong, data.Meld(p1, p2, p3), p3[0]);
+                    break;
+                case MjDefine.ActionType.READY_HANDS:
+                    {
+                        TilesStruct tiles = data.GetTiles(p1);
+                        tiles.isReadyHands = true;
+                        MjRpc.Raise(MjEventType.MJ_ShowActionReadyHands, tiles);
+                    }
+                    break;
+                case MjDefine.ActionType.WIN:
+                    {
+                        GameInfoData info = MjRpc.Data.GameInfoData;
+                        info.ResultWinner = GameInfoData.SwitchPosition(p1);
+                        bool onDiscard = p3.Count > 1 && p3[1] != 0;
+                        if (onDiscard)
+                            info.ResultChucker = GameInfoData.SwitchPosition(p3[1]);
+                        MjRpc.Raise(MjEventType.MJ_ShowActionWin, onDiscard);
+                    }
+                    break;
+                default:
+                    TitanUtil.Log.Warn("MJ_ShowAction: unknown action {0}", p2);
+                    break;
             }
-            MjRpc.Raise(MjEventType.MJ_ShowActionDiscard + (int)p2, p1, p3);
         }
     }
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Game.Core.Event;
 using Game.Core.Form;
+using Game.Form.Table;
 using Game.Project.Mj;
 using TitanUtil;
 
@@ -86,7 +87,10 @@ namespace Game.Project.Player
 
         void DoSomethingAfterDesignTableManagerReady()
         {
-
+            // the lobby's tables: one for each row of the table design (gg_table)
+            int[] ids = DesignTableManager.Instance.GetDesignTable<GgTableDesignTable>().GetAllID();
+            for (int i = 0; i < ids.Length; i++)
+                TableListsData.tables[(uint)ids[i]] = new TableInfo((uint)ids[i]);
         }
 
         /// <summary>
