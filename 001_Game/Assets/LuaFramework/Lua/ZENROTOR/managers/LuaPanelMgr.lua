@@ -6,7 +6,13 @@ LuaPanelMgr = {}
 local panels = {}
 local loading = {}
 
+-- a panel destroyed with its scene prints as "null": it is loaded again when its scene comes back
+local function alive(panel_go)
+    return panel_go ~= nil and tostring(panel_go) ~= "null"
+end
+
 function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
+    if not alive(panels[panel_name]) then panels[panel_name] = nil end
     if panels[panel_name] ~= nil or loading[panel_name] then return panels[panel_name] end
     require(string.gsub(string.gsub(table_path, "%.lua$", ""), "/", "."))
     loading[panel_name] = true
@@ -24,6 +30,7 @@ function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
 end
 
 function LuaPanelMgr.GetPanel(panel_name)
+    if not alive(panels[panel_name]) then return nil end
     return panels[panel_name]
 end
 
