@@ -156,9 +156,11 @@ namespace GameServer
             }
         }
 
+        /// <summary>The player's best rank in the races of this race's type (0 none yet).</summary>
         public uint PreviousRank(uint race, Player p)
         {
-            return Record(Design.Int("race", race, "type") == 2 ? 2u : 1u, p)["8"] == null ? 0 : (uint)Record(Design.Int("race", race, "type") == 2 ? 2u : 1u, p)["8"];
+            var best = Record(Design.Int("race", race, "type") == 2 ? 2u : 1u, p)["8"];
+            return best == null ? 0 : (uint)best;
         }
 
         /// <summary>The player's record in the races of a type (MahjongKingRecord/CelebrityRecord keys "1".."8").</summary>
@@ -185,7 +187,7 @@ namespace GameServer
         /// A hand the player finished at a table: each race running counts it (records "1" joins), a
         /// win scores the race's base_score + the table's table_base_score + tai x score_multiple.
         /// </summary>
-        internal void Counted(Player p, uint table, uint tai, bool won, bool allPongs, List<Player> players)
+        public void Counted(Player p, uint table, uint tai, bool won, bool allPongs, List<Player> players)
         {
             lock (_scores)
             {
@@ -347,6 +349,12 @@ namespace GameServer
                 _hall.Close(this);
                 return true;
             }
+        }
+
+        /// <summary>The tiles in the player's hand now.</summary>
+        public List<uint> PlayerHand
+        {
+            get { lock (_lock) { return new List<uint>(_seats[_me].Hand); } }
         }
 
         public bool Has(Player p)
