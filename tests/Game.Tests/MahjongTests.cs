@@ -281,6 +281,14 @@ namespace Game.Tests
             Assert.Equal(1u, _start.ServerPlayer.Items[90101]);
             Assert.True(_start.Click(Race + "/ItemPopup/Btn"));
             _start.Must(() => _start.Find(Race + "/ItemPopup") == null, 10, "the prize popup closed");
+
+            // the title's back: the race, then the race list, then the mahjong lobby
+            const string Back = "SceneGlobal/Center/panel_Title(Clone)/BtnBack";
+            Assert.True(_start.Click(Back));
+            _start.Must(() => _start.Find(List + "/Item0/Btn") != null && _start.Find(Race) == null, 10, "the race list again");
+            _start.Wait(1);
+            Assert.True(_start.Click(Back));
+            _start.Must(() => _start.Find(MjLobby + "/BtnRewardPlay") != null, 10, "the mahjong lobby from the race list");
             _start.ToLobby();
         }
     }
