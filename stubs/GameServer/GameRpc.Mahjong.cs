@@ -20,7 +20,6 @@ namespace GameServer
         const int MjMahjongKingRecord = -603146866;
         const int MjCelebrityRecord = 1986839599;
         const int MjCardTypeRecord = 1203207160;
-        const int MjItemComposite = -214681815;
 
         // server -> client
         const int MjReplyRaceInfo = -1470556679;
@@ -28,7 +27,6 @@ namespace GameServer
         const int MjReplyMahjongKingRecord = 822082876;
         const int MjReplyCelebrityRecord = 1944425504;
         const int MjReplyCardTypeRecord = -827300033;
-        const int MjReplyItemComposite = 654512304;
 
         // MJ_ConfirmSignUp event ids (JoinBoard.SignUpEnter): 0 seated, 2 the table is full, 6 not now
         // (already at a table, or the gold outside the table's limits), 10 no such table
@@ -95,7 +93,7 @@ namespace GameServer
                         {
                             ["rank"] = standing.Value,
                             ["prev_rank"] = Hall.PreviousRank(race, P),
-                            ["jackpot"] = Design.Int("race_reward", Design.Int("race", race, "race_reward_id"), "base_amount"),
+                            ["jackpot"] = Design.Int(Design.Row("race_reward", Design.Int(Design.Row("race", race), "race_reward_id")), "base_amount"),
                         }.ToString(Formatting.None));
                         _conn.SendRpc(reply);
                     }
@@ -158,9 +156,6 @@ namespace GameServer
                     }
                     return true;
 
-                case MjItemComposite:
-                    Composite(Args.PopUInt32(r, 0));
-                    return true;
             }
             return false;
         }
@@ -192,9 +187,9 @@ namespace GameServer
                 return;
             }
             uint eventId = 0;
-            long limit = Design.Int("gg_table", table, "gg_setting");
-            long lower = Design.Int("gg_limit", limit, "lower_property");
-            long upper = Design.Int("gg_limit", limit, "upper_property");
+            long limit = Design.Int(Design.Row("gg_table", table), "gg_setting");
+            long lower = Design.Int(Design.Row("gg_limit", limit), "lower_property");
+            long upper = Design.Int(Design.Row("gg_limit", limit), "upper_property");
             MjGame game = null;
             if (!MjHall.TableExists(table))
             {
@@ -248,45 +243,6 @@ namespace GameServer
         {
             _conn.SendRpc(MjMsg.PlatformMahjong(34));
             _conn.SendRpc(Scene(SceneEntryEnter, MahjongPlatform, false));
-        }
-
-        /// <summary>
-        /// ItemComposite: the composite's first material (an item, or gold for a money item) for its
-        /// item (item_composite and item design rows); code 1 when the material is short.
-        /// </summary>
-        void Composite(uint id)
-        {
-            long material = Design.Int("item_composite", id, "material_id1");
-            long need = Design.Int("item_composite", id, "material_amount1");
-            long item = Design.Int("item_composite", id, "item_id");
-            long amount = Design.Int("item_composite", id, "item_amount");
-            bool gold = Design.Int("item", material, "item_type") == 1;
-            uint have;
-            double held = gold ? P.Gold : P.Items.TryGetValue((uint)material, out have) ? have : 0;
-            uint code = item == 0 || held < need ? 1u : 0u;
-            if (code == 0)
-            {
-                if (gold)
-                {
-                    P.Gold -= need;
-                }
-                else
-                {
-                    P.Items[(uint)material] = (uint)(held - need);
-                }
-                uint old;
-                P.Items[(uint)item] = (P.Items.TryGetValue((uint)item, out old) ? old : 0) + (uint)amount;
-                if (gold)
-                {
-                    _conn.SendRpc(Money(0));
-                }
-            }
-            var reply = new rpc.Rpc { index = MjReplyItemComposite };
-            Args.PushUInt32(reply, code);
-            Args.PushUInt32(reply, (uint)item);
-            Args.PushUInt32(reply, (uint)amount);
-            _conn.SendRpc(reply);
-            Console.WriteLine("item composite {0} for {1}: {2}", id, P.Acc, code == 0 ? "made " + amount + " of item " + item : "material short");
         }
     }
 

@@ -55,9 +55,6 @@ namespace GameServer
         const uint MachineKeepSeconds = 600;
         static readonly Dictionary<uint, Player> MachineSeats = new Dictionary<uint, Player>();
 
-        // the all-roles-downloaded reward
-        const double DownloadRewardGold = 1000;
-
         // SceneRpcCmd
         const uint SceneEntryEnter = 33;
         const uint GamePlatformEnterReq = 34;
@@ -128,22 +125,18 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
-                ["19"] = false,
+                ["8"] = TitleName(P),
+                ["19"] = P.PhoneBound,
+                ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
                 ["23"] = P.Auid,
             };
             return o.ToString(Newtonsoft.Json.Formatting.None);
         }
 
-        static string TitlesJson()
-        {
-            return new JObject { ["in_use_id"] = 0, ["is_show_today"] = 0, ["list"] = new JArray(), ["new_titles"] = new JArray() }
-                .ToString(Newtonsoft.Json.Formatting.None);
-        }
-
         List<string> InfoStrings()
         {
-            return new List<string> { InfoJson(), "[]", TitlesJson() };
+            return new List<string> { InfoJson(), "[]", TitlesInfo().ToString(Newtonsoft.Json.Formatting.None) };
         }
 
         internal rpc.Rpc Money(uint outType)
@@ -158,12 +151,11 @@ namespace GameServer
 
         rpc.Rpc Roles()
         {
-            // every role owned, its first outfit worn
+            // the roles the player has, their clothes unlocked, the companion's worn
             var roles = new JObject();
-            for (uint id = 1; id <= 3; id++)
+            foreach (uint id in P.Roles.Keys)
             {
-                var clothes = new JObject { [(id * 100 + 1).ToString()] = new JObject { ["24"] = id == P.RoleId ? 1 : 0, ["26"] = false } };
-                roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
+                roles[id.ToString()] = RoleJson(id);
             }
             var r = new rpc.Rpc { index = RoleList };
             Args.PushUInt32(r, P.RoleId);
@@ -217,13 +209,13 @@ namespace GameServer
             _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
+            LoginStanding();
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms(_conn.Server.World, 1));
-            var count = new rpc.Rpc { index = MessageCount };
-            Args.PushUInt32(count, 0);
-            _conn.SendRpc(count);
+            ItemsAfterLogin();
+            _conn.SendRpc(MailCount(Social.Mailbox(P).Count));
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
@@ -233,6 +225,7 @@ namespace GameServer
                 _conn.SendRpc(Scene(SceneEntryEnter, AtTable ? MahjongPlatform : P.Platform, AtTable));
                 ResumeTable();
             }
+            AfterLoginMoney();
         }
 
         public void Handle(rpc.Rpc r)
@@ -311,6 +304,10 @@ namespace GameServer
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
                         }
+                        else if (cmd == InfoViewPlayer)
+                        {
+                            _conn.SendRpc(ViewPlayer(PopStrings(r, 0)));
+                        }
                         else
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
@@ -335,16 +332,7 @@ namespace GameServer
                     break;
 
                 case TitleSystemRequest:
-                    {
-                        // the player's titles: none won yet, none in use
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
-                        Args.PushUInt32(reply, cmd);
-                        Args.PushUInt32(reply, P.TitleInUse);
-                        Args.PushString(reply, "{}");
-                        Args.PushString(reply, "[]");
-                        _conn.SendRpc(reply);
-                    }
+                    Titles(Args.PopUInt32(r, 0), Args.PopUInt32(r, 1));
                     break;
 
                 case RaceList:
@@ -354,68 +342,6 @@ namespace GameServer
                         var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
                         var reply = new rpc.Rpc { index = ReplyRaceList };
                         Args.PushString(reply, races.ToString(Newtonsoft.Json.Formatting.None));
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case GetMessageList:
-                    {
-                        // the mailbox: empty, complete
-                        var reply = new rpc.Rpc { index = ReplyMessageList };
-                        Args.PushString(reply, "{\"data\":{},\"flag\":0}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case FbInviteServerCmd:
-                    {
-                        // every invite command is taken (reply = command + 1, code 0); no
-                        // Facebook friends here, so the answers carry no entries
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = FbInviteClientCmd };
-                        Args.PushUInt32(reply, cmd + 1);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case DailyMissisonList:
-                    {
-                        // no missions today; the list resets at the next 00:00 UTC
-                        var reply = new rpc.Rpc { index = ReplyDailyMissisonList };
-                        Args.PushUInt32(reply, Today + 86400);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case Evaluation:
-                    {
-                        // rewards got (Android, iOS, Facebook), played today, shown today, reset time
-                        var reply = new rpc.Rpc { index = ReplyEvaluation };
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, P.PlayedToday ? 1u : 0u);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, Today + 86400);
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case DownloadReward:
-                    {
-                        // granted once per player
-                        uint result = P.DownloadRewardTaken ? 1u : 0u;
-                        if (!P.DownloadRewardTaken)
-                        {
-                            P.DownloadRewardTaken = true;
-                            P.Gold += DownloadRewardGold;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyDownloadReward };
-                        Args.PushUInt32(reply, result);
                         _conn.SendRpc(reply);
                     }
                     break;
@@ -448,21 +374,12 @@ namespace GameServer
                     }
                     break;
 
-                case CheckSystemNotice:
-                    // no system notice is up: nothing to show
-                    break;
-
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
 
-                case ClientLogMsg:
-                case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
-                    break;
-
                 default:
-                    if (!AnswerMore(r) && !AnswerMahjong(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerPlayer(r) && !AnswerRoles(r) && !AnswerMahjong(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

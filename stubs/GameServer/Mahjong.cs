@@ -8,51 +8,12 @@
 // 41-44 the winds (east to north), 45-47 the dragons (red, green, white), 51-58 the flowers; 99 a hidden tile.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    /// <summary>
-    /// The rows of the game's design tables (Assets/Game/design/&lt;name&gt;.json), as the client reads them.
-    /// </summary>
-    public static class Design
-    {
-        static readonly Dictionary<string, JObject> Tables = new Dictionary<string, JObject>();
-
-        public static JObject Table(string name)
-        {
-            lock (Tables)
-            {
-                JObject t;
-                if (!Tables.TryGetValue(name, out t))
-                {
-                    string dir = Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? ChecksumKeys.DefaultAssetsDir();
-                    string file = Path.Combine(dir ?? ".", "Game", "design", name + ".json");
-                    t = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
-                    Tables[name] = t;
-                }
-                return t;
-            }
-        }
-
-        /// <summary>The column of a row as a number (0 when absent).</summary>
-        public static long Int(string table, long id, string column)
-        {
-            var row = Table(table)[id.ToString()] as JObject;
-            long v;
-            return row != null && row[column] != null && long.TryParse((string)row[column], out v) ? v : 0;
-        }
-
-        public static string Text(string table, long id, string column)
-        {
-            var row = Table(table)[id.ToString()] as JObject;
-            return row == null ? null : (string)row[column];
-        }
-    }
-
     /// <summary>
     /// The tables: who plays at which, and the game running at each.
     /// </summary>
@@ -71,7 +32,7 @@ namespace GameServer
 
         public static bool TableExists(uint id)
         {
-            return Design.Table("gg_table")[id.ToString()] != null;
+            return Design.Row("gg_table", id) != null;
         }
 
         public MjGame GameOf(Player p)
@@ -118,14 +79,14 @@ namespace GameServer
         /// </summary>
         public static bool Running(uint race)
         {
-            if (Design.Int("race", race, "is_active") == 0 || Design.Int("race", race, "time_type") != 1)
+            if (Design.Int(Design.Row("race", race), "is_active") == 0 || Design.Int(Design.Row("race", race), "time_type") != 1)
             {
                 return false;
             }
-            string hhmm = Design.Text("race", race, "start_time") ?? "0000";
+            string hhmm = (string)Design.Row("race", race)?["start_time"] ?? "0000";
             long now = World.Now;
             long start = now - now % 86400 - 8 * 3600 + int.Parse(hhmm.Substring(0, 2)) * 3600 + int.Parse(hhmm.Substring(2, 2)) * 60;
-            long end = start + Design.Int("race", race, "end_time");
+            long end = start + Design.Int(Design.Row("race", race), "end_time");
             if (now >= end)
             {
                 start += 86400;
@@ -159,7 +120,7 @@ namespace GameServer
         /// <summary>The player's best rank in the races of this race's type (0 none yet).</summary>
         public uint PreviousRank(uint race, Player p)
         {
-            var best = Record(Design.Int("race", race, "type") == 2 ? 2u : 1u, p)["8"];
+            var best = Record(Design.Int(Design.Row("race", race), "type") == 2 ? 2u : 1u, p)["8"];
             return best == null ? 0 : (uint)best;
         }
 
@@ -197,14 +158,14 @@ namespace GameServer
                     uint n;
                     _cardTypes[p]["AllPongs"] = (_cardTypes[p].TryGetValue("AllPongs", out n) ? n : 0) + 1;
                 }
-                foreach (JProperty row in Design.Table("race").Properties())
+                foreach (JObject row in Design.Rows("race"))
                 {
-                    uint race = uint.Parse(row.Name);
+                    uint race = (uint)Design.Int(row, "id");
                     if (!Running(race))
                     {
                         continue;
                     }
-                    uint type = (uint)Design.Int("race", race, "type");
+                    uint type = (uint)Design.Int(Design.Row("race", race), "type");
                     if (!_records.ContainsKey(type)) _records[type] = new Dictionary<Player, Dictionary<string, uint>>();
                     if (!_records[type].ContainsKey(p)) _records[type][p] = new Dictionary<string, uint>();
                     var rec = _records[type][p];
@@ -214,8 +175,8 @@ namespace GameServer
                     {
                         continue;
                     }
-                    uint gained = (uint)(Design.Int("race", race, "base_score") + Design.Int("race_table_group", table, "table_base_score")
-                        + tai * Design.Int("race", race, "score_multiple"));
+                    uint gained = (uint)(Design.Int(Design.Row("race", race), "base_score") + Design.Int(Design.Row("race_table_group", table), "table_base_score")
+                        + tai * Design.Int(Design.Row("race", race), "score_multiple"));
                     if (!_scores.ContainsKey(race)) _scores[race] = new Dictionary<Player, uint>();
                     uint score = Score(race, p) + gained;
                     _scores[race][p] = score;
@@ -307,10 +268,10 @@ namespace GameServer
             Table = table;
             _player = p;
             _conn = conn;
-            _rule = (int)Design.Int("gg_rules", Design.Int("gg_table", table, "gg_rule"), "preliminary_tableRule");
-            _bet = (int)Design.Int("table_rules", _rule, "bet");
-            _tai = (int)Design.Int("table_rules", _rule, "tai");
-            _timer = (int)Design.Int("table_rules", _rule, "player_second");
+            _rule = (int)Design.Int(Design.Row("gg_rules", Design.Int(Design.Row("gg_table", table), "gg_rule")), "preliminary_tableRule");
+            _bet = (int)Design.Int(Design.Row("table_rules", _rule), "bet");
+            _tai = (int)Design.Int(Design.Row("table_rules", _rule), "tai");
+            _timer = (int)Design.Int(Design.Row("table_rules", _rule), "player_second");
             _me = (uint)_rng.Next(1, 5);
             for (uint w = 1; w <= 4; w++)
             {

@@ -6,6 +6,10 @@
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
+//                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
+//                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
+//                   [--mail "subject|content[|item:amount]"]... (an operator's mail every player gets)
+//                   [--player account:nickname:gold[:deposited gold[:mahjong wins]]]... (logged in with the account as password)
 using System;
 using System.Threading;
 
@@ -38,12 +42,26 @@ namespace GameServer
                             world.Platforms[uint.Parse(f[0])] = new long[] { long.Parse(f[1]), 0, 0, f.Length > 2 ? long.Parse(f[2]) : 0, 0 };
                             break;
                         }
+                    case "--notice": world.Admin.AddNotice(args[i + 1]); break;
+                    case "--mail": world.Social.AddOperatorMail(args[i + 1]); break;
+                    case "--enable-list": world.Admin.EnableList = args[i + 1]; break;
+                    case "--titan-console": world.Admin.TitanConsole = args[i + 1] == "on"; break;
+                    case "--trace-pointer": world.Admin.ForceEnableTracePointer = args[i + 1] == "on"; break;
+                    case "--start":
+                        {
+                            string[] f = args[i + 1].Split(':');
+                            world.StartGold = double.Parse(f[0]);
+                            world.StartVipRank = f.Length > 1 ? uint.Parse(f[1]) : 0;
+                            break;
+                        }
+                    case "--player": GameRpc.AddPlayer(world, args[i + 1]); break;
                     default:
                         Console.Error.WriteLine("unknown argument " + args[i]);
                         return 2;
                 }
             }
 
+            Design.AssetsDir = assets;
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {

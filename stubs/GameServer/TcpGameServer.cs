@@ -74,6 +74,11 @@ namespace GameServer
             {
                 foreach (var c in _connections.ToArray())
                 {
+                    // the players are told the server shuts down before their connections close
+                    if (c.Player != null)
+                    {
+                        c.SendRpc(GameRpc.SessionCmd(GameRpc.SessionClosed, 2)); // LogoutReason.ServerInShutdown
+                    }
                     c.Close();
                 }
             }
@@ -135,6 +140,38 @@ namespace GameServer
             lock (_connections)
             {
                 return _connections.Find(c => c != self && c.Player == p);
+            }
+        }
+
+        public bool IsOnline(Player p)
+        {
+            lock (_connections)
+            {
+                return _connections.Exists(c => c.Player == p);
+            }
+        }
+
+        /// <summary>
+        /// Sends to the player's live connections (none when off line).
+        /// </summary>
+        internal void SendTo(Player p, rpc.Rpc r)
+        {
+            lock (_connections)
+            {
+                _connections.FindAll(c => c.Player == p).ForEach(c => c.SendRpc(r));
+            }
+        }
+
+        /// <summary>
+        /// Sends to every logged-in player; answers how many connections got it.
+        /// </summary>
+        internal int SendToAll(rpc.Rpc r)
+        {
+            lock (_connections)
+            {
+                var all = _connections.FindAll(c => c.Player != null);
+                all.ForEach(c => c.SendRpc(r));
+                return all.Count;
             }
         }
     }

@@ -8,7 +8,7 @@ namespace GameServer
     /// <summary>
     /// One player account and its game state, kept in memory.
     /// </summary>
-    public sealed class Player
+    public sealed partial class Player
     {
         public string Auid;
         public string Acc;
@@ -35,6 +35,7 @@ namespace GameServer
         public uint DailyRewardCount;
         public uint NextBankruptcyProtect;
         public JObject Events = new JObject();
+        public Rewards Rewards = new Rewards();
         public int Device;
     }
 
@@ -67,6 +68,30 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>
+        /// The operator's switches and notices.
+        /// </summary>
+        public readonly SystemState Admin = new SystemState();
+
+        /// <summary>
+        /// The gold transfers between players.
+        /// </summary>
+        public readonly BankBook Bank = new BankBook();
+
+        /// <summary>
+        /// What a new account starts with: gold and VIP rank.
+        /// </summary>
+        public double StartGold = 10000;
+        public uint StartVipRank;
+
+        /// <summary>
+        /// Mail, friendships, Facebook invites and the private chat lists.
+        /// </summary>
+        public readonly SocialState Social = new SocialState();
+
+        /// <summary>The derby's rounds.</summary>
+        public readonly DerbyTrack Derby = new DerbyTrack();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -85,6 +110,8 @@ namespace GameServer
             p.Auid = (_nextAuid++).ToString();
             p.Acc = "acc" + p.Auid;
             p.Duid = duid ?? string.Empty;
+            p.Gold = StartGold;
+            p.VipRank = StartVipRank;
             _byAuid[p.Auid] = p;
             _byAcc[p.Acc] = p;
             if (!string.IsNullOrEmpty(p.Duid) && !_byDuid.ContainsKey(p.Duid))

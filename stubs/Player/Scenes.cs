@@ -41,10 +41,14 @@ namespace Player
             { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
-        /// <summary>The panels a game scene holds in itself, as the scene asset does (scene class -> field of it -> prefab).</summary>
-        public static readonly Dictionary<string, Dictionary<string, string>> SceneHeld = new Dictionary<string, Dictionary<string, string>>
+        /// <summary>What other scenes hold besides their main component: the objects their code finds by name or
+        /// type, or a field of the scene's component names, as the scene asset holds them (scene -> prefabs, each
+        /// made a root object before the scene wakes; "field=prefab" is held under the scene's Center anchor, in that field).</summary>
+        public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
         {
-            { "Game.Scene.ScenePlay", new Dictionary<string, string> { { "_panelPlay", "Assets/Game/ngui/prefabs/panels/panel_play.prefab" } } },
+            { "derbyplay", new[] { "Assets/Game/scene/derbyplay_racing.prefab" } },
+            { "photo", new[] { "_roleCameraObj=Assets/Game/scene/photo_role_camera.prefab" } },
+            { "play", new[] { "_panelPlay=Assets/Game/ngui/prefabs/panels/panel_play.prefab" } },
         };
 
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
@@ -62,7 +66,7 @@ namespace Player
                 {
                     Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
-                    BuildMain(types);
+                    BuildMain(types, name);
                 });
             }
         }
@@ -102,7 +106,7 @@ namespace Player
             return root;
         }
 
-        static void BuildMain(string[] typeNames)
+        static void BuildMain(string[] typeNames, string sceneName)
         {
             var main = Find(typeNames[0]);
             if (main == null)
@@ -110,6 +114,9 @@ namespace Player
                 Debug.LogError("scene class not built: " + typeNames[0]);
                 return;
             }
+            string[] held;
+            SceneHeld.TryGetValue(sceneName, out held);
+            BuildHeld(held, null, null);
             var root = UiRoot(main.Name);
             var scene = root.AddComponent(main);
             SetField(scene, "_type", Enum.Parse(Find("Game.Core.Scene.SceneType"), "Main"));
@@ -123,24 +130,8 @@ namespace Player
                 child.AddComponent(type);
             }
             BindSceneFields(scene, root);
-            Dictionary<string, string> held;
-            if (SceneHeld.TryGetValue(typeNames[0], out held)) Hold(scene, root.transform.Find("Center"), held);
+            BuildHeld(held, scene, root);
             root.SetActive(true);
-        }
-
-        /// <summary>Puts each held panel's prefab under the anchor and into its field of the scene.</summary>
-        static void Hold(Component scene, Transform anchor, Dictionary<string, string> held)
-        {
-            foreach (var h in held)
-            {
-                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(h.Value);
-                if (prefab == null) { Debug.LogError("missing prefab " + h.Value); continue; }
-                var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-                go.name = prefab.name;
-                go.transform.parent = anchor;
-                var field = FieldOf(scene.GetType(), h.Key);
-                SetField(scene, h.Key, typeof(Component).IsAssignableFrom(field.FieldType) ? (object)go.GetComponent(field.FieldType) : go);
-            }
         }
 
         static void BuildGlobal()
@@ -149,6 +140,7 @@ namespace Player
             var root = UiRoot("SceneGlobal");
             UnityEngine.Object.DontDestroyOnLoad(root); // the global scene outlives every scene load, as the singletons find it
             var global = root.AddComponent(type);
+            root.AddComponent(Find("Game.Project.Notification.NotificationBehaviour")); // schedules the local notices when the app goes away
             var fx = new GameObject("FxPoint");
             fx.transform.parent = root.transform;
             SetField(global, "_fxPoint", fx.transform);
@@ -166,6 +158,39 @@ namespace Player
                     ? (object)go.GetComponent(field.FieldType) : go);
             }
             root.SetActive(true);
+            BuildTitanConsole();
+        }
+
+        /// <summary>The debug console of the init scene: its camera stays off until ConfigSetupAgent.SetTitanConsole turns it on.</summary>
+        static void BuildTitanConsole()
+        {
+            var console = new GameObject("TitanConsole");
+            UnityEngine.Object.DontDestroyOnLoad(console);
+            console.AddComponent<UIRoot>();
+            var camera = new GameObject("Camera");
+            camera.transform.parent = console.transform;
+            camera.AddComponent<Camera>();
+            camera.SetActive(false);
+        }
+
+        /// <summary>The held objects of a scene: before the scene is made (scene null) the root ones, after it the
+        /// ones its fields name.</summary>
+        static void BuildHeld(string[] entries, Component scene, GameObject root)
+        {
+            foreach (var entry in entries ?? new string[0])
+            {
+                int cut = entry.IndexOf('=');
+                if ((cut >= 0) != (scene != null)) continue;
+                string path = entry.Substring(cut + 1);
+                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(path);
+                if (prefab == null) { Debug.LogError("missing prefab " + path); continue; }
+                var go = UnityEngine.Object.Instantiate(prefab);
+                go.name = prefab.name;
+                if (scene == null) continue;
+                go.transform.parent = root.transform.Find("Center");
+                var field = FieldOf(scene.GetType(), entry.Substring(0, cut));
+                SetField(scene, field.Name, typeof(Component).IsAssignableFrom(field.FieldType) ? (object)go.GetComponent(field.FieldType) : go);
+            }
         }
 
         /// <summary>The scene's own serialized fields that the scene asset sets: its anchors and its UI root.</summary>

@@ -6,7 +6,10 @@ namespace SolbeNix
     using Newtonsoft.Json.Linq;
     using Game.Core.Common;
     using Game.Core.Event;
+    using Game.Core.Form;
     using Game.Core.Scene;
+    using Game.Form.Row;
+    using Game.Form.Table;
     using Game.Gui.Panel;
     using Game.Project;
     using Game.Project.Data;
@@ -106,19 +109,46 @@ namespace SolbeNix
 
     public sealed class PlayerChatClientCmd : PlayerChatClientCmdRT
     {
+        /// <summary>
+        /// 2: the player searched by name ({"result", "name", "credit_type", "payer_credit",
+        /// "payee_credit"}), put up for the search popup when found (result 0); 4 and 6: the
+        /// private chat list ({"list": [ChatPlayerInfo.JsonChatPlayer]}), each player keeping
+        /// the send cool-down they had.
+        /// </summary>
         protected override void Invoke(uint p1, string p2)
         {
-            int eventType;
+            ChatManager chat = SingletonBase<ChatManager>.Instance;
+            var data = SocialRpc.Parse(p2);
             switch (p1)
             {
-                case 2: eventType = ChatEventType.GetSearchPlayerInfo; break;
-                case 4: eventType = ChatEventType.GetChatPlayerList; break;
-                case 6: eventType = ChatEventType.UpdateChatPlayerList; break;
+                case 2:
+                    uint result = data.ContainsKey("result") ? (uint)data["result"] : 1;
+                    if (result == 0)
+                    {
+                        chat.SearchPlayerName = (string)data["name"];
+                        chat.SearchPlayerCredit.Update((int)data["credit_type"], (int)data["payer_credit"], (int)data["payee_credit"]);
+                    }
+                    chat.Event.Dispatch(ChatEventType.GetSearchPlayerInfo, new ChatEvent(result));
+                    return;
+                case 4:
+                case 6:
+                    var list = new List<ChatPlayerInfo>();
+                    JToken players;
+                    if (data.TryGetValue("list", out players))
+                    {
+                        foreach (var p in players.ToObject<List<ChatPlayerInfo.JsonChatPlayer>>())
+                        {
+                            ChatPlayerInfo had = chat.GetPlayerInfo(p.name);
+                            list.Add(new ChatPlayerInfo(p, had != null ? had.CDTime : 0));
+                        }
+                    }
+                    chat.SetPlayerInfoList(list);
+                    chat.Event.Dispatch(p1 == 4 ? ChatEventType.GetChatPlayerList : ChatEventType.UpdateChatPlayerList, new ChatEvent());
+                    return;
                 default:
                     Log.Warn("PlayerChatClientCmd: no process for cmd {0}: {1}", p1, p2);
                     return;
             }
-            SingletonBase<ChatManager>.Instance.Event.Dispatch(eventType, new ChatEvent(SocialRpc.Parse(p2)));
         }
     }
 
@@ -338,13 +368,24 @@ namespace SolbeNix
     {
         internal static void Store(string json)
         {
-            var events = SingletonBase<PlayerData>.Instance.EventInfo.PlayerEventList;
+            var eventInfo = SingletonBase<PlayerData>.Instance.EventInfo;
+            var events = eventInfo.PlayerEventList;
+            // the panel lists the design rows of the player's events, by rank
+            var rows = new List<EventDesignData>();
+            var table = SingletonBase<DesignTableManager>.Instance.GetDesignTable<EventDesignTable>();
             foreach (var kv in SocialRpc.Parse(json))
             {
                 JToken v = kv.Value;
                 int id = Convert.ToInt32(kv.Key);
                 events[id] = new EventData(id, (int?)v["value"] ?? 0, (int?)v["status"] ?? 0, (bool?)v["remind"] ?? false, (bool?)v["finish"] ?? false);
+                EventDesignData row = table.GetDesignData(id);
+                if (row != null)
+                {
+                    rows.Add(row);
+                }
             }
+            rows.Sort((a, b) => a.rank.CompareTo(b.rank));
+            eventInfo.EventDataList = rows;
         }
 
         protected override void Invoke(uint p1, uint p2, string p3)

@@ -6,14 +6,13 @@ LuaPanelMgr = {}
 local panels = {}
 local loading = {}
 
--- a panel destroyed with its scene prints as "null": it is loaded again when its scene comes back
-local function alive(panel_go)
-    return panel_go ~= nil and tostring(panel_go) ~= "null"
+-- A panel destroyed with its scene is still a userdata here; like every destroyed Unity object it prints "null".
+local function alive(panel)
+    return panel ~= nil and tostring(panel) ~= "null"
 end
 
 function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
-    if not alive(panels[panel_name]) then panels[panel_name] = nil end
-    if panels[panel_name] ~= nil or loading[panel_name] then return panels[panel_name] end
+    if alive(panels[panel_name]) or loading[panel_name] then return LuaPanelMgr.GetPanel(panel_name) end
     require(string.gsub(string.gsub(table_path, "%.lua$", ""), "/", "."))
     loading[panel_name] = true
     Game.Core.Gui.Panel.PanelManager.Instance:LoadPanelAndActive(panel_name, parent.transform,
@@ -30,8 +29,8 @@ function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
 end
 
 function LuaPanelMgr.GetPanel(panel_name)
-    if not alive(panels[panel_name]) then return nil end
-    return panels[panel_name]
+    if alive(panels[panel_name]) then return panels[panel_name] end
+    return nil
 end
 
 return LuaPanelMgr
