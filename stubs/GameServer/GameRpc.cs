@@ -50,11 +50,6 @@ namespace GameServer
         public const int MachineReplySignIn = -954963885;
         public const int MachineReplySignOut = -629868122;
 
-        // slot machines: numbered 1..MachineCount, kept for the player this long after sign-in
-        const uint MachineCount = 50;
-        const uint MachineKeepSeconds = 600;
-        static readonly Dictionary<uint, Player> MachineSeats = new Dictionary<uint, Player>();
-
         // the all-roles-downloaded reward
         const double DownloadRewardGold = 1000;
 
@@ -419,34 +414,6 @@ namespace GameServer
                     }
                     break;
 
-                case MachineSignIn:
-                case MachineAutoSignIn:
-                    {
-                        uint wanted = r.index == MachineSignIn ? Args.PopUInt32(r, 0) : 0;
-                        var reply = new rpc.Rpc { index = MachineReplySignIn };
-                        Args.PushString(reply, SitDown(wanted).ToString(Newtonsoft.Json.Formatting.None));
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case MachineSignOut:
-                    {
-                        // the argument keeps the machine reserved (1) or frees it (0)
-                        bool keep = Args.PopUInt32(r, 0) != 0;
-                        lock (MachineSeats)
-                        {
-                            if (!keep && P.Machine != 0)
-                            {
-                                MachineSeats.Remove(P.Machine);
-                                P.Machine = 0;
-                            }
-                        }
-                        var reply = new rpc.Rpc { index = MachineReplySignOut };
-                        Args.PushString(reply, "{\"errno\":0}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
                 case CheckSystemNotice:
                     // no system notice is up: nothing to show
                     break;
@@ -461,44 +428,11 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r))
+                    if (!AnswerMore(r) && !AnswerSlot(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }
                     break;
-            }
-        }
-
-        /// <summary>
-        /// Seats the player at machine wanted (0: the first free one): {"errno", "no",
-        /// "reserve_time"}; errno 1 when it is taken or none is free.
-        /// </summary>
-        JObject SitDown(uint wanted)
-        {
-            lock (MachineSeats)
-            {
-                Player holder;
-                if (wanted == 0)
-                {
-                    for (uint no = 1; no <= MachineCount && wanted == 0; no++)
-                    {
-                        if (!MachineSeats.TryGetValue(no, out holder) || holder == P)
-                        {
-                            wanted = no;
-                        }
-                    }
-                }
-                if (wanted == 0 || wanted > MachineCount || (MachineSeats.TryGetValue(wanted, out holder) && holder != P))
-                {
-                    return new JObject { ["errno"] = 1 };
-                }
-                if (P.Machine != 0 && P.Machine != wanted)
-                {
-                    MachineSeats.Remove(P.Machine);
-                }
-                MachineSeats[wanted] = P;
-                P.Machine = wanted;
-                return new JObject { ["errno"] = 0, ["no"] = wanted, ["reserve_time"] = World.Now + MachineKeepSeconds };
             }
         }
 

@@ -64,6 +64,9 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>The machines and jackpots of the slot games.</summary>
+        public readonly SlotRooms Slots = new SlotRooms();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

@@ -245,18 +245,100 @@ namespace UnityEngine
         public float weight { get; internal set; }
     }
 
+    /// <summary>A call an animation clip makes on its object's behaviours when its time is reached (sent as a message).</summary>
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName = "";
+        public string stringParameter = "";
+        public float floatParameter;
+        public int intParameter;
+    }
+
     public class Animator : Behaviour
     {
+        /// <summary>
+        /// The stand-in's form of the controller (in Unity an asset): its states, each one clip with its
+        /// length and events. The first state plays when the animator comes on; a trigger starts the
+        /// state of its name.
+        /// </summary>
+        [Serializable]
+        public class State
+        {
+            public string name = "";
+            public float length = 1f;
+            public bool loop;
+            public List<AnimationEvent> events = new List<AnimationEvent>();
+        }
+
+        [SerializeField] private List<State> _states = new List<State>();
         private readonly Dictionary<string, object> _params = new Dictionary<string, object>();
         private string _state = "";
         private float _stateStart;
+        private State _playing;
+        private float _clipTime;
+        private bool _running;
 
         public float speed { get; set; } = 1f;
 
         public void SetBool(string name, bool value) { _params[name] = value; }
         public void SetFloat(string name, float value) { _params[name] = value; }
         public float GetFloat(string name) { object v; return _params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetTrigger(string name) { _params[name] = true; }
+
+        public void SetTrigger(string name)
+        {
+            _params[name] = true;
+            State s = _states.Find(x => x.name == name);
+            if (s != null) Enter(s);
+        }
+
+        private void Enter(State s)
+        {
+            _playing = s;
+            _clipTime = -1f;
+            _running = true;
+            _state = s.name;
+            _stateStart = Time.time;
+        }
+
+        /// <summary>One frame of the controller (Host.Step): the clip moves on and sends the events it passes.</summary>
+        internal void Tick(float deltaTime)
+        {
+            if (!isActiveAndEnabled)
+            {
+                _running = false;
+                return;
+            }
+            if (!_running)
+            {
+                if (_states.Count == 0) return;
+                Enter(_states[0]);
+            }
+            State s = _playing;
+            if (s == null) return;
+            float from = _clipTime;
+            float to = from < 0f ? 0f : from + deltaTime * speed;
+            if (s.loop && s.length > 0f && to > s.length)
+            {
+                Fire(s, from, s.length);
+                from = -1f;
+                to -= s.length;
+            }
+            _clipTime = s.loop ? to : Mathf.Min(to, s.length + 1e-4f);
+            if (_clipTime > from) Fire(s, from, _clipTime);
+        }
+
+        private void Fire(State s, float after, float upTo)
+        {
+            foreach (AnimationEvent e in s.events.ToArray())
+            {
+                if (e.time <= after || e.time > upTo) continue;
+                if (_playing != s || !isActiveAndEnabled) return;
+                object arg = !string.IsNullOrEmpty(e.stringParameter) ? (object)e.stringParameter : e.floatParameter != 0f ? (object)e.floatParameter : e.intParameter;
+                gameObject.SendMessage(e.functionName, arg, SendMessageOptions.DontRequireReceiver);
+            }
+        }
         public void SetBool(int id, bool value) { _params["#" + id] = value; }
         public void SetTrigger(int id) { _params["#" + id] = true; }
 

@@ -79,6 +79,7 @@ namespace UnityEngine
             RunInvokes();
             foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
             foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
+            foreach (var a in _components.OfType<Animator>().ToArray()) if (!a._destroyed && !IsTemplate(a._gameObject)) a.Tick(deltaSeconds);
             RunCoroutines(true);
             RunDestroys();
             Compact();

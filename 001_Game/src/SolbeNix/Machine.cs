@@ -4,8 +4,12 @@ namespace SolbeNix
     using System.Collections.Generic;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
+    using Game.Common;
     using Game.Core.Common;
+    using Game.Core.Scene;
     using Game.Project;
+    using Game.Project.Data;
+    using Game.Project.Manager;
     using Game.Project.Player;
     using TitanUtil;
 
@@ -43,29 +47,42 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// Sitting down at a machine: string[0] = {"errno", "no", "reserve_time"}.
+    /// Sitting down at a machine: string[0] = {"errno", "no", "reserve_time", "bet_list"(, slot2:
+    /// "all_bet_list")}. The lobby's wait for the reply ends; seated, the machine is the one played
+    /// with its bets and the lobby goes to the table, refused (2 taken, 3 kept by another player)
+    /// the lobby shows why.
     /// </summary>
     public sealed class MachineReplySignIn : MachineReplySignInRT
     {
         protected override void Invoke(string p1)
         {
             int errno = MachineRpc.Errno(p1);
-            switch (MachineRpc.SlotOfScene())
+            int slot = MachineRpc.SlotOfScene();
+            SingletonBase<LockManager>.Instance.UnlockAll(slot == 2 ? LockKey.SLOT2_WAIT_REPLYSIGNIN : LockKey.SLOT1_WAIT_REPLYSIGNIN);
+            if (errno != 0 && slot != 0)
+            {
+                int text = errno == (int)Slot1ErrorCode.ERROR_SLOT1_MACHINE_HAS_RESERVED ? (int)slot_zenrotor.STR_ENTER_KEEPING_CONTENT : (int)slot_zenrotor.STR_ENTER_PLAYING_CONTENT;
+                var query = new QueryData();
+                query.SetBtn(new List<PopupBtnData> { new PopupBtnData(DefString.Confirm) });
+                query.SetContent(DefString.GetString(text));
+                SingletonBase<SceneGlobal>.Instance.PopupWndMgr.MsgBox.ShowWithLogId(text, query);
+                return;
+            }
+            var json = JObject.Parse(p1);
+            switch (slot)
             {
                 case 1:
                     var slot1 = PlayerData.Instance.GetPlatformGameData<Slot1Data>();
-                    if (errno == 0)
-                    {
-                        slot1.ParseKeepingData(p1);
-                    }
+                    slot1.ParseKeepingData(p1);
+                    slot1.PlayingMachineID = (int)json["no"];
+                    slot1.ParseBetList(json["bet_list"].ToString());
                     slot1.Event.Dispatch(Slot1EventType.OnReplySignIn, new Slot1Event(errno));
                     break;
                 case 2:
                     var slot2 = PlayerData.Instance.GetPlatformGameData<Slot2Data>();
-                    if (errno == 0)
-                    {
-                        slot2.ParseKeepingData(p1);
-                    }
+                    slot2.ParseKeepingData(p1);
+                    slot2.PlayingMachineID = (int)json["no"];
+                    slot2.ParseBetListByMachineReplyBetList(p1);
                     slot2.Event.Dispatch(Slot2EventType.OnReplySignIn, new Slot2Event(errno));
                     break;
             }

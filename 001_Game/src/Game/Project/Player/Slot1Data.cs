@@ -108,7 +108,7 @@ namespace Game.Project.Player
             set { _countPerPage = value; }
         }
 
-        private slot1_keeping_data _keepingData = null;
+        private slot1_keeping_data _keepingData = new slot1_keeping_data();
 
         private long _jp1Money = 0;
         private long _jp2Money = 0;

@@ -17,6 +17,25 @@ local function switch_scene(name)
     Game.Core.Scene.SceneManager.Instance:SwitchScene(name)
 end
 
+-- Game.Core.Scene.SceneRpcCmd.GamePlatformSwitchingReq
+local SWITCHING_REQ = 36
+
+-- The machines of a slot game live on the server: it is told which game the player moves to, and a
+-- game's lobby (SceneSlot1Lobby/SceneSlot2Lobby) waits for the player's reserved machine and the first
+-- page of the machine list.
+local function tell_server(to, from)
+    if to.machine or (from ~= nil and from.machine) then
+        Game.RpcImplement.RpcSender.SendSceneServerCmd(SWITCHING_REQ, { to.id }, {})
+    end
+end
+
+local function ask_machines(row)
+    if row.machine then
+        Game.RpcImplement.RpcSender.MachineReserveData()
+        Game.RpcImplement.RpcSender.MachineDataList(1)
+    end
+end
+
 function PlayerScene.get_now_platform()
     return nowPlatform
 end
@@ -40,9 +59,11 @@ function PlayerScene.switch_game_platform(game_platform)
         logger.error("switch_game_platform: no platform %s", tostring(game_platform))
         return false
     end
+    tell_server(row, platform_row(nowPlatform))
     nowPlatform = row.id
     isPlayGame = 0
     switch_scene(row.lobby_scene)
+    ask_machines(row)
     return true
 end
 
@@ -77,6 +98,7 @@ function PlayerScene.leave_game(params)
         Game.RpcImplement.RpcSender.MachineSignOut(p.reserve == true)
         isPlayGame = 0
         switch_scene(row.lobby_scene)
+        ask_machines(row)
         return true
     end
     if row ~= nil and isPlayGame == 1 and row.play_scene then
