@@ -112,12 +112,13 @@ namespace GameServer
                                 ["jp1_cnt"] = m.SinceJp1, ["jp2_cnt"] = m.SinceJp2, ["bonus_cnt"] = m.SinceBonus,
                             };
                         }
-                        var o = new JObject { ["errno"] = 0, ["count_per_page"] = SlotRoom.CountPerPage, ["machine_sum"] = SlotRoom.MachineCount, ["machine_list"] = list };
-                        SlotMachine kept = room.KeptBy(P, now);
-                        if (kept != null)
+                        // machine_no: the machine the lobby turns to, the one the player keeps, else the first free one
+                        SlotMachine focus = room.KeptBy(P, now) ?? room.Machines.FirstOrDefault(x => x.Status(now) == 1) ?? room.Machines[0];
+                        var o = new JObject
                         {
-                            o["machine_no"] = kept.No;
-                        }
+                            ["errno"] = 0, ["count_per_page"] = SlotRoom.CountPerPage, ["machine_sum"] = SlotRoom.MachineCount,
+                            ["machine_no"] = focus.No, ["machine_list"] = list,
+                        };
                         SendJson(MachineReplyDataList, o);
                         SendJackpots(room);
                         Console.WriteLine("slot {0}: {1} lists page {2}: {3}", room.Platform, P.Acc, page,
@@ -379,6 +380,30 @@ namespace GameServer
             _conn.SendRpc(Money(0));
             SendJson(MachineReplyPlay, new JObject { ["cmd"] = 2, ["errno"] = 0, ["money"] = shown, ["pattern_data"] = pattern });
             SendJackpots(room);
+        }
+
+        /// <summary>
+        /// Leaving a slot game for another platform (or logging in again: a new login starts in the
+        /// platform lobby) frees the machine the player sits at, paying what its spin has won.
+        /// </summary>
+        void LeaveSlotGame(uint to)
+        {
+            SlotRoom room = Slots.Room(P.Platform);
+            if (room == null || to == P.Platform)
+            {
+                return;
+            }
+            lock (room)
+            {
+                Settle(true);
+                SlotMachine m = room.SeatOf(P);
+                if (m != null)
+                {
+                    m.Seated = null;
+                    Console.WriteLine("slot {0}: {1} leaves the game and machine {2}", room.Platform, P.Acc, m.No);
+                }
+            }
+            P.Platform = PlatformLobby;
         }
 
         /// <summary>Pays the pending spin's reel win, and with all also its extra win (bonus game, jackpot).</summary>

@@ -210,6 +210,7 @@ namespace GameServer
         public void AfterLogin()
         {
             _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
+            LeaveSlotGame(PlatformLobby);
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
@@ -318,6 +319,7 @@ namespace GameServer
                         List<uint> ints = Args.PopUInt32Array(r, 1);
                         if (cmd == GamePlatformEnterReq || cmd == GamePlatformSwitchingReq)
                         {
+                            LeaveSlotGame(ints.Count > 0 ? ints[0] : PlatformLobby);
                             P.Platform = ints.Count > 0 ? ints[0] : PlatformLobby;
                             _conn.SendRpc(Scene(cmd == GamePlatformEnterReq ? GamePlatformEnterRply : GamePlatformSwitchingRply, P.Platform, false));
                         }

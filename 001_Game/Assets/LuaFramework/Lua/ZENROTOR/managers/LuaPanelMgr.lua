@@ -7,7 +7,9 @@ local panels = {}
 local loading = {}
 
 function LuaPanelMgr.LoadPanel(panel_name, parent, table_path, table_name)
-    if panels[panel_name] ~= nil or loading[panel_name] then return panels[panel_name] end
+    if loading[panel_name] then return nil end
+    -- a scene loads its panel each time it comes up: the panel of an earlier visit went with that scene
+    panels[panel_name] = nil
     require(string.gsub(string.gsub(table_path, "%.lua$", ""), "/", "."))
     loading[panel_name] = true
     Game.Core.Gui.Panel.PanelManager.Instance:LoadPanelAndActive(panel_name, parent.transform,

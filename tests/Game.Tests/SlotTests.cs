@@ -1,0 +1,234 @@
+// Jobs 12 to 18: the two slot games entered from the platform lobby, run from the shared start (StartFixture)
+// by the player's clicks against the stand-in server's slot rooms.
+using System.Linq;
+using Game.Common;
+using Game.Core.Common;
+using Game.Core.Scene;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Start")]
+    public class SlotTests
+    {
+        const string Games = StartFixture.Lobby + "/Games";
+
+        readonly StartFixture _start;
+
+        public SlotTests(StartFixture start)
+        {
+            _start = start;
+            _start.ToLobby();
+        }
+
+        /// <summary>One slot game's names: its lobby button, scenes and panels.</summary>
+        sealed class Slot
+        {
+            public uint Game;
+            public string Button;
+            public string Lobby;
+            public string Play;
+            public string Info;
+            public string Keep;
+
+            public static readonly Slot One = new Slot
+            {
+                Game = SlotRooms.Slot1, Button = Games + "/02_3/BtnSlot1",
+                Lobby = "SceneSlot1Lobby/Center/panel_slot1_lobby(Clone)", Play = "SceneSlot1Play/Center/panel_slot1_ingame(Clone)",
+                Info = "SceneSlot1Lobby/Center/panel_slot1_machineinfo(Clone)", Keep = "SceneSlot1Play/Center/panel_slot1_savemachine(Clone)",
+            };
+
+            public static readonly Slot Two = new Slot
+            {
+                Game = SlotRooms.Slot2, Button = Games + "/03_4/BtnSlot2",
+                Lobby = "SceneSlot2Lobby/Center/panel_slot2_lobby(Clone)", Play = "SceneSlot2Play/Center/panel_slot2_ingame(Clone)",
+                Info = "SceneSlot2Lobby/Center/panel_slot2_machineinfo(Clone)", Keep = "SceneSlot2Play/Center/panel_slot2_savemachine(Clone)",
+            };
+        }
+
+        SlotRoom Room(Slot slot)
+        {
+            return _start.World.Slots.Room(slot.Game);
+        }
+
+        bool Loaded
+        {
+            get
+            {
+                var scenes = SingletonBase<SceneManager>.Instance;
+                return scenes.LoadSceneProgress >= 1 && scenes.CurScene != null && scenes.CurScene.Progress >= 1;
+            }
+        }
+
+        void EnterLobby(Slot slot)
+        {
+            Assert.True(_start.Click(slot.Button));
+            _start.Must(() => Loaded && _start.Find(slot.Lobby) != null && _start.Find(StartFixture.TitleBar + "/BtnHome") != null, 20, "the slot lobby");
+        }
+
+        /// <summary>The lobby's cell that shows machine no, or null.</summary>
+        string Cell(Slot slot, int no)
+        {
+            for (int i = 1; i <= 7; i++)
+            {
+                string cell = slot.Lobby + "/Machines/Cell" + i;
+                if (_start.Text(cell + "/Number") == no.ToString("000"))
+                {
+                    return cell;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The machine info list's row of machine no, or null.</summary>
+        string InfoCell(Slot slot, int no)
+        {
+            for (int i = 1; i <= 7; i++)
+            {
+                string cell = slot.Info + "/Machines/Cell" + i;
+                // slot1 writes the number in its state's digits ("p0p0p3": free), slot2 draws it in digit sprites
+                bool shows = slot == Slot.One ? new string((_start.Text(cell + "/No") ?? "").Where(char.IsDigit).ToArray()) == no.ToString("000")
+                    : _start.Find(cell + "/No/Digit3") != null && _start.Find(cell + "/No/Digit3").GetComponent<UISprite>().spriteName == "t_num" + no % 10
+                      && _start.Find(cell + "/No/Digit2").GetComponent<UISprite>().spriteName == "t_num" + no / 10 % 10;
+                if (shows)
+                {
+                    return cell;
+                }
+            }
+            return null;
+        }
+
+        void Sit(Slot slot)
+        {
+            _start.Must(() => Loaded && _start.Find(slot.Play) != null, 20, "the machine's play screen");
+        }
+
+        /// <summary>Clicks the message box's button that reads text.</summary>
+        void Answer(string text)
+        {
+            var box = SingletonBase<SceneGlobal>.Instance.PanelMsgBox;
+            string path = StartFixture.PathOf(box.gameObject);
+            string button = new[] { "/BtnLeft", "/BtnMiddle", "/BtnRight" }.First(b => _start.Text(path + b + "/Label") == text);
+            Assert.True(_start.Click(path + button));
+        }
+
+        string MsgBox
+        {
+            get
+            {
+                var box = SingletonBase<SceneGlobal>.Instance.PanelMsgBox;
+                return box != null && box.IsActive ? _start.Text(StartFixture.PathOf(box.gameObject) + "/Content") : null;
+            }
+        }
+
+        void CloseMsgBox()
+        {
+            var box = SingletonBase<SceneGlobal>.Instance.PanelMsgBox;
+            Assert.True(_start.Click(StartFixture.PathOf(box.gameObject) + "/BtnMiddle") || _start.Click(StartFixture.PathOf(box.gameObject) + "/BtnRight"));
+            _start.Must(() => !box.IsActive, 5, "the message closed");
+        }
+
+        // Job 12: each slot lobby lists the machines the server keeps, free, played (with the player's name)
+        // or kept; tapping a played machine shows why it cannot be entered; the title bar's home returns.
+        [Fact]
+        public void SlotLobbiesListTheServersMachines()
+        {
+            foreach (Slot slot in new[] { Slot.One, Slot.Two })
+            {
+                SlotRoom room = Room(slot);
+                var rival = new GameServer.Player { Nickname = "rival" };
+                lock (room)
+                {
+                    room.Machine(2).Seated = rival;
+                    room.Machine(4).Keeper = rival;
+                    room.Machine(4).KeepUntil = World.Now + 600;
+                }
+                try
+                {
+                    EnterLobby(slot);
+                    _start.Must(() => Cell(slot, 2) != null && _start.Text(Cell(slot, 2) + "/Nickname") == "rival", 10, "machine 2 played by the rival");
+                    Assert.NotNull(_start.Find(Cell(slot, 2) + "/Person"));
+                    Assert.NotNull(_start.Find(Cell(slot, 4) + "/Keeping"));
+                    Assert.Null(_start.Find(Cell(slot, 1) + "/Person"));
+                    Assert.Null(_start.Find(Cell(slot, 1) + "/Keeping"));
+
+                    Assert.True(_start.Click(Cell(slot, 2)));
+                    _start.Must(() => MsgBox == DefString.GetString(5313), 5, "the played machine's message");
+                    CloseMsgBox();
+
+                    Assert.True(_start.Click(StartFixture.TitleBar + "/BtnHome"));
+                    _start.Must(() => _start.InLobby, 20, "the platform lobby");
+                }
+                finally
+                {
+                    lock (room)
+                    {
+                        room.Machine(2).Seated = null;
+                        room.Machine(4).Keeper = null;
+                    }
+                }
+            }
+        }
+
+        // Job 13: the machine info list (from the title bar) enters a machine; leaving it, the player keeps it
+        // and the lobby offers the way back to it; a machine another player keeps meanwhile is refused.
+        [Fact]
+        public void MachineInfoEntersAMachineThePlayerKeeps()
+        {
+            foreach (Slot slot in new[] { Slot.One, Slot.Two })
+            {
+                SlotRoom room = Room(slot);
+                GameServer.Player me = _start.ServerPlayer;
+                try
+                {
+                    EnterLobby(slot);
+                    Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMachineInfo"));
+                    _start.Must(() => InfoCell(slot, 3) != null, 10, "machine 3 in the machine info list");
+                    Assert.True(_start.Click(InfoCell(slot, 3) + "/BtnEnter"));
+                    Sit(slot);
+                    Assert.Same(me, room.Machine(3).Seated);
+
+                    Assert.True(_start.Click(slot.Play + "/BtnBack"));
+                    _start.Must(() => _start.Find(slot.Keep + "/BtnKeep") != null, 10, "the keep-or-leave question");
+                    Assert.True(_start.Click(slot.Keep + "/BtnKeep"));
+                    _start.Must(() => Loaded && _start.Find(slot.Lobby) != null, 20, "the lobby again");
+                    Assert.Same(me, room.Machine(3).Keeper);
+                    Assert.Null(room.Machine(3).Seated);
+                    if (slot == Slot.One)
+                    {
+                        _start.Must(() => (_start.Text(slot.Lobby + "/BtnAutoMatch/Label") ?? "").StartsWith("Back to machine 3 "), 10, "the way back to machine 3");
+                    }
+                    else
+                    {
+                        _start.Must(() => _start.Text(slot.Lobby + "/BtnGoBack/Machine") == "【3】", 10, "the way back to machine 3");
+                    }
+
+                    // another player keeps machine 5 while the list still shows it free: the server refuses it
+                    lock (room)
+                    {
+                        room.Machine(5).Keeper = new GameServer.Player { Nickname = "rival" };
+                        room.Machine(5).KeepUntil = World.Now + 600;
+                    }
+                    Assert.True(_start.Click(Cell(slot, 5)));
+                    _start.Must(() => MsgBox == string.Format(DefString.GetString(5312), 3), 5, "the question to leave machine 3");
+                    Answer(DefString.GetString(1));
+                    _start.Must(() => MsgBox == DefString.GetString(5314), 10, "the kept machine's refusal");
+                    CloseMsgBox();
+                    Assert.Same(me, room.Machine(3).Keeper);
+
+                    Assert.True(_start.Click(StartFixture.TitleBar + "/BtnHome"));
+                    _start.Must(() => _start.InLobby, 20, "the platform lobby");
+                }
+                finally
+                {
+                    lock (room)
+                    {
+                        room.Machine(3).Keeper = null;
+                        room.Machine(5).Keeper = null;
+                    }
+                }
+            }
+        }
+    }
+}
