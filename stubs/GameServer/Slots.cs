@@ -340,10 +340,10 @@ namespace GameServer
             }
             else if (special == "BONUS1" || special == "BONUS2")
             {
-                // the bonus game (PanelSlot1Bonus1/2) shows the main line's reward as the bet times
-                // one of the multiples it knows (PanelSlot1Bonus1.FinalRound)
-                int[] multiples = { 50, 125, 250, 500, 1000, 2000 };
-                int[] weights = { 40, 25, 15, 10, 7, 3 };
+                // the bonus game shows the main line's reward as the bet times one of the multiples it
+                // knows: PanelSlot1Bonus1.FinalRound's, or the door multiples of PanelSlot1Bonus2 (UiSlotBonusPoke)
+                int[] multiples = special == "BONUS1" ? new[] { 50, 125, 250, 500, 1000, 2000 } : new[] { 100, 300, 800, 1500, 3000 };
+                int[] weights = special == "BONUS1" ? new[] { 40, 25, 15, 10, 7, 3 } : new[] { 40, 30, 15, 10, 5 };
                 int roll = random.Next(weights.Sum());
                 int k = 0;
                 while (roll >= weights[k])

@@ -46,7 +46,7 @@ namespace UnityEngine
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsPointer || t == typeof(object)) return false;
             if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), depth + 1);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0], depth + 1);
-            if (t.IsGenericTypeDefinition || t.ContainsGenericParameters) return false;
+            if (t.IsGenericType) return false; // Unity 5 keeps no generic type but List<T> (a Dictionary is left as built)
             if (t.Namespace == "UnityEngine" && (t.IsValueType || t == typeof(AnimationCurve) || t == typeof(RectOffset))) return true;
             if (t.IsAbstract) return false;
             return t.IsDefined(typeof(SerializableAttribute), false);

@@ -230,5 +230,109 @@ namespace Game.Tests
                 }
             }
         }
+
+        void AutoMatch(Slot slot)
+        {
+            EnterLobby(slot);
+            Assert.True(_start.Click(slot.Lobby + "/BtnAutoMatch"));
+            Sit(slot);
+        }
+
+        /// <summary>The gold the play screen shows once its count-up has ended.</summary>
+        long ShownGold(Slot slot)
+        {
+            long gold;
+            return long.TryParse((_start.Text(slot.Play + "/Gold") ?? "").Replace(",", ""), out gold) ? gold : -1;
+        }
+
+        // Job 14: a spin takes the stake, the server draws the reels and pays by the paytable (here one line of
+        // three alike, rigged), the play screen shows the reels, the win and the gold; a bet above the gold is
+        // refused with the game's message.
+        [Fact]
+        public void SpinsArePaidByThePaytable()
+        {
+            var rigs = new[]
+            {
+                // slot1: only the middle line starts with three 4s (paytable: 15 times the line bet)
+                new { Slot = Slot.One, Pics = new[] { 6, 7, 8, 9, 10, 4, 4, 4, 5, 11, 12, 13, 6, 7, 8 }, Times = 15, Lines = 15, Cell = "Disk/Column2/Item2", Sprite = "slot1_pic_4" },
+                // slot2: only the middle line holds three cherries (15 times the line bet)
+                new { Slot = Slot.Two, Pics = new[] { 2, 3, 4, 1, 1, 1, 5, 6, 7 }, Times = 15, Lines = 8, Cell = "Disk/Cell5", Sprite = "slot2_pic_1" },
+            };
+            foreach (var rig in rigs)
+            {
+                Slot slot = rig.Slot;
+                AutoMatch(slot);
+                _start.Must(() => _start.Text(slot.Play + "/Bet") != "" && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 10, "the bet and the gold");
+                long bet = long.Parse(_start.Text(slot.Play + "/Bet"));
+                long gold = ShownGold(slot);
+                Room(slot).Rig(rig.Pics);
+                Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+                long expected = gold - bet * rig.Lines + bet * rig.Times;
+                _start.Must(() => _start.Text(slot.Play + "/Win") == (bet * rig.Times).ToString() && ShownGold(slot) == expected, 20, "the win paid");
+                Assert.Equal(expected, (long)_start.ServerPlayer.Gold);
+                Assert.Equal(rig.Sprite, _start.Find(slot.Play + "/" + rig.Cell).GetComponent<UISprite>().spriteName);
+
+                // too little gold for the stake: the server refuses the spin and the game says so
+                long spare = (long)_start.ServerPlayer.Gold - (bet * rig.Lines - 1);
+                SolbeNix.ServerRpc.GMCmd("/gold -" + spare);
+                _start.Must(() => ShownGold(slot) == bet * rig.Lines - 1, 10, "the gold below the stake");
+                _start.Wait(1);
+                Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+                _start.Must(() => MsgBox == DefString.GetString(3064), 10, "the not-enough-gold message");
+                Assert.Equal(bet * rig.Lines - 1, (long)_start.ServerPlayer.Gold);
+                CloseMsgBox();
+                SolbeNix.ServerRpc.GMCmd("/gold " + spare);
+                _start.Must(() => ShownGold(slot) == gold - bet * rig.Lines + bet * rig.Times, 10, "the gold back");
+                _start.ToLobby();
+            }
+        }
+
+        // Job 15: three or four bonus symbols from the left (rigged) open slot1's bonus games: rock-paper-scissors
+        // and the fifteen doors, played by the player's taps; each settlement shows the bonus the spin won,
+        // which the server pays when the game closes.
+        [Fact]
+        public void Slot1BonusGamesPayTheirBonus()
+        {
+            Slot slot = Slot.One;
+            var games = new[]
+            {
+                new { Panel = "SceneSlot1Play/Center/panel_slot1_bonus_01(Clone)", Case = 11, Pics = new[] { 6, 7, 8, 9, 10, 3, 3, 3, 5, 11, 12, 13, 6, 7, 8 },
+                      Multiples = new long[] { 50, 125, 250, 500, 1000, 2000 }, Taps = new[] { "/Mora/Player/BtnRock" } },
+                new { Panel = "SceneSlot1Play/Center/panel_slot1_bonus_02(Clone)", Case = 10, Pics = new[] { 6, 7, 8, 9, 10, 3, 3, 3, 3, 11, 12, 13, 6, 7, 8 },
+                      Multiples = new long[] { 100, 300, 800, 1500, 3000 }, Taps = Enumerable.Range(1, 15).Select(d => "/Poke/Door" + d).ToArray() },
+            };
+            AutoMatch(slot);
+            foreach (var game in games)
+            {
+                _start.Must(() => _start.Text(slot.Play + "/Bet") != "" && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 10, "the bet and the gold");
+                long bet = long.Parse(_start.Text(slot.Play + "/Bet"));
+                long gold = ShownGold(slot);
+                Room(slot).Rig(game.Pics);
+                Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+                _start.Must(() => _start.Find(game.Panel + "/Settlement") == null && _start.Find(game.Panel + game.Taps[0]) != null, 20, "the bonus game");
+                Game.Gui.Panel.slot1_disk_data disk = Game.Gui.Panel.PanelSlot1Play.diskData;
+                Assert.Equal(game.Case, disk.rewardCase);
+                long won = disk.lineReward[disk.mainLine - 1];
+                Assert.Contains(won / bet, game.Multiples);
+
+                // the player's taps, round after round, until the settlement
+                int tap = 0;
+                _start.Must(() =>
+                {
+                    string target = game.Panel + game.Taps[tap++ % game.Taps.Length];
+                    var button = _start.Find(target);
+                    if (button != null && button.GetComponent<UIButton>().enabled)
+                    {
+                        _start.Click(target);
+                    }
+                    return _start.Find(game.Panel + "/Settlement/BtnOk") != null;
+                }, 90, "the bonus game's settlement");
+                Assert.Equal(won.ToString("N0"), _start.Text(game.Panel + "/Settlement/Bonus"));
+                Assert.True(_start.Click(game.Panel + "/Settlement/BtnOk"));
+                _start.Must(() => _start.Find(game.Panel) == null && ShownGold(slot) == gold - bet * 15 + won, 20, "the bonus paid");
+                Assert.Equal(gold - bet * 15 + won, (long)_start.ServerPlayer.Gold);
+            }
+            _start.ToLobby();
+        }
     }
 }
