@@ -134,14 +134,19 @@ namespace GameServer
 
         public JObject Json(bool mine)
         {
-            var o = new JObject { ["machine_no"] = Machine, ["money"] = Money, ["time"] = Time, ["bet"] = Bet, ["total_bet"] = TotalBet };
+            // the player's own wins carry the line bet (their multiple) and the spin's stake, the jackpot
+            // winners the stake as their bet
+            var o = new JObject { ["machine_no"] = Machine, ["money"] = Money, ["time"] = Time };
             if (mine)
             {
                 o["reward_case"] = Case;
+                o["bet"] = Bet;
+                o["total_bet"] = TotalBet;
             }
             else
             {
                 o["name"] = Name;
+                o["bet"] = TotalBet;
             }
             return o;
         }

@@ -5,6 +5,7 @@ using Game.Common;
 using Game.Core.Common;
 using Game.Core.Scene;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -333,6 +334,88 @@ namespace Game.Tests
                 Assert.Equal(gold - bet * 15 + won, (long)_start.ServerPlayer.Gold);
             }
             _start.ToLobby();
+        }
+
+        // Job 16: the paytable (local data) opens from the play screen with the pays the server pays by (job 14's
+        // line); its pages turn with the next button and stay at the first page on the previous one; its
+        // back button returns to the machine.
+        [Fact]
+        public void PaytableShowsThePaysAndTurnsItsPages()
+        {
+            var tables = new[]
+            {
+                new { Slot = Slot.One, Panel = "SceneSlot1Play/Center/panel_slot1_paytable(Clone)", Row = "/Pages/Page1/Symbol4/Pay3" },
+                new { Slot = Slot.Two, Panel = "SceneSlot2Play/Center/panel_slot2_paytable(Clone)", Row = "/Pages/Page1/Symbol1/Line" },
+            };
+            foreach (var table in tables)
+            {
+                AutoMatch(table.Slot);
+                Assert.True(_start.Click(table.Slot.Play + "/BtnPaytable"));
+                _start.Must(() => _start.Find(table.Panel + "/BtnReturn") != null, 10, "the paytable");
+                Assert.Equal("15", _start.Text(table.Panel + table.Row));
+                Transform pages = _start.Find(table.Panel + "/Pages").transform;
+                UISlider slider = _start.Find(table.Panel + "/Slider").GetComponent<UISlider>();
+                float first = pages.localPosition.x;
+
+                Assert.True(_start.Click(table.Panel + "/BtnPrev"));
+                _start.Wait(0.5);
+                Assert.Equal(0f, slider.value);
+                Assert.Equal(first, pages.localPosition.x);
+
+                Assert.True(_start.Click(table.Panel + "/BtnNext"));
+                _start.Must(() => slider.value > 0f && pages.localPosition.x < first, 5, "the next page");
+
+                Assert.True(_start.Click(table.Panel + "/BtnReturn"));
+                _start.Must(() => _start.Find(table.Panel) == null && _start.Find(table.Slot.Play + "/BtnSpin") != null, 10, "the machine again");
+                _start.ToLobby();
+            }
+        }
+
+        // Job 17: the award record lists the player's own wins of earlier spins and the jackpot winners the
+        // server keeps (a slot1 jackpot and a slot2 line, rigged); a list without wins stays empty.
+        [Fact]
+        public void AwardRecordListsEarlierWins()
+        {
+            var plays = new[]
+            {
+                // slot1: five crowns on the middle line win the first jackpot
+                new { Slot = Slot.One, Panel = "SceneSlot1Play/Center/panel_slot1_awardsrecord(Clone)", Pics = new[] { 6, 7, 8, 9, 10, 1, 1, 1, 1, 1, 12, 13, 6, 7, 8 }, Lines = 15 },
+                // slot2: three cherries on the middle line
+                new { Slot = Slot.Two, Panel = "SceneSlot2Play/Center/panel_slot2_awardrecord(Clone)", Pics = new[] { 2, 3, 4, 1, 1, 1, 5, 6, 7 }, Lines = 8 },
+            };
+            foreach (var play in plays)
+            {
+                Slot slot = play.Slot;
+                AutoMatch(slot);
+                _start.Must(() => _start.Text(slot.Play + "/Bet") != "" && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 10, "the bet and the gold");
+                long bet = long.Parse(_start.Text(slot.Play + "/Bet"));
+                long gold = (long)_start.ServerPlayer.Gold;
+                SlotMachine machine = Room(slot).SeatOf(_start.ServerPlayer);
+                int spins = machine.Spins;
+                Room(slot).Rig(play.Pics);
+                Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+                _start.Must(() => machine.Spins > spins && !_start.World.Slots.Pending.ContainsKey(_start.ServerPlayer)
+                    && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 30, "the win paid");
+                long won = (long)_start.ServerPlayer.Gold - gold + bet * play.Lines;
+
+                Assert.True(_start.Click(slot.Play + "/BtnAwardRecord"));
+                _start.Must(() => _start.Find(play.Panel + "/BtnMine") != null, 10, "the award record");
+                Assert.True(_start.Click(play.Panel + "/BtnMine"));
+                _start.Must(() => _start.Text(play.Panel + "/Records/Row1/Money") != null, 10, "the player's list");
+                Assert.Equal(won.ToString(), _start.Text(play.Panel + "/Records/Row1/Money"));
+                Assert.Equal(slot == Slot.One ? "JP1" : (won / bet) + "倍彩金", _start.Text(play.Panel + "/Records/Row1/Name"));
+                Assert.True(_start.Click(play.Panel + "/BtnJp1"));
+                if (slot == Slot.One)
+                {
+                    _start.Must(() => _start.Text(play.Panel + "/Records/Row1/Name") == _start.Nickname, 10, "the jackpot winner");
+                    Assert.Equal(won.ToString(), _start.Text(play.Panel + "/Records/Row1/Money"));
+                }
+                Assert.True(_start.Click(play.Panel + "/BtnJp2"));
+                _start.Must(() => _start.Find(play.Panel + "/Records/Row1") == null, 10, "no second jackpot winner");
+                Assert.True(_start.Click(play.Panel + "/BtnClose"));
+                _start.Must(() => _start.Find(play.Panel) == null, 10, "the machine again");
+                _start.ToLobby();
+            }
         }
     }
 }
