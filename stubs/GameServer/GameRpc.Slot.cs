@@ -383,6 +383,41 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A player sitting at a machine without spinning for IdleSeconds is asked (MachineNotice
+        /// {"cmd": 1, "wait_reply_time"}) whether they still play; without an answer (MachineNoticeReply)
+        /// within the wait, the machine is freed. Looked at with each heartbeat.
+        /// </summary>
+        void CheckSlotIdle()
+        {
+            SlotRoom room = Slots.Room(P.Platform);
+            if (room == null)
+            {
+                return;
+            }
+            uint now = World.Now;
+            lock (room)
+            {
+                SlotMachine m = room.SeatOf(P);
+                if (m == null || now - m.LastPlay < Slots.IdleSeconds)
+                {
+                    return;
+                }
+                if (m.NoticeSent == 0)
+                {
+                    m.NoticeSent = now;
+                    Console.WriteLine("slot {0}: {1} idle at machine {2}: notice, {3} s to answer", room.Platform, P.Acc, m.No, Slots.NoticeReplySeconds);
+                    SendJson(MachineNotice, new JObject { ["cmd"] = 1, ["wait_reply_time"] = Slots.NoticeReplySeconds });
+                }
+                else if (now - m.NoticeSent > Slots.NoticeReplySeconds)
+                {
+                    Settle(true);
+                    m.Seated = null;
+                    Console.WriteLine("slot {0}: {1} did not answer: machine {2} freed", room.Platform, P.Acc, m.No);
+                }
+            }
+        }
+
+        /// <summary>
         /// Leaving a slot game for another platform (or logging in again: a new login starts in the
         /// platform lobby) frees the machine the player sits at, paying what its spin has won.
         /// </summary>

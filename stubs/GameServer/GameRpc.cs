@@ -254,6 +254,7 @@ namespace GameServer
                         {
                             _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
                             _conn.Server.CountHeartbeat();
+                            CheckSlotIdle();
                         }
                     }
                     break;

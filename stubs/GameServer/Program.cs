@@ -6,6 +6,7 @@
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
+//                   [--slot-idle <seconds>] (a slot player idle that long is asked whether they still play)
 using System;
 using System.Threading;
 
@@ -32,6 +33,7 @@ namespace GameServer
                     case "--tcp-port": tcpPort = int.Parse(args[i + 1]); break;
                     case "--server-name": serverName = args[i + 1]; break;
                     case "--assets": assets = args[i + 1]; break;
+                    case "--slot-idle": world.Slots.IdleSeconds = uint.Parse(args[i + 1]); break;
                     case "--platform":
                         {
                             string[] f = args[i + 1].Split(':');

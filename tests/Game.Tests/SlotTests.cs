@@ -417,5 +417,64 @@ namespace Game.Tests
                 _start.ToLobby();
             }
         }
+
+        // Job 18: leaving the machine without keeping it frees it (the back button does nothing while the
+        // reels turn); slot2's award show for a big win (rigged) closes on its button; a player idle at a
+        // machine gets the machine notice and keeps the machine by closing it.
+        [Fact]
+        public void LeavingAwardShowAndMachineNotice()
+        {
+            Slot slot = Slot.One;
+            AutoMatch(slot);
+            SlotMachine machine = Room(slot).SeatOf(_start.ServerPlayer);
+            Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+            _start.Must(() => _start.Find(slot.Play + "/BtnSpin").GetComponent<UISprite>().spriteName == "btn_stop_n", 10, "the reels turning");
+            Assert.True(_start.Click(slot.Play + "/BtnBack"));
+            _start.Wait(1);
+            Assert.Null(_start.Find(slot.Keep + "/BtnLeave"));
+            _start.Must(() => _start.Find(slot.Play + "/BtnBack") != null && _start.Find(slot.Play + "/BtnSpin").GetComponent<UISprite>().spriteName == "btn_spin_n", 20, "the spin ended");
+            _start.Wait(2);
+            Assert.True(_start.Click(slot.Play + "/BtnBack"));
+            _start.Must(() => _start.Find(slot.Keep + "/BtnLeave") != null, 10, "the keep-or-leave question");
+            Assert.Equal(machine.WinRate + "%", _start.Text(slot.Keep + "/WinRate"));
+            Assert.True(_start.Click(slot.Keep + "/BtnLeave"));
+            _start.Must(() => Loaded && _start.Find(slot.Lobby) != null, 20, "the lobby");
+            Assert.Null(machine.Seated);
+            Assert.Null(machine.Keeper);
+            _start.ToLobby();
+
+            // slot2: three red 7s on the middle line pay 150 times the line bet (and 10 for the three 7s): the
+            // big win's show
+            const string effect = "SceneSlot2Play/Center/panel_slot2_award_effect(Clone)";
+            slot = Slot.Two;
+            AutoMatch(slot);
+            _start.Must(() => _start.Text(slot.Play + "/Bet") != "" && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 10, "the bet and the gold");
+            long bet = long.Parse(_start.Text(slot.Play + "/Bet"));
+            long gold = ShownGold(slot);
+            Room(slot).Rig(2, 3, 4, 9, 9, 9, 5, 6, 7);
+            Assert.True(_start.Click(slot.Play + "/BtnSpin"));
+            _start.Must(() => _start.Find(effect + "/BtnClose") != null && _start.Text(effect + "/Money") == (bet * 160).ToString("N0"), 20, "the big win's show");
+            Assert.Equal("win_big", _start.Find(effect + "/Pic").GetComponent<UISprite>().spriteName);
+            Assert.True(_start.Click(effect + "/BtnClose"));
+            _start.Must(() => _start.Find(effect) == null && ShownGold(slot) == gold - bet * 8 + bet * 160, 10, "the win paid");
+
+            // the machine notice
+            SlotRooms slots = _start.World.Slots;
+            uint idle = slots.IdleSeconds;
+            slots.IdleSeconds = 1;
+            try
+            {
+                _start.Must(() => MsgBox == string.Format(DefString.GetString(3048), slots.NoticeReplySeconds), 20, "the machine notice");
+                slots.IdleSeconds = idle;
+                Answer(DefString.GetString(3));
+                _start.Must(() => Room(slot).SeatOf(_start.ServerPlayer).NoticeSent == 0, 10, "the notice answered");
+                Assert.NotNull(Room(slot).SeatOf(_start.ServerPlayer));
+            }
+            finally
+            {
+                slots.IdleSeconds = idle;
+            }
+            _start.ToLobby();
+        }
     }
 }
