@@ -256,9 +256,9 @@ namespace GameServer
 
         // the symbols of the reels and how often each stands in a cell
         static readonly int[] Slot1Symbols = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
-        static readonly int[] Slot1Weights = { 1, 1, 12, 40, 32, 24, 16, 12, 9, 7, 5, 4, 3 };
+        static readonly int[] Slot1Weights = { 1, 1, 22, 40, 32, 24, 16, 12, 9, 7, 5, 4, 3 };
         static readonly int[] Slot2Symbols = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 13, 14 };
-        static readonly int[] Slot2Weights = { 24, 18, 13, 9, 7, 5, 4, 3, 4, 1, 1 };
+        static readonly int[] Slot2Weights = { 24, 18, 13, 9, 7, 5, 4, 3, 9, 1, 1 };
 
         int[] Draw(Random random)
         {

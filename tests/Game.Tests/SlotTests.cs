@@ -443,7 +443,7 @@ namespace Game.Tests
             Assert.Null(machine.Keeper);
             _start.ToLobby();
 
-            // slot2: three red 7s on the middle line pay 150 times the line bet (and 10 for the three 7s): the
+            // slot2: three red 7s on the middle line pay 150 times the line bet (and 3 for the three 7s): the
             // big win's show
             const string effect = "SceneSlot2Play/Center/panel_slot2_award_effect(Clone)";
             slot = Slot.Two;
@@ -453,10 +453,10 @@ namespace Game.Tests
             long gold = ShownGold(slot);
             Room(slot).Rig(2, 3, 4, 9, 9, 9, 5, 6, 7);
             Assert.True(_start.Click(slot.Play + "/BtnSpin"));
-            _start.Must(() => _start.Find(effect + "/BtnClose") != null && _start.Text(effect + "/Money") == (bet * 160).ToString("N0"), 20, "the big win's show");
+            _start.Must(() => _start.Find(effect + "/BtnClose") != null && _start.Text(effect + "/Money") == (bet * 153).ToString("N0"), 20, "the big win's show");
             Assert.Equal("win_big", _start.Find(effect + "/Pic").GetComponent<UISprite>().spriteName);
             Assert.True(_start.Click(effect + "/BtnClose"));
-            _start.Must(() => _start.Find(effect) == null && ShownGold(slot) == gold - bet * 8 + bet * 160, 10, "the win paid");
+            _start.Must(() => _start.Find(effect) == null && ShownGold(slot) == gold - bet * 8 + bet * 153, 10, "the win paid");
 
             // the machine notice
             SlotRooms slots = _start.World.Slots;
