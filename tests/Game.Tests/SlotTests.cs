@@ -329,6 +329,11 @@ namespace Game.Tests
                     return _start.Find(game.Panel + "/Settlement/BtnOk") != null;
                 }, 90, "the bonus game's settlement");
                 Assert.Equal(won.ToString("N0"), _start.Text(game.Panel + "/Settlement/Bonus"));
+                foreach (string text in new[] { "/Settlement/Round", "/Settlement/BonusText", "/Settlement/Source" })
+                {
+                    Assert.False(_start.Text(game.Panel + text).StartsWith("#"), text + " has its string");
+                }
+                Assert.Contains(" X ", _start.Text(game.Panel + "/Settlement/Source"));
                 Assert.True(_start.Click(game.Panel + "/Settlement/BtnOk"));
                 _start.Must(() => _start.Find(game.Panel) == null && ShownGold(slot) == gold - bet * 15 + won, 20, "the bonus paid");
                 Assert.Equal(gold - bet * 15 + won, (long)_start.ServerPlayer.Gold);
@@ -458,21 +463,29 @@ namespace Game.Tests
             Assert.True(_start.Click(effect + "/BtnClose"));
             _start.Must(() => _start.Find(effect) == null && ShownGold(slot) == gold - bet * 8 + bet * 153, 10, "the win paid");
 
-            // the machine notice
+            // the machine notice, in both games
             SlotRooms slots = _start.World.Slots;
             uint idle = slots.IdleSeconds;
-            slots.IdleSeconds = 1;
-            try
+            foreach (Slot game in new[] { Slot.Two, Slot.One })
             {
-                _start.Must(() => MsgBox == string.Format(DefString.GetString(3048), slots.NoticeReplySeconds), 20, "the machine notice");
-                slots.IdleSeconds = idle;
-                Answer(DefString.GetString(3));
-                _start.Must(() => Room(slot).SeatOf(_start.ServerPlayer).NoticeSent == 0, 10, "the notice answered");
-                Assert.NotNull(Room(slot).SeatOf(_start.ServerPlayer));
-            }
-            finally
-            {
-                slots.IdleSeconds = idle;
+                if (game != slot)
+                {
+                    _start.ToLobby();
+                    AutoMatch(game);
+                }
+                slots.IdleSeconds = 1;
+                try
+                {
+                    _start.Must(() => MsgBox == string.Format(DefString.GetString(3048), slots.NoticeReplySeconds), 20, "the machine notice");
+                    slots.IdleSeconds = idle;
+                    Answer(DefString.GetString(3));
+                    _start.Must(() => Room(game).SeatOf(_start.ServerPlayer).NoticeSent == 0, 10, "the notice answered");
+                    Assert.NotNull(Room(game).SeatOf(_start.ServerPlayer));
+                }
+                finally
+                {
+                    slots.IdleSeconds = idle;
+                }
             }
             _start.ToLobby();
         }
