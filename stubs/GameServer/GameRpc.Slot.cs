@@ -215,24 +215,11 @@ namespace GameServer
             }
         }
 
-        static JObject _vipRows;
-
         /// <summary>The VIP's own keep time: keep_machine_time of the player's rank in the vip design table (0 without a row).</summary>
         uint VipKeepSeconds()
         {
-            if (_vipRows == null)
-            {
-                string file = System.IO.Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? ChecksumKeys.DefaultAssetsDir(), "Game", "design", "vip.json");
-                _vipRows = System.IO.File.Exists(file) ? JObject.Parse(System.IO.File.ReadAllText(file)) : new JObject();
-            }
-            foreach (JProperty row in _vipRows.Properties())
-            {
-                if ((uint?)row.Value["rank"] == P.VipRank)
-                {
-                    return (uint?)row.Value["keep_machine_time"] ?? 0;
-                }
-            }
-            return 0;
+            JObject row = Design.Rows("vip").FirstOrDefault(v => Design.Int(v, "rank") == P.VipRank);
+            return row == null ? 0 : (uint)Design.Int(row, "keep_machine_time");
         }
 
         JObject BetList(SlotRoom room)
@@ -336,6 +323,7 @@ namespace GameServer
             }
             Settle(true);
             P.Gold -= stake;
+            Count(Activity.Spin, 1);
             SlotSpin spin = room.Spin(bet, lines, Slots.Random);
             spin.Extra += room.Jackpot(spin.Jackpot, stake);
             if (room.IsSlot1 && spin.Jackpot != 0)

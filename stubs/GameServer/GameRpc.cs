@@ -50,8 +50,6 @@ namespace GameServer
         public const int MachineReplySignIn = -954963885;
         public const int MachineReplySignOut = -629868122;
 
-        // the all-roles-downloaded reward
-        const double DownloadRewardGold = 1000;
 
         // SceneRpcCmd
         const uint SceneEntryEnter = 33;
@@ -123,7 +121,8 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
-                ["19"] = false,
+                ["19"] = P.PhoneBound,
+                ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
                 ["23"] = P.Auid,
             };
@@ -217,9 +216,8 @@ namespace GameServer
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
             _conn.SendRpc(Platforms(_conn.Server.World, 1));
-            var count = new rpc.Rpc { index = MessageCount };
-            Args.PushUInt32(count, 0);
-            _conn.SendRpc(count);
+            ItemsAfterLogin();
+            _conn.SendRpc(MailCount(Social.Mailbox(P).Count));
             if (string.IsNullOrEmpty(P.Nickname))
             {
                 _conn.SendRpc(new rpc.Rpc { index = Login_InitName });
@@ -228,6 +226,7 @@ namespace GameServer
             {
                 _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
             }
+            AfterLoginMoney();
         }
 
         public void Handle(rpc.Rpc r)
@@ -355,83 +354,12 @@ namespace GameServer
                     }
                     break;
 
-                case GetMessageList:
-                    {
-                        // the mailbox: empty, complete
-                        var reply = new rpc.Rpc { index = ReplyMessageList };
-                        Args.PushString(reply, "{\"data\":{},\"flag\":0}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case FbInviteServerCmd:
-                    {
-                        // every invite command is taken (reply = command + 1, code 0); no
-                        // Facebook friends here, so the answers carry no entries
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = FbInviteClientCmd };
-                        Args.PushUInt32(reply, cmd + 1);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case DailyMissisonList:
-                    {
-                        // no missions today; the list resets at the next 00:00 UTC
-                        var reply = new rpc.Rpc { index = ReplyDailyMissisonList };
-                        Args.PushUInt32(reply, Today + 86400);
-                        Args.PushString(reply, "{}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case Evaluation:
-                    {
-                        // rewards got (Android, iOS, Facebook), played today, shown today, reset time
-                        var reply = new rpc.Rpc { index = ReplyEvaluation };
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, P.PlayedToday ? 1u : 0u);
-                        Args.PushUInt32(reply, 0);
-                        Args.PushUInt32(reply, Today + 86400);
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case DownloadReward:
-                    {
-                        // granted once per player
-                        uint result = P.DownloadRewardTaken ? 1u : 0u;
-                        if (!P.DownloadRewardTaken)
-                        {
-                            P.DownloadRewardTaken = true;
-                            P.Gold += DownloadRewardGold;
-                            _conn.SendRpc(Money(0));
-                        }
-                        var reply = new rpc.Rpc { index = ReplyDownloadReward };
-                        Args.PushUInt32(reply, result);
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case CheckSystemNotice:
-                    // no system notice is up: nothing to show
-                    break;
-
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
 
-                case ClientLogMsg:
-                case ClientTracePoint:
-                    Console.WriteLine("client {0}: {1}", P.Acc, Args.PopString(r, 0));
-                    break;
-
                 default:
-                    if (!AnswerMore(r) && !AnswerSlot(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerSlot(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

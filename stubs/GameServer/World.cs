@@ -8,7 +8,7 @@ namespace GameServer
     /// <summary>
     /// One player account and its game state, kept in memory.
     /// </summary>
-    public sealed class Player
+    public sealed partial class Player
     {
         public string Auid;
         public string Acc;
@@ -35,6 +35,7 @@ namespace GameServer
         public uint DailyRewardCount;
         public uint NextBankruptcyProtect;
         public JObject Events = new JObject();
+        public Rewards Rewards = new Rewards();
         public int Device;
     }
 
@@ -66,6 +67,29 @@ namespace GameServer
 
         /// <summary>The machines and jackpots of the slot games.</summary>
         public readonly SlotRooms Slots = new SlotRooms();
+        /// <summary>
+        /// The operator's switches and notices.
+        /// </summary>
+        public readonly SystemState Admin = new SystemState();
+
+        /// <summary>
+        /// The gold transfers between players.
+        /// </summary>
+        public readonly BankBook Bank = new BankBook();
+
+        /// <summary>
+        /// What a new account starts with: gold and VIP rank.
+        /// </summary>
+        public double StartGold = 10000;
+        public uint StartVipRank;
+
+        /// <summary>
+        /// Mail, friendships, Facebook invites and the private chat lists.
+        /// </summary>
+        public readonly SocialState Social = new SocialState();
+
+        /// <summary>The derby's rounds.</summary>
+        public readonly DerbyTrack Derby = new DerbyTrack();
 
         public static uint Now
         {
@@ -85,6 +109,8 @@ namespace GameServer
             p.Auid = (_nextAuid++).ToString();
             p.Acc = "acc" + p.Auid;
             p.Duid = duid ?? string.Empty;
+            p.Gold = StartGold;
+            p.VipRank = StartVipRank;
             _byAuid[p.Auid] = p;
             _byAcc[p.Acc] = p;
             if (!string.IsNullOrEmpty(p.Duid) && !_byDuid.ContainsKey(p.Duid))

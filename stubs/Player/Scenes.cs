@@ -41,6 +41,13 @@ namespace Player
             { "_panelLockInfo", "Assets/Game/ngui/prefabs/panels/Panel_lockinfo.prefab" },
         };
 
+        /// <summary>What other scenes hold besides their main component: the objects their code finds by name or
+        /// type as the scene asset holds them (scene -> prefabs, each made a root object before the scene wakes).</summary>
+        public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
+        {
+            { "derbyplay", new[] { "Assets/Game/scene/derbyplay_racing.prefab" } },
+        };
+
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
             UIAnchor.Side.Left, UIAnchor.Side.Right, UIAnchor.Side.TopLeft, UIAnchor.Side.TopRight,
             UIAnchor.Side.BottomLeft, UIAnchor.Side.BottomRight };
@@ -56,6 +63,8 @@ namespace Player
                 {
                     Debug.Log("[scene] " + name);
                     if (init) BuildGlobal();
+                    string[] held;
+                    if (SceneHeld.TryGetValue(name, out held)) BuildHeld(held);
                     BuildMain(types);
                 });
             }
@@ -126,6 +135,7 @@ namespace Player
             var root = UiRoot("SceneGlobal");
             UnityEngine.Object.DontDestroyOnLoad(root); // the global scene outlives every scene load, as the singletons find it
             var global = root.AddComponent(type);
+            root.AddComponent(Find("Game.Project.Notification.NotificationBehaviour")); // schedules the local notices when the app goes away
             var fx = new GameObject("FxPoint");
             fx.transform.parent = root.transform;
             SetField(global, "_fxPoint", fx.transform);
@@ -143,6 +153,29 @@ namespace Player
                     ? (object)go.GetComponent(field.FieldType) : go);
             }
             root.SetActive(true);
+            BuildTitanConsole();
+        }
+
+        /// <summary>The debug console of the init scene: its camera stays off until ConfigSetupAgent.SetTitanConsole turns it on.</summary>
+        static void BuildTitanConsole()
+        {
+            var console = new GameObject("TitanConsole");
+            UnityEngine.Object.DontDestroyOnLoad(console);
+            console.AddComponent<UIRoot>();
+            var camera = new GameObject("Camera");
+            camera.transform.parent = console.transform;
+            camera.AddComponent<Camera>();
+            camera.SetActive(false);
+        }
+
+        static void BuildHeld(string[] prefabs)
+        {
+            foreach (var path in prefabs)
+            {
+                var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(path);
+                if (prefab == null) { Debug.LogError("missing prefab " + path); continue; }
+                UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+            }
         }
 
         /// <summary>The scene's own serialized fields that the scene asset sets: its anchors and its UI root.</summary>

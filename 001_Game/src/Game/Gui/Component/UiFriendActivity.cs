@@ -366,10 +366,14 @@ namespace Game.Gui.Component
 
 		/// <summary>
 		/// Reply to a backpack expand; a failure shows the raw error code, a success shows old and
-		/// new capacity.
+		/// new capacity. The listener stays until OnDestroy, so a hidden page leaves the reply to the
+		/// panel that asked for it.
 		/// </summary>
 		private void ReplyBackpackExtends (Project.Player.Backpack.BackpackEvent e)
 		{
+			if (!gameObject.activeInHierarchy) {
+				return;
+			}
 			uint ercCode = (uint)e.paramsList[0];
 			uint capacity = (uint)e.paramsList[1];
 			
