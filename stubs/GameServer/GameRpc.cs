@@ -121,6 +121,7 @@ namespace GameServer
                 ["2"] = P.Level,
                 ["3"] = P.Experience,
                 ["5"] = P.VipRank,
+                ["8"] = TitleName(P),
                 ["19"] = P.PhoneBound,
                 ["21"] = P.FbUid,
                 ["22"] = P.Pwd ?? string.Empty,
@@ -129,15 +130,9 @@ namespace GameServer
             return o.ToString(Newtonsoft.Json.Formatting.None);
         }
 
-        static string TitlesJson()
-        {
-            return new JObject { ["in_use_id"] = 0, ["is_show_today"] = 0, ["list"] = new JArray(), ["new_titles"] = new JArray() }
-                .ToString(Newtonsoft.Json.Formatting.None);
-        }
-
         List<string> InfoStrings()
         {
-            return new List<string> { InfoJson(), "[]", TitlesJson() };
+            return new List<string> { InfoJson(), "[]", TitlesInfo().ToString(Newtonsoft.Json.Formatting.None) };
         }
 
         internal rpc.Rpc Money(uint outType)
@@ -152,12 +147,11 @@ namespace GameServer
 
         rpc.Rpc Roles()
         {
-            // every role owned, its first outfit worn
+            // the roles the player has, their clothes unlocked, the companion's worn
             var roles = new JObject();
-            for (uint id = 1; id <= 3; id++)
+            foreach (uint id in P.Roles.Keys)
             {
-                var clothes = new JObject { [(id * 100 + 1).ToString()] = new JObject { ["24"] = id == P.RoleId ? 1 : 0, ["26"] = false } };
-                roles[id.ToString()] = new JObject { ["21"] = 1, ["23"] = clothes, ["25"] = false };
+                roles[id.ToString()] = RoleJson(id);
             }
             var r = new rpc.Rpc { index = RoleList };
             Args.PushUInt32(r, P.RoleId);
@@ -212,6 +206,7 @@ namespace GameServer
             LeaveSlotGame(PlatformLobby);
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
+            LoginStanding();
             _conn.SendRpc(PlayerInfo(InfoLogin, new List<uint> { last == 0 ? P.LastLoginTime : last, World.Now }, InfoStrings()));
             _conn.SendRpc(Money(0));
             _conn.SendRpc(Roles());
@@ -306,6 +301,10 @@ namespace GameServer
                         {
                             _conn.SendRpc(PlayerInfo(InfoNewbie, new List<uint> { 2 }, new List<string>()));
                         }
+                        else if (cmd == InfoViewPlayer)
+                        {
+                            _conn.SendRpc(ViewPlayer(PopStrings(r, 0)));
+                        }
                         else
                         {
                             _conn.SendRpc(PlayerInfo(InfoUpdate, new List<uint>(), InfoStrings()));
@@ -331,16 +330,7 @@ namespace GameServer
                     break;
 
                 case TitleSystemRequest:
-                    {
-                        // the player's titles: none won yet, none in use
-                        uint cmd = Args.PopUInt32(r, 0);
-                        var reply = new rpc.Rpc { index = ReplyTitleSystem };
-                        Args.PushUInt32(reply, cmd);
-                        Args.PushUInt32(reply, P.TitleInUse);
-                        Args.PushString(reply, "{}");
-                        Args.PushString(reply, "[]");
-                        _conn.SendRpc(reply);
-                    }
+                    Titles(Args.PopUInt32(r, 0), Args.PopUInt32(r, 1));
                     break;
 
                 case RaceList:
@@ -359,7 +349,7 @@ namespace GameServer
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerSlot(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerPlayer(r) && !AnswerRoles(r) && !AnswerSlot(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }

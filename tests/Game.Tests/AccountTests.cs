@@ -43,10 +43,11 @@ namespace Game.Tests
                 && _start.Find(Login) != null, 60, "the login screen");
         }
 
-        /// <summary>After a login: the lobby, its start popups closed in turn as the start closed them.</summary>
+        /// <summary>After a login: the lobby, its start popups (and a VIP's certificate) closed in turn as the start closed them.</summary>
         void InLobbyAgain()
         {
-            string[] popups = { "SceneGlobal/Center/panel_first_deposit(Clone)", "SceneGlobal/Center/panel_deposit(Clone)", "ScenePlatformLobby/Center/panel_event(Clone)" };
+            string[] popups = { "SceneGlobal/Center/panel_first_deposit(Clone)", "SceneGlobal/Center/panel_deposit(Clone)", "ScenePlatformLobby/Center/panel_event(Clone)",
+                "ScenePlatformLobby/Center/panel_vip_certificate(Clone)" };
             _start.Must(() =>
             {
                 foreach (string popup in popups)

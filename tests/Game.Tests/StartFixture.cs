@@ -116,6 +116,9 @@ namespace Game.Tests
                     }
                     return InLobby;
                 }, 60, "the platform lobby after the start's popups");
+                // the day's new-title popup counts as shown: a test that makes the guest a ranking's king (first in gold)
+                // pops it over no later test
+                ServerPlayer.TitlesShownDay = GameServer.World.Now - GameServer.World.Now % 86400;
             }
             catch
             {
@@ -159,6 +162,10 @@ namespace Game.Tests
                 if (global.PanelMsgBox.IsActive)
                 {
                     global.PanelMsgBox.SetActive(false);
+                }
+                if (global.PanelGetTitle != null && global.PanelGetTitle.IsActive)
+                {
+                    Click("SceneGlobal/Center/panel_gettitle(Clone)/BtnClose");
                 }
                 if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "platformlobby" && SingletonBase<SceneManager>.Instance.LoadSceneProgress >= 1)
                 {

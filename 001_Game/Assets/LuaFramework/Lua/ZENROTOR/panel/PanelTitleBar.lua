@@ -3,7 +3,7 @@
 -- (home outside the platform lobby, the machine buttons in the slot lobbies, phone verification until the phone is
 -- verified, the offer button while a lucky deposit or a prepaid promotion is on, as the C# bar's lucky deposit
 -- button); the buttons' clicks run the C# PanelTitleBar's handlers (their UIButton.onClick). The gold and the offer
--- follow the player's while the bar shows.
+-- follow the player's while the bar shows. A new title's popup asking for the title menu opens the profile.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
@@ -20,6 +20,8 @@ local function offer_on()
     end
     return false
 end
+
+local TITLE_MENU = 12 -- InfoEventType.TitleMenu
 
 function PanelTitleBar.New(cls, behaviour, args)
     local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false, gold = nil }
@@ -38,16 +40,30 @@ function PanelTitleBar.New(cls, behaviour, args)
         root:Find("BtnLuckyDeposit").gameObject:SetActive(offer_on())
     end
 
-    function self.Start(this) self.ready = true end
+    -- a new title's popup asks for the title menu: the profile, as the player-info button opens it
+    local function open_title_menu()
+        Game.Core.Scene.SceneManager.Instance.CurScene:CheckQueueAndSwitchSubScene("playerinfo", false)
+    end
+
+    function self.Start(this)
+        self.ready = true
+        Game.Project.PlayerData.Instance.Info.Event:AddListener(TITLE_MENU, open_title_menu)
+    end
     function self.IsReady() return self.ready end
 
-    function self.Update()
+    local function follow()
         local lucky = Game.Project.LuckyDeposit.Instance
         local offer = lucky.NowType .. ":" .. lucky.Id
         if self.gold ~= Game.Project.PlayerData.Instance.Info.Gold or self.offer ~= offer then
             self.offer = offer
             refresh()
         end
+    end
+
+    -- while the player logs in again the configs are loaded anew (the offer can't be asked for a few frames): a
+    -- failed frame is tried again on the next, as an error would unhook Update for good
+    function self.Update()
+        if not pcall(follow) then self.gold = nil end
     end
 
     function self.Show(finishCb)
