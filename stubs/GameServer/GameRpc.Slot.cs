@@ -215,11 +215,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>The VIP's own keep time: keep_machine_time of the player's rank in the vip design table (0 without a row).</summary>
+        /// <summary>The VIP's own keep time: keep_machine_time (minutes) of the player's rank in the vip design table (0 without a row).</summary>
         uint VipKeepSeconds()
         {
             JObject row = Design.Rows("vip").FirstOrDefault(v => Design.Int(v, "rank") == P.VipRank);
-            return row == null ? 0 : (uint)Design.Int(row, "keep_machine_time");
+            return row == null ? 0 : (uint)Design.Int(row, "keep_machine_time") * 60;
         }
 
         JObject BetList(SlotRoom room)

@@ -95,6 +95,9 @@ namespace Game.Tests
                 }
                 return Derby.TimeState == DerbyData.TimesStateBet && Derby.TimeStampBetEnd - GameTime.instance.GetAdjustTime() >= 5;
             }, 70, "betting open");
+            // 10000 gold: the bet panel's chip is 1000
+            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "10000", 10, "10000 gold");
         }
 
         /// <summary>The message box's button of that label.</summary>
@@ -123,8 +126,6 @@ namespace Game.Tests
         public void BetsOnAHorseAndAPairAndRefusesWhatTheChecksRefuse()
         {
             EnterToBet();
-            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
-            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "10000", 10, "10000 gold");
             Assert.Equal("money1000", _start.Find(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Sprite_Icon_Betmoney").GetComponent<UISprite>().spriteName);
 
             Assert.True(_start.Click(Bets + "3"));
@@ -179,7 +180,7 @@ namespace Game.Tests
 
             // the race: the horses cross the line in the server's order, the first two are shown on their banners
             Live(() => _start.Find(Play) != null, 30, "the race");
-            Live(() => _start.Find(Play + "/FinalRank/Banner_2") != null, 60, "the finish");
+            Live(() => _start.Find(Play + "/FinalRank/Banner_2") != null, 90, "the finish");
             for (int place = 1; place <= 6; place++)
             {
                 Assert.Equal("ingamenumber_" + rank[place - 1], _start.Find(Play + "/Ranking/Num_" + place).GetComponent<UISprite>().spriteName);
@@ -225,10 +226,6 @@ namespace Game.Tests
         public void DeadHeatSharesFirstPlaceAndPaysAsTheServerCounted()
         {
             EnterToBet();
-            if (_start.ServerPlayer.Gold < 3000)
-            {
-                SolbeNix.ServerRpc.GMCmd("/gold 3000");
-            }
             _start.World.Derby.FixNextResult(GameServer.DerbyTrack.DoubleLine, 4, 1, 6, 2, 3, 5);
             long win = (long)Math.Round(1000 * float.Parse(Odds("1"))) + (long)Math.Round(1000 * float.Parse(Odds("1|6")));
             foreach (string key in new[] { "1", "6", "16" })

@@ -193,11 +193,16 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
-        // Job 40: the day's missions with the progress the server counted (a login, two sales); a finished
+        // Job 40: the day's missions with the progress the server counted (a login, spins, two sales); a finished
         // one's reward taken; an unfinished one is refused, by the panel and by the server.
         [Fact]
         public void DailyMissionsCountAndPayFinishedOnes()
         {
+            // the spins of earlier slot tests stay under the spinner's ten
+            _start.World.Lock(() =>
+            {
+                if (Server.Rewards.MissionValue.ContainsKey(2)) Server.Rewards.MissionValue[2] = System.Math.Min(Server.Rewards.MissionValue[2], 9u);
+            });
             SetItems(201, 2);
             RpcSender.ItemSell(201, 2);
             _start.Must(() => _start.Player.DailyMission.GetSortedList().Any(m => m.Id == 4 && m.NowValue >= 2), 10, "the sales counted");
@@ -206,7 +211,7 @@ namespace Game.Tests
             _start.Must(() => _start.Find(Grid + "/Mission3") != null, 10, "the missions");
             System.Func<string, string> row = name => Enumerable.Range(0, 4).Select(i => Grid + "/Mission" + i)
                 .First(p => _start.Text(p + "/Name").Contains(name));
-            Assert.Equal("Spin the slots 10 times [e3c51c](0/10)", _start.Text(row("Spinner") + "/Description"));
+            Assert.Equal("Spin the slots 10 times [e3c51c](" + Server.Rewards.MissionValue[2] + "/10)", _start.Text(row("Spinner") + "/Description"));
             Assert.Equal("Sell 2 item(s) [a078a4](2/2)", _start.Text(row("Merchant") + "/Description"));
 
             Assert.True(_start.Click(row("Merchant")));
@@ -280,13 +285,13 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
-        // Job 43: the rating state from the server; a rating's reward paid once per kind.
+        // Job 43: the rating state from the server (offered once the player played today); a rating's reward paid once per kind.
         [Fact]
         public void RatingRewardIsPaidOncePerKind()
         {
             RpcSender.Evaluation();
             _start.Must(() => _start.Player.Evaluation.ResetTime > 0, 10, "the rating state");
-            Assert.False(_start.Player.Evaluation.CheckShow());
+            Assert.Equal(Server.PlayedToday, _start.Player.Evaluation.CheckShow());
             double gold = Server.Gold;
             RpcSender.GetEvaluationReward(1);
             _start.Must(() => _start.Player.Evaluation.IsAndroidGot, 10, "the Android rating taken");

@@ -48,6 +48,8 @@ namespace Game.Tests
             try
             {
                 Assert.True(_start.Click(StartFixture.TitleBar + "/BtnRanking"));
+                _start.Must(() => !string.IsNullOrEmpty(_start.Text(Ranking + "/TopPage/Kings/King1/Title")), 10, "the ranking's top page");
+                Assert.True(_start.Click(Ranking + "/TopPage/Games/Game1"));
                 _start.Must(() => _start.Text(Ranking + "/TopPage/Kings/King3/Name") == "Top48", 10, "the king of the mahjong gold ranking");
                 Assert.Equal(string.Format(DefString.GetString(3403), gold + 100000), _start.Text(Ranking + "/TopPage/Kings/King3/Score"));
                 Assert.True(_start.Click(Ranking + "/TopPage/Games/Game2"));
@@ -234,6 +236,9 @@ namespace Game.Tests
                 Assert.True(_start.Click(menu + "/Bk"));
             }
             GameServer.Player guest = _start.ServerPlayer;
+            // gold for Mia's stamps but not for Yuna's
+            SolbeNix.ServerRpc.GMCmd("/gold " + (15000 - (long)guest.Gold));
+            _start.Must(() => _start.Player.Info.Gold == 15000, 10, "the guest's gold");
             var posts = new List<string>();
             Application.LogCallback heard = (text, trace, type) => { if (text.StartsWith("[Facebook]")) posts.Add(text); };
             Application.logMessageReceived += heard;

@@ -281,7 +281,7 @@ namespace Game.Tests
                 Assert.True(_start.Click(slot.Play + "/BtnSpin"));
                 _start.Must(() => MsgBox == DefString.GetString(3064), 10, "the not-enough-gold message");
                 Assert.Equal(bet * rig.Lines - 1, (long)_start.ServerPlayer.Gold);
-                CloseMsgBox();
+                Answer(DefString.Cancel);
                 SolbeNix.ServerRpc.GMCmd("/gold " + spare);
                 _start.Must(() => ShownGold(slot) == gold - bet * rig.Lines + bet * rig.Times, 10, "the gold back");
                 _start.ToLobby();
