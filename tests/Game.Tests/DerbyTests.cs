@@ -86,6 +86,9 @@ namespace Game.Tests
         /// <summary>Into the bet scene while betting is open for a few seconds more.</summary>
         void EnterToBet()
         {
+            // 10000 gold as the scene opens: the bet panel's chip is 1000
+            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
+            Live(() => _start.Player.Info.Gold == 10000, 10, "10000 gold");
             Enter();
             Live(() =>
             {
@@ -95,9 +98,6 @@ namespace Game.Tests
                 }
                 return Derby.TimeState == DerbyData.TimesStateBet && Derby.TimeStampBetEnd - GameTime.instance.GetAdjustTime() >= 5;
             }, 70, "betting open");
-            // 10000 gold: the bet panel's chip is 1000
-            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
-            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "10000", 10, "10000 gold");
         }
 
         /// <summary>The message box's button of that label.</summary>
@@ -126,6 +126,8 @@ namespace Game.Tests
         public void BetsOnAHorseAndAPairAndRefusesWhatTheChecksRefuse()
         {
             EnterToBet();
+            SolbeNix.ServerRpc.GMCmd("/gold " + (10000 - _start.ServerPlayer.Gold));
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == "10000", 10, "10000 gold");
             Assert.Equal("money1000", _start.Find(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Sprite_Icon_Betmoney").GetComponent<UISprite>().spriteName);
 
             Assert.True(_start.Click(Bets + "3"));
