@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> _roots = new List<GameObject>();
         private static readonly List<Component> _components = new List<Component>();
+        private static readonly List<Animator> _animators = new List<Animator>();
         private static readonly List<MonoBehaviour> _needStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<InvokeTimer> _invokes = new List<InvokeTimer>();
@@ -79,7 +80,8 @@ namespace UnityEngine
             RunInvokes();
             foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
             foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
-            foreach (var a in _components.OfType<Animator>().ToArray()) if (!a._destroyed && !IsTemplate(a._gameObject)) a.Tick(deltaSeconds);
+            _animators.RemoveAll(a => a._destroyed);
+            foreach (var a in _animators.ToArray()) if (!IsTemplate(a._gameObject)) a.Tick(deltaSeconds);
             RunCoroutines(true);
             RunDestroys();
             Compact();
@@ -94,6 +96,7 @@ namespace UnityEngine
             foreach (var so in _scriptables.ToArray()) so._destroyed = true;
             _roots.Clear();
             _components.Clear();
+            _animators.Clear();
             _needStart.Clear();
             _coroutines.Clear();
             _invokes.Clear();
@@ -203,6 +206,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             _components.Add(c);
+            if (c is Animator) _animators.Add((Animator)c);
             return c;
         }
 
