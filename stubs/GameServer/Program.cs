@@ -6,6 +6,7 @@
 // Players and their money live in memory; every answer is computed from the request.
 // Usage: GameServer [--web-port 18080] [--tcp-port 18081] [--server-name local] [--assets <dir>]
 //                   [--platform <id>:<status>[:<least gold>] ...] (a game of the platform lobby; see World.Platforms)
+//                   [--slot-idle <seconds>] (a slot player idle that long is asked whether they still play)
 //                   [--notice "title|content"]... [--enable-list "KEY:1&KEY:0"] [--titan-console on] [--trace-pointer on]
 //                   [--start <gold>[:<VIP rank>]] (what a new account starts with)
 //                   [--mail "subject|content[|item:amount]"]... (an operator's mail every player gets)
@@ -36,6 +37,7 @@ namespace GameServer
                     case "--tcp-port": tcpPort = int.Parse(args[i + 1]); break;
                     case "--server-name": serverName = args[i + 1]; break;
                     case "--assets": assets = args[i + 1]; break;
+                    case "--slot-idle": world.Slots.IdleSeconds = uint.Parse(args[i + 1]); break;
                     case "--platform":
                         {
                             string[] f = args[i + 1].Split(':');

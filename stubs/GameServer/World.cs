@@ -68,6 +68,8 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>The machines and jackpots of the slot games.</summary>
+        public readonly SlotRooms Slots = new SlotRooms();
         /// <summary>
         /// The operator's switches and notices.
         /// </summary>

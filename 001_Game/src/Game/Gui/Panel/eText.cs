@@ -5,8 +5,8 @@ namespace Game.Gui.Panel
     /// </summary>
     public enum eText
     {
-        BtnAutoMatch = 5301,
-        Btn_keepinf = 5302,
-        Slot1MachineNoXX = 5303,
+        BtnAutoMatch = 5331,
+        Btn_keepinf = 5332,
+        Slot1MachineNoXX = 5333,
     }
 }
