@@ -285,15 +285,18 @@ namespace UnityEngine
             for (int pass = 0; pass < 8 && _needStart.Count > 0; pass++)
             {
                 bool any = false;
-                foreach (var mb in _needStart.ToArray())
+                var queued = _needStart.ToArray();
+                var waiting = new List<MonoBehaviour>();
+                _needStart.Clear();
+                foreach (var mb in queued)
                 {
-                    if (mb._destroyed || mb._started) { _needStart.Remove(mb); continue; }
-                    if (!mb.isActiveAndEnabled) continue;
-                    _needStart.Remove(mb);
+                    if (mb._destroyed || mb._started) continue;
+                    if (!mb.isActiveAndEnabled) { waiting.Add(mb); continue; }
                     mb._started = true;
                     any = true;
                     Call(mb, Msg(mb).Start);
                 }
+                _needStart.InsertRange(0, waiting);   // one pass over the queue: a Remove for each would cost the queue's length
                 if (!any) break;
             }
         }

@@ -402,10 +402,23 @@ namespace UnityEngine
                 }
                 else if (typeof(ScriptableObject).IsAssignableFrom(ft)) blank = ScriptableObject.CreateInstance(ft);
                 else if (ft == typeof(TextAsset)) blank = new TextAsset("") { name = f.Name };
+                else if (typeof(Component).IsAssignableFrom(ft)) blank = SharedArt(ft, f.Name);
                 else blank = AssetLoader.Placeholder(ft == typeof(Texture) ? typeof(Texture2D) : ft, f.Name);
                 if (blank != null) f.SetValue(c, blank);
             }
             chain.RemoveAt(chain.Count - 1);
+        }
+
+        private static readonly Dictionary<string, Object> _sharedArt = new Dictionary<string, Object>();
+
+        /// <summary>One blank art asset (an atlas, a font: a template holding the component) per type and name,
+        /// as an asset is loaded once; a new one for each filled field would pile up templates every frame walks.</summary>
+        private static Object SharedArt(Type type, string name)
+        {
+            Object art;
+            var key = type.FullName + "|" + name;
+            if (_sharedArt.TryGetValue(key, out art) && !((Component)art)._destroyed) return art;
+            return _sharedArt[key] = AssetLoader.Placeholder(type, name);
         }
 
         /// <summary>Types of the engine or of the NGUI stand-in (not the game's own).</summary>

@@ -290,8 +290,8 @@ namespace Game.Tests
         public void RatingRewardIsPaidOncePerKind()
         {
             RpcSender.Evaluation();
-            _start.Must(() => _start.Player.Evaluation.ResetTime > 0, 10, "the rating state");
-            Assert.Equal(Server.PlayedToday, _start.Player.Evaluation.CheckShow());
+            _start.Must(() => _start.Player.Evaluation.ResetTime > 0 && _start.Player.Evaluation.IsPlayedToday == Server.PlayedToday, 10, "the rating state");
+            Assert.Equal(Server.PlayedToday && !_start.Player.Evaluation.IsShowToday, _start.Player.Evaluation.CheckShow());
             double gold = Server.Gold;
             RpcSender.GetEvaluationReward(1);
             _start.Must(() => _start.Player.Evaluation.IsAndroidGot, 10, "the Android rating taken");
