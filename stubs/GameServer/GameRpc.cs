@@ -50,10 +50,6 @@ namespace GameServer
         public const int MachineReplySignIn = -954963885;
         public const int MachineReplySignOut = -629868122;
 
-        // slot machines: numbered 1..MachineCount, kept for the player this long after sign-in
-        const uint MachineCount = 50;
-        const uint MachineKeepSeconds = 600;
-        static readonly Dictionary<uint, Player> MachineSeats = new Dictionary<uint, Player>();
 
         // SceneRpcCmd
         const uint SceneEntryEnter = 33;
@@ -207,6 +203,7 @@ namespace GameServer
         public void AfterLogin()
         {
             _conn.SendRpc(SessionCmd(SessionEstablished, _conn.SessionId));
+            LeaveSlotGame(PlatformLobby);
             uint last = P.LastLoginTime;
             P.LastLoginTime = World.Now;
             LoginStanding();
@@ -222,7 +219,8 @@ namespace GameServer
             }
             else
             {
-                _conn.SendRpc(Scene(SceneEntryEnter, P.Platform, false));
+                _conn.SendRpc(Scene(SceneEntryEnter, AtTable ? MahjongPlatform : P.Platform, AtTable));
+                ResumeTable();
             }
             AfterLoginMoney();
         }
@@ -251,6 +249,7 @@ namespace GameServer
                         {
                             _conn.SendRpc(SessionCmd(HeartbeatReply, arg));
                             _conn.Server.CountHeartbeat();
+                            CheckSlotIdle();
                         }
                     }
                     break;
@@ -320,6 +319,7 @@ namespace GameServer
                         List<uint> ints = Args.PopUInt32Array(r, 1);
                         if (cmd == GamePlatformEnterReq || cmd == GamePlatformSwitchingReq)
                         {
+                            LeaveSlotGame(ints.Count > 0 ? ints[0] : PlatformLobby);
                             P.Platform = ints.Count > 0 ? ints[0] : PlatformLobby;
                             _conn.SendRpc(Scene(cmd == GamePlatformEnterReq ? GamePlatformEnterRply : GamePlatformSwitchingRply, P.Platform, false));
                         }
@@ -345,77 +345,16 @@ namespace GameServer
                     }
                     break;
 
-                case MachineSignIn:
-                case MachineAutoSignIn:
-                    {
-                        uint wanted = r.index == MachineSignIn ? Args.PopUInt32(r, 0) : 0;
-                        var reply = new rpc.Rpc { index = MachineReplySignIn };
-                        Args.PushString(reply, SitDown(wanted).ToString(Newtonsoft.Json.Formatting.None));
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
-                case MachineSignOut:
-                    {
-                        // the argument keeps the machine reserved (1) or frees it (0)
-                        bool keep = Args.PopUInt32(r, 0) != 0;
-                        lock (MachineSeats)
-                        {
-                            if (!keep && P.Machine != 0)
-                            {
-                                MachineSeats.Remove(P.Machine);
-                                P.Machine = 0;
-                            }
-                        }
-                        var reply = new rpc.Rpc { index = MachineReplySignOut };
-                        Args.PushString(reply, "{\"errno\":0}");
-                        _conn.SendRpc(reply);
-                    }
-                    break;
-
                 case GMCmd:
                     Gm(Args.PopString(r, 0));
                     break;
 
                 default:
-                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerPlayer(r) && !AnswerRoles(r))
+                    if (!AnswerMore(r) && !AnswerSystem(r) && !AnswerAccount(r) && !AnswerBank(r) && !AnswerMoney(r) && !AnswerItems(r) && !AnswerSocial(r) && !AnswerDerby(r) && !AnswerPlayer(r) && !AnswerRoles(r) && !AnswerMahjong(r) && !AnswerSlot(r))
                     {
                         Console.WriteLine("rpc {0} from {1}: no answer", r.index, P.Acc);
                     }
                     break;
-            }
-        }
-
-        /// <summary>
-        /// Seats the player at machine wanted (0: the first free one): {"errno", "no",
-        /// "reserve_time"}; errno 1 when it is taken or none is free.
-        /// </summary>
-        JObject SitDown(uint wanted)
-        {
-            lock (MachineSeats)
-            {
-                Player holder;
-                if (wanted == 0)
-                {
-                    for (uint no = 1; no <= MachineCount && wanted == 0; no++)
-                    {
-                        if (!MachineSeats.TryGetValue(no, out holder) || holder == P)
-                        {
-                            wanted = no;
-                        }
-                    }
-                }
-                if (wanted == 0 || wanted > MachineCount || (MachineSeats.TryGetValue(wanted, out holder) && holder != P))
-                {
-                    return new JObject { ["errno"] = 1 };
-                }
-                if (P.Machine != 0 && P.Machine != wanted)
-                {
-                    MachineSeats.Remove(P.Machine);
-                }
-                MachineSeats[wanted] = P;
-                P.Machine = wanted;
-                return new JObject { ["errno"] = 0, ["no"] = wanted, ["reserve_time"] = World.Now + MachineKeepSeconds };
             }
         }
 

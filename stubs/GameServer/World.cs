@@ -52,6 +52,9 @@ namespace GameServer
         readonly Dictionary<string, Player> _byToken = new Dictionary<string, Player>();
         int _nextAuid = 100001;
 
+        /// <summary>The mahjong tables and races.</summary>
+        public readonly MjHall Mahjong = new MjHall();
+
         /// <summary>
         /// The games of the platform lobby: platform id (2 mahjong, 3 slot1, 4 slot2, 5 derby) ->
         /// [status (1 open, 2 maintenance, 3 coming soon, 4 new, 5 hot), racing, jackpot, the
@@ -65,6 +68,8 @@ namespace GameServer
             { 5, new long[] { 1, 0, 0, 0, 0 } },
         };
 
+        /// <summary>The machines and jackpots of the slot games.</summary>
+        public readonly SlotRooms Slots = new SlotRooms();
         /// <summary>
         /// The operator's switches and notices.
         /// </summary>

@@ -43,11 +43,12 @@ namespace Player
 
         /// <summary>What other scenes hold besides their main component: the objects their code finds by name or
         /// type, or a field of the scene's component names, as the scene asset holds them (scene -> prefabs, each
-        /// made a root object before the scene wakes; "field=prefab" is held under the scene's root, in that field).</summary>
+        /// made a root object before the scene wakes; "field=prefab" is held under the scene's Center anchor, in that field).</summary>
         public static readonly Dictionary<string, string[]> SceneHeld = new Dictionary<string, string[]>
         {
             { "derbyplay", new[] { "Assets/Game/scene/derbyplay_racing.prefab" } },
             { "photo", new[] { "_roleCameraObj=Assets/Game/scene/photo_role_camera.prefab" } },
+            { "play", new[] { "_panelPlay=Assets/Game/ngui/prefabs/panels/panel_play.prefab" } },
         };
 
         static readonly UIAnchor.Side[] Sides = { UIAnchor.Side.Center, UIAnchor.Side.Top, UIAnchor.Side.Bottom,
@@ -186,8 +187,9 @@ namespace Player
                 var go = UnityEngine.Object.Instantiate(prefab);
                 go.name = prefab.name;
                 if (scene == null) continue;
-                go.transform.parent = root.transform;
-                SetField(scene, entry.Substring(0, cut), go);
+                go.transform.parent = root.transform.Find("Center");
+                var field = FieldOf(scene.GetType(), entry.Substring(0, cut));
+                SetField(scene, field.Name, typeof(Component).IsAssignableFrom(field.FieldType) ? (object)go.GetComponent(field.FieldType) : go);
             }
         }
 

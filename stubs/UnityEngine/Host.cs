@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> _roots = new List<GameObject>();
         private static readonly List<Component> _components = new List<Component>();
+        private static readonly List<Animator> _animators = new List<Animator>();
         private static readonly List<MonoBehaviour> _needStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<InvokeTimer> _invokes = new List<InvokeTimer>();
@@ -79,6 +80,8 @@ namespace UnityEngine
             RunInvokes();
             foreach (var mb in Behaviours(m => m.Update)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].Update);
             foreach (var mb in Behaviours(m => m.LateUpdate)) if (mb.isActiveAndEnabled) Call(mb, _messages[mb.GetType()].LateUpdate);
+            _animators.RemoveAll(a => a._destroyed);
+            foreach (var a in _animators.ToArray()) if (!IsTemplate(a._gameObject)) a.Tick(deltaSeconds);
             RunCoroutines(true);
             RunDestroys();
             Compact();
@@ -93,6 +96,7 @@ namespace UnityEngine
             foreach (var so in _scriptables.ToArray()) so._destroyed = true;
             _roots.Clear();
             _components.Clear();
+            _animators.Clear();
             _needStart.Clear();
             _coroutines.Clear();
             _invokes.Clear();
@@ -202,6 +206,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             _components.Add(c);
+            if (c is Animator) _animators.Add((Animator)c);
             return c;
         }
 
@@ -280,15 +285,18 @@ namespace UnityEngine
             for (int pass = 0; pass < 8 && _needStart.Count > 0; pass++)
             {
                 bool any = false;
-                foreach (var mb in _needStart.ToArray())
+                var queued = _needStart.ToArray();
+                var waiting = new List<MonoBehaviour>();
+                _needStart.Clear();
+                foreach (var mb in queued)
                 {
-                    if (mb._destroyed || mb._started) { _needStart.Remove(mb); continue; }
-                    if (!mb.isActiveAndEnabled) continue;
-                    _needStart.Remove(mb);
+                    if (mb._destroyed || mb._started) continue;
+                    if (!mb.isActiveAndEnabled) { waiting.Add(mb); continue; }
                     mb._started = true;
                     any = true;
                     Call(mb, Msg(mb).Start);
                 }
+                _needStart.InsertRange(0, waiting);   // one pass over the queue: a Remove for each would cost the queue's length
                 if (!any) break;
             }
         }
@@ -486,6 +494,7 @@ namespace UnityEngine
         {
             public MonoBehaviour Owner;
             public string Name;
+            public Action Act;
             public float Next, Rate;
             public bool Cancelled;
         }
@@ -494,6 +503,12 @@ namespace UnityEngine
         {
             if (rate == 0f) rate = 0.0001f;
             _invokes.Add(new InvokeTimer { Owner = mb, Name = name, Next = Time.time + Math.Max(0f, time), Rate = rate });
+        }
+
+        /// <summary>Runs act once, time seconds from now (an engine-side timer such as an animation event).</summary>
+        internal static void AddCall(float time, Action act)
+        {
+            _invokes.Add(new InvokeTimer { Act = act, Next = Time.time + Math.Max(0f, time), Rate = -1f });
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -515,6 +530,7 @@ namespace UnityEngine
                 int guard = 0;
                 while (!t.Cancelled && t.Next <= Time.time && guard++ < 100)
                 {
+                    if (t.Act != null) { t.Cancelled = true; t.Act(); break; }
                     if (t.Owner._destroyed) { t.Cancelled = true; break; }
                     if (t.Rate < 0) t.Cancelled = true;
                     else t.Next += t.Rate;

@@ -34,7 +34,7 @@ namespace Game.Project.Player
     /// </summary>
     public enum slot_zenrotor
     {
-        STR_WAITING = 5311,
+        STR_WAITING = 5315,
         STR_CHANGE_MACHINE_CONFIRM = 5312,
         STR_ENTER_PLAYING_CONTENT = 5313,
         STR_ENTER_KEEPING_CONTENT = 5314,
