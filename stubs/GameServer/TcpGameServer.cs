@@ -135,7 +135,7 @@ namespace GameServer
         /// <summary>
         /// Another live connection of the same player, if any.
         /// </summary>
-        internal Connection OtherConnectionOf(Player p, Connection self)
+        public Connection OtherConnectionOf(Player p, Connection self)
         {
             lock (_connections)
             {

@@ -1,4 +1,4 @@
-// Jobs 3, 4, 5, 7, 8 and 9: password login, a new account, Facebook binding and login, the way back to
+// Jobs 3, 4, 5, 7, 8, 9 and 53's log out: password login, a new account, Facebook binding and login, the way back to
 // prelogin, redeem codes and phone verification, from the shared start (StartFixture): the player's clicks, or
 // Lua through the game's PlayerAcc binding where no screen calls the account web API.
 using System;
@@ -10,6 +10,7 @@ using Game.Core.Scene;
 using Game.Project.Manager;
 using Game.Project.Player.Acc;
 using UnityEngine;
+using GameServer;
 using Xunit;
 
 namespace Game.Tests
@@ -28,11 +29,12 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
-        /// <summary>Back to the login screen the game's way: its prelogin message, then OK.</summary>
+        /// <summary>Back to the login screen the game's way (job 53's log out): the server ends the player's session,
+        /// the game shows its log-out message, then OK.</summary>
         void ToLogin()
         {
-            SingletonBase<LoginManager>.Instance.ShowMsgBoxToSwitchToPrelogin("test: back to the login");
-            _start.Must(() => _start.Find(Popup + "/BtnMiddle") != null, 5, "the prelogin message");
+            _start.Tcp.OtherConnectionOf(_start.ServerPlayer, null).SendRpc(GameRpc.SessionCmd(GameRpc.SessionClosed, 0)); // LogoutReason.NormalLogout
+            _start.Must(() => _start.Text(Popup + "/Content") == string.Format(DefString.GetSystemString(90021), 17), 10, "the log-out message");
             Assert.True(_start.Click(Popup + "/BtnMiddle"));
             AtLogin();
         }

@@ -130,18 +130,19 @@ namespace Game.Tests
             _start.Must(() => _start.Find(StartFixture.TitleBar + "/BtnLuckyDeposit") == null, 5, "the kind bought");
         }
 
-        // Job 34, from what the mahjong lobby's monthly card button calls (PanelLobby.DoMonthlyCard): the
-        // buy popup's purchase ends cancelled, an approved one starts the card (30 days) and offers the
-        // day's gold (define_value 31); it is taken once, the next claim the same day is refused and the
-        // lobby would show the card's end instead.
+        // Job 34, from the mahjong lobby's monthly card button: the buy popup's purchase ends cancelled, an
+        // approved one starts the card (30 days) and offers the day's gold (define_value 31); it is taken
+        // once, the next claim the same day is refused and the button then shows the card's end instead.
         [Fact]
         public void MonthlyCardGivesItsDailyGoldOncePerDay()
         {
             const string Card = Global + "/Panel_special_popup(Clone)";
+            const string CardBtn = "SceneLobby/Center/panel_lobby(Clone)/BtnMonthlyCard";
+            Assert.True(_start.Click(StartFixture.Lobby + "/Games/01_2/BtnMahjong"));
+            _start.Must(() => _start.Find(CardBtn) != null, 30, "the mahjong lobby");
             for (int paid = 0; paid < 2; paid++)
             {
-                SingletonBase<LockManager>.Instance.LockUI("MonthCardRPC", true);
-                SingletonBase<BillingManager>.Instance.RequestMonthlyCard();
+                _start.Must(() => _start.Click(CardBtn), 10, "the monthly card button");
                 _start.Must(() => _start.Find(Card + "/BuyMonthlyCard/BtnBuy") != null, 10, "the monthly card's buy popup");
                 Assert.Equal(DefString.GetString(901), _start.Text(Card + "/BuyMonthlyCard/Title"));
                 if (paid == 1)
@@ -168,11 +169,12 @@ namespace Game.Tests
             _start.Wait(1);
             Assert.Equal(gold + DesignRows.Define(31), _start.ServerPlayer.Gold);
 
-            SingletonBase<SceneGlobal>.Instance.PopupWndMgr.MonthlyCard.ShowMonthlyCardInfo();
+            Assert.True(_start.Click(CardBtn));
             _start.Must(() => _start.Find(Card + "/MonthlyCardInfo/BtnClose") != null, 5, "the card's info");
             Assert.Equal(DefString.GetString(905), _start.Text(Card + "/MonthlyCardInfo/Title"));
             Assert.True(_start.Click(Card + "/MonthlyCardInfo/BtnClose"));
             _start.Must(() => _start.Find(Card) == null, 5, "the popup closed");
+            _start.ToLobby();
         }
 
         // Job 36: the store's pages come from the server's draw of the design tables; two buys take the

@@ -118,6 +118,7 @@ namespace Game.Gui.Panel
 			NGUITools.AddMissingComponent<UJUIEventListener>(_rewardPlayBtn.gameObject).onClick = DoRewardPlay;
 			NGUITools.AddMissingComponent<UJUIEventListener>(_pickingPlayBtn.gameObject).onClick = DoPickingPlay;
 			NGUITools.AddMissingComponent<UJUIEventListener>(_superPlayBtn.gameObject).onClick = DoSuperPlay;
+			NGUITools.AddMissingComponent<UJUIEventListener>(_momthlyCardBtn.gameObject).onClick = DoMonthlyCard;
 		}
 		protected override void OnPanelStart()
 		{
@@ -153,6 +154,7 @@ namespace Game.Gui.Panel
 				_uiMarquee.gameObject.SetActive( false );
 
             SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.RefreshGold, RefreshQuickPlayInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.AddListener(InfoEventType.ReplyGetMonthlyCardReward, ReplyGetMonthlyCardReward);
 			SingletonBase<PlayerData>.Instance.Race.Event.AddListener(RaceEventType.ReplyRaceList, ReplyRaceList);
 			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed) == false)
 				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.AddListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed);
@@ -173,6 +175,7 @@ namespace Game.Gui.Panel
 			_enteringTweenReady = true;
 
             SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.RefreshGold, RefreshQuickPlayInfo);
+            SingletonBase<PlayerData>.Instance.Info.Event.RemoveListener(InfoEventType.ReplyGetMonthlyCardReward, ReplyGetMonthlyCardReward);
 			SingletonBase<PlayerData>.Instance.Race.Event.RemoveListener(RaceEventType.ReplyRaceList, ReplyRaceList);
 			if (SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.HasListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed) == true)
 				SingletonBase<PlayerData>.Instance.MjLobbyPopupManager.Event.RemoveListener(MjLobbyPopupEventType.PopupClosed, OnPopupClosed);
