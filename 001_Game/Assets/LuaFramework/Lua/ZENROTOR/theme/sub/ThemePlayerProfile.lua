@@ -7,6 +7,7 @@
 ThemePlayerProfile = {}
 
 local json = require "ZENROTOR.core.json"
+require "ZENROTOR.managers.LuaPanelMgr"
 
 local PANEL = "panel_profile"
 local CENTER = 8 -- UIAnchor.Side.Center
@@ -26,7 +27,6 @@ local STATS = {
 local GAMES = { "mj", "slot1", "slot2", "derby" }
 
 local panelGo = nil
-local loading = false
 local wanted = nil   -- the uid to show once the panel is there (own or another player's)
 local mode = nil     -- "self" or "other"
 local viewing = nil  -- the uid shown
@@ -160,20 +160,11 @@ local function load(uid, m)
         open(uid)
         return
     end
-    if loading then return end
-    loading = true
-    local anchor = Game.Core.Scene.SceneGlobal.Instance:GetAnchor(CENTER)
-    Game.Core.Gui.Panel.PanelManager.Instance:LoadPanelAndActive(PANEL, anchor.transform,
-        function(name, go, exception, args)
-            loading = false
-            if go == nil then
-                logger.error("ThemePlayerProfile: %s not loaded: %s", PANEL, tostring(exception))
-                return
-            end
-            panelGo = go
-            bind()
-            if wanted ~= nil then open(wanted) else go:SetActive(false) end
-        end)
+    LuaPanelMgr.LoadPanel(PANEL, Game.Core.Scene.SceneGlobal.Instance:GetAnchor(CENTER), nil, nil, function(go)
+        panelGo = go
+        bind()
+        if wanted ~= nil then open(wanted) else go:SetActive(false) end
+    end)
 end
 
 function ThemePlayerProfile.Show()

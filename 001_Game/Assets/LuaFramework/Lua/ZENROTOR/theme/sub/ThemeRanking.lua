@@ -6,6 +6,7 @@
 ThemeRanking = {}
 
 local json = require "ZENROTOR.core.json"
+require "ZENROTOR.managers.LuaPanelMgr"
 
 local PANEL = "panel_ranking"
 local CENTER = 8 -- UIAnchor.Side.Center
@@ -17,7 +18,6 @@ local S_NOT_RANKED, S_NEXT_SCORE, S_RANK = 3415, 3422, 3427
 local S_RANK_TITLE, S_NAME_TITLE, S_SCORE_TITLE, S_RANK_LIST_BTN = 3416, 3417, 3418, 3419
 
 local panelGo = nil
-local loading = false
 local wanted = nil
 local view = nil     -- "top", "list" or "popup"
 local tab = 1        -- the game's ranking type shown (1..3)
@@ -205,20 +205,11 @@ function ThemeRanking.Show(ranking_obj, game_type)
         open(wanted)
         return true
     end
-    if loading then return true end
-    loading = true
-    local anchor = Game.Core.Scene.SceneGlobal.Instance:GetAnchor(CENTER)
-    Game.Core.Gui.Panel.PanelManager.Instance:LoadPanelAndActive(PANEL, anchor.transform,
-        function(name, go, exception, args)
-            loading = false
-            if go == nil then
-                logger.error("ThemeRanking: %s not loaded: %s", PANEL, tostring(exception))
-                return
-            end
-            panelGo = go
-            bind()
-            if wanted ~= nil then open(wanted) else go:SetActive(false) end
-        end)
+    LuaPanelMgr.LoadPanel(PANEL, Game.Core.Scene.SceneGlobal.Instance:GetAnchor(CENTER), nil, nil, function(go)
+        panelGo = go
+        bind()
+        if wanted ~= nil then open(wanted) else go:SetActive(false) end
+    end)
     return true
 end
 
