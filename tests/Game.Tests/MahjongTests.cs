@@ -252,11 +252,14 @@ namespace Game.Tests
             Assert.True(_start.Click(MjLobby + "/BtnRewardPlay"));
             const string List = "SceneLobby/Center/panel_raceList(Clone)/Races/Grid";
             _start.Must(() => _start.Find(List + "/Item1/Round") != null, 10, "the race list");
-            Assert.Equal("Win hands at the tables to score", _start.Text(List + "/Item0/Round"));
-            Assert.Equal(DefString.GetString(1003), _start.Text(List + "/Item0/TimeSE"));
-            Assert.Equal("Celebrity hands score double", _start.Text(List + "/Item1/Round"));
+            // running races first, then the higher race type: race 2 (22:00-23:00 UTC+8) leads while it runs
+            bool race2Runs = GameServer.MjHall.Running(2);
+            string race1 = List + (race2Runs ? "/Item1" : "/Item0"), race2 = List + (race2Runs ? "/Item0" : "/Item1");
+            Assert.Equal("Win hands at the tables to score", _start.Text(race1 + "/Round"));
+            Assert.Equal(DefString.GetString(1003), _start.Text(race1 + "/TimeSE"));
+            Assert.Equal("Celebrity hands score double", _start.Text(race2 + "/Round"));
 
-            Assert.True(_start.Click(List + "/Item0/Btn"));
+            Assert.True(_start.Click(race1 + "/Btn"));
             _start.Must(() => _start.Text(Race + "/Sheets/Race/Info/Jackpot") == "$ 100,000", 10, "the race's jackpot");
 
             Assert.True(_start.Click(Race + "/Tabs/BtnRank"));
