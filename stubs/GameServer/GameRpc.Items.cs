@@ -742,7 +742,8 @@ namespace GameServer
 
         // ---- events
 
-        // event types (PanelEvent.GetEventMoudle): 2 accumulate, 3 stage accumulate
+        // event types (PanelEvent.GetEventMoudle): 1 advert, 2 accumulate, 3 stage accumulate
+        const int EventAdvert = 1;
         const int EventAccumulate = 2;
         const int EventStageAccumulate = 3;
 
@@ -806,14 +807,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's events on now, {"id": {...}} (PlayerEvent without its bookkeeping).
+        /// The player's events on now, {"id": {...}} (PlayerEvent without its bookkeeping); an advert
+        /// counts nothing and is listed as it is.
         /// </summary>
         JObject Events()
         {
             var list = new JObject();
             foreach (JObject row in Design.Rows("event"))
             {
-                if (EventCounting(row) != null && EventOn(row))
+                if ((EventCounting(row) != null || Design.Int(row, "type") == EventAdvert) && EventOn(row))
                 {
                     JObject ev = (JObject)PlayerEvent(row).DeepClone();
                     ev.Remove("day");

@@ -260,6 +260,38 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
+        // Job 41: a stage event counts the items used; the reached stage is paid once, then its gift shows
+        // claimed and a second click claims nothing.
+        [Fact]
+        public void StageEventPaysAReachedStageOnce()
+        {
+            const string Stage = "ScenePlatformLobby/Center/panel_event(Clone)/StageAccumulate";
+            SetItems(101, 1);
+            _start.World.Lock(() => Server.Events.Remove("3"));
+            RpcSender.ItemUse(101);
+            _start.Must(() => (int?)Server.Events["3"]?["value"] == 1, 10, "the item use counted");
+            Assert.True(_start.Click(StartFixture.TitleBar + "/BtnEvents"));
+            _start.Must(() => _start.Find("ScenePlatformLobby/Center/panel_event(Clone)/List/Event2") != null, 10, "the events");
+            Assert.True(_start.Click("ScenePlatformLobby/Center/panel_event(Clone)/List/Event2"));
+            _start.Must(() => _start.Text(Stage + "/Progress") == "Used 1 item(s), 0 more to go", 5, "the stage event");
+
+            double gold = Server.Gold;
+            Assert.True(_start.Click(Stage + "/Bar/Gift1"));
+            _start.Must(() => _start.Text(OneItem + "/Amount") == "1000", 10, "the first stage's gold");
+            Assert.Equal(gold + 1000, Server.Gold);
+            Close(OneItem + "/BtnClose");
+            Assert.NotNull(_start.Find(Stage + "/Bar/Gift1/Claimed"));
+            Assert.Equal("Used 0 item(s), 2 more to go", _start.Text(Stage + "/Progress"));
+
+            Assert.True(_start.Click(Stage + "/Bar/Gift1"));
+            _start.Wait(1);
+            Assert.Null(_start.Find(OneItem));
+            Assert.Null(_start.Find(Popup));
+            Assert.Equal(gold + 1000, Server.Gold);
+            Assert.Equal(1, (int)Server.Events["3"]["status"]);
+            _start.ToLobby();
+        }
+
         // Job 42: the menu's download button offers the roles' download with its gold; once they are downloaded
         // the reward is paid once, shown by the open menu.
         [Fact]
