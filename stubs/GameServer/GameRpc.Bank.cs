@@ -148,6 +148,9 @@ namespace GameServer
                         var reply = new rpc.Rpc { index = ReplyBankGetCreditHistory };
                         Args.PushSInt32(reply, whose == null ? Game.Project.Player.Bank.RpcReplyCode.QUERY_UID_FAIL : 0);
                         Args.PushString(reply, whose == null ? "[]" : bank.CreditHistory(whose).ToString(Formatting.None));
+                        // the credit of the player whose history it is: its type (none: the client shows the number) and the credit
+                        Args.PushSInt32(reply, Game.Project.Data.CreditType.None);
+                        Args.PushSInt32(reply, whose == null ? 0 : bank.Credit(whose));
                         _conn.SendRpc(reply);
                     }
                     return true;

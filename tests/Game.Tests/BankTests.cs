@@ -279,8 +279,8 @@ namespace Game.Tests
             CloseBank();
         }
 
-        // Job 30: the credit history lists the transfers the guest took, by the other player, with the credit
-        // the server gave; the tabs split what was sent from what was received.
+        // Job 30: the credit history shows the guest's credit and lists the transfers the guest took, by the other
+        // player, with the credit the server gave; the tabs split what was sent from what was received.
         [Fact]
         public void CreditHistoryListsTheTransfersTaken()
         {
@@ -293,6 +293,7 @@ namespace Game.Tests
             Assert.True(_start.Click(Bank + "/Info/BtnCredit"));
             _start.Must(() => _start.Text(Credit + "/Name") == _start.Nickname && _start.Find(Credit + "/List/Row0") != null, 10, "the credit history");
             Assert.Equal("btn_credibility2", _start.Find(Credit + "/btn_all").GetComponent<UISprite>().spriteName);
+            Assert.Equal(string.Format(" ({0})", Math.Min(40, Book.Credit(_start.ServerPlayer))), _start.Text(Credit + "/Credit"));
 
             Assert.True(_start.Click(Credit + "/btn_in"));
             string row = null;

@@ -220,7 +220,8 @@ namespace SolbeNix
     }
 
     /// <summary>
-    /// sint32[0] = result, string[0] = records [CreditRecord.JsonCreditRecord].
+    /// sint32[0] = result, string[0] = records [CreditRecord.JsonCreditRecord], sint32[1] = the
+    /// player's credit type, sint32[2] = the player's credit.
     /// </summary>
     public class ReplyBankGetCreditHistoryRT : ClientRpcRTBase
     {
@@ -228,17 +229,19 @@ namespace SolbeNix
         {
             int p1 = RpcUtil.pop_sint32(r, 0);
             string p2 = RpcUtil.pop_string(r, 0);
-            return () => this.Invoke(p1, p2);
+            int p3 = RpcUtil.pop_sint32(r, 1);
+            int p4 = RpcUtil.pop_sint32(r, 2);
+            return () => this.Invoke(p1, p2, p3, p4);
         }
 
-        protected virtual void Invoke(int p1, string p2)
+        protected virtual void Invoke(int p1, string p2, int p3, int p4)
         {
         }
     }
 
     public sealed class ReplyBankGetCreditHistory : ReplyBankGetCreditHistoryRT
     {
-        protected override void Invoke(int p1, string p2)
+        protected override void Invoke(int p1, string p2, int p3, int p4)
         {
             if (p1 == RpcReplyCode.SUCCESS)
             {
@@ -251,6 +254,7 @@ namespace SolbeNix
                     }
                 }
                 BankRpc.Bank.SetCreditHistory(list);
+                BankRpc.Bank.SearchedCredit.Update(p3, p4, 0);
             }
             BankRpc.Dispatch(BankEventType.ReplyBankGetCreditHistory, p1);
         }
