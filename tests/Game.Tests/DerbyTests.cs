@@ -246,7 +246,7 @@ namespace Game.Tests
         }
 
         // Job 22: the horse info drawer shows the server's horses, the favourites by the odds, the races run and
-        // the tips; its tip page's close button closes the drawer.
+        // the tips; its tip page's close button closes the drawer and its page.
         [Fact]
         public void HorseInfoShowsTheHorsesTheFavouritesTheHistoryAndTheTips()
         {
@@ -286,6 +286,7 @@ namespace Game.Tests
             Assert.Null(_start.Find(Info + "/History"));
             Assert.True(_start.Click(Info + "/Tip/BtnClose"));
             Live(() => Scene.CurSubScene == null, 5, "the drawer closed");
+            Assert.Null(_start.Find(Info + "/Tip"));
             _start.ToLobby();
         }
     }

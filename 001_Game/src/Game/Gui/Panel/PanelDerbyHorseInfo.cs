@@ -173,6 +173,12 @@ namespace Game.Gui.Panel
 		public void Hide()
 		{
 			UnregDerbyEvent();
+			// The panel stays active (its BtnInfo opens the drawer again), so its pages are
+			// switched off; Show switches the remembered page back on.
+			_uiHorseInfo.Hide();
+			_uiHotInfo.Hide();
+			_uiHistory.Hide();
+			_uiTip.Hide();
 			PlayTween(false, OnHideFinish);
 			SceneManager.Instance.CurScene.SendMessage("PlaySound", "derby_changePage2", SendMessageOptions.DontRequireReceiver);
 		}
