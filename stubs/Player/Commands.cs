@@ -79,6 +79,9 @@ namespace Player
         {
             var go = Find(path);
             if (go == null) return false;
+            // the camera's touch reaches an object only through a collider that is on: a switched-off one takes none
+            var collider = go.GetComponent<Collider2D>();
+            if (collider != null && !collider.enabled) return true;
             UICamera.currentTouchID = -1;
             UICamera.currentTouch = new UICamera.MouseOrTouch();
             UICamera.currentCamera = Camera.main;
