@@ -1,6 +1,6 @@
 // Replacement for NGUI (not NGUI's code): layout. UIGrid places its children in cells of a fixed size; UITable in rows
 // and columns sized by the widgets of each child; UIScrollView moves its content by moving its own transform against its
-// panel's clip offset; UICenterOnChild brings the child nearest the view's centre to the centre.
+// panel's clip offset (its scroll bars move it too); UICenterOnChild brings the child nearest the view's centre to the centre.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -211,6 +211,8 @@ public class UIScrollView : MonoBehaviour
 
 	[NonSerialized] bool mHomeSet;
 	[NonSerialized] Vector3 mHome;
+	[NonSerialized] bool mIgnoreCallbacks;
+	[NonSerialized] bool mStarted;
 
 	/// <summary>The panel that clips the content (on this object).</summary>
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
@@ -230,6 +232,26 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	protected virtual void Awake() { Home(); }
+
+	void Start() { mStarted = true; HookScrollBars(); }
+
+	/// <summary>Hooked again on each enable: a panel may have set its bars' handlers meanwhile.</summary>
+	protected virtual void OnEnable() { if (mStarted) HookScrollBars(); }
+
+	/// <summary>A scroll bar moved by the player moves the view to the share it reads.</summary>
+	void HookScrollBars()
+	{
+		if (horizontalScrollBar != null) EventDelegate.Add(horizontalScrollBar.onChange, OnScrollBar);
+		if (verticalScrollBar != null) EventDelegate.Add(verticalScrollBar.onChange, OnScrollBar);
+	}
+
+	public void OnScrollBar()
+	{
+		if (mIgnoreCallbacks) return;
+		mIgnoreCallbacks = true;
+		SetDragAmount(horizontalScrollBar != null ? horizontalScrollBar.value : 0f, verticalScrollBar != null ? verticalScrollBar.value : 0f, false);
+		mIgnoreCallbacks = false;
+	}
 
 	/// <summary>Moves the view and its clip region the opposite way, so the content moves by that amount on screen.</summary>
 	public virtual void MoveRelative(Vector3 relative)
@@ -352,7 +374,14 @@ public class UIScrollView : MonoBehaviour
 		MoveRelative(offset);
 	}
 
-	public void UpdateScrollbars() { UpdateScrollbars(true); }
+	/// <summary>Shows where the view is on its scroll bars (without moving it again).</summary>
+	public void UpdateScrollbars()
+	{
+		bool ignoring = mIgnoreCallbacks;
+		mIgnoreCallbacks = true;
+		UpdateScrollbars(true);
+		mIgnoreCallbacks = ignoring;
+	}
 
 	public virtual void UpdateScrollbars(bool recalculateBounds)
 	{

@@ -91,7 +91,7 @@ namespace Player
         public static bool Type(string path, string text)
         {
             var go = Find(path);
-            var slider = go == null ? null : go.GetComponent<UISlider>();
+            var slider = go == null ? null : go.GetComponent<UIProgressBar>();
             if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var v))
             {
                 slider.value = v; // the thumb dragged to that point of the bar
@@ -125,7 +125,7 @@ namespace Player
             if (button != null) parts.Add(button.isEnabled ? "button" : "button(disabled)");
             var input = t.GetComponent<UIInput>();
             if (input != null) parts.Add("input=\"" + input.value + "\"");
-            var slider = t.GetComponent<UISlider>();
+            var slider = t.GetComponent<UIProgressBar>();
             if (slider != null) parts.Add("slider=" + slider.value.ToString(CultureInfo.InvariantCulture));
             text.Append(path);
             if (parts.Count > 0) text.Append("  ").Append(string.Join(" ", parts));

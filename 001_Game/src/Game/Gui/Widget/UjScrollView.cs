@@ -54,8 +54,9 @@ public class UjScrollView : UIScrollView
     }
 
     /// <summary>Turned back on: cells turned on or off by others meanwhile join or leave the pool.</summary>
-    void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         if (_awake && CollectCells())
         {
             AssignSlots(0, true);
@@ -141,15 +142,16 @@ public class UjScrollView : UIScrollView
         SetContent(count, update, resetIndex);
     }
 
-    /// <summary>Scrolls by delta * scrollWheelFactor cells: a positive delta brings earlier items
-    /// into view, a negative one later items. Without looping it stops at either end.</summary>
+    /// <summary>Scrolls by delta * scrollWheelFactor cells, as NGUI's Scroll turns: a positive delta
+    /// brings earlier items into view on a vertical list, later items on a horizontal one. Without
+    /// looping it stops at either end.</summary>
     public void Scroll(float delta)
     {
         if (!enabled || Step <= 0f)
         {
             return;
         }
-        float move = delta * scrollWheelFactor * Step;
+        float move = (Vertical ? delta : -delta) * scrollWheelFactor * Step;
         if (!looping)
         {
             float scrolled = Scrolled();
@@ -167,6 +169,17 @@ public class UjScrollView : UIScrollView
     {
         base.MoveRelative(relative);
         Wrap(false);
+    }
+
+    /// <summary>Goes to that share (0 the start, 1 the end) of the whole list, as its scroll bar reads it.</summary>
+    public override void SetDragAmount(float x, float y, bool updateScrollbars)
+    {
+        float by = Mathf.Clamp01(Vertical ? y : x) * ScrollRange() - Scrolled();
+        MoveRelative(Vertical ? new Vector3(0f, by, 0f) : new Vector3(-by, 0f, 0f));
+        if (updateScrollbars)
+        {
+            UpdateScrollbars();
+        }
     }
 
     /// <summary>The scroll bar reads how far the view is along the whole list: 0 at the start,
