@@ -288,6 +288,37 @@ namespace Game.Tests
             }
         }
 
+        // Job 14: an auto spin, chosen on the auto-spin panel, stops when the player presses the auto button
+        // again (the first spin, rigged without a win, is the only one made).
+        [Fact]
+        public void AutoSpinStopsWhenThePlayerStopsIt()
+        {
+            var games = new[]
+            {
+                new { Slot = Slot.One, Panel = "/QuickSpin", Pics = new[] { 6, 7, 8, 9, 10, 11, 12, 13, 6, 7, 8, 9, 10, 11, 12 } },
+                new { Slot = Slot.Two, Panel = "/AutoSpin", Pics = new[] { 2, 3, 4, 6, 7, 8, 5, 2, 3 } },
+            };
+            foreach (var game in games)
+            {
+                Slot slot = game.Slot;
+                AutoMatch(slot);
+                _start.Must(() => _start.Text(slot.Play + "/Bet") != "" && ShownGold(slot) == (long)_start.ServerPlayer.Gold, 10, "the bet and the gold");
+                SlotMachine machine = Room(slot).SeatOf(_start.ServerPlayer);
+                int spins = machine.Spins;
+                Room(slot).Rig(game.Pics);
+                Assert.True(_start.Click(slot.Play + "/BtnAuto"));
+                _start.Must(() => _start.Find(slot.Play + game.Panel + "/Count10") != null, 10, "the auto-spin panel");
+                Assert.True(_start.Click(slot.Play + game.Panel + "/Count10"));
+                _start.Must(() => machine.Spins == spins + 1, 10, "the first auto spin");
+                Assert.True(_start.Click(slot.Play + "/BtnAuto"));
+                Assert.Null(_start.Find(slot.Play + game.Panel + "/Count10"));
+                _start.Must(() => !_start.World.Slots.Pending.ContainsKey(_start.ServerPlayer) && _start.Text(slot.Play + "/AutoTimes") == "0", 20, "the spin's show ended");
+                _start.Wait(3);
+                Assert.Equal(spins + 1, machine.Spins);
+                _start.ToLobby();
+            }
+        }
+
         // Job 15: three or four bonus symbols from the left (rigged) open slot1's bonus games: rock-paper-scissors
         // and the fifteen doors, played by the player's taps; each settlement shows the bonus the spin won,
         // which the server pays when the game closes.

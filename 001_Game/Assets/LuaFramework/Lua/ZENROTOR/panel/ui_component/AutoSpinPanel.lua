@@ -1,7 +1,8 @@
 -- AutoSpinPanel: the auto-spin panel of the slot play panels (UiSlot1AutoSpin, UiSlot2AutoSpin). The player
 -- picks how many spins run by themselves (buttons Count<n> of the panel object, CountMax for endless), quick
--- spin (Quick) and closes it (Close). After each spin the count goes down; a special result (a jackpot or a
--- big win) stops the auto spins, and the award show then waits for the player (is_special_stop).
+-- spin (Quick) and closes it (Close); opened while they run, it stops them (the count goes to 0). After each spin
+-- the count goes down; a special result (a jackpot or a big win) stops the auto spins, and the award show then
+-- waits for the player (is_special_stop).
 local AutoSpinPanel = {}
 
 local COUNTS = { 10, 20, 50, 100 }
@@ -38,6 +39,11 @@ function AutoSpinPanel.new(special_cases, big_win_rate)
 
     function self.show(on_close)
         self.on_close = on_close
+        if self.count > 0 then
+            self.count = 0
+            close()
+            return
+        end
         if self.panel ~= nil then self.panel:SetActive(true) end
     end
 
