@@ -373,7 +373,9 @@ namespace GameServer
         /// <summary>
         /// A player sitting at a machine without spinning for IdleSeconds is asked (MachineNotice
         /// {"cmd": 1, "wait_reply_time"}) whether they still play; without an answer (MachineNoticeReply)
-        /// within the wait, the machine is freed. Looked at with each heartbeat.
+        /// within the wait, the machine is freed and the play screen told by the play's refusal
+        /// ({"cmd": 2, "errno": 1}: the game's message), so the player leaves by Back. A spin whose show
+        /// or bonus game has not ended is play. Looked at with each heartbeat.
         /// </summary>
         void CheckSlotIdle()
         {
@@ -386,6 +388,13 @@ namespace GameServer
             lock (room)
             {
                 SlotMachine m = room.SeatOf(P);
+                lock (Slots.Pending)
+                {
+                    if (m != null && Slots.Pending.ContainsKey(P))
+                    {
+                        m.LastPlay = now;
+                    }
+                }
                 if (m == null || now - m.LastPlay < Slots.IdleSeconds)
                 {
                     return;
@@ -401,6 +410,7 @@ namespace GameServer
                     Settle(true);
                     m.Seated = null;
                     Console.WriteLine("slot {0}: {1} did not answer: machine {2} freed", room.Platform, P.Acc, m.No);
+                    SendJson(MachineReplyPlay, new JObject { ["cmd"] = 2, ["errno"] = SlotFail });
                 }
             }
         }

@@ -198,14 +198,16 @@ namespace Game.Tests
         [Fact]
         public void DailyMissionsCountAndPayFinishedOnes()
         {
-            // the spins of earlier slot tests stay under the spinner's ten
+            // the spins of earlier slot tests stay under the spinner's ten (the list asked again shows it)
             _start.World.Lock(() =>
             {
                 if (Server.Rewards.MissionValue.ContainsKey(2)) Server.Rewards.MissionValue[2] = System.Math.Min(Server.Rewards.MissionValue[2], 9u);
             });
+            RpcSender.DailyMissisonList();
             SetItems(201, 2);
             RpcSender.ItemSell(201, 2);
-            _start.Must(() => _start.Player.DailyMission.GetSortedList().Any(m => m.Id == 4 && m.NowValue >= 2), 10, "the sales counted");
+            _start.Must(() => _start.Player.DailyMission.GetSortedList().Any(m => m.Id == 4 && m.NowValue >= 2)
+                && _start.Player.DailyMission.GetSortedList().All(m => m.Id != 2 || m.NowValue < 10), 10, "the sales counted");
             Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMission"));
             const string Grid = "ScenePlatformLobby/Center/panel_mission(Clone)/List/Grid";
             _start.Must(() => _start.Find(Grid + "/Mission3") != null, 10, "the missions");

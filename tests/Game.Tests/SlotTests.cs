@@ -520,5 +520,38 @@ namespace Game.Tests
             }
             _start.ToLobby();
         }
+
+        // Job 18: a machine notice left unanswered frees the machine; the play screen shows the game's message
+        // and the player leaves by the back button to the lobby.
+        [Fact]
+        public void UnansweredNoticeFreesTheMachine()
+        {
+            SlotRooms slots = _start.World.Slots;
+            uint idle = slots.IdleSeconds, wait = slots.NoticeReplySeconds;
+            foreach (Slot slot in new[] { Slot.One, Slot.Two })
+            {
+                AutoMatch(slot);
+                SlotMachine machine = Room(slot).SeatOf(_start.ServerPlayer);
+                slots.IdleSeconds = 1;
+                slots.NoticeReplySeconds = 2;
+                try
+                {
+                    _start.Must(() => MsgBox == string.Format(DefString.GetString(3048), 2), 20, "the machine notice");
+                    _start.Must(() => MsgBox == DefString.GetString(3055), 20, "the message of the freed machine");
+                }
+                finally
+                {
+                    slots.IdleSeconds = idle;
+                    slots.NoticeReplySeconds = wait;
+                }
+                Assert.Null(machine.Seated);
+                CloseMsgBox();
+                Assert.True(_start.Click(slot.Play + "/BtnBack"));
+                _start.Must(() => _start.Find(slot.Keep + "/BtnLeave") != null, 10, "the keep-or-leave question");
+                Assert.True(_start.Click(slot.Keep + "/BtnLeave"));
+                _start.Must(() => Loaded && _start.Find(slot.Lobby) != null, 20, "the lobby");
+                _start.ToLobby();
+            }
+        }
     }
 }
