@@ -2,6 +2,7 @@
 // round opens betting, closes it, counts down and runs its race; the result is drawn when betting
 // closes and sent to everyone watching (DerbyClientCmd 6, with the race story the client plays), and
 // the winnings are paid when the race is over. Odds come from the horses' strength in the round.
+// A jackpot pool is fed by the bets; a big enough stake in a round earns a race ticket that the result may pay.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,16 +16,16 @@ namespace GameServer
     {
         // DerbyRpcCmdDefine (client: DerbyClientCmd) and DerbyRpcErrorDefine
         public const int RequestFirstDerbyData = 1, ReplyFirstDerbyData = 2, RequestBet = 4, ReplyBet = 5,
-            SendFinalResult = 6, RequestHorseDataAndHistory = 7, ReplyHorseDataAndHistory = 8, Ready = 12;
+            SendFinalResult = 6, RequestHorseDataAndHistory = 7, ReplyHorseDataAndHistory = 8, ReplyJp = 11, Ready = 12;
         public const int Success = 0, ParamsError = 3, NotBetStatus = 5, NoEnoughMoney = 6,
             BetKeyNotValid = 8, BetValueNotValid = 9;
 
         // DerbyData's time states, the keys of "status"
         const string StateBet = "1", StateCountdown = "3", StateIngameStart = "5", StateNextGame = "6";
 
-        // DerbyRacingType and DerbyJpType (no lottery tickets here: every result is NoneTicket)
+        // DerbyRacingType and DerbyJpType
         public const int Normal = 1, DoubleLine = 2, DoubleOdds = 4;
-        const int JpNoneTicket = 1;
+        const int JpNoneTicket = 1, JpNoneBingo = 2, JpWin = 3, JpStar = 4;
 
         /// <summary>The derby's platform id in the platform lobby (World.Platforms).</summary>
         public const uint Platform = 5;
@@ -36,6 +37,19 @@ namespace GameServer
         /// <summary>The share the house keeps of every pool the odds are made from.</summary>
         const double HouseShare = 0.1;
         const int HistoryLength = 20;
+
+        /// <summary>
+        /// The jackpot: every stake adds JpShare of itself to the pool. A player whose stakes in a round reach
+        /// BetValue x TicketBetCount gets a race ticket, the six horse numbers in a drawn order. At the result a
+        /// ticket matching the finishing order at every place wins the pool (shared by the round's such tickets;
+        /// the pool starts again from JpSeed); one matching at StarMatches places or more wins a star prize of a
+        /// hundredth of the pool per place matched, taken from the pool; else nothing (NoneBingo).
+        /// </summary>
+        const int TicketBetCount = 5;
+        const double JpShare = 0.05;
+        const long JpSeed = 50000;
+        const int StarMatches = 2;
+        long _jackpot = JpSeed;
 
         // the phases, in seconds: betting, the countdown (the bet scene's ten-second music), the race
         // with its settlement. A test may shorten them; a new round takes them.
@@ -62,6 +76,9 @@ namespace GameServer
             public GameRpc Rpc;
             public Dictionary<string, int> Bets = new Dictionary<string, int>();
             public long Win;
+            public List<int> Ticket;
+            public int JpType = JpNoneTicket;
+            public long Prize;
         }
 
         sealed class Round
@@ -97,6 +114,16 @@ namespace GameServer
 
         /// <summary>The result of the last race run (horse numbers, first place first), for a test to read.</summary>
         public List<int> LastRank { get; private set; }
+
+        /// <summary>The race ticket the player holds in the running round (null without one), for a test to read.</summary>
+        public List<int> TicketOf(Player p)
+        {
+            lock (this)
+            {
+                Seat seat;
+                return _round.Seats.TryGetValue(p, out seat) ? seat.Ticket : null;
+            }
+        }
 
         public void Answer(GameRpc rpc, World world, int cmd, string json)
         {
@@ -157,8 +184,9 @@ namespace GameServer
                 ["bet_value_info"] = new JObject { ["bet_value"] = BetValue, ["bet_count"] = new JArray(BetCounts) },
                 ["odds"] = JObject.FromObject(_round.Odds),
                 ["bet_data"] = JObject.FromObject(seat != null ? seat.Bets : new Dictionary<string, int>()),
-                ["jp"] = 0,
+                ["jp"] = _jackpot,
                 ["derby_id"] = _round.Id.ToString(),
+                ["has_ticket_bet_count"] = TicketBetCount,
                 ["now"] = World.Now,
             };
         }
@@ -217,8 +245,18 @@ namespace GameServer
                 }
                 p.Gold -= total;
                 rpc.SendMoney();
+                _jackpot += (long)(total * JpShare);
+                if (seat.Ticket == null && seat.Bets.Values.Sum() >= BetValue * TicketBetCount)
+                {
+                    seat.Ticket = Enumerable.Range(1, Horses.Length).OrderBy(h => Random.Next()).ToList();
+                    Console.WriteLine("derby {0}: {1} earns a race ticket {2}", _round.Id, p.Acc, string.Join(",", seat.Ticket));
+                }
+                foreach (GameRpc watcher in _round.Watchers)
+                {
+                    watcher.SendDerby(ReplyJp, Success, new JObject { ["jp"] = _jackpot }.ToString(Formatting.None));
+                }
             }
-            Console.WriteLine("derby {0}: {1} bets {2}: {3}", _round.Id, p.Acc, JsonConvert.SerializeObject(bet), code == Success ? "taken, gold " + p.Gold : "refused (" + code + ")");
+            Console.WriteLine("derby {0}: {1} bets {2}: {3}", _round.Id, p.Acc, JsonConvert.SerializeObject(bet), code == Success ? "taken, gold " + p.Gold + ", jackpot " + _jackpot : "refused (" + code + ")");
             rpc.SendDerby(ReplyBet, code, JsonConvert.SerializeObject(seat.Bets));
         }
 
@@ -309,7 +347,23 @@ namespace GameServer
             {
                 seat.Win = WinOf(r, seat.Bets);
             }
-            Console.WriteLine("derby {0}: betting closed; result {1} (racing mode {2})", r.Id, string.Join(",", r.Rank), r.Mode);
+            long pool = _jackpot;
+            int jpCount = r.Seats.Values.Count(s => s.Ticket != null && s.Ticket.SequenceEqual(r.Rank));
+            foreach (var kv in r.Seats.Where(s => s.Value.Ticket != null))
+            {
+                Seat seat = kv.Value;
+                int matches = seat.Ticket.Where((h, i) => h == r.Rank[i]).Count();
+                seat.JpType = matches == seat.Ticket.Count ? JpWin : matches >= StarMatches ? JpStar : JpNoneBingo;
+                seat.Prize = seat.JpType == JpWin ? pool / jpCount : seat.JpType == JpStar ? pool * matches / 100 : 0;
+                _jackpot -= seat.Prize;
+                seat.Win += seat.Prize;
+                Console.WriteLine("derby {0}: {1}'s ticket {2} matches {3} places: jp type {4}, prize {5}", r.Id, kv.Key.Acc, string.Join(",", seat.Ticket), matches, seat.JpType, seat.Prize);
+            }
+            if (jpCount > 0)
+            {
+                _jackpot = JpSeed;
+            }
+            Console.WriteLine("derby {0}: betting closed; result {1} (racing mode {2}), jackpot {3}", r.Id, string.Join(",", r.Rank), r.Mode, _jackpot);
             foreach (GameRpc rpc in r.Watchers)
             {
                 Seat seat;
@@ -318,9 +372,10 @@ namespace GameServer
                 {
                     ["final_rank"] = new JArray(r.Rank),
                     ["racing_mode"] = r.Mode,
-                    ["jp_type"] = JpNoneTicket,
-                    ["jp_money"] = 0,
-                    ["star_money"] = 0,
+                    ["ticket_num"] = new JArray(seat != null && seat.Ticket != null ? seat.Ticket : new List<int>()),
+                    ["jp_type"] = seat != null ? seat.JpType : JpNoneTicket,
+                    ["jp_money"] = seat != null && seat.JpType == JpWin ? seat.Prize : 0,
+                    ["star_money"] = seat != null && seat.JpType == JpStar ? seat.Prize : 0,
                     ["final_win"] = seat != null ? seat.Win : 0,
                     ["odds"] = JObject.FromObject(r.Odds),
                     ["end_data"] = new JArray(r.End),

@@ -245,6 +245,44 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
+        // The jackpot: five bet values staked in a round earn a race ticket (the notice counts down to it), the stakes
+        // feed the pool the panel shows, and a race that ends in the ticket's order pays the pool with the settlement.
+        [Fact]
+        public void ATicketMatchingTheFinishingOrderWinsTheJackpot()
+        {
+            const string Notice = Bet + "/FrontPanel/Group_Bottom/Group_NewStake_Msg/Label_Msg";
+            EnterToBet();
+            double gold = _start.ServerPlayer.Gold;
+            long pool = Derby.BetData.jpMoney;
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(_start.Click(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Btn_ReduceBetValue"));
+            }
+            Assert.True(_start.Click(Bets + "1"));
+            Live(() => _start.Text(Notice) == string.Format(DefString.GetString(3658), 4000), 10, "a ticket 4000 away");
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.True(_start.Click(Bets + "1"));
+            }
+            Live(() => _start.Text(Notice) == DefString.GetString(3659), 10, "the ticket earned");
+            Live(() => Derby.BetData.jpMoney > pool && _start.Text(Bet + "/Group_Jp/Label_JpMoney") == Derby.BetData.jpMoney.ToString(), 10, "the pool grown");
+            pool = Derby.BetData.jpMoney;
+            List<int> ticket = _start.World.Derby.TicketOf(_start.ServerPlayer);
+            _start.World.Derby.FixNextResult(GameServer.DerbyTrack.Normal, ticket.ToArray());
+            long win = pool + (ticket[0] == 1 ? (long)Math.Round(5000 * float.Parse(Odds("1"))) : 0);
+
+            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString() && _start.Text(Settle + "/JpMoney") == pool.ToString(), 130, "the jackpot's settlement");
+            Assert.Equal(DefString.GetString(3641), _start.Text(Settle + "/BigWin"));
+            Assert.NotNull(_start.Find(Settle + "/Jp"));
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.Equal("number_" + ticket[i], _start.Find(Settle + "/Lottery/Num_" + (i + 1)).GetComponent<UISprite>().spriteName);
+                Assert.NotNull(_start.Find(Settle + "/Lottery/Num_" + (i + 1) + "/Hit"));
+            }
+            Live(() => _start.ServerPlayer.Gold == gold - 5000 + win, 30, "the jackpot paid");
+            _start.ToLobby();
+        }
+
         // Job 22: the horse info drawer shows the server's horses, the favourites by the odds, the races run and
         // the tips; its tip page's close button closes the drawer.
         [Fact]
