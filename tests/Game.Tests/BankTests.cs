@@ -165,8 +165,8 @@ namespace Game.Tests
                 Gold(600000);
                 OpenBank();
                 Assert.Equal(N(_start.ServerPlayer.Gold), _start.Text(Bank + "/Info/Gold"));
-                Assert.Equal("1,000,000", _start.Text(Bank + "/Info/TransferMax"));
-                Assert.Equal(N(1000000 - Book.TransferredToday(_start.ServerPlayer)), _start.Text(Bank + "/Info/QuotaLeft"));
+                Assert.Equal("500,000", _start.Text(Bank + "/Info/TransferMax"));
+                Assert.Equal(N(500000 - Book.TransferredToday(_start.ServerPlayer)), _start.Text(Bank + "/Info/QuotaLeft"));
                 Assert.Equal("5%", _start.Text(Bank + "/Info/Fee"));
                 Assert.Equal("0", _start.Text(Bank + "/Info/Frozen"));
 
