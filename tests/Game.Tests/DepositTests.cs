@@ -138,8 +138,7 @@ namespace Game.Tests
         {
             const string Card = Global + "/Panel_special_popup(Clone)";
             const string CardBtn = "SceneLobby/Center/panel_lobby(Clone)/BtnMonthlyCard";
-            Assert.True(_start.Click(StartFixture.Lobby + "/Games/01_2/BtnMahjong"));
-            _start.Must(() => _start.Find(CardBtn) != null, 30, "the mahjong lobby");
+            _start.EnterGameLobby(StartFixture.Lobby + "/Games/01_2/BtnMahjong", () => Game.Gui.Panel.PanelRanking.MjShowed, () => _start.Find(CardBtn) != null, "the mahjong lobby");
             for (int paid = 0; paid < 2; paid++)
             {
                 _start.Must(() => _start.Click(CardBtn), 10, "the monthly card button");

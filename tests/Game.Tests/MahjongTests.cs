@@ -4,6 +4,7 @@ using System.Linq;
 using Game.Common;
 using Game.Core.Common;
 using Game.Gui.Component;
+using Game.Gui.Panel;
 using Game.Project.Mj;
 using Game.Project.Player;
 using Xunit;
@@ -44,8 +45,8 @@ namespace Game.Tests
 
         void EnterMahjong()
         {
-            Assert.True(_start.Click(StartFixture.Lobby + "/Games/01_2/BtnMahjong"));
-            _start.Must(() => _start.Find(MjLobby + "/BtnPickingPlay") != null && _start.Find(StartFixture.TitleBar) != null, 30, "the mahjong lobby");
+            _start.EnterGameLobby(StartFixture.Lobby + "/Games/01_2/BtnMahjong", () => PanelRanking.MjShowed,
+                () => _start.Find(MjLobby + "/BtnPickingPlay") != null && _start.Find(StartFixture.TitleBar) != null, "the mahjong lobby");
         }
 
         void OpenTables()
@@ -202,7 +203,9 @@ namespace Game.Tests
             _start.Must(() => _start.Find(MjLobby + "/BtnPickingPlay") != null, 30, "the mahjong lobby after the game");
             _start.Must(() => _start.Player.Info.Gold == gold + gain, 10, "the gold after the game");
             Assert.Equal(gold + gain, _start.ServerPlayer.Gold);
-            _start.Must(() => _start.Text(StartFixture.TitleBar + "/Money") == _start.Player.Info.GetMoneyString(gold + gain), 10, "the gold on the title bar");
+            // a game played today may bring the day's rating offer over the lobby: it is closed by its button
+            _start.Must(() => !_start.Click("SceneLobby/Center/panel_evaluation(Clone)/BtnClose")
+                && _start.Text(StartFixture.TitleBar + "/Money") == _start.Player.Info.GetMoneyString(gold + gain), 10, "the gold on the title bar");
             Assert.Null(_start.World.Mahjong.GameOf(_start.ServerPlayer));
             _start.ToLobby();
         }

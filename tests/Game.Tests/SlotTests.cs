@@ -4,6 +4,7 @@ using System.Linq;
 using Game.Common;
 using Game.Core.Common;
 using Game.Core.Scene;
+using Game.Gui.Panel;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -64,8 +65,8 @@ namespace Game.Tests
 
         void EnterLobby(Slot slot)
         {
-            Assert.True(_start.Click(slot.Button));
-            _start.Must(() => Loaded && _start.Find(slot.Lobby) != null && _start.Find(StartFixture.TitleBar + "/BtnHome") != null, 20, "the slot lobby");
+            _start.EnterGameLobby(slot.Button, () => slot == Slot.One ? PanelRanking.Slot1Showed : PanelRanking.Slot2Showed,
+                () => Loaded && _start.Find(slot.Lobby) != null && _start.Find(StartFixture.TitleBar + "/BtnHome") != null, "the slot lobby");
         }
 
         /// <summary>The lobby's cell that shows machine no, or null.</summary>

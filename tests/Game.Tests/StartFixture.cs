@@ -140,6 +140,36 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the platform lobby into a game's lobby (slot1, slot2 or mahjong) by its button, until ready. The
+        /// lobby's popups come in turn, the ranking's last and once a session (define_value ranking_enabled);
+        /// while that one is still to come (rankingQueued false), the day's top-up offer and the lucky deposit
+        /// before it and then the ranking's popup are closed by their buttons, as a player closes them.
+        /// </summary>
+        public void EnterGameLobby(string button, Func<bool> rankingQueued, Func<bool> ready, string what)
+        {
+            const string ranking = "SceneGlobal/Center/panel_ranking(Clone)/Popup";
+            bool due = !rankingQueued();
+            Assert.True(Click(button));
+            Must(() =>
+            {
+                foreach (string popup in new[] { "panel_event_deposit(Clone)", "panel_lucky_deposit(Clone)" })
+                {
+                    if (due && Active(popup) != null)
+                    {
+                        Click(PathOf(Active(popup)) + "/BtnClose");
+                        Wait(1);
+                    }
+                }
+                if (due && Find(ranking + "/BtnClose") != null)
+                {
+                    due = !Click(ranking + "/BtnClose");
+                    Wait(1);
+                }
+                return !due && ready() && Find(ranking) == null;
+            }, 30, what);
+        }
+
+        /// <summary>
         /// Back to the platform lobby from wherever a test left the game: the open sub-scene closed, the menu
         /// and message popups hidden, and a game's scene left for the platform lobby (the title bar's home).
         /// </summary>

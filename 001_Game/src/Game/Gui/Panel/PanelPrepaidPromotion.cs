@@ -203,12 +203,17 @@ namespace Game.Gui.Panel {
             }
             TracePointer.Instance.AddLog(TracePointDesignTable.PANEL_PREPAIDPROMOTION_CLOSE);
 
-            // Only an automatically shown promotion chains to the first-deposit popup, and only in
-            // the lobby scene. A panel opened some other way just closes.
-            if (SingletonBase<SceneManager>.Instance.CurScene.SceneName == "lobby" 
-                && PlayerData.Instance.PrepaidPromotion.ShowUIStatus == Game.Project.Player.PrepaidPromotion.ShowStatusAuto)
+            // Only an automatically shown promotion chains to the next popup of the lobby that
+            // queued it (mahjong, slot1 or slot2). A panel opened some other way just closes.
+            if (PlayerData.Instance.PrepaidPromotion.ShowUIStatus == Game.Project.Player.PrepaidPromotion.ShowStatusAuto)
             {
-                PlayerData.Instance.MjLobbyPopupManager.Event.Dispatch(Game.Project.Player.MjLobbyPopupEventType.PopupClosed);
+                string sceneName = SingletonBase<SceneManager>.Instance.CurScene.SceneName;
+                if (sceneName == "lobby")
+                    PlayerData.Instance.MjLobbyPopupManager.Event.Dispatch(Game.Project.Player.MjLobbyPopupEventType.PopupClosed);
+                else if (sceneName == "slot1lobby")
+                    PlayerData.Instance.Slot1LobbyPopupManager.Event.Dispatch(Game.Project.Player.Slot1LobbyPopupEventType.PopupClosed);
+                else if (sceneName == "slot2lobby")
+                    PlayerData.Instance.Slot2LobbyPopupManager.Event.Dispatch(Game.Project.Player.Slot2LobbyPopupEventType.PopupClosed);
             }
         }
 
