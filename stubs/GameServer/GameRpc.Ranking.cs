@@ -111,12 +111,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// At login: the player's VIP rank from the gold deposited, the titles earned, the roles'
-        /// stamps, and for a VIP the certificate (rank, first login of the month).
+        /// At login: the player's VIP rank, the higher of the one it has (the start's) and the one of
+        /// the gold deposited, the titles earned, the roles' stamps, and for a VIP the certificate
+        /// (rank, first login of the month).
         /// </summary>
         void LoginStanding()
         {
-            P.VipRank = VipRankOf(P.PrepaidGold);
+            P.VipRank = Math.Max(P.VipRank, VipRankOf(P.PrepaidGold));
             var now = DateTimeOffset.UtcNow;
             int month = now.Year * 12 + now.Month;
             bool firstThisMonth = P.LoginMonth != month;
@@ -415,7 +416,7 @@ namespace GameServer
                 ["1"] = p.Nickname,
                 ["2"] = p.Level,
                 ["3"] = p.Experience,
-                ["5"] = VipRankOf(p.PrepaidGold),
+                ["5"] = Math.Max(p.VipRank, VipRankOf(p.PrepaidGold)),
                 ["8"] = TitleName(p),
                 ["23"] = p.Auid,
                 ["gold"] = (long)p.Gold,

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Reflection;
 using com.telveza.mars;
 using Game.Common;
+using Game.Core.Common;
+using Game.Project.Manager;
 using Game.Project.Definition;
 using Game.Project.Player.Bank;
 using SolbeNix;
@@ -231,6 +233,41 @@ namespace Game.Tests
                 Assert.True(_start.Click(Bank + "/Info/PayeeList/List/Row0/BtnDelete"));
                 CloseBank();
                 _start.Must(() => !Book.Payees(_start.ServerPlayer).Contains(payee.Nickname), 5, "the payee deleted on the server");
+            });
+        }
+
+        // Jobs 27 and 28 from --start gold:vip: the VIP rank an account starts with (no deposit gives it) stays
+        // through a new login, so the bank takes the guest's transfer.
+        [Fact]
+        public void StartVipRankStaysThroughALoginAndTheTransferGoesOut()
+        {
+            GameServer.Player payee = MakePlayer("sv", 0, 0);
+            _start.ServerPlayer.PrepaidGold = 0;
+            AsVipWithPhone(() =>
+            {
+                SingletonBase<LoginManager>.Instance.ShowMsgBoxToSwitchToPrelogin("test: back to the login");
+                _start.Must(() => _start.Click(Popup + "/BtnMiddle"), 5, "the prelogin message");
+                _start.Must(() => _start.Click("SceneLogin/Center/panel_login(Clone)/Panel1/BtnLogin"), 60, "the login screen");
+                string[] popups = { "SceneGlobal/Center/panel_first_deposit(Clone)", "SceneGlobal/Center/panel_deposit(Clone)",
+                    "ScenePlatformLobby/Center/panel_event(Clone)", "ScenePlatformLobby/Center/panel_vip_certificate(Clone)" };
+                _start.Must(() => popups.Count(p => _start.Click(p + "/BtnClose")) == 0 && _start.InLobby && _start.Player.Session.IsSessionEstablished, 60, "the lobby after the login");
+                Assert.Equal(1, _start.Player.Info.VipRank);
+
+                Gold(600000);
+                OpenBank();
+                Transfer(payee.Nickname, "20");
+                _start.Must(() => _start.Text(Bank + "/PopupTransferConfirm/BtnConfirm/Label") == DefString.GetString(3124), 5, "the phone check");
+                _sms = null;
+                Assert.True(_start.Click(Bank + "/PopupTransferConfirm/BtnConfirm"));
+                _start.Must(() => _sms != null && _start.Find(Bank + "/PopupEnterCode/CodeInput") != null, 5, "the code's input");
+                _start.Wait(0.5); // between two of the code popup's once-a-second countdown reads
+                Assert.True(global::Player.Commands.Type(Bank + "/PopupEnterCode/CodeInput", _sms));
+                Assert.True(_start.Click(Bank + "/PopupEnterCode/BtnConfirm"));
+                _start.Must(() => _start.Text(Bank + "/PopupTransferConfirm/BtnConfirm/Label") == DefString.GetString(3125), 5, "the transfer button");
+                Assert.True(_start.Click(Bank + "/PopupTransferConfirm/BtnConfirm"));
+                _start.Must(() => _start.Find(Bank + "/TransferDone") != null, 5, "the transfer made");
+                Assert.Equal(200000, Assert.Single(Book.Waiting(payee)).Amount);
+                CloseBank();
             });
         }
 
