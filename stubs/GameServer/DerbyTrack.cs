@@ -422,6 +422,7 @@ namespace GameServer
             foreach (var kv in r.Seats)
             {
                 kv.Key.Gold += kv.Value.Win;
+                GameRpc.CountDerbyRound(kv.Key, kv.Value.Win, r.Mode);
                 if (kv.Value.Win > 0)
                 {
                     kv.Value.Rpc.SendMoney();

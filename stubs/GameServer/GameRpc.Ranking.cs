@@ -1,8 +1,8 @@
 // Stand-in game server, the players' standing (not the real server): the rankings of the players the
 // world holds (RankingServerCmd: by their gold, or by the wins and counts the games add), a player's
-// info and statistics as another player sees them (PlayerInfoServerCmd), the titles the rankings' kings
-// earn (TitleSystemRequest, UpdateTitleState) and the VIP rank the game's acc_vip_rank table gives the
-// gold a player has deposited.
+// info and statistics as another player sees them (PlayerInfoServerCmd), both counted as the slot,
+// mahjong and derby play settles, the titles the rankings' kings earn (TitleSystemRequest,
+// UpdateTitleState) and the VIP rank the game's acc_vip_rank table gives the gold a player has deposited.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Game.Project.Player.Ranking;
 
 namespace GameServer
 {
@@ -297,6 +298,84 @@ namespace GameServer
             Console.WriteLine("ranking {0} from {1}: {2} -> code {3}{4}", cmd, P.Acc, json, answer["code"],
                 answer["list"] != null ? ", " + answer["list"].Count() + " ranked, own rank " + answer["rank"] : string.Empty);
             return answer;
+        }
+
+        #endregion
+
+        #region counted from play
+
+        /// <summary>Adds to the player's count of a ranking type.</summary>
+        static void AddScore(Player p, int type, long amount)
+        {
+            long s;
+            p.RankScores[type] = (p.RankScores.TryGetValue(type, out s) ? s : 0) + amount;
+        }
+
+        /// <summary>Adds to one of the player's statistics of a game; a best gold keeps the higher.</summary>
+        static void AddStatistic(Player p, string game, string key, long amount)
+        {
+            Dictionary<string, int> stats;
+            if (!p.Statistics.TryGetValue(game, out stats))
+            {
+                p.Statistics[game] = stats = new Dictionary<string, int>();
+            }
+            int v;
+            stats.TryGetValue(key, out v);
+            stats[key] = key == "BestGold" ? Math.Max(v, (int)amount) : v + (int)amount;
+        }
+
+        /// <summary>
+        /// A slot spin drawn: a spin, its win, its stake (the bets ranking); a slot1 bonus game is a
+        /// free game, a slot2 special case a fruit game (its statistic by the case's name).
+        /// </summary>
+        void CountSpin(bool slot1, long stake, SlotSpin spin)
+        {
+            string game = slot1 ? "slot1" : "slot2";
+            AddStatistic(P, game, "Spin", 1);
+            AddStatistic(P, game, "BestGold", spin.Money + spin.Extra);
+            AddScore(P, slot1 ? RankingType.SLOT1_BET : RankingType.SLOT2_BET, stake);
+            if (slot1 ? spin.Case == 10 || spin.Case == 11 : spin.SpecialCase != 0)
+            {
+                AddScore(P, slot1 ? RankingType.SLOT1_BONUS : RankingType.SLOT2_FRUIT, 1);
+                AddStatistic(P, game, slot1 ? "FreeSpin" : ((Game.Project.Player.Slot2Data.SpecialRewardCase)spin.SpecialCase).ToString().Split('_')[0], 1);
+            }
+            Console.WriteLine("standing of {0}: {1} {2}, ranking scores {3}", P.Acc, game, JsonConvert.SerializeObject(P.Statistics[game]), JsonConvert.SerializeObject(P.RankScores));
+        }
+
+        /// <summary>A mahjong hand played to its end: won (self-drawn or not), drawn or lost.</summary>
+        public static void CountMjHand(Player p, bool won, bool drawn, bool selfDrawn)
+        {
+            AddStatistic(p, "mj", "RoundTotal", 1);
+            AddStatistic(p, "mj", won ? "WinRoundTotal" : drawn ? "DrawRoundTotal" : "LoseRoundTotal", 1);
+            if (won)
+            {
+                AddStatistic(p, "mj", "WinCount", 1);
+                AddScore(p, RankingType.MJ_WIN, 1);
+            }
+            if (selfDrawn)
+            {
+                AddStatistic(p, "mj", "SelfPickCount", 1);
+                AddScore(p, RankingType.MJ_SELF_PICK, 1);
+            }
+            Console.WriteLine("standing of {0}: mj {1}, ranking scores {2}", p.Acc, JsonConvert.SerializeObject(p.Statistics["mj"]), JsonConvert.SerializeObject(p.RankScores));
+        }
+
+        /// <summary>A derby round the player bet on, paid: a race, its win; a win in a double-line or double-odds race is a special one.</summary>
+        public static void CountDerbyRound(Player p, long win, int mode)
+        {
+            AddStatistic(p, "derby", "Round", 1);
+            AddStatistic(p, "derby", "BestGold", win);
+            if (win > 0)
+            {
+                AddStatistic(p, "derby", "Win", 1);
+                AddScore(p, RankingType.DERBY_WIN, 1);
+            }
+            if (win > 0 && mode != DerbyTrack.Normal)
+            {
+                AddStatistic(p, "derby", mode == DerbyTrack.DoubleLine ? "DoubleLine" : "DoubleOdds", 1);
+                AddScore(p, RankingType.DERBY_SPECIAL, 1);
+            }
+            Console.WriteLine("standing of {0}: derby {1}, ranking scores {2}", p.Acc, JsonConvert.SerializeObject(p.Statistics["derby"]), JsonConvert.SerializeObject(p.RankScores));
         }
 
         #endregion

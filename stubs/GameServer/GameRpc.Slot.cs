@@ -342,6 +342,7 @@ namespace GameServer
                 m.Wins++;
             }
             room.Record(P, m, spin, bet, (int)stake, now);
+            CountSpin(room.IsSlot1, stake, spin);
             lock (Slots.Pending)
             {
                 Slots.Pending[P] = spin;

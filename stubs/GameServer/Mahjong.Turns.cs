@@ -471,6 +471,7 @@ namespace GameServer
             }
             _gain = _gains[_me];
             Result = new JObject { ["type"] = type, ["winner"] = winner, ["chucker"] = chucker, ["gain"] = _gain };
+            GameRpc.CountMjHand(_player, winner == _me, winner == 0, winner == _me && chucker == 0);
             Next(Wait.RoundOver);
             // one hand a game at these tables: the game's result follows
             Later(10, GameOver);

@@ -45,6 +45,7 @@ namespace Game.Tests
         {
             double gold = _start.ServerPlayer.Gold;
             GameServer.Player top = AddPlayer("900000481:Top48:" + (gold + 100000));
+            _start.ServerPlayer.RankScores.Remove(5);
             try
             {
                 Assert.True(_start.Click(StartFixture.TitleBar + "/BtnRanking"));
@@ -82,10 +83,43 @@ namespace Game.Tests
             }
         }
 
+        // Job 48 from play: a slot1 spin adds its stake to the guest's count in the "Slot1 bets" ranking, whose king
+        // the guest then is.
+        [Fact]
+        public void SpinCountsItsStakeInTheBetsRanking()
+        {
+            const string Lobby1 = "SceneSlot1Lobby/Center/panel_slot1_lobby(Clone)", Slot1 = "SceneSlot1Play/Center/panel_slot1_ingame(Clone)";
+            _start.ServerPlayer.RankScores[5] = 1000;
+            Assert.True(_start.Click(StartFixture.Lobby + "/Games/02_3/BtnSlot1"));
+            _start.Must(() => _start.Find(Lobby1) != null && _start.Find(StartFixture.TitleBar + "/BtnHome") != null, 20, "the slot1 lobby");
+            Assert.True(_start.Click(Lobby1 + "/BtnAutoMatch"));
+            _start.Must(() => _start.Text(Slot1 + "/BetSum") != null && _start.Find(Slot1 + "/BtnSpin") != null, 20, "the machine");
+            long stake = long.Parse(_start.Text(Slot1 + "/BetSum"));
+            SolbeNix.ServerRpc.GMCmd("/gold " + stake);
+            // no line of two alike from the left: the spin wins nothing
+            _start.World.Slots.Room(GameServer.SlotRooms.Slot1).Rig(3, 6, 9, 10, 11, 4, 7, 9, 10, 11, 5, 8, 9, 10, 11);
+            Assert.True(_start.Click(Slot1 + "/BtnSpin"));
+            _start.Wait(1);
+            _start.Must(() => _start.Find(Slot1 + "/BtnSpin")?.GetComponent<UISprite>().spriteName == "btn_spin_n", 20, "the spin ended");
+            Assert.True(_start.Click(Slot1 + "/BtnBack"));
+            _start.Must(() => _start.Click("SceneSlot1Play/Center/panel_slot1_savemachine(Clone)/BtnLeave"), 10, "the keep-or-leave question");
+            _start.Must(() => _start.Find(Lobby1) != null && _start.Find(StartFixture.TitleBar + "/BtnRanking") != null, 20, "the slot1 lobby again");
+
+            Assert.True(_start.Click(StartFixture.TitleBar + "/BtnRanking"));
+            _start.Must(() => !string.IsNullOrEmpty(_start.Text(Ranking + "/TopPage/Kings/King1/Title")), 10, "the ranking's top page");
+            Assert.True(_start.Click(Ranking + "/TopPage/Games/Game2"));
+            _start.Must(() => _start.Text(Ranking + "/TopPage/Kings/King2/Score") == string.Format(DefString.GetString(3404), 1000 + stake), 10, "the guest's bets");
+            Assert.Equal(_start.Nickname, _start.Text(Ranking + "/TopPage/Kings/King2/Name"));
+            Assert.True(_start.Click(Ranking + "/TopPage/BtnClose"));
+            _start.Must(() => _start.Click(StartFixture.TitleBar + "/BtnHome"), 10, "the slot1 lobby's home");
+            _start.Must(() => _start.InLobby, 20, "the lobby");
+        }
+
         // Job 49: the title bar's profile shows the guest's info and the statistics the server keeps for each game.
         [Fact]
         public void ProfileShowsTheGuestsInfoAndStatistics()
         {
+            _start.ServerPlayer.Statistics.Clear();
             _start.ServerPlayer.Statistics["mj"] = new Dictionary<string, int> { ["RoundTotal"] = 5, ["WinRoundTotal"] = 2, ["WinCount"] = 2 };
             try
             {

@@ -116,9 +116,11 @@ namespace Game.Tests
                     }
                     return InLobby;
                 }, 60, "the platform lobby after the start's popups");
-                // the day's new-title popup counts as shown: a test that makes the guest a ranking's king (first in gold)
-                // pops it over no later test
+                // the day's new-title popup counts as shown (the game told with the player's info): a test that makes the
+                // guest a ranking's king (first in gold) pops it over no later test
                 ServerPlayer.TitlesShownDay = GameServer.World.Now - GameServer.World.Now % 86400;
+                SolbeNix.ServerRpc.GMCmd("/level " + ServerPlayer.Level);
+                Must(() => Player.TitleInfo.IsShowToday == 1, 10, "the day's title popup counted shown");
             }
             catch
             {
