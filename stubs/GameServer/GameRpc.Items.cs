@@ -710,9 +710,12 @@ namespace GameServer
         /// </summary>
         public void Count(Activity action, uint amount)
         {
-            if (action == Activity.Spin)
+            if (action == Activity.Spin && !P.PlayedToday)
             {
+                // the day's first play changes the rating's state: the client is told
                 P.PlayedToday = true;
+                _conn.SendRpc(EvaluationState());
+                Console.WriteLine("rating of {0}: played today, the state sent", P.Acc);
             }
             DealMissions();
             foreach (int id in new List<int>(R.MissionValue.Keys))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using SolbeNix;
 
@@ -336,11 +337,16 @@ namespace GameServer
 
                 case RaceList:
                     {
-                        // one daily race running from today 00:00 UTC for a day
-                        uint start = Today;
-                        var races = new JObject { ["1"] = new JObject { ["id"] = 1, ["race_type"] = 1, ["start_time"] = start, ["end_time"] = start + 86400 } };
+                        // the active races of the race design, each in its window
+                        var races = new JObject();
+                        foreach (JObject row in Design.Rows("race").Where(x => Design.Int(x, "is_active") != 0))
+                        {
+                            long[] window = MjHall.Window((uint)Design.Int(row, "id"));
+                            races[(string)row["id"]] = new JObject { ["id"] = Design.Int(row, "id"), ["race_type"] = Design.Int(row, "type"), ["start_time"] = window[0], ["end_time"] = window[1] };
+                        }
                         var reply = new rpc.Rpc { index = ReplyRaceList };
                         Args.PushString(reply, races.ToString(Newtonsoft.Json.Formatting.None));
+                        Console.WriteLine("race list of {0}: {1}", P.Acc, races.ToString(Newtonsoft.Json.Formatting.None));
                         _conn.SendRpc(reply);
                     }
                     break;

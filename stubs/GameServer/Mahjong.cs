@@ -75,24 +75,27 @@ namespace GameServer
 
         /// <summary>
         /// The race's window around now (race design row: time type 1 every day, from start_time
-        /// "HHMM" UTC+8 for end_time seconds, the client's reading), and whether it runs now.
+        /// "HHMM" UTC+8 for end_time seconds, the client's reading): today's, or the next day's once
+        /// today's has ended.
         /// </summary>
+        public static long[] Window(uint race)
+        {
+            string hhmm = (string)Design.Row("race", race)?["start_time"] ?? "0000";
+            long now = World.Now;
+            long start = now - now % 86400 - 8 * 3600 + int.Parse(hhmm.Substring(0, 2)) * 3600 + int.Parse(hhmm.Substring(2, 2)) * 60;
+            long end = start + Design.Int(Design.Row("race", race), "end_time");
+            return now >= end ? new[] { start + 86400, end + 86400 } : new[] { start, end };
+        }
+
+        /// <summary>Whether the race (an active one of time type 1) runs now.</summary>
         public static bool Running(uint race)
         {
             if (Design.Int(Design.Row("race", race), "is_active") == 0 || Design.Int(Design.Row("race", race), "time_type") != 1)
             {
                 return false;
             }
-            string hhmm = (string)Design.Row("race", race)?["start_time"] ?? "0000";
-            long now = World.Now;
-            long start = now - now % 86400 - 8 * 3600 + int.Parse(hhmm.Substring(0, 2)) * 3600 + int.Parse(hhmm.Substring(2, 2)) * 60;
-            long end = start + Design.Int(Design.Row("race", race), "end_time");
-            if (now >= end)
-            {
-                start += 86400;
-                end += 86400;
-            }
-            return now >= start && now < end;
+            long[] window = Window(race);
+            return World.Now >= window[0] && World.Now < window[1];
         }
 
         public uint Score(uint race, Player p)
