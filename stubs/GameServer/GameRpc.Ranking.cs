@@ -68,6 +68,10 @@ namespace GameServer
         {
             string[] f = spec.Split(':');
             Player p = world.Authenticate(f[0], f[0]);
+            lock (world.MarsAccounts)
+            {
+                world.MarsAccounts[f[0]] = new JObject { ["PlayerId"] = f[0], ["Password"] = f[0] };
+            }
             p.Nickname = f[1];
             p.Gold = double.Parse(f[2], CultureInfo.InvariantCulture);
             p.PrepaidGold = f.Length > 3 ? double.Parse(f[3], CultureInfo.InvariantCulture) : 0;

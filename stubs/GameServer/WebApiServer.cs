@@ -139,6 +139,11 @@ namespace GameServer
                 MarsPay(ctx, fields);
                 return;
             }
+            if (ctx.Request.Url.AbsolutePath == "/mars/accounts")
+            {
+                MarsAccounts(ctx, fields);
+                return;
+            }
             if (string.IsNullOrEmpty(idText) && data == null)
             {
                 // not an API call (a patch file or a page): nothing is served here
@@ -182,6 +187,33 @@ namespace GameServer
             Console.WriteLine("web api {0} {1} -> errno {2}", string.IsNullOrEmpty(idText) ? "version" : idText, data, errno);
             var reply = new JObject { ["errno"] = errno, ["data"] = answer };
             byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
+            ctx.Response.ContentType = "application/json";
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.OutputStream.Close();
+        }
+
+        /// <summary>
+        /// The sign-in service's accounts (World.MarsAccounts): a POST's field accounts ({"player id":
+        /// account}) adds or replaces those accounts; the answer is every account.
+        /// </summary>
+        void MarsAccounts(HttpListenerContext ctx, Dictionary<string, string> fields)
+        {
+            string posted;
+            byte[] bytes;
+            lock (_world.MarsAccounts)
+            {
+                if (fields.TryGetValue("accounts", out posted))
+                {
+                    // the accounts' text kept as it came (a day such as "2026-01-31" stays a string)
+                    foreach (var account in JObject.Load(new JsonTextReader(new StringReader(posted)) { DateParseHandling = DateParseHandling.None }).Properties())
+                    {
+                        _world.MarsAccounts[account.Name] = account.Value;
+                        Console.WriteLine("web: mars account {0} kept", account.Name);
+                    }
+                }
+                bytes = Encoding.UTF8.GetBytes(_world.MarsAccounts.ToString(Formatting.None));
+            }
             ctx.Response.ContentType = "application/json";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -94,6 +94,12 @@ namespace GameServer
         /// <summary>The derby's rounds.</summary>
         public readonly DerbyTrack Derby = new DerbyTrack();
 
+        /// <summary>
+        /// The sign-in service's accounts, player id -> account as the sign-in stand-in keeps it
+        /// (web mars/accounts), here for every player on this machine. Lock it to use it.
+        /// </summary>
+        public readonly JObject MarsAccounts = new JObject();
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -165,13 +171,14 @@ namespace GameServer
             lock (_lock)
             {
                 Player p;
-                if (_byMarsToken.TryGetValue(marsToken, out p))
+                // the sign-in's token names its player id ("mars1:<id>"): that id is the account
+                int cut = marsToken.IndexOf(':');
+                if (_byMarsToken.TryGetValue(marsToken, out p) || (cut >= 0 && _byAcc.TryGetValue(marsToken.Substring(cut + 1), out p)))
                 {
+                    _byMarsToken[marsToken] = p;
                     return p;
                 }
                 p = Create(duid);
-                // the sign-in's token names its player id ("mars1:<id>"): that id is the account
-                int cut = marsToken.IndexOf(':');
                 if (cut >= 0)
                 {
                     _byAcc.Remove(p.Acc);

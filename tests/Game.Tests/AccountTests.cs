@@ -2,6 +2,7 @@
 // prelogin, redeem codes and phone verification, from the shared start (StartFixture): the player's clicks, or
 // Lua through the game's PlayerAcc binding where no screen calls the account web API.
 using System;
+using System.IO;
 using com.telveza.mars;
 using Game.Common;
 using Game.Core.Async;
@@ -90,6 +91,30 @@ namespace Game.Tests
             InLobbyAgain();
             Assert.Equal(acc, _start.Player.Account.Acc);
             Assert.Equal(_start.Nickname, _start.Player.Info.Nickname);
+        }
+
+        // Job 3 on another device: the password logs the account in from a second player's saves too (the sign-in
+        // stand-in's accounts are kept by the server, where every player on the machine reaches them).
+        [Fact]
+        public void PasswordLoginFromASecondPlayersSaves()
+        {
+            string acc = _start.Player.Account.Acc, pwd = _start.Player.Account.Pwd, saves = Application.persistentDataPath;
+            ToLogin();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "second-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Assert.True(_start.Click(Login + "/Panel1/BtnPasswordLogin"));
+                Assert.True(_start.Click(Login + "/ChangeAccount/BtnPasswordLogin"));
+                Assert.True(global::Player.Commands.Type(Login + "/LoginPassword/AccountInput", acc));
+                Assert.True(global::Player.Commands.Type(Login + "/LoginPassword/PasswordInput", pwd));
+                Assert.True(_start.Click(Login + "/LoginPassword/BtnRight"));
+                InLobbyAgain();
+                Assert.Equal(acc, _start.Player.Account.Acc);
+            }
+            finally
+            {
+                Application.persistentDataPath = saves;
+            }
         }
 
         // Job 4: a new account through Lua and the PlayerAcc binding (web 1, 49, 50, 2): the device's account,

@@ -1,7 +1,7 @@
 // Stand-in for the Mars sign-in SDK's calls (not the real SDK): one-click, password and Facebook
-// logins, Facebook binding, ids, nickname and web billing. Accounts live in MarsService's file; a
-// login or binding first reaches the service URL the game set, else answers a network error;
-// each login answers through MarsPlatform's callbacks with the access token "mars1:<playerId>"
+// logins, Facebook binding, ids, nickname and web billing. Accounts live in MarsService; a login or
+// binding first reaches the service URL the game set (and brings its accounts), else answers a network
+// error; each login answers through MarsPlatform's callbacks with the access token "mars1:<playerId>"
 // (player id: 9 digits, the account's UID for the password login).
 using UnityEngine;
 

@@ -1,10 +1,11 @@
 // Stand-in for the Mars account service that the sign-in SDK talks to (not the real service): the
-// accounts it would keep (player id, password, Facebook binding, phone binding, nickname) are kept
-// in a JSON file under Application.persistentDataPath, so they outlive a run like a real account.
+// accounts it would keep (player id, password, Facebook binding, phone binding, nickname) are kept by
+// the service at the URL the game set (the stand-in server's mars/accounts), so every player on this
+// machine reaches them, and with the device's part in a JSON file under Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Sockets;
+using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text.Json;
 using UnityEngine;
@@ -52,8 +53,11 @@ namespace com.telveza.mars
         public const int PASSWORD_LOCK_SECONDS = 600;
 
         private static readonly JsonSerializerOptions _json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+        private static readonly JsonSerializerOptions _wire = new JsonSerializerOptions { IncludeFields = true };
         private static MarsStore _store;
         private static string _storePath;
+        // each account as the service last had it, by player id
+        private static readonly Dictionary<string, string> _synced = new Dictionary<string, string>();
 
         /// <summary>Player id of the account signed in during this run, empty before any login.</summary>
         public static string CurrentPlayerId = string.Empty;
@@ -74,6 +78,7 @@ namespace com.telveza.mars
                 {
                     _storePath = path;
                     _store = null;
+                    _synced.Clear();
                     if (File.Exists(path))
                     {
                         try
@@ -92,16 +97,58 @@ namespace com.telveza.mars
             }
         }
 
+        /// <summary>Keeps the store in its file, and the accounts changed here with the service.</summary>
         public static void Save()
         {
             string path = StorePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonSerializer.Serialize(Store, _json));
+            var changed = new Dictionary<string, MarsAccount>();
+            foreach (KeyValuePair<string, MarsAccount> account in Store.Accounts)
+            {
+                string json = JsonSerializer.Serialize(account.Value, _wire), synced;
+                if (!_synced.TryGetValue(account.Key, out synced) || synced != json)
+                    changed[account.Key] = account.Value;
+            }
+            if (changed.Count == 0 || string.IsNullOrEmpty(ServiceUrl))
+                return;
+            try
+            {
+                Accounts(new FormUrlEncodedContent(new Dictionary<string, string> { { "accounts", JsonSerializer.Serialize(changed, _wire) } }));
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("[Mars] accounts not kept by the service " + ServiceUrl + ": " + (e.InnerException ?? e).Message);
+            }
+        }
+
+        /// <summary>
+        /// The service's accounts (a POST gives it those changed here first): one it has changed since
+        /// this player last looked replaces the one here.
+        /// </summary>
+        private static void Accounts(HttpContent changed)
+        {
+            MarsStore store = Store; // first: the saves of another player make their store, filled from the service
+            using (HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(3) })
+            {
+                HttpResponseMessage answer = changed == null ? http.GetAsync(ServiceUrl + "accounts").Result : http.PostAsync(ServiceUrl + "accounts", changed).Result;
+                string text = answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
+                foreach (KeyValuePair<string, MarsAccount> account in JsonSerializer.Deserialize<Dictionary<string, MarsAccount>>(text, _wire))
+                {
+                    string json = JsonSerializer.Serialize(account.Value, _wire), synced;
+                    MarsAccount mine;
+                    if ((!_synced.TryGetValue(account.Key, out synced) || synced != json)
+                        && (!store.Accounts.TryGetValue(account.Key, out mine) || JsonSerializer.Serialize(mine, _wire) != json))
+                        store.Accounts[account.Key] = account.Value;
+                    _synced[account.Key] = json;
+                }
+            }
         }
 
         /// <summary>
         /// The sign-in service is reached at ServiceUrl (the one the game sets) before each login, as
-        /// the real SDK's calls go there; its accounts are kept here. Null when it answers, else why not.
+        /// the real SDK's calls go there, and its accounts are brought here. Null when it answers,
+        /// else why not.
         /// </summary>
         public static string Unreachable()
         {
@@ -110,10 +157,8 @@ namespace com.telveza.mars
                 return null;
             try
             {
-                using (TcpClient client = new TcpClient())
-                {
-                    return client.ConnectAsync(uri.Host, uri.Port).Wait(3000) ? null : "connect timeout";
-                }
+                Accounts(null);
+                return null;
             }
             catch (Exception e)
             {
