@@ -545,7 +545,9 @@ namespace GameServer
                     }
                     firstHands[w] = new List<uint>(s.Hand);
                 }
-                // flowers are set aside and replaced from the back of the wall, in turn from the dealer
+                // flowers are set aside and replaced from the back of the wall, in turn from the dealer; a flower's
+                // place is counted as the client counts its own hand's (TilesStruct.HandTilesFillFlower): the dealt
+                // tiles, then the replacements after them
                 var replaced = new List<uint>();
                 var others = new JObject();
                 for (uint i = 0; i < 4; i++)
@@ -553,14 +555,16 @@ namespace GameServer
                     uint w = (_dealer + i - 1) % 4 + 1;
                     var s = _seats[w];
                     var shown = new JArray();
+                    var taken = new List<uint>(firstHands[w]);
                     while (s.Hand.Any(IsFlower))
                     {
                         uint f = s.Hand.First(IsFlower);
-                        shown.Add(new JArray(firstHands[w].IndexOf(f) + 1, f));
+                        shown.Add(new JArray(taken.IndexOf(f) + 1, f));
                         s.Hand.Remove(f);
                         s.Flowers.Add(f);
                         uint r = DrawBack();
                         s.Hand.Add(r);
+                        taken.Add(r);
                         if (w == _me)
                         {
                             replaced.Add(r);

@@ -135,6 +135,16 @@ namespace Game.Tests
             OpenTables();
             Assert.True(_start.Click(Tables + "/Item0/Btn"));
             _start.Must(() => _start.Find(Play + "/Tiles/Main/Hand/T15/Stand") != null, 40, "the dealt hand");
+            // the opening sets every seat's flowers aside in its flower row and fills their places: it ends with the
+            // hand sorted on screen, no flower in it
+            _start.Must(() =>
+            {
+                var hand = Mj.TilesData.PlayerTiles.handList;
+                int flowers = Enumerable.Range(1, 4).Sum(w => Mj.TilesData.GetTiles((uint)w).flowerList.Count);
+                int shown = new[] { "Main", "Right", "Opposite", "Left" }.Sum(seat => Enumerable.Range(0, 8).Count(i => _start.Find(Play + "/Tiles/" + seat + "/Flower/F0" + i + "/Sleep") != null));
+                return flowers == shown && hand.All(t => t < 51)
+                    && Enumerable.Range(0, 16).All(i => _start.Find(Play + "/Tiles/Main/Hand/T" + i.ToString("00") + "/Stand")?.GetComponent<UISprite>().spriteName == "mj_" + hand[i]);
+            }, 10, "the opening's end, no flower in the hand");
             return _start.World.Mahjong.GameOf(_start.ServerPlayer);
         }
 
@@ -212,7 +222,9 @@ namespace Game.Tests
         [Fact]
         public void AReconnectInTheMiddleOfAHandRebuildsTheTable()
         {
-            var game = SitDown(5);
+            // a wall that deals the player (the dealer) a flower replaced by a flower and a flower as the 17th tile, and
+            // a flower replaced by a flower to the seat on its left
+            var game = SitDown(7648);
             int claims = 0, discards = 0;
             _start.Must(() => Answer(ref claims, ref discards) && discards >= 2, 60, "two discards");
 
