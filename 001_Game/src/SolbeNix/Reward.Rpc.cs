@@ -94,6 +94,7 @@ namespace SolbeNix
         {
             var dict = string.IsNullOrEmpty(p1) || p1 == "[]" ? new Dictionary<string, uint>() : JsonConvert.DeserializeObject<Dictionary<string, uint>>(p1);
             SingletonBase<PlayerData>.Instance.CelebrityRecord.SetData(dict);
+            SingletonBase<PlayerData>.Instance.Race.Event.Dispatch(RaceEventType.ReplyRaceRecord);
         }
     }
 
