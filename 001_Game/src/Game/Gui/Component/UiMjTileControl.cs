@@ -1317,8 +1317,8 @@ namespace Game.Gui.Component
                 // index.
                 uint type = types[i];
 
-                // Type 1 is a face-up meld, type 2 is shown face down with value 0; both go to the
-                // normal group.
+                // Type 1 is a face-up meld, type 2 is shown face down (value 0 but for the player's
+                // own, whose top tile matches its row); both go to the normal group.
                 if (type == 1u)
                 {
                     normalNums.Add(num);
@@ -1326,7 +1326,7 @@ namespace Game.Gui.Component
                 }
                 else if (type == 2u)
                 {
-                    normalNums.Add(0);
+                    normalNums.Add(pos == UiMjTileControl.Pos.MAIN ? num : 0);
                     normalStates.Add(UiMjTile.State.SLEEP_BACK);
                 }
                 else if (type == 4u)
