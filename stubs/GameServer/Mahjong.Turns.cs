@@ -543,8 +543,12 @@ namespace GameServer
                     ["52"] = new JArray(1, _dealer, 0),
                     ["53"] = _turn,
                     ["54"] = Left,
-                    ["55"] = _lastDiscarder,
                 };
+                // the last discarder, once someone has discarded: the client takes any value sent as a seat
+                if (_lastDiscarder != 0)
+                {
+                    snapshot["55"] = _lastDiscarder;
+                }
                 Send(MjMsg.Reconstruct(snapshot));
                 Log("the player is back at the table: hand {0}", Tiles(me.Hand));
                 if (_playerDeciding)
