@@ -162,26 +162,43 @@ namespace Game.Tests
             _start.ToLobby();
         }
 
-        // Jobs 20 and 21: the race runs the server's result to the finish line, the settlement shows the payout the
-        // server computed from the bet and the result, the gold follows, and a big win is shared on Facebook.
+        // Jobs 19-21: five bet values staked in a round earn a race ticket (the notice counts down to it) and feed the
+        // pool the panel shows; the race runs the server's result, the ticket's order, to the finish line; the
+        // settlement shows the pair bet's payout and the pool won, the gold follows, and the big win is shared on Facebook.
         [Fact]
-        public void RaceRunsTheServersResultAndTheSettlementPaysTheBet()
+        public void RaceRunsTheServersResultAndTheSettlementPaysTheBetAndTheJackpot()
         {
+            const string Notice = Bet + "/FrontPanel/Group_Bottom/Group_NewStake_Msg/Label_Msg";
             SingletonBase<LoginManager>.Instance.BindFacebook_Mars(false);
             EnterToBet();
             double gold = _start.ServerPlayer.Gold;
+            long pool = Derby.BetData.jpMoney;
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(_start.Click(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Btn_ReduceBetValue"));
+            }
+            Assert.True(_start.Click(Bets + "1"));
+            Live(() => _start.Text(Notice) == string.Format(DefString.GetString(3658), 4000), 10, "a ticket 4000 away");
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.True(_start.Click(Bets + "1"));
+            }
+            Live(() => _start.Text(Notice) == DefString.GetString(3659), 10, "the ticket earned");
 
-            // the longest odds of a pair; the race is made to end with that pair in front
-            string pair = Enumerable.Range(1, 6).SelectMany(a => Enumerable.Range(a + 1, 6 - a).Select(b => a + "|" + b))
-                .OrderByDescending(k => float.Parse(Odds(k))).First();
-            int[] rank = pair.Split('|').Select(int.Parse).Concat(Enumerable.Range(1, 6).Where(h => !pair.Split('|').Contains(h.ToString()))).ToArray();
+            // the race is made to end in the ticket's order, and the ticket's first two are bet on as a pair
+            int[] rank = _start.World.Derby.TicketOf(_start.ServerPlayer).ToArray();
             _start.World.Derby.FixNextResult(GameServer.DerbyTrack.Normal, rank);
-            long win = (long)Math.Round(1000 * float.Parse(Odds(pair)));
+            string pair = Math.Min(rank[0], rank[1]) + "|" + Math.Max(rank[0], rank[1]);
+            long pairWin = (long)Math.Round(1000 * float.Parse(Odds(pair)));
+            long horseWin = rank[0] == 1 ? (long)Math.Round(5000 * float.Parse(Odds("1"))) : 0;
             Assert.True(_start.Click(Bets + pair.Replace("|", "")));
             Live(() => _start.Text(Bets + pair.Replace("|", "") + "/Label_BetMoney") == "1000", 10, "the stake");
+            Live(() => Derby.BetData.jpMoney >= pool + 300 && _start.Text(Bet + "/Group_Jp/Label_JpMoney") == Derby.BetData.jpMoney.ToString(), 10, "the pool grown by the stakes");
+            pool = Derby.BetData.jpMoney;
+            Live(() => _start.Find(Play) != null, 30, "the race");
+            long win = pool + pairWin + horseWin;
 
             // the race: the horses cross the line in the server's order, the first two are shown on their banners
-            Live(() => _start.Find(Play) != null, 30, "the race");
             Live(() => _start.Find(Play + "/FinalRank/Banner_2") != null, 90, "the finish");
             for (int place = 1; place <= 6; place++)
             {
@@ -190,10 +207,17 @@ namespace Game.Tests
             Assert.Equal(Derby.horseInfoData.horseNumber2horseDesignData[rank[0]].namech, _start.Text(Play + "/FinalRank/Banner_1/Name"));
             Assert.Equal(DefString.GetString(3652), _start.Text(Play + "/FinalRank/Banner_1/Place"));
 
-            // the settlement: the winning pair's row and the total the server paid
-            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString(), 40, "the settlement");
+            // the settlement: the winning pair's row, the ticket's numbers each hit, the pool and the total the server paid
+            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString() && _start.Text(Settle + "/JpMoney") == pool.ToString(), 40, "the settlement");
             Assert.Equal("1000", _start.Text(Settle + "/Detail/SecondWinRow(Clone)/Bet"));
-            Assert.Equal(win.ToString(), _start.Text(Settle + "/Detail/SecondWinRow(Clone)/Win"));
+            Assert.Equal(pairWin.ToString(), _start.Text(Settle + "/Detail/SecondWinRow(Clone)/Win"));
+            Assert.Equal(DefString.GetString(3641), _start.Text(Settle + "/BigWin"));
+            Assert.NotNull(_start.Find(Settle + "/Jp"));
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.Equal("number_" + rank[i], _start.Find(Settle + "/Lottery/Num_" + (i + 1)).GetComponent<UISprite>().spriteName);
+                Assert.NotNull(_start.Find(Settle + "/Lottery/Num_" + (i + 1) + "/Hit"));
+            }
 
             // a big win is offered for sharing: the screenshot goes to Facebook
             var posted = new List<string>();
@@ -217,8 +241,8 @@ namespace Game.Tests
             // back to betting with the winnings in the gold
             Assert.True(_start.Click(Settle + "/BtnEnd"));
             Live(() => _start.Find(Bet) != null && Scene.Progress >= 1, 30, "the bet scene again");
-            Live(() => _start.ServerPlayer.Gold == gold - 1000 + win, 30, "the winnings paid");
-            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == ((long)(gold - 1000 + win)).ToString(), 10, "the gold shown");
+            Live(() => _start.ServerPlayer.Gold == gold - 6000 + win, 30, "the winnings and the pool paid");
+            Live(() => _start.Text(Bet + "/FrontPanel/Group_Bottom/lobby_player_info/Label_money") == ((long)(gold - 6000 + win)).ToString(), 10, "the gold shown");
             _start.ToLobby();
         }
     
@@ -242,44 +266,6 @@ namespace Game.Tests
                 new[] { 1, 2, 3 }.Select(b => _start.Text(Play + "/FinalRank/Banner_" + b + "/Place")));
             Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString(), 40, "the settlement");
             Assert.Equal("title_3", _start.Find(Settle + "/Title").GetComponent<UISprite>().spriteName);
-            _start.ToLobby();
-        }
-
-        // The jackpot: five bet values staked in a round earn a race ticket (the notice counts down to it), the stakes
-        // feed the pool the panel shows, and a race that ends in the ticket's order pays the pool with the settlement.
-        [Fact]
-        public void ATicketMatchingTheFinishingOrderWinsTheJackpot()
-        {
-            const string Notice = Bet + "/FrontPanel/Group_Bottom/Group_NewStake_Msg/Label_Msg";
-            EnterToBet();
-            double gold = _start.ServerPlayer.Gold;
-            long pool = Derby.BetData.jpMoney;
-            for (int i = 0; i < 3; i++)
-            {
-                Assert.True(_start.Click(Bet + "/FrontPanel/Group_Bottom/Croup_ChangeBet/Btn_ReduceBetValue"));
-            }
-            Assert.True(_start.Click(Bets + "1"));
-            Live(() => _start.Text(Notice) == string.Format(DefString.GetString(3658), 4000), 10, "a ticket 4000 away");
-            for (int i = 0; i < 4; i++)
-            {
-                Assert.True(_start.Click(Bets + "1"));
-            }
-            Live(() => _start.Text(Notice) == DefString.GetString(3659), 10, "the ticket earned");
-            Live(() => Derby.BetData.jpMoney > pool && _start.Text(Bet + "/Group_Jp/Label_JpMoney") == Derby.BetData.jpMoney.ToString(), 10, "the pool grown");
-            pool = Derby.BetData.jpMoney;
-            List<int> ticket = _start.World.Derby.TicketOf(_start.ServerPlayer);
-            _start.World.Derby.FixNextResult(GameServer.DerbyTrack.Normal, ticket.ToArray());
-            long win = pool + (ticket[0] == 1 ? (long)Math.Round(5000 * float.Parse(Odds("1"))) : 0);
-
-            Live(() => _start.Find(Settle) != null && _start.Text(Settle + "/TotalWin") == win.ToString() && _start.Text(Settle + "/JpMoney") == pool.ToString(), 130, "the jackpot's settlement");
-            Assert.Equal(DefString.GetString(3641), _start.Text(Settle + "/BigWin"));
-            Assert.NotNull(_start.Find(Settle + "/Jp"));
-            for (int i = 0; i < 6; i++)
-            {
-                Assert.Equal("number_" + ticket[i], _start.Find(Settle + "/Lottery/Num_" + (i + 1)).GetComponent<UISprite>().spriteName);
-                Assert.NotNull(_start.Find(Settle + "/Lottery/Num_" + (i + 1) + "/Hit"));
-            }
-            Live(() => _start.ServerPlayer.Gold == gold - 5000 + win, 30, "the jackpot paid");
             _start.ToLobby();
         }
 
