@@ -186,7 +186,13 @@ namespace GameServer
 
             Console.WriteLine("web api {0} {1} -> errno {2}", string.IsNullOrEmpty(idText) ? "version" : idText, data, errno);
             var reply = new JObject { ["errno"] = errno, ["data"] = answer };
-            byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
+            WriteJson(ctx, reply.ToString(Formatting.None));
+        }
+
+        /// <summary>Answers with that JSON text.</summary>
+        static void WriteJson(HttpListenerContext ctx, string json)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(json);
             ctx.Response.ContentType = "application/json";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -200,7 +206,7 @@ namespace GameServer
         void MarsAccounts(HttpListenerContext ctx, Dictionary<string, string> fields)
         {
             string posted;
-            byte[] bytes;
+            string all;
             lock (_world.MarsAccounts)
             {
                 if (fields.TryGetValue("accounts", out posted))
@@ -212,12 +218,9 @@ namespace GameServer
                         Console.WriteLine("web: mars account {0} kept", account.Name);
                     }
                 }
-                bytes = Encoding.UTF8.GetBytes(_world.MarsAccounts.ToString(Formatting.None));
+                all = _world.MarsAccounts.ToString(Formatting.None);
             }
-            ctx.Response.ContentType = "application/json";
-            ctx.Response.ContentLength64 = bytes.Length;
-            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            ctx.Response.OutputStream.Close();
+            WriteJson(ctx, all);
         }
 
         /// <summary>
