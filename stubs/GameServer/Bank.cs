@@ -2,7 +2,8 @@
 // memory. A transfer takes the gold from the payer at once and waits for the payee, who takes it (less the
 // fee) or declines it (the gold goes back). The limits are the game's own: BankDefine's least amount and
 // least balance left, define_value's most per transfer, and the VIP design table's daily quota and fee rate.
-// Each taken transfer is a credit record of both players and adds one to their credit.
+// Each taken transfer is a credit record of both players and adds one to their credit. The gold a payee takes
+// stays frozen for a while: it can be played but not sent on (the bank shows the gold less the frozen).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,9 @@ namespace GameServer
     {
         /// <summary>How long a transfer waits for its payee (the stand-in's choice: one day).</summary>
         public const uint TransferSeconds = 86400;
+
+        /// <summary>How long the gold taken from a transfer stays frozen (the stand-in's choice: one day).</summary>
+        public const uint FrozenSeconds = 86400;
 
         public sealed class Transfer
         {
@@ -37,6 +41,7 @@ namespace GameServer
         {
             public readonly List<string> Payees = new List<string>();
             public readonly JArray CreditHistory = new JArray();
+            public readonly List<ServerFrozenProperty> Frozen = new List<ServerFrozenProperty>();
             public int Credit;
             public uint Day;
             public int TransferredToday;
@@ -122,6 +127,17 @@ namespace GameServer
             }
         }
 
+        /// <summary>The player's gold still frozen, each amount with the time it is free.</summary>
+        public List<ServerFrozenProperty> Frozen(Player p)
+        {
+            lock (_lock)
+            {
+                Account a = Of(p);
+                a.Frozen.RemoveAll(f => f.expired_time <= World.Now);
+                return new List<ServerFrozenProperty>(a.Frozen);
+            }
+        }
+
         /// <summary>The transfers waiting for the player to take or decline.</summary>
         public List<Transfer> Waiting(Player payee)
         {
@@ -179,6 +195,10 @@ namespace GameServer
                 {
                     return RpcReplyCode.MONEY_NOT_ENOUGH;
                 }
+                if (payer.Gold - a.Frozen.Where(f => f.expired_time > World.Now).Sum(f => f.amount) < amount)
+                {
+                    return RpcReplyCode.AVAILABLE_BALANCE_NOT_ENOUGH;
+                }
                 if (payer.Gold - amount < BankDefine.TransferRemainingBalanceMin)
                 {
                     return RpcReplyCode.REMAINING_BALANCE_MIN_ERROR;
@@ -228,6 +248,7 @@ namespace GameServer
                 payee.Gold += settled.Amount - settled.Fee;
                 Account payer = Of(settled.Payer);
                 Account taker = Of(payee);
+                taker.Frozen.Add(new ServerFrozenProperty { amount = settled.Amount - settled.Fee, expired_time = (int)(World.Now + FrozenSeconds) });
                 payer.Credit++;
                 taker.Credit++;
                 var credit = new JObject { ["type"] = CreditType.None, ["payer"] = payer.Credit, ["payee"] = taker.Credit };

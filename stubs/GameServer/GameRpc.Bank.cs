@@ -7,7 +7,7 @@ namespace GameServer
 {
     /// <summary>
     /// Answers to the bank's calls (World.Bank keeps the transfers): the transfers waiting for the
-    /// player, sending gold, taking or declining a transfer, the transfer and credit histories, a
+    /// player and its frozen gold, sending gold, taking or declining a transfer, the transfer and credit histories, a
     /// payee's credit and the payee list. Each answer leads with its RpcReplyCode; the other side of a
     /// transfer, when logged in, is told at once.
     /// </summary>
@@ -47,7 +47,7 @@ namespace GameServer
                         var reply = new rpc.Rpc { index = ReplyBankGetTransferList };
                         Args.PushSInt32(reply, 0);
                         Args.PushString(reply, BankBook.Json(bank.Waiting(P)));
-                        Args.PushString(reply, "[]");
+                        Args.PushString(reply, JsonConvert.SerializeObject(bank.Frozen(P)));
                         Args.PushSInt32(reply, bank.TransferredToday(P));
                         _conn.SendRpc(reply);
                     }

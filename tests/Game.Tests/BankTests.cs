@@ -112,11 +112,18 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Gives the guest more gold to send, over the gold it took from transfers (frozen).</summary>
         void Gold(double more)
         {
+            more += Frozen();
             double gold = _start.ServerPlayer.Gold + more;
             ServerRpc.GMCmd("/gold " + more);
             _start.Must(() => _start.Player.Info.Gold == gold, 5, "the gold");
+        }
+
+        int Frozen()
+        {
+            return Book.Frozen(_start.ServerPlayer).Sum(f => f.amount);
         }
 
         void OpenBank()
@@ -151,26 +158,31 @@ namespace Game.Tests
             return v.ToString("N0");
         }
 
-        // Job 27: the info page shows the guest's gold, the VIP row's quota and fee and the quota left after
-        // today's transfers; a payee's credit comes in the server's answer and an unknown nickname is refused.
+        // Job 27: the info page shows the guest's gold less the gold frozen from the transfers it took, the VIP
+        // row's quota and fee and the quota left after today's transfers; frozen gold can't be sent on; a payee's
+        // credit comes in the server's answer and an unknown nickname is refused.
         [Fact]
         public void BankShowsGoldQuotaFeeAndThePayeesCredit()
         {
-            GameServer.Player payee = MakePlayer("pc", 0, 0);
+            GameServer.Player payee = MakePlayer("pc", 100000, 1);
             GameServer.BankBook.Transfer earlier;
             GameServer.Player payer = MakePlayer("pg", 1000000, 1);
             Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, payee, 200000, out earlier));
             Assert.Equal(RpcReplyCode.SUCCESS, Book.Settle(payee, earlier.Uid, (int)BankDefine.TransferStatus.Accepted, out earlier));
+            Assert.Equal(RpcReplyCode.AVAILABLE_BALANCE_NOT_ENOUGH, Book.Send(payee, payer, 200000, out earlier));
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 200000, out earlier));
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Settle(_start.ServerPlayer, earlier.Uid, (int)BankDefine.TransferStatus.Accepted, out earlier));
 
             AsVipWithPhone(() =>
             {
                 Gold(600000);
                 OpenBank();
-                Assert.Equal(N(_start.ServerPlayer.Gold), _start.Text(Bank + "/Info/Gold"));
+                Assert.True(Frozen() >= 190000);
+                Assert.Equal(N(Frozen()), _start.Text(Bank + "/Info/Frozen"));
+                Assert.Equal(N(_start.ServerPlayer.Gold - Frozen()), _start.Text(Bank + "/Info/Gold"));
                 Assert.Equal("500,000", _start.Text(Bank + "/Info/TransferMax"));
                 Assert.Equal(N(500000 - Book.TransferredToday(_start.ServerPlayer)), _start.Text(Bank + "/Info/QuotaLeft"));
                 Assert.Equal("5%", _start.Text(Bank + "/Info/Fee"));
-                Assert.Equal("0", _start.Text(Bank + "/Info/Frozen"));
 
                 Transfer("no" + payee.Auid, "20");
                 Refused(3111);
@@ -278,6 +290,7 @@ namespace Game.Tests
         {
             GameServer.Player payer = MakePlayer("pr", 1000000, 1);
             GameServer.BankBook.Transfer first, second;
+            System.Threading.Thread.Sleep(1100); // a second after the other tests' transfers, so these two lead the history's four rows
             Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 200000, out first));
             Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 300000, out second));
             double gold = _start.ServerPlayer.Gold;
