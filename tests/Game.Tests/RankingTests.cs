@@ -313,6 +313,8 @@ namespace Game.Tests
                 Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth1"));
                 _start.Must(() => _start.Player.Role.CharNo == 2 && _start.Player.Role.ClothNo == 1, 10, "Yuna the companion");
                 Assert.Equal(2u, guest.RoleId);
+                // the clothes' closing tween done (a tap meanwhile is locked out; its end would close the next list)
+                _start.Must(() => _start.Find(Photo + "/RoleClothes") == null, 10, "the clothes closed after the choice");
 
                 Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
                 _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions again");
