@@ -195,7 +195,7 @@ namespace GameServer
                 {
                     return RpcReplyCode.MONEY_NOT_ENOUGH;
                 }
-                if (payer.Gold - a.Frozen.Where(f => f.expired_time > World.Now).Sum(f => f.amount) < amount)
+                if (payer.Gold - Frozen(payer).Sum(f => f.amount) < amount)
                 {
                     return RpcReplyCode.AVAILABLE_BALANCE_NOT_ENOUGH;
                 }
