@@ -231,7 +231,14 @@ public class UIScrollView : MonoBehaviour
 		mHomeSet = true;
 	}
 
-	protected virtual void Awake() { Home(); }
+	/// <summary>As NGUI's: a panel that does not clip is made to constrain, so the view is its clip region (300 x 200 unless
+	/// set), not the whole screen.</summary>
+	protected virtual void Awake()
+	{
+		UIPanel p = panel;
+		if (p != null && p.clipping == UIPanel.Clipping.None) p.clipping = UIPanel.Clipping.ConstrainButDontClip;
+		Home();
+	}
 
 	void Start() { mStarted = true; HookScrollBars(); }
 

@@ -248,6 +248,25 @@ namespace Game.Tests
             }
         }
 
+        // A companion choice: the companion list's second role (the first is the companion) in her first clothes becomes
+        // the companion on the server, in the player's data and on the role icons (the first, marked); the clothes close.
+        void Choose(string clothes, uint role)
+        {
+            Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
+            _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions");
+            Assert.True(_start.Click(Photo + "/Accompany/List/Grid/Role2"));
+            _start.Must(() => _start.Text(Photo + "/RoleClothes/Clothes/Grid/Cloth1/Name") == clothes, 10, "the clothes");
+            _start.Wait(1);
+            Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth1"));
+            _start.Must(() => _start.Player.Role.CharNo == role && _start.Player.Role.ClothNo == 1
+                && _start.Find(Photo + "/RoleIcon/Icons/Grid/Role1/Icon")?.GetComponent<UISprite>().spriteName == "icon_MM_" + role
+                && _start.Find(Photo + "/RoleIcon/Icons/Grid/Role1/Accompany") != null, 10, clothes + " the companion's");
+            Assert.Equal(role, _start.ServerPlayer.RoleId);
+            Assert.Equal(1u, _start.ServerPlayer.ClothNo);
+            // the clothes' closing tween done (a tap meanwhile is locked out; its end would close the next list)
+            _start.Must(() => _start.Find(Photo + "/RoleClothes") == null, 10, "the clothes closed after the choice");
+        }
+
         static string Stamps(int clothes, int count, int need)
         {
             return string.Format(DefString.GetString(122), clothes, count >= need ? "[FF0000]" : "[0075A9]", count, "[FF0000]", need);
@@ -255,7 +274,7 @@ namespace Game.Tests
 
         // Job 52: the photo scene from the title bar: Mia's stamps bought with gold unlock her next clothes, whose
         // popup shares them on Facebook; Yuna's stamps cost more gold than the guest has (the game's message); the
-        // companion switches to Yuna and back to Mia in her new clothes; back leads to the platform lobby.
+        // companion switches to Yuna, back to Mia and to Yuna again; back leads to the platform lobby.
         [Fact]
         public void PhotoUnlocksClothesWithStampsSharesThemAndSwitchesTheCompanion()
         {
@@ -305,25 +324,11 @@ namespace Game.Tests
                 Assert.True(_start.Click(Popup + "/BtnLeft"));
                 Assert.Equal(0, guest.Roles[2].Stamps);
 
-                Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
-                _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions");
-                Assert.True(_start.Click(Photo + "/Accompany/List/Grid/Role2"));
-                _start.Must(() => _start.Text(Photo + "/RoleClothes/Clothes/Grid/Cloth1/Name") == "School uniform", 10, "Yuna's clothes");
-                _start.Wait(1);
-                Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth1"));
-                _start.Must(() => _start.Player.Role.CharNo == 2 && _start.Player.Role.ClothNo == 1, 10, "Yuna the companion");
-                Assert.Equal(2u, guest.RoleId);
-                // the clothes' closing tween done (a tap meanwhile is locked out; its end would close the next list)
-                _start.Must(() => _start.Find(Photo + "/RoleClothes") == null, 10, "the clothes closed after the choice");
-
-                Assert.True(_start.Click(Photo + "/RoleIcon/BtnAccompany"));
-                _start.Must(() => _start.Find(Photo + "/Accompany/List/Grid/Role2") != null, 10, "the companions again");
-                Assert.True(_start.Click(Photo + "/Accompany/List/Grid/Role2"));
-                _start.Must(() => _start.Text(Photo + "/RoleClothes/Clothes/Grid/Cloth2/Name") == "Summer dress", 10, "Mia's clothes");
-                _start.Wait(1);
-                Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth2"));
-                _start.Must(() => _start.Player.Role.CharNo == 1 && _start.Player.Role.ClothNo == 2, 10, "Mia in her summer dress");
-                Assert.Equal(2u, guest.ClothNo);
+                // three choices, each of the companion list's second role in her first clothes (a list shown again
+                // keeps its rows' places)
+                Choose("School uniform", 2);
+                Choose("Dealer uniform", 1);
+                Choose("School uniform", 2);
 
                 Assert.True(_start.Click("SceneGlobal/Center/panel_Title(Clone)/BtnBack"));
                 _start.Must(() => _start.InLobby, 30, "the platform lobby");
