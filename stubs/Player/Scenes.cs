@@ -145,6 +145,10 @@ namespace Player
             fx.transform.parent = root.transform;
             SetField(global, "_fxPoint", fx.transform);
             var center = root.transform.Find("Center");
+            var fill = new GameObject("FillScreen"); // the full-screen cover the photo scene hides while its camera shows
+            fill.transform.parent = center;
+            fill.AddComponent<UIWidget>();
+            SetField(global, "_uiFillScreen", fill.AddComponent(Find("Game.Gui.Component.UiFillScreen")));
             foreach (var held in GlobalHeld)
             {
                 var prefab = UnityEditor.AssetDatabase.LoadAssetAtPath<GameObject>(held.Value);

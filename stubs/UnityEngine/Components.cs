@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private Material[] _materials = new Material[0];
-        private Material[] _shared;
+        [SerializeField] private Material[] _shared; // the materials a prefab gives it (kept by Instantiate, as Unity's m_Materials)
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -627,7 +627,8 @@ namespace UnityEngine
 
     public sealed class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
+        /// <summary>One camera: its feed stays blank, as the screen does headless.</summary>
+        public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Camera" } }; } }
         public bool isPlaying { get; private set; }
         public string deviceName { get; set; } = "";
         public int videoRotationAngle { get { return 0; } }
@@ -645,18 +646,20 @@ namespace UnityEngine
         public Color[] GetPixels() { return new Color[width * height]; }
     }
 
-    /// <summary>No Java VM headless: constructing one works, every call answers its type's default.</summary>
+    /// <summary>No Java VM headless: constructing one works; a call answering an object answers one named after the
+    /// member (an activity, an intent), any other call its type's default; a call of nothing back is printed.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public string className { get; private set; }
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-        public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public void Call(string methodName, params object[] args) { Debug.Log("[Android] " + className + "." + methodName); }
+        public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
         public T Get<T>(string fieldName) { return default(T); }
         public void Set<T>(string fieldName, T val) { }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName); }
+        static T Answer<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default(T); }
         public void Dispose() { }
     }
 

@@ -54,21 +54,22 @@ namespace Game.Gui.Panel
             public const int InitCamera = PanelPhotoEventType.CAMERA_BTN;
         }
 
-        /// <summary>What the photo panel raises: the camera buttons; the scene handles those it has a handler for.</summary>
+        /// <summary>What the photo panel raises: the camera, its way back, and the camera's buttons, which PanelPhoto
+        /// sends in the order of UiPhotoCamera's codes (0 zoom in ... 9 album), so each is the scene's event of that code.</summary>
         public static class Func
         {
             public const int GOTO_PHOTO = EventType.InitCamera;
             public const int CAMERA_BACK = EventType.CameraBack;
-            public const int TAKE_PHOTO = EventType.TakePic;
-            public const int SCREEN_CHANGE = EventType.CameraChange;
-            public const int SHOW_UI = 10;
-            public const int HIDE_UI = 11;
-            public const int RESET_ROTATION = 12;
-            public const int ADJUST_ROTATION = 13;
-            public const int INITIAL_CAMERA = 14;
-            public const int TOOGLE_UI = 15;
-            public const int OPEN_DISTANCE = 19;
-            public const int LIGHT_SWITCH = 20;
+            public const int TAKE_PHOTO = EventType.ZoomIn;
+            public const int SHOW_UI = EventType.ZoomOut;
+            public const int HIDE_UI = EventType.TurnRight;
+            public const int RESET_ROTATION = EventType.TurnLeft;
+            public const int ADJUST_ROTATION = EventType.CameraChange;
+            public const int INITIAL_CAMERA = EventType.TakePic;
+            public const int SCREEN_CHANGE = EventType.RoleNext;
+            public const int TOOGLE_UI = EventType.RolePevious;
+            public const int OPEN_DISTANCE = EventType.Share;
+            public const int LIGHT_SWITCH = EventType.Album;
         }
     }
 
