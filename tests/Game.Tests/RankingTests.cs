@@ -300,6 +300,28 @@ namespace Game.Tests
                 Assert.True(_start.Click(StartFixture.TitleBar + "/BtnPhoto"));
                 _start.Must(() => _start.Text(Photo + "/RoleName") == "Mia" && _start.Text(Photo + "/RoleInfo/StampCount") == Stamps(2, 0, 10), 30, "Mia in the photo scene");
 
+                // a full photo of Mia's first clothes, its camera, a picture taken with her, and the way back
+                Assert.True(_start.Click(Photo + "/RoleTop/BtnClothes"));
+                _start.Must(() => _start.Find(Photo + "/RoleClothes/Clothes/Grid/Cloth1") != null, 10, "Mia's clothes");
+                _start.Wait(1);
+                Assert.True(_start.Click(Photo + "/RoleClothes/Clothes/Grid/Cloth1"));
+                _start.Must(() => _start.Text(Popup + "/Content") == string.Format(DefString.GetString(104), "Mia", 1), 5, "the full photo's download");
+                Assert.True(_start.Click(Popup + "/BtnRight"));
+                _start.Must(() => _start.Find(Photo + "/RolePhoto/BtnCamera") != null, 10, "the full photo");
+                Assert.True(_start.Click(Photo + "/RolePhoto/BtnCamera"));
+                _start.Must(() => _start.Find(Photo + "/Camera/Landscape/Camera/TakePic") != null, 10, "the camera");
+                _start.Wait(1);
+                Assert.True(_start.Click(Photo + "/Camera/Landscape/Camera/TakePic"));
+                _start.Must(() => _start.Find(Photo + "/Camera/Landscape/Picture/Share") != null, 10, "the picture taken");
+                Assert.True(_start.Click(Photo + "/Camera/Landscape/BtnBack"));
+                _start.Must(() => _start.Find(Photo + "/Camera/Landscape/Camera/TakePic") != null, 10, "the camera again");
+                Assert.True(_start.Click(Photo + "/Camera/Landscape/BtnBack"));
+                _start.Must(() => _start.Find(Photo + "/Camera") == null && _start.Find(Photo + "/RolePhoto/BtnCamera") != null, 10, "the full photo again");
+                Assert.True(_start.Click(Photo + "/RolePhoto/BlackBg"));
+                _start.Must(() => _start.Find(Photo + "/RolePhoto") == null, 10, "the full photo closed");
+                Assert.True(_start.Click(Photo + "/RoleTop/BtnInfo"));
+                _start.Must(() => _start.Find(Photo + "/RoleInfo/BtnStamp") != null, 10, "Mia's profile again");
+
                 Assert.True(_start.Click(Photo + "/RoleInfo/BtnStamp"));
                 _start.Must(() => _start.Text(Coin + "/Content") == string.Format(DefString.GetString(105), "Mia", 2), 5, "the stamps' price");
                 Assert.Equal("1000", _start.Text(Coin + "/DownGold/Value"));
