@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using com.telveza.mars;
-using Game.Common;
 using Game.Conf;
 using Game.Core.Common;
 using Game.Core.Scene;
@@ -100,9 +99,10 @@ namespace Game.Tests
                     foreach (string popup in popups)
                     {
                         // a sub-scene's popup is up while its sub-scene is open; the daily reward claims today's
-                        // box as it shows and is closed once the claim is answered
+                        // box as it shows and is closed once the claim's item popup is (the claim's new state can
+                        // come a frame before its answer, which shows that popup)
                         var sub = SingletonBase<SceneManager>.Instance.CurScene.CurSubScene;
-                        if ((popup.EndsWith("panel_dailyReward(Clone)") && (sub == null || sub.SceneName != "dailyReward" || Player.DailyReward.NextGetRewardTime <= GameTime.instance.GetAdjustTime()))
+                        if ((popup.EndsWith("panel_dailyReward(Clone)") && (sub == null || sub.SceneName != "dailyReward" || !StartPopups.Contains("panel_getoneitem(Clone)")))
                             || (popup.EndsWith("panel_event(Clone)") && (sub == null || sub.SceneName != "events")))
                         {
                             continue;

@@ -101,7 +101,8 @@ namespace Game.Gui.Panel
 
         /// <summary>
         /// Each time the lobby shows: the listeners, the game buttons from the platform data, and
-        /// the show tween, which then starts the popup queue and the system notice check.
+        /// the show tween, which then starts the popup queue and the system notice check. The
+        /// enable of the panel's hidden load, while the scene is still loading, is not a show.
         /// </summary>
         protected override void OnPanelEnable()
         {
@@ -110,6 +111,10 @@ namespace Game.Gui.Panel
             SingletonBase<PlayerData>.Instance.BankruptcyProtect.Event.AddListener(BankruptcyProtectEventType.ReplyBankruptcyProtect, ReplyBankruptcyProtect);
 
             Init();
+            if (SingletonBase<SceneManager>.Instance.CurScene.Progress < 1f)
+            {
+                return;
+            }
             PlayTweener(true, delegate ()
             {
                 SingletonBase<PlayerData>.Instance.SystemNotice.Check();
