@@ -61,6 +61,13 @@ namespace Game.Tests
 
         public StartFixture()
         {
+            // the start's frames run the game's clock ahead of the server's: in the last half minute of the server's
+            // day it would turn the day before the server and show the claimed daily reward again, so that is waited out
+            uint dayLeft = 86400 - GameServer.World.Now % 86400;
+            if (dayLeft < 30)
+            {
+                Thread.Sleep((int)dayLeft * 1000 + 1000);
+            }
             Host.Reset();
             _oldPersistentPath = Application.persistentDataPath;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
