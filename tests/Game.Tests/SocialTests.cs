@@ -238,7 +238,8 @@ namespace Game.Tests
 
         // Job 47: a public line from another player shows on the guest's board, the guest's line (its filtered
         // word masked) reaches both other players, an empty line is not sent; a private line reaches one of them
-        // only, and their answer shows on the guest's private page.
+        // only, and their answer shows on the guest's private page. Back in the lobby, the title bar's ticker runs
+        // the newest public line.
         [Fact]
         public void ChatPublicAndPrivateLines()
         {
@@ -289,6 +290,7 @@ namespace Game.Tests
                     Click(Board + "/BtnClose");
                     _start.Must(() => _start.InLobby, 10, "the lobby");
                 }
+                _start.Must(() => _start.Text(StartFixture.TitleBar + "/Chat/Text") == _start.Nickname + "：no **** here", 10, "the line on the title bar's ticker");
             }
         }
 

@@ -119,21 +119,20 @@ namespace Game.Tests
             _start.Must(() => _start.InLobby, 10, "the lobby after the settings");
         }
 
-        // Job 54: the server's two notices come once each as marquee lines, shown in turn on the sub-scene
-        // title; the bulletin board (Rpc.GetBulletinBoard, no caller in the game) lists them by page.
+        // Job 54: the server's two notices come once each as marquee lines, shown in turn on the lobby's title bar
+        // and the sub-scene title; the bulletin board (Rpc.GetBulletinBoard, no caller in the game) lists them by page.
         [Fact]
         public void ServerNoticesScrollOnTheMarqueeAndFillTheBulletinBoard()
         {
             _start.World.Admin.AddNotice("Maintenance|Servers restart at 03:00");
             _start.World.Admin.AddNotice("Weekend bonus|Double gold all weekend");
             new Game.Project.Player.SystemNotice().Check();
-            _start.Must(() => SingletonBase<MarqueeManager>.Instance.Count() >= 2, 10, "the notices in the marquee queue");
+            _start.Must(() => _start.Text(StartFixture.TitleBar + "/Marquee/Clip/Text") == "Servers restart at 03:00", 10, "the first notice on the title bar");
             new Game.Project.Player.SystemNotice().Check();
             _start.Wait(1);
-            Assert.Equal(2, SingletonBase<MarqueeManager>.Instance.Count());
+            Assert.Equal(1, SingletonBase<MarqueeManager>.Instance.Count());
 
             OpenFromMenu("BtnConfig", Config);
-            _start.Must(() => _start.Text(Title + "/Marquee/Clip/Text") == "Servers restart at 03:00", 5, "the first notice");
             _start.Must(() => _start.Text(Title + "/Marquee/Clip/Text") == "Double gold all weekend", 20, "the second notice");
             Assert.Equal(0, SingletonBase<MarqueeManager>.Instance.Count());
 

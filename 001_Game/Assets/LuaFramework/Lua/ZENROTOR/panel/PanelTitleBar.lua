@@ -3,7 +3,8 @@
 -- (home outside the platform lobby, the machine buttons in the slot lobbies, phone verification until the phone is
 -- verified, the offer button while a lucky deposit or a prepaid promotion is on, as the C# bar's lucky deposit
 -- button); the buttons' clicks run the C# PanelTitleBar's handlers (their UIButton.onClick). The gold and the offer
--- follow the player's while the bar shows. A new title's popup asking for the title menu opens the profile.
+-- follow the player's while the bar shows, and its marquee and chat ticker run (Hide stops them). A new title's
+-- popup asking for the title menu opens the profile.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
@@ -26,6 +27,10 @@ local TITLE_MENU = 12 -- InfoEventType.TitleMenu
 function PanelTitleBar.New(cls, behaviour, args)
     local self = { name = "PanelTitleBar", behaviour = behaviour, ready = false, gold = nil }
     local root = behaviour.transform
+
+    local function part(path, type)
+        return root:Find(path).gameObject:GetComponent(type)
+    end
 
     local function set_text(path, text)
         root:Find(path).gameObject:GetComponent("UILabel").text = text
@@ -74,11 +79,15 @@ function PanelTitleBar.New(cls, behaviour, args)
         root:Find("BtnBigWinList").gameObject:SetActive(slot)
         root:Find("BtnPhoneIdentify").gameObject:SetActive(not com.telveza.mars.TelephoneVerifyPlatform.Instance():IsBind())
         behaviour.gameObject:SetActive(true)
+        part("Marquee", "UiMarquee"):Show()
+        part("Chat", "UiChatMessage"):Show()
         refresh()
         if finishCb ~= nil then finishCb() end
     end
 
     function self.Hide(finishCb)
+        part("Marquee", "UiMarquee"):Hide()
+        part("Chat", "UiChatMessage"):Hide()
         behaviour.gameObject:SetActive(false)
         if finishCb ~= nil then finishCb() end
     end
