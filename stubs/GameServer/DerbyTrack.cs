@@ -9,6 +9,7 @@ using System.Linq;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using CertificateData = global::Game.Project.Data.CertificateData;
 
 namespace GameServer
 {
@@ -50,6 +51,9 @@ namespace GameServer
         const long JpSeed = 50000;
         const int StarMatches = 2;
         long _jackpot = JpSeed;
+
+        /// <summary>Winnings of a round of BigWinTimes the player's stakes or more are a big win, told to every player with the jackpot and the star prize.</summary>
+        const int BigWinTimes = 10;
 
         // the phases, in seconds: betting, the countdown (the bet scene's ten-second music), the race
         // with its settlement. A test may shorten them; a new round takes them.
@@ -483,6 +487,12 @@ namespace GameServer
                     kv.Value.Rpc.SendMoney();
                 }
                 Console.WriteLine("derby {0}: {1} bet {2}, wins {3}, gold {4}", r.Id, kv.Key.Acc, JsonConvert.SerializeObject(kv.Value.Bets), kv.Value.Win, kv.Key.Gold);
+                string reward = kv.Value.JpType == JpWin ? CertificateData.DerbyRewardType.Jp : kv.Value.JpType == JpStar ? CertificateData.DerbyRewardType.Star
+                    : kv.Value.Win >= kv.Value.Bets.Values.Sum() * (long)BigWinTimes ? CertificateData.DerbyRewardType.BigReward : null;
+                if (reward != null)
+                {
+                    kv.Value.Rpc.TellBigWin(CertificateData.CertificateSubType.Derby, reward, kv.Value.Win);
+                }
             }
             _history.Add(r);
             if (_history.Count > HistoryLength)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using CertificateData = global::Game.Project.Data.CertificateData;
 
 namespace GameServer
 {
@@ -440,17 +441,22 @@ namespace GameServer
             P.Platform = PlatformLobby;
         }
 
-        /// <summary>Pays the pending spin's reel win, and with all also its extra win (bonus game, jackpot).</summary>
+        /// <summary>
+        /// Pays the pending spin's reel win, and with all also its extra win (bonus game, jackpot), which every
+        /// player is told of (TellBigWin).
+        /// </summary>
         void Settle(bool all)
         {
             SlotSpin spin;
+            long extra;
             lock (Slots.Pending)
             {
                 if (!Slots.Pending.TryGetValue(P, out spin))
                 {
                     return;
                 }
-                long pay = spin.Money + (all ? spin.Extra : 0);
+                extra = all ? spin.Extra : 0;
+                long pay = spin.Money + extra;
                 spin.Money = 0;
                 if (all)
                 {
@@ -468,6 +474,11 @@ namespace GameServer
                 Console.WriteLine("slot: {0} is paid {1}, gold {2}", P.Acc, pay, P.Gold);
             }
             _conn.SendRpc(Money(0));
+            if (extra > 0)
+            {
+                TellBigWin(P.Platform == SlotRooms.Slot1 ? CertificateData.CertificateSubType.Slot_1 : CertificateData.CertificateSubType.Slot_2,
+                    spin.Jackpot == 1 ? CertificateData.SlotRewardType.JP1 : spin.Jackpot == 2 ? CertificateData.SlotRewardType.JP2 : CertificateData.SlotRewardType.Bonus, extra);
+            }
         }
     }
 }

@@ -59,6 +59,9 @@ namespace GameServer
 
         // ChatType; a line keeps this many of the public lines
         const uint ChatPublic = 1, ChatPrivate = 3;
+        // ChatType.CERTIFICATE, and the string the certificate line formats: the winner, the reward, the gold won
+        const uint ChatCertificate = 10;
+        const string CertificateText = "3084";
         // PlayerChatServerCmd requests (the reply is the request + 1)
         const uint ChatPlayerInfo = 1, ChatPlayerList = 3, ChatPlayerListUpdate = 5;
 
@@ -569,6 +572,20 @@ namespace GameServer
             var line = ChatLine(ChatPublic, P.Nickname, false, shown);
             int sent = _conn.Server.SendToAll(ChatRpc(ChatPublic, line));
             Console.WriteLine("chat public {0} (to {1} players): {2}", P.Nickname, sent, shown);
+        }
+
+        /// <summary>
+        /// The stand-in's rule: a big win (a slot jackpot or slot1 bonus game paid, a derby jackpot, star prize
+        /// or big win) is told to every player on line as a certificate line (CertificateData): the game as its
+        /// sub type, the winner's name, the reward code of that game and the gold won.
+        /// </summary>
+        internal void TellBigWin(int game, string reward, long won)
+        {
+            var line = ChatLine(ChatCertificate, P.Nickname, false, string.Empty);
+            line["10"] = new JObject { ["11"] = "1", ["12"] = CertificateText, ["13"] = new JArray(P.Nickname, reward, won.ToString("N0")) };
+            line["21"] = game;
+            int sent = _conn.Server.SendToAll(ChatRpc(ChatCertificate, line));
+            Console.WriteLine("big win of {0} (game {1}, reward {2}, {3} gold) told to {4} players", P.Nickname, game, reward, won, sent);
         }
 
         /// <summary>

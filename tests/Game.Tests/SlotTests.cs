@@ -322,7 +322,7 @@ namespace Game.Tests
 
         // Job 15: three or four bonus symbols from the left (rigged) open slot1's bonus games: rock-paper-scissors
         // and the fifteen doors, played by the player's taps; each settlement shows the bonus the spin won,
-        // which the server pays when the game closes.
+        // which the server pays when the game closes and tells every player of: the play screen's big-win banner.
         [Fact]
         public void Slot1BonusGamesPayTheirBonus()
         {
@@ -369,6 +369,8 @@ namespace Game.Tests
                 Assert.True(_start.Click(game.Panel + "/Settlement/BtnOk"));
                 _start.Must(() => _start.Find(game.Panel) == null && ShownGold(slot) == gold - bet * 15 + won, 20, "the bonus paid");
                 Assert.Equal(gold - bet * 15 + won, (long)_start.ServerPlayer.Gold);
+                string banner = string.Format(DefString.GetString(3084), _start.Nickname, DefString.GetString(3082), won.ToString("N0"));
+                _start.Must(() => _start.Text(slot.Play + "/lobby_pop_congrats/Info") == banner, 10, "the big-win banner");
             }
             _start.ToLobby();
         }

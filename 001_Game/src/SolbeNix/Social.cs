@@ -58,6 +58,10 @@ namespace SolbeNix
             {
                 SingletonBase<MarqueeManager>.Instance.AddMarqueeData(new MarqueeData(SocialRpc.Parse(p2)));
             }
+            else if (p1 == ChatType.CERTIFICATE)
+            {
+                SingletonBase<CertificateManager>.Instance.Enqueue(new CertificateData(SocialRpc.Parse(p2)));
+            }
             else
             {
                 SingletonBase<ChatManager>.Instance.AddPublicChatMessage(data);
