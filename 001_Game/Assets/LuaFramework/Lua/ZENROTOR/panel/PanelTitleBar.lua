@@ -3,8 +3,8 @@
 -- (home outside the platform lobby, the machine buttons in the slot lobbies, phone verification until the phone is
 -- verified, the offer button while a lucky deposit or a prepaid promotion is on, as the C# bar's lucky deposit
 -- button); the buttons' clicks run the C# PanelTitleBar's handlers (their UIButton.onClick). The gold and the offer
--- follow the player's while the bar shows, and its marquee and chat ticker run (Hide stops them). A new title's
--- popup asking for the title menu opens the profile.
+-- follow the player's while the bar shows, and its marquee, chat ticker and big-win banner run (Hide stops them).
+-- A new title's popup asking for the title menu opens the profile.
 -- SceneGlobal waits until IsReady answers true, which is after the panel's first Start.
 PanelTitleBar = {}
 
@@ -81,6 +81,7 @@ function PanelTitleBar.New(cls, behaviour, args)
         behaviour.gameObject:SetActive(true)
         part("Marquee", "UiMarquee"):Show()
         part("Chat", "UiChatMessage"):Show()
+        part("lobby_pop_congrats", "UiLobbyCertificate"):Show()
         refresh()
         if finishCb ~= nil then finishCb() end
     end
@@ -88,6 +89,7 @@ function PanelTitleBar.New(cls, behaviour, args)
     function self.Hide(finishCb)
         part("Marquee", "UiMarquee"):Hide()
         part("Chat", "UiChatMessage"):Hide()
+        part("lobby_pop_congrats", "UiLobbyCertificate"):Hide()
         behaviour.gameObject:SetActive(false)
         if finishCb ~= nil then finishCb() end
     end
