@@ -57,7 +57,7 @@ public static class CDrawFunc
             // 0.5 grey is the neutral tint for Graphics.DrawTexture, so only fAlpha alters the
             // output.
             Color colorRGBA = new Color(0.5f, 0.5f, 0.5f, fAlpha);
-            Graphics.DrawTexture(DestRC, cTexture, SrcRC, 0, cTexture.width, 0, (int)SrcRC.height, colorRGBA);
+            Graphics.DrawTexture(DestRC, cTexture, SrcRC, 0, 0, 0, 0, colorRGBA);
         }
     }
 
