@@ -19,7 +19,7 @@ public class DoubleLine : RacingFuncBase {
     {
 		
 		// Gap bands are evenly sized, e.g. max 60, min 0 and 6 horses give diff 10.
-		int diff = (_spacMax + specMin) / rankingCount;
+		int diff = (_spacMax - specMin) / rankingCount;
         Dictionary<int, float> innrDic = new Dictionary<int, float>();
         for (int i = 1; i <= mgr.ranking.Count; i++) {
             if (i == 2)

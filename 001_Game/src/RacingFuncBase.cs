@@ -33,7 +33,7 @@ public class RacingFuncBase : IGetFinalDiffZ, IGetFinalLine
         {
             return innrDic;
         }
-        int diff = (_spacMax + specMin) / rankingCount;
+        int diff = (_spacMax - specMin) / rankingCount;
         for (int i = 1; i <= rankingCount; i++)
         {
             int max = _spacMax - (i * diff);
