@@ -167,10 +167,7 @@ namespace ElvoLix.Download {
 			try{
 				// The bundle is unloaded only after a completed non-text download. The WWW itself
 				// is disposed in every case.
-				if(CurrentStatus != E_DownloadStatus.Complete) return;
-				if(IsTxtFile) return;
-
-				if(null != m_cMainBody.assetBundle){
+				if(CurrentStatus == E_DownloadStatus.Complete && !IsTxtFile && null != m_cMainBody.assetBundle){
 					m_cMainBody.assetBundle.Unload(true);
 				}
 			}catch(Exception x){
