@@ -298,7 +298,7 @@ namespace ElvoLix.Download
                 else if (cDnl.DoNotAutoRedown)
                 {
                     //NOTE! 手動處理重下載次數的不做任何事 (不刪除, 不再重下載, 讓日後還有機會 手動重下載)
-                    bAny = DoEraseOneInUpd(ix, strName);
+                    continue;
                 }
                 else
                 {
@@ -415,6 +415,7 @@ namespace ElvoLix.Download
                     if (tBadInputName == null) tBadInputName = new List<string>();
                     if (!string.IsNullOrEmpty(strKey) && !tBadInputName.Contains(strKey))
                         tBadInputName.Add(strKey);
+                    continue;
                 }
                 //
                 if (cContain.CurrentStatus != E_DownloadStatus.Waiting) continue;
