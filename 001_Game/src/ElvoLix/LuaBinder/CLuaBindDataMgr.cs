@@ -60,7 +60,7 @@ namespace ElvoLix.LuaBinder
                 _instance = obj.GetComponent<CLuaBindDataMgr>();
                 if (!_instance)
                 {
-                    // DoLoadDatas only clears the tables and resets the ready bits here. Awake
+                    // DoLoadDatas clears the tables, resets the ready bits and starts the downloads here. Awake
                     // runs during AddComponent, so the maps already exist when this call is made.
                     _instance = obj.AddComponent<CLuaBindDataMgr>();
                     _instance.DoLoadDatas();
@@ -407,12 +407,12 @@ namespace ElvoLix.LuaBinder
         private void OnFailedDownload(string strDwnName)
         {
             string strErrMsg = strDwnName + "載入失敗! ";
+            GlobalFunc.CutStrBeforeKey(ref strDwnName, "/");
             // 依據不同的資料，去做對應的專屬動作
             switch (strDwnName)
             {
-                // The failure callback compares the name exactly as it was received, without
-                // cutting at "/" as the success path does, so a path-prefixed name will not match
-                // these cases.
+                // The failure callback cuts the name at "/" as the success path does, so a
+                // path-prefixed name still matches these cases.
                 case "NguiToFuncNum":
                     AddReadyBit(0x01);
                     strErrMsg += "會無法呼叫連結功能";
@@ -438,6 +438,7 @@ namespace ElvoLix.LuaBinder
             this.DoClearFuncData();
 
             this.mbLoaded = 0;
+            this.DoDownloadDatas();
         }
 
         #region For Other 
