@@ -142,6 +142,9 @@ namespace ElvoLix.ToU3dHook
             }
             else
             {
+                int iDup = FRecList.FindIndex(r => r.KEY == rOne.KEY);
+                if ( iDup >= 0 && iDup != iIdx )
+                    return;
                 FRecList[iIdx] = rOne;
             }//if_end
 
@@ -173,8 +176,8 @@ namespace ElvoLix.ToU3dHook
             // A type name that cannot be resolved skips the check and returns the object anyway.
             if ( tTypeFind != null )
             {
-                // Exact type match only, so a derived type is rejected. A null Obj here throws.
-                if ( FRecMap[strKEY].Obj.GetType() != tTypeFind )
+                // Exact type match only, so a derived type is rejected. A null Obj gives null.
+                if ( FRecMap[strKEY].Obj == null || FRecMap[strKEY].Obj.GetType() != tTypeFind )
                     return null;
             }//if_end
 
