@@ -293,6 +293,7 @@ public class HLuaBehaviour : MonoBehaviour
                     {
                         FEntityTable = (LuaTable)objs[0];
                         bFind = true;
+                        break;
                     }
                 }
                 
