@@ -213,13 +213,14 @@ namespace ElvoLix.ToU3dHook
                     fTarget[strKey] = oObjInfo;
                     // A result equal to _tempAryObj.Instance marks the all-children lookup. The
                     // value from pop is written in its place.
+                    object oStored = oObjInfo;
                     if (null != oObjInfo && oObjInfo == _tempAryObj.Instance)
-                    { fTarget[strKey] = _tempAryObj.pop(); }
+                    { oStored = _tempAryObj.pop(); fTarget[strKey] = oStored; }
 
                     // fRecTable keeps the first object stored under a key. Later entries with the
                     // same key, including ones from nested tables, do not overwrite it.
                     if (null != fRecTable && null == fRecTable[strKey])
-                    { fRecTable[strKey] = oObjInfo; }
+                    { fRecTable[strKey] = oStored; }
                 }
             }
         }
