@@ -491,7 +491,7 @@ namespace Game.Conf
       if (WebApiRoot.EndsWith("/"))
         return string.Format("{0}{1}", WebApiRoot, path);
       else
-        return string.Format("{0}{1}", WebApiRoot, path);
+        return string.Format("{0}/{1}", WebApiRoot, path);
     }
   }
 }
