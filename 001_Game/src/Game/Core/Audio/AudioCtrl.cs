@@ -392,8 +392,8 @@ namespace Game.Core.Audio {
                 SufflePlaylist(_playlist);
             }
             
-            // An empty list makes the coroutine run Stop right away, unless Loop is set. With Loop
-            // set and an empty list, the do/while never yields and spins forever.
+            // An empty list makes the coroutine run Stop right away. With Loop set, the do/while
+            // ends once a pass plays no clip.
             StartCoroutine(ConsumePlaylist());
         }
         #endregion // PlayMethod
@@ -478,7 +478,9 @@ namespace Game.Core.Audio {
         
         // play it with consuming playlist
         private IEnumerator ConsumePlaylist() {
+            bool played;
             do {
+                played = false;
                 for (int i = 0; i < _playlist.Count; ++i) {
                     string clipName = _playlist[i];
                     
@@ -496,6 +498,7 @@ namespace Game.Core.Audio {
                     // Each clip plays once; looping is handled by the outer do/while.
                     _audioSource.loop = false;
                     _audioSource.Play();
+                    played = true;
 
                     if (AudioType == AudioType.Bgm) {
                         if (_curBgmCtrl != null && _curBgmCtrl != this) {
@@ -511,7 +514,7 @@ namespace Game.Core.Audio {
                         yield return new WaitForSeconds(0.5f);
                     }
                 }
-            } while (_loop);
+            } while (_loop && played);
             
             // Clears _playlist so IsPlayingFromPlaylist turns false when the list finishes.
             Stop();
