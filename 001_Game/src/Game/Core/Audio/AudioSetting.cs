@@ -50,16 +50,10 @@ namespace Game.Core.Audio {
         /// </summary>
         /// <param name="v">V.</param>
         public static void SetMainVolume(float v) {
-            // Sets every audio type to v. Main goes to the listener, and the other types go to
-            // both AudioCtrl and the prefs.
-            foreach (AudioType audioType in Enum.GetValues(typeof(AudioType))) {
-                if (audioType == AudioType.Main) {
-                    AudioCtrl.SetMainVolume(Mathf.Clamp(v, 0.0f, 1.0f));
-                    SaveVolumeSetting(audioType, Mathf.Clamp(v, 0.0f, 1.0f));
-                } else {
-                    SetVolume(audioType, Mathf.Clamp(v, 0.0f, 1.0f));
-                }
-            }
+            // Sets only the main volume to v. It goes to the listener and to the prefs; the
+            // other audio types keep their own settings.
+            AudioCtrl.SetMainVolume(Mathf.Clamp(v, 0.0f, 1.0f));
+            SaveVolumeSetting(AudioType.Main, Mathf.Clamp(v, 0.0f, 1.0f));
         }
         
         /// <summary>
