@@ -356,14 +356,13 @@ public class AssignAtlasCtrl : MonoBehaviour {
         }
 
         if (assetData != null) {
-            _assetUri = assetData.Uri;
             GameObject go  = assetData.Asset as GameObject;
 
             if (go == null) {
                 // NOTE: Maybe something wrong in here...
                 SceneGlobal.Instance.ErrorHandle(
                     ERROR_TYPE.ASSET_TYPE_MISMATCH,
-                    exception.Message);
+                    (exception != null) ? exception.Message : assetData.Uri);
                 if (_curAssignData.cb != null) {
                     _curAssignData.cb(false, _curAssignData.args);
                 }
@@ -386,6 +385,7 @@ public class AssignAtlasCtrl : MonoBehaviour {
                     this.SpriteName = fallbackSpriteName;
                 }
                 
+                _assetUri = assetData.Uri;
                 AssetsManager.Instance.IncreaseAssetRefCount(_assetUri);
                 // An animation's sprite list is tied to the atlas, so it is rebuilt after the
                 // swap.
