@@ -36,5 +36,23 @@ namespace Game.Tests
             UIButton cancel = (UIButton)typeof(PanelLogin).GetField("_cancalBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
             Assert.Same(panel.transform.Find("ChangeAccount/BtnCancel").GetComponent<UIButton>(), cancel);
         }
+
+        // A panel with no prefab: its load ends with the error, the waiting callback runs and the name is free again.
+        [Fact]
+        public void PanelManagerEndsTheLoadOfAMissingPanelWithItsError()
+        {
+            Host.Reset();
+            GameRuntime.Mode = GameRuntimeMode.Editor;
+            GameRuntime.LoadFromAbd = false;
+            PanelException error = null;
+            SingletonBase<PanelManager>.Instance.LoadPanelAndActive("panel_none", new GameObject("Center").transform, (name, go, e, args) => error = e);
+            for (int i = 0; i < 300 && error == null; ++i)
+            {
+                Host.Step(1f / 30f);
+            }
+
+            Assert.NotNull(error);
+            Assert.False(SingletonBase<PanelManager>.Instance.PanelIsLoading("panel_none"));
+        }
     }
 }

@@ -143,8 +143,9 @@ namespace Game.Core.Gui.Panel
 			}
 			if (panelCtrl == null) {
 				TitanUtil.Log.Warn(panelException.Message);
-				// On a null panelCtrl it only logs, so Done is never called and waiting callbacks
-				// never run.
+				// On a null panelCtrl the failure is reported with a null panel, so waiting
+				// callbacks still run.
+				Done(null, args[0] as Transform, args[1] as string, panelException);
 				return;
 			}
 			PanelBase panel = panelCtrl.gameObject.GetComponent<PanelBase>();
