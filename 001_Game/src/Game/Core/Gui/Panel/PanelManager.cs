@@ -101,6 +101,10 @@ namespace Game.Core.Gui.Panel
                         else
                         {
                             otherPanel.SetActive(false);
+                            if (!_layerActivePanels[layer].Contains(otherPanel))
+                            {
+                                --i;
+                            }
                         }
                     }
                 }
