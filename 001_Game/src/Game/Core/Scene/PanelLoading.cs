@@ -69,6 +69,8 @@ namespace Game.Core.Scene
 			// Show and Hide are synchronous, so _waitFly is only true during the call; the
 			// WaitFlyed methods therefore return false when called afterward.
 			_waitFly = true;
+			_progress = 0f;
+			_factor = 0f;
 			Show(1);
 			_waitFly = false;
         }
