@@ -269,7 +269,7 @@ namespace Game.Core.Scene
             }
 
             // An existing child of that type is reused so each type is added only once.
-            var tsp_preScene = GetComponentInChildren(tsp_type);
+            var tsp_preScene = GetComponentInChildren(tsp_type, true);
             if (tsp_preScene != null)
             {
                 return tsp_preScene as SceneBase;
@@ -564,6 +564,7 @@ namespace Game.Core.Scene
                 return;
             }
             
+            string requestedSubSceneName = subSceneName;
             bool bIsLuaTheme = false;
             string lua_theme_name = string.Empty;
             // When a Lua theme is defined for this pair of scenes, the request is redirected to
@@ -590,7 +591,7 @@ namespace Game.Core.Scene
             if (!subScene.IsPreloadDone)
             {
                 Log.Debug("{0} is preloading", subScene.SceneName);
-                _subSceneShowQueue.Enqueue(subSceneName);
+                _subSceneShowQueue.Enqueue(requestedSubSceneName);
                 return;
             }
 			IsSubSwitching = true;
@@ -602,6 +603,10 @@ namespace Game.Core.Scene
             // 如果需要显示loading界面，这个接口会播动画
             if (showLoading)
             {
+                if(bIsLuaTheme)
+                {
+                    SubSceneLua.SetLuaThemeName(lua_theme_name);
+                }
                 SwitchSubSceneAndShowLoading(subSceneName, Core.Common.SingletonBase<SceneGlobal>.Instance.ShowTransitionsPanel());
             }
             // 否则直接切换
@@ -730,6 +735,7 @@ namespace Game.Core.Scene
             _name2SubSceneIdx.Remove(sceneName);
             _type2SubSceneIdx.Remove(subScene.GetType());
             _subScenes.Remove(subScene);
+            ShiftSubSceneIdx(subsceneIdx);
             // Only the component is destroyed, not its GameObject.
             UnityEngine.Object.Destroy(subScene);
         }
@@ -746,8 +752,32 @@ namespace Game.Core.Scene
             }
             _name2SubSceneIdx.Remove(scene.SceneName);
             _type2SubSceneIdx.Remove(scene.GetType());
+            int removedIdx = _subScenes.IndexOf(scene);
             _subScenes.Remove(scene);
+            ShiftSubSceneIdx(removedIdx);
             UnityEngine.Object.Destroy(scene);
+        }
+
+        private void ShiftSubSceneIdx(int removedIdx)
+        {
+            if (removedIdx < 0)
+            {
+                return;
+            }
+            foreach (var key in _name2SubSceneIdx.Keys.ToList())
+            {
+                if (_name2SubSceneIdx[key] > removedIdx)
+                {
+                    _name2SubSceneIdx[key] = _name2SubSceneIdx[key] - 1;
+                }
+            }
+            foreach (var key in _type2SubSceneIdx.Keys.ToList())
+            {
+                if (_type2SubSceneIdx[key] > removedIdx)
+                {
+                    _type2SubSceneIdx[key] = _type2SubSceneIdx[key] - 1;
+                }
+            }
         }
         #endregion
 
