@@ -55,6 +55,11 @@ namespace Game.Core.Scene
                 
                 // Until a SceneBase registers, progress comes only from the async load, scaled
                 // into the first half (0 to 0.5).
+                if (_asyncOperation == null)
+                {
+                    _progress = 0f;
+                    return _progress;
+                }
                 _progress = _asyncOperation.progress * 0.5f;
                 
 				if (CurScene != null)
@@ -247,12 +252,18 @@ namespace Game.Core.Scene
             }
 
 
-            // If the load returns null, the coroutine stops with _switchSceneCoroutine still set,
-            // so isLoading stays true.
+            // If the load returns null, the coroutine stops after hiding the panel and clearing
+            // _switchSceneCoroutine, so isLoading becomes false.
             _asyncOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
             if (_asyncOperation == null)
             {
                 DebugTracer.Error(DebugTracer.KEY_ERROR, "Load scene ({0}) error.", sceneName);
+                if (showLoading)
+                {
+                    panel.DoFlyOut();
+                }
+                _switchSceneCoroutine = null;
+                _curLoadingPanel = null;
                 yield break;
             }
             GameRuntime.LoadedSceneUid = System.Guid.NewGuid();
