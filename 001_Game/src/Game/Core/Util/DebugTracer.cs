@@ -466,7 +466,7 @@ namespace Game.Core.Util
         {
             // The message is formatted before the key check, so a bad format string throws even
             // when output is turned off.
-            string msg = string.Format(fmt, args);
+            string msg = (args == null || args.Length == 0) ? fmt : string.Format(fmt, args);
             if (SendServer)
             {
                 RpcSender.ClientLogMsg(msg);
