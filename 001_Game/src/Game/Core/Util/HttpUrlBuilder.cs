@@ -13,7 +13,7 @@ namespace Game.Core.Util
 
         public HttpUrlBuilder(string url)
         {
-            _url = url;
+            _url = Uri.EscapeUriString(url);
             _numParams = 0;
         }
 
@@ -21,9 +21,9 @@ namespace Game.Core.Util
         {
             get
             {
-                // The whole URL is escaped on every read; parameters added unescaped get escaped
-                // here, and escaped ones may be escaped a second time.
-                return Uri.EscapeUriString(_url);
+                // The base URL and parameters added unescaped are escaped as they are added;
+                // escaped parameters are kept as given.
+                return _url;
             }
         }
 
@@ -52,8 +52,8 @@ namespace Game.Core.Util
                 "{0}{1}{2}={3}",
                 _url,
                 delim,
-                k,
-                escape ? WWW.EscapeURL(v.ToString()) : v.ToString()
+                Uri.EscapeUriString(k),
+                escape ? WWW.EscapeURL(v.ToString()) : Uri.EscapeUriString(v.ToString())
             );
             _numParams++;
         }
