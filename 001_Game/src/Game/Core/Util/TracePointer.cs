@@ -555,6 +555,7 @@ namespace Game.Core.Util
             if (ppSetting.forceEnableStatus == (int)FORCE_ENABLE_STATUS.DISABLE)
             {
                 LogWarn("TracePointer disable by force_enable flag!");
+                isStart = false;
                 isReady = false;
                 return;
             }
@@ -569,6 +570,7 @@ namespace Game.Core.Util
             ppSetting.LoadData(plData);
             ppSetting.forceEnableStatus = status;
             ppSetting.isDirty = false;
+            ppSetting.SetData();
             PlayerPrefs.SetString(TRACE_POINTER_SETTING, ppSetting.data);
 
             if (status == (int)FORCE_ENABLE_STATUS.DISABLE)
