@@ -218,14 +218,14 @@ namespace Game.Core.WebApi
 			}
 			else
 			{
+				uri = System.Uri.EscapeUriString(uri);
+
 				uri = AddWWWParam (uri, _URL_PARAM_TIME, time);
-				uri = AddWWWParam (uri, _URL_PARAM_DATA, dataSerialized);
+				uri = AddWWWParam (uri, _URL_PARAM_DATA, System.Uri.EscapeDataString(dataSerialized));
 				if (!string.IsNullOrEmpty (checksum))
 				{
 					uri = AddWWWParam (uri, _URL_PARAM_CHECKSUM, checksum);
 				}
-
-				uri = System.Uri.EscapeUriString(uri);
 
 				return new WWW (uri);
 			}
