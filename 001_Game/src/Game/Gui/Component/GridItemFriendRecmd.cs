@@ -78,6 +78,7 @@ namespace Game.Gui.Component
 				// Clears the atlas so the sprite does not show under the downloaded texture; until
 				// the download ends the row shows no icon.
 				_iconSprite.atlas = null;
+				_iconTexture.mainTexture = null;
 				StartCoroutine(fetchImage(fb_uid, (Texture2D texture) => {
 					// On a failed download the texture stays empty rather than going back to the
 					// atlas icon.
