@@ -82,6 +82,7 @@ namespace Game.Gui.Component
 				// Hides the atlas sprite at once; the texture appears only if the download
 				// succeeds.
 				_iconSprite.atlas = null;
+				_iconTexture.mainTexture = null;
 				StartCoroutine(fetchImage(fb_uid, (Texture2D texture) => {
 					if (texture != null) {
 						_iconTexture.mainTexture = texture;
