@@ -91,6 +91,7 @@ namespace Game.Gui.Component
 		public void SetInfo(TransferInfoData obj) {
 			this._obj = obj;
 			
+			StopCountdown();
 			Init();
 			
 			DateTime date = GameTime.instance.UnixTimeStampToDateTime(this._obj.CreateTime);
@@ -104,8 +105,7 @@ namespace Game.Gui.Component
 				this._declinedBtn.gameObject.SetActive(true);
 				
 				// The first tick comes one second later. The label shown now uses the stored
-				// _countdown, which is zero on a fresh row and may be a previous transfer's value
-				// on a reused one.
+				// _countdown, which is zero until that tick.
 				InvokeRepeating(COUNTDOWN_FUNCTION_NAME, 1.0f, 1.0f);
 				this._timeLabel.text = GameTime.instance.SecConvertToTimeString(this._countdown, COUNTDOWN_LENGTH);
 			}
