@@ -107,9 +107,9 @@ namespace Game.Gui.Component
                 _name.gameObject.transform.localPosition = new Vector3(-35,
                                                                         _name.gameObject.transform.localPosition.y,
                                                                          _name.gameObject.transform.localPosition.z);
-                // An all-zero quaternion is not a valid rotation; it is used for the unflipped
-                // bubble, while the -180 y below mirrors the left-hand tail.
-                _talkSprite.gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                // The identity rotation is used for the unflipped bubble, while the -180 y below
+                // mirrors the left-hand tail.
+                _talkSprite.gameObject.transform.localRotation = Quaternion.identity;
 
                 _talkSprite.width = _talk.width + 50;
                 _talkSprite.height = _talk.height + 30;
