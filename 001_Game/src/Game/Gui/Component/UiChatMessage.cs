@@ -45,6 +45,7 @@ namespace Game.Gui.Component
         public void Hide()
         {
             StopChatMessageCrontab();
+            EventDelegate.Remove(_tweenScrollText.onFinished, ChatMessageCrontab);
         }
 
         private void StartChatMessageCrontab()
