@@ -236,6 +236,42 @@ namespace Game.Tests
             Back();
         }
 
+        // Job 46: a claim-all whose first reward (Fay's item; the other rewards are taken) finds the bag full
+        // stops there: the loading screen goes and the game offers to expand the bag.
+        [Fact]
+        public void ClaimAllIntoAFullBagOffersTheExpansion()
+        {
+            GameServer.Player me = _start.ServerPlayer;
+            GameServer.Player fay = Peer.NewPlayer(_start.World, "Fay");
+            fay.Level = 10;
+            Assert.True(_start.World.Social.AddInvitee(me, fay, 20));
+            foreach (GameServer.Player p in _start.World.Social.Invitees(me))
+            {
+                for (int m = p == fay ? 2 : 3; m > 0; m--)
+                {
+                    _start.World.Social.TakeMissionReward(me, p, m);
+                }
+            }
+            uint capacity = me.BackpackCapacity;
+            _start.World.Lock(() => { me.Items.Remove(2001); me.BackpackCapacity = (uint)me.Items.Count; });
+            try
+            {
+                Click(StartFixture.TitleBar + "/BtnFriend");
+                _start.Must(() => _start.Find(Friends + "/Facebook") != null, 10, "the friends panel (no friends: the Facebook page)");
+                Click(Friends + "/Tabs/BtnActivity");
+                _start.Must(() => Row(Friends + "/Activity/List", "Name", "Fay") != null, 10, "Fay on the invited friends' list");
+                Click(Friends + "/Activity/BtnGetAll");
+                _start.Must(() => _start.Text(Global + "/Panel_coin_popup(Clone)/Content") == DefString.GetString(402), 10, "the offer to expand the bag");
+                Assert.False(Game.Core.Scene.SceneGlobal.Instance.Loading.IsActive);
+                Click(Global + "/Panel_coin_popup(Clone)/BtnLeft");
+                Back();
+            }
+            finally
+            {
+                me.BackpackCapacity = capacity;
+            }
+        }
+
         // Job 47: a public line from another player shows on the guest's board, the guest's line (its filtered
         // word masked) reaches both other players, an empty line is not sent; a private line reaches one of them
         // only, and their answer shows on the guest's private page. Back in the lobby, the title bar's ticker runs

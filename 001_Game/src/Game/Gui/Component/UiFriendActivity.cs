@@ -349,18 +349,28 @@ namespace Game.Gui.Component
 			else if (e.paramsList != null && (int)e.paramsList[0] == (int)SYS_ERROR.BACKPACK_ENOUGH) {
 				SingletonBase<LockManager>.Instance.UnlockAll("FriendGetitem");
 				
+				bool wasGetAll = _isGetAll;
 				if (_isGetAll && _getItemList.Count > 0) {
 					ShowGetItemPopup(_getItemList);
 					_getItemList.Clear();
 					RefreshUI ();
-					
-					// Records the current capacity first, so a later expand reply can show old and
-					// new capacity.
-					ItemBoxIsFull();
 				}
+				_isGetAll = false;
+				if (wasGetAll) {
+					SingletonBase<SceneGlobal>.Instance.Loading.Hide();
+				}
+					
+				// Records the current capacity first, so a later expand reply can show old and
+				// new capacity.
+				ItemBoxIsFull();
 			}
 			else {
 				SingletonBase<LockManager>.Instance.UnlockAll("FriendGetitem");
+				if (_isGetAll) {
+					_isGetAll = false;
+					_getItemList.Clear();
+					SingletonBase<SceneGlobal>.Instance.Loading.Hide();
+				}
 			}
 		}
 
