@@ -214,6 +214,8 @@ namespace Game.Tests
                 Refused((int)MessageId.INPUT_YOUR_AMOUNT);
                 Transfer(payee.Nickname, ((int)(gold / 10000) + 1).ToString());
                 Refused((int)MessageId.INSUFFIENCT_MONEY);
+                Transfer(payee.Nickname, "429522"); // times 10,000 is past int: refused, not sent as the 252,704 it wraps to
+                Refused((int)MessageId.TRANSFER_AMOUNT_MAX_EXCEED);
 
                 Transfer(payee.Nickname, "25");
                 _start.Must(() => _start.Text(Bank + "/PopupTransferConfirm/BtnConfirm/Label") == DefString.GetString(3124), 5, "the phone check");

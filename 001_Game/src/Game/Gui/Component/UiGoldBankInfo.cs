@@ -587,7 +587,13 @@ namespace Game.Gui.Component
             }
 
             // The input is in units of 10,000 gold. For example, 25 becomes 250,000. An input
-            // above 214748 overflows int, because unchecked arithmetic wraps around.
+            // that would not fit in an int after scaling is rejected before scaling.
+            if (amount > int.MaxValue / 10000 || amount < int.MinValue / 10000)
+            {
+                SingletonBase<SceneGlobal>.Instance.PopupWndMgr.MsgBox.ShowWithLogId((int)MessageId.TRANSFER_AMOUNT_MAX_EXCEED, DefString.GetString((int)MessageId.TRANSFER_AMOUNT_MAX_EXCEED));
+                return;
+            }
+
             amount = amount * 10000;
 
             // The max is compared in gold, after scaling.
