@@ -137,6 +137,7 @@ namespace Game.Gui.Component
             if (_countdown <= 0)
             {
                 StopCountdown();
+                LockManager.Instance.UnlockSystemUI("GoldBankPopupEnterCode");
 
                 EventDelegate.Callback finishCb = () =>
                 {
