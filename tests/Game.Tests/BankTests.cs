@@ -331,6 +331,29 @@ namespace Game.Tests
             CloseBank();
         }
 
+        // Job 29: the first of two transfers taken by its row, "take all" takes the other one, says so and closes.
+        [Fact]
+        public void TakeAllTakesTheTransfersStillWaiting()
+        {
+            GameServer.Player payer = MakePlayer("pa", 1000000, 1);
+            GameServer.BankBook.Transfer first, second;
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 200000, out first));
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 300000, out second));
+            double gold = _start.Player.Info.Gold;
+
+            OpenBank();
+            _start.Must(() => _start.Text(Bank + "/PopupNotice/List/Row1/Amount") != null, 5, "the transfers waiting");
+            Assert.True(_start.Click(Bank + "/PopupNotice/List/Row0/BtnAccept"));
+            _start.Must(() => _start.Player.Info.Gold == gold + 190000, 5, "the first transfer taken");
+            _start.Wait(0.2); // the row's answer, after the gold
+            Assert.True(_start.Click(Bank + "/PopupNotice/BtnAllGet"));
+            _start.Must(() => _start.Text(Popup + "/Content") == DefString.GetString(3152), 5, "the message of all taken");
+            Assert.Empty(Book.Waiting(_start.ServerPlayer));
+            Assert.Null(_start.Find(Bank + "/PopupNotice"));
+            Assert.True(_start.Click(Popup + "/BtnMiddle"));
+            CloseBank();
+        }
+
         // Job 30: the credit history shows the guest's credit and lists the transfers the guest took, by the other
         // player, with the credit the server gave; the tabs split what was sent from what was received.
         [Fact]

@@ -29,7 +29,7 @@ namespace Game.Gui.Component
         #region Private property
         private List<TransferInfoData> _transferInfoList = new List<TransferInfoData>();
         /// <summary>
-        /// Position in the accept-all sequence; each server reply moves it on by one.
+        /// Position in the accept-all sequence; each server reply moves it on to the next pending entry.
         /// </summary>
         private int _transferInfoListIndex = 0;
         #endregion
@@ -61,10 +61,7 @@ namespace Game.Gui.Component
             SceneGlobal.Instance.PanelGoldBank.HidePopupMask();
             LockManager.Instance.UnlockGlobal("GoldBankPopupNotice");
 
-            // Deactivated at once, before the out tween; the tween callback then sets it inactive
-            // again.
-            gameObject.SetActive(false);
-
+            // Kept active during the out tween; the tween callback then sets it inactive.
             PlayTweener(false, finishCb);
         }
 
@@ -112,6 +109,20 @@ namespace Game.Gui.Component
 
             return countOfWait;
         }
+
+        private int GetNextTransferWaitIndex(int start)
+        {
+            int count = _transferInfoList.Count;
+            for (int i = start; i < count; i++)
+            {
+                if (_transferInfoList[i].ClientTransferStatus == BankDefine.TransferStatus.Created)
+                {
+                    return i;
+                }
+            }
+
+            return count;
+        }
         #endregion
 
         #region CallBack function
@@ -137,9 +148,9 @@ namespace Game.Gui.Component
                 // every exit path removes it.
                 PlayerData.Instance.Bank.Event.AddListener(BankEventType.ReplyUpdateTransfer, ReplyBatchUpdateTransfer);
 
-                _transferInfoListIndex = 0;
-                // Requests are sent one at a time starting at index 0, and each later one only
-                // after a reply.
+                _transferInfoListIndex = GetNextTransferWaitIndex(0);
+                // Requests are sent one at a time starting at the first pending entry, and each later
+                // one only after a reply.
                 TransferInfoData info = _transferInfoList[_transferInfoListIndex];
                 RpcSender.BankUpdateTransfer(info.Uid, (int)BankDefine.TransferStatus.Accepted);
             }
@@ -159,10 +170,10 @@ namespace Game.Gui.Component
                 return;
             }
 
-            _transferInfoListIndex++;
+            _transferInfoListIndex = GetNextTransferWaitIndex(_transferInfoListIndex + 1);
 
-            // Example: with 3 entries, replies at index 0 and 1 send the next request, and the
-            // reply at index 2 finishes and shows the success message.
+            // Example: with 3 pending entries, replies to the first two send the next request, and
+            // the reply to the last finishes and shows the success message.
             if (_transferInfoListIndex < _transferInfoList.Count)
             {
                 TransferInfoData info = _transferInfoList[_transferInfoListIndex];
