@@ -35,6 +35,7 @@ namespace Game.Gui.Component{
 
 		public void Hide(){
 			StopMarqueeCrontab();
+			EventDelegate.Remove(_tweenScrollText.onFinished, MarqueeCrontab);
 		}
 
 		private void StartMarqueeCrontab(){
@@ -84,6 +85,7 @@ namespace Game.Gui.Component{
 					}else{
 						TitanUtil.Log.Debug("delete marquee msg:{0}, jp:{1}, jpAnnounce:{2}",marqueeData.Message, currentJp, marqueeData.JpAnnounce);
 					}
+					StartMarqueeCrontab();
 					return;
 				}
 			}
