@@ -267,15 +267,15 @@ namespace Game.Gui.Component
             Action takeTileShowDoneCb = () =>
             {
                 // 從取牌的標準牌位置，飛到花牌的位置
-                Vector3 flowerPos = this.GetFlowerTiles(pos).flower[flowerist.Count].transform.position;
+                Vector3 flowerPos = this.GetFlowerTiles(pos).flower[flowerist.Count - 1].transform.position;
                 // The flower slot's world position is converted into the take tile's local space
                 // because the fly animation moves the take tile relative to itself; the slot
-                // indexed is flower[flowerist.Count], so the flower list must hold one more slot
-                // than the incoming list's length.
+                // indexed is flower[flowerist.Count - 1], the last entry of the incoming list,
+                // which already includes the drawn flower.
                 flowerPos = this.GetHandTiles(pos).takeTile.transform.InverseTransformPoint(flowerPos);
 
                 // 縮放
-                Vector3 flowerScale = this.GetFlowerTiles(pos).flower[flowerist.Count].transform.localScale;
+                Vector3 flowerScale = this.GetFlowerTiles(pos).flower[flowerist.Count - 1].transform.localScale;
 
                 // Only after the take tile lands are the flower area refreshed and the take tile
                 // reset, so the new flower appears where the moving tile arrives rather than
@@ -425,13 +425,13 @@ namespace Game.Gui.Component
         public void DiscardToSea(UiMjTileControl.Pos pos, List<uint> seaList, List<bool> seaDarkList)
         {
             // 從打牌的標準牌位置，飛到海底牌的位置
-            Vector3 seaPos = this.GetSeaTiles(pos).sea[seaList.Count].transform.position;
-            // The sea slot index equals the current sea list length, so seaList must exclude the
-            // tile being discarded or the slot after it is targeted.
+            Vector3 seaPos = this.GetSeaTiles(pos).sea[seaList.Count - 1].transform.position;
+            // The sea slot index is the last entry of the sea list, which already includes the
+            // tile being discarded.
             seaPos = this.GetHandTiles(pos).discardTile.transform.InverseTransformPoint(seaPos);
 
             // 縮放
-            Vector3 seaScale = this.GetSeaTiles(pos).sea[seaList.Count].transform.localScale;
+            Vector3 seaScale = this.GetSeaTiles(pos).sea[seaList.Count - 1].transform.localScale;
 
             // 回部的Callback
             Action backCallback = () =>
