@@ -107,7 +107,7 @@ namespace Game.Gui.Component
 			totalSettlementInfoScrollView.SetContent<UiMjTotalSettlementInfo>( 4, delegate( UiMjTotalSettlementInfo uiItem, int index )
 			{
 				uiItem.SetNickname( null == nicknames || 0 == nicknames.Count ? string.Empty : nicknames[index] );
-				uiItem.SetTotalGainMoney( null == totalGainPoint || 0 == totalGainPoint.Count ? 0 : totalGainPoint[index] );
+				uiItem.SetTotalGainMoney( null == totalGainMoney || 0 == totalGainMoney.Count ? 0 : totalGainMoney[index] );
 				uiItem.SetTitle( null == totalGainPoint || 0 == totalGainPoint.Count ? string.Empty : "分數" );
 				uiItem.SetTotalGainPoint( null == totalGainPoint || 0 == totalGainPoint.Count ? 0 : totalGainPoint[index] );
 				uiItem.SetState( null == state || 0 == state.Count ? 0 : state[index] );
