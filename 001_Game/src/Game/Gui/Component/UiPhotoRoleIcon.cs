@@ -165,8 +165,7 @@ namespace Game.Gui.Component
                 }
                 item = _iconScrollViewItems[i];
                 this.nowRoleId = nowRoleId;
-                SetRoleIconSprite(item, roleInfoList[i].id, nowRoleId);
-                item.gameObject.SetActive(true);
+                item.gameObject.SetActive(RoleIconOnDragChange(item.Index, item));
             }
         }
 
