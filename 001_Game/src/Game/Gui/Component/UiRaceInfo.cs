@@ -110,7 +110,11 @@ namespace Game.Gui.Component
         public void SetRaceInfo(RaceData data)
         {
             // check is end
-            if (GameTime.instance.GetAdjustTime() >= (long)data.EndTime)
+            if (data == null)
+            {
+                StopCountdown();
+            }
+            else if (GameTime.instance.GetAdjustTime() >= (long)data.EndTime)
             {
                 StopCountdown();
                 _timerText.text = DefString.GetString(1037);
