@@ -188,6 +188,10 @@ namespace Game.Gui.Component {
                 pingPong.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 2f, 2f), new Keyframe(1f, 1f, 0f, 0f));
                 pingPong.Play(true);
             } else {
+                var pingPong = picObj.GetComponent<TweenScale>();
+                if (pingPong != null) {
+                    pingPong.enabled = false;
+                }
                 _diskScrollView.enabled = true;
             }
         }
