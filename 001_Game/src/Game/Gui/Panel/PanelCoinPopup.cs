@@ -320,7 +320,7 @@ namespace Game.Gui.Panel
             // slots, and three also need the middle one.
             this._rightBtn.gameObject.SetActive(btns.Count > 1);
             this._leftBtn.gameObject.SetActive(btns.Count > 1);
-            this._middleBtn.gameObject.SetActive(btns.Count == 1);
+            this._middleBtn.gameObject.SetActive(btns.Count == 1 || btns.Count == 3);
             if (btns.Count == 1)
             {
                 this._middleBtnText.text = btns[0].Content;
