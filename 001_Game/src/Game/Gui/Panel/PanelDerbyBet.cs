@@ -167,6 +167,8 @@ namespace Game.Gui.Panel
         private int _replyProfileRpcCount;
         private bool _canLeave = true;
         private bool _isJpScrolling;
+        private string _tweenLockKey;
+        private int _autoBetRoundStamp = int.MinValue;
 
         /// <summary>
         /// Static, so the ranking popup opens at most once per process, not once per Show.
@@ -436,13 +438,19 @@ namespace Game.Gui.Panel
                 }
 
                 SingletonBase<LockManager>.Instance.UnlockAll(lockKey);
+                _tweenLockKey = null;
             };
-            // A new finish callback is added on every call, and NGUI's onFinished keeps earlier
-            // ones.
-            EventDelegate.Add(_playTween.onFinished, tweenCB);
+            // The finish callback replaces any earlier one, and a lock still held by an unfinished
+            // tween is released first.
+            EventDelegate.Set(_playTween.onFinished, tweenCB);
             _playTween.tweenGroup = isForward ? 0 : 1;
             _playTween.includeChildren = true;
 
+            if (null != _tweenLockKey)
+            {
+                SingletonBase<LockManager>.Instance.UnlockAll(_tweenLockKey);
+            }
+            _tweenLockKey = lockKey;
             SingletonBase<LockManager>.Instance.LockAll(lockKey);
 
             _playTween.Play(true);
@@ -850,7 +858,12 @@ namespace Game.Gui.Panel
 
                 // The auto bet is delayed by 0.5 s after the betting phase starts instead of
                 // running inside the state-change event.
-                Invoke("DoAutoBet", 0.5f);
+                int roundStamp = SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().TimeStampIngameEnd;
+                if (roundStamp != _autoBetRoundStamp)
+                {
+                    _autoBetRoundStamp = roundStamp;
+                    Invoke("DoAutoBet", 0.5f);
+                }
             }
             else
             {
