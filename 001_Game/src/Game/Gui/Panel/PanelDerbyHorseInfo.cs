@@ -213,9 +213,9 @@ namespace Game.Gui.Panel
 				}
 				LockManager.Instance.UnlockAll(lockKey);
 			};
-			// Added, not set, so each call adds another finish callback to onFinished, and earlier
-			// ones also fire on later tweens.
-			EventDelegate.Add(_playTween.onFinished, callback);
+			// Added as one-shot, so each finish callback fires once, on the first finish after it is
+			// added, and no earlier one fires again on later tweens.
+			EventDelegate.Add(_playTween.onFinished, callback, true);
 			// Tween group 0 plays the opening animation and group 1 the closing one; both play
 			// forward.
 			_playTween.tweenGroup = isForward ? 0 : 1;
