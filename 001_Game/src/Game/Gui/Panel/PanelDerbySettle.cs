@@ -198,6 +198,11 @@ namespace Game.Gui.Panel
             // The name holds only the date, so a second capture on the same day reuses the same
             // file name.
             string achiveName = string.Format("Screenshot_{0}.png", DateTime.Now.ToShortDateString().Replace("/", "-"));
+            string oldPath = string.Format("{0}/{1}", Application.persistentDataPath, achiveName);
+            if (File.Exists(oldPath))
+            {
+                File.Delete(oldPath);
+            }
             Application.CaptureScreenshot(achiveName);
 
             return achiveName;
@@ -568,9 +573,10 @@ namespace Game.Gui.Panel
         /// <param name="amount">Amount.</param>
         private void CheckSecondWinBets(int amount, bool isBet, bool isDoubleOdds)
         {
-            // Pairs each of the first two finishers with every later finisher up to amount,
-            // skipping a 7 the same way as in the single-horse check.
+            // Pairs each of the first two finishers with every later finisher up to amount, with
+            // any 7 taken out of the ranking first.
             List<int> result = SingletonBase<PlayerData>.Instance.GetPlatformGameData<DerbyData>().IngameData.finalRankFromServer;
+            result = result.FindAll(h => h != 7);
 
             for (int i = 0; i < 2; i++)
             {
