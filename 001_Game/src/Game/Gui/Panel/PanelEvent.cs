@@ -412,6 +412,8 @@ namespace Game.Gui.Panel
 		public void ShowMoudle(EventDesignData data){
 			if(_currentMoudle != null)
 				_currentMoudle.SetActive (false);
+			if(_eventMoudle == null)
+				return;
 			_eventMoudle.ShowContent (data);
 			_currentMoudle.SetActive (true);
 		}
