@@ -240,7 +240,7 @@ namespace Game.Gui.Panel
 
             // allDoneCb runs on the completion that brings the counter to zero. Md, the close
             // button, the enter button and _uiGoldBankInfo.Show below all report through checkCb.
-            _tweenFinishCount = 3;
+            _tweenFinishCount = 4;
             // The last argument registers checkCb as one-shot, so NGUI removes it after it fires.
             // Each panel switch can then re-add it without handlers piling up on the tween.
             EventDelegate.Add(_uiPlayTweenMd.onFinished, checkCb, true);
@@ -339,9 +339,9 @@ namespace Game.Gui.Panel
             }
             else if (_nowTabFlag == TabPage.TransferSuccess)
             {
-                // Three completions are set here, yet four callbacks are wired below. allDoneCb
-                // runs on the third and is not run again by the fourth.
-                _tweenFinishCount = 3;
+                // Four completions come back here: the close and enter buttons sliding away,
+                // _uiGoldBankTransferConfirm.Hide and Md reversing.
+                _tweenFinishCount = 4;
                 EventDelegate.Add(_uiPlayTweenCloseBtn.onFinished, checkCb, true);
                 _uiPlayTweenCloseBtn.tweenGroup = 1;
                 _uiPlayTweenCloseBtn.Play(true);
