@@ -98,7 +98,7 @@ namespace Game.Gui.Panel
             _passwordLoginBtn_3.gameObject.GetAddComponent<UJUIEventListener>().onClick = OnClickPasswordLoginBtn;
             _facebookLoginBtn_3.gameObject.GetAddComponent<UJUIEventListener>().onClick = OnClickChangeFacebookLogin;
 
-            // These listeners are added on awake and are not removed in OnPanelDestroy.
+            // These listeners are added on awake and are removed in OnPanelDestroy.
             PlayerData.Instance.Info.Event.AddListener(InfoEventType.NeedCreateNickname, OnNeedCreateNickname);
             PlayerData.Instance.Info.Event.AddListener(InfoEventType.ReplyCreateNickname, OnReplyCreateNickname);
 
@@ -189,7 +189,11 @@ namespace Game.Gui.Panel
             SingletonBase<LockManager>.Instance.UnlockUI(LockKey.LOGIN_LOCK, false);
         }
 
-        protected override void OnPanelDestroy() { }
+        protected override void OnPanelDestroy()
+        {
+            PlayerData.Instance.Info.Event.RemoveListener(InfoEventType.NeedCreateNickname, OnNeedCreateNickname);
+            PlayerData.Instance.Info.Event.RemoveListener(InfoEventType.ReplyCreateNickname, OnReplyCreateNickname);
+        }
         #endregion
 
         #region Private Method
