@@ -28,6 +28,7 @@ namespace Game.Gui.Panel
 		[SerializeField] private UIButton _leftBtn;
 		[SerializeField] private UILabel _leftBtnText;
 		private UIPlayTween _playTween;
+		private string _pendingLockKey;
 
 		private QueryData _curQueryData;
 		private Queue<QueryData> _queryQueue;
@@ -62,10 +63,17 @@ namespace Game.Gui.Panel
 			// The open and close tweens use separate lock keys, so each one releases only its own
 			// input lock.
 			string lockKeyString = "MsgBoxTween" + (isForward ? "(in)" : "(out)");
+			// Release the lock of a tween whose finish callbacks are dropped below.
+			if (_pendingLockKey != null)
+			{
+				LockManager.Instance.UnlockAll(_pendingLockKey);
+			}
+			_pendingLockKey = lockKeyString;
 			LockManager.Instance.LockAll(lockKeyString);
 			EventDelegate.Callback unlockAll = delegate ()
 			{
 				LockManager.Instance.UnlockAll(lockKeyString);
+				_pendingLockKey = null;
 			};
 			// Drop the callbacks left by the previous tween so an earlier close action cannot run
 			// when the open tween finishes.
