@@ -141,6 +141,31 @@ namespace Game.Tests
             Back();
         }
 
+        // Job 44: claim-all with the bag full: the server can't give the attachment, and the mailbox comes back
+        // usable with the mail still there.
+        [Fact]
+        public void MailClaimAllWithTheBagFullReleasesTheMailbox()
+        {
+            GameServer.Player me = _start.ServerPlayer;
+            uint capacity = me.BackpackCapacity;
+            me.BackpackCapacity = 0;
+            Mail pearl = _start.World.Social.SendMail(me, new Mail { Subject = "Pearl gift", Content = "A pearl.", ItemId = 2004, Amount = 1 });
+            try
+            {
+                Click(StartFixture.TitleBar + "/BtnMail");
+                _start.Must(() => Row(MailRows, "Subject", "Pearl gift") != null, 10, "the mail");
+                Click(Mail + "/Message/BtnGetAll");
+                _start.Must(() => _start.Find(Global + "/Panel_loading(Clone)") == null, 10, "the mailbox released");
+                Assert.NotNull(Row(MailRows, "Subject", "Pearl gift"));
+                Back();
+            }
+            finally
+            {
+                me.BackpackCapacity = capacity;
+                _start.World.Social.TakeMail(me, pearl.Uid);
+            }
+        }
+
         // Job 45: the other player is recommended and invited, accepts on their own connection, both are on the
         // list, and the guest removes them; a name nobody has finds nothing, an unknown id or oneself is refused.
         [Fact]

@@ -723,10 +723,16 @@ namespace Game.Gui.Panel
 		}
 		
 		void OnReplyMessageConfirmError (MessageEvent evt) {
-			Int32 errorCode = (Int32)evt.paramsList[0];
+			Int32 errorCode = Convert.ToInt32(evt.paramsList[0]);
 			String uid = (String)evt.paramsList[1];
 			DebugTracer.Error(DebugTracer.KEY_ERROR, "Reply Message Confirm, unknown error code:{0}, uid:{1}.", errorCode.ToString(), uid);
-			
+			if (this.isGetAllMessage || this.isDeleteAllMessage) {
+				this.isGetAllMessage = false;
+				this.isDeleteAllMessage = false;
+				ShowMessage ();
+				SingletonBase<LockManager>.Instance.UnlockAll("MessageCenterTween");
+				SingletonBase<SceneGlobal>.Instance.Loading.Hide();
+			}
 		}
 		/// <summary>
 		/// Each item the backpack reports as added is collected for the reward popup shown at the
