@@ -201,6 +201,7 @@ namespace Game.Gui.Panel
             {
                 return;
             }
+            this.CancelInvoke("Hide");
             this.PlayTweener(false, new EventDelegate.Callback(() =>
             {
                 // CloseCb runs after the out tween ends and before the next queued message is

@@ -118,6 +118,7 @@ namespace Game.Gui.Panel
         {
             if (this.IsActive)
             {
+                base.CancelInvoke("Hide");
                 // CloseCb runs only after the leaving tween ends, and before the next queued
                 // message is shown.
                 this.PlayTweener(false, delegate

@@ -128,6 +128,7 @@ namespace Game.Gui.Panel
                 return;
             }
 
+            CancelInvoke("Hide");
             // CloseCb runs before ClosePanel, while _curQueryData still holds the query being
             // closed and not the next queued one.
             PlayTweener(false, delegate ()
