@@ -255,7 +255,7 @@ namespace Game.Gui.Panel
             List<PopupBtnData> btnList = _curQueryData.Btns;
             _rightBtn.gameObject.SetActive(btnList.Count > 1);
             _leftBtn.gameObject.SetActive(btnList.Count > 1);
-            _middleBtn.gameObject.SetActive(btnList.Count == 1);
+            _middleBtn.gameObject.SetActive(btnList.Count == 1 || btnList.Count == 3);
 
             if (btnList.Count == 1)
             {
