@@ -342,6 +342,7 @@ namespace Game.Gui.Panel
 					}
 					if(Game.Core.Common.SingletonBase<Game.Project.Manager.ABDownloadManager>.Instance.IsMMFullAtlasDownload(_nowRoleId, clothesId)){
 						// show photo
+						_nowClothesId = clothesId;
 						ShowRoleFullPhoto(_nowRoleId, clothesId);
 					}else{
 						// open full 
