@@ -435,6 +435,8 @@ namespace Game.Gui.Panel
         {
             for (int i = 0; i < _btnSetting.Length; i++)
             {
+                if (_btnSetting[i].BtnObject == null) { continue; }
+
                 if (btn == _btnSetting[i].UiBehavior.QualifiedGroup)
                 {
                     if (SingletonBase<PlayerData>.Instance.GamePlatform.GetPlatformInfo(_btnSetting[i].GameID).isItemLimit == 1)
