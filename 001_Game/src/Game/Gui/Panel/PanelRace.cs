@@ -698,6 +698,8 @@ namespace Game.Gui.Panel
                 List<PopupBtnData> btnDatas = new List<PopupBtnData>();
                 btnDatas.Add(new PopupBtnData(DefString.Confirm, null));
                 SceneGlobal.Instance.PopupWndMgr.MsgBox.Show(content, btnDatas);
+                LockManager.Instance.UnlockUI("RoleItemPopup", false);
+                LockManager.Instance.UnlockSystemUI("RoleItemPopup");
                 return;
             }
             ItemDetail itemDetail = ItemManager.CreateItemDetail(itemId, itemCnt);
