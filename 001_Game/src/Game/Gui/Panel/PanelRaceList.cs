@@ -184,6 +184,10 @@ namespace Game.Gui.Panel
                 uiCustomScrollViewItemTmp.gameObject.SetActive(true);
                 ++uiCustomScrollViewItemIdx;
             }
+            for (; uiCustomScrollViewItemIdx < _uiCustomScrollViewItem.Length; uiCustomScrollViewItemIdx++)
+            {
+                _uiCustomScrollViewItem[uiCustomScrollViewItemIdx].gameObject.SetActive(false);
+            }
             // The grid and scroll position are reset after filling, so a reopened list starts from
             // the top.
             _grid.Reposition();
