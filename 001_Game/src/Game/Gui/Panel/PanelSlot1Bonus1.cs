@@ -860,7 +860,7 @@ namespace Game.Gui.Panel
             RpcEventDispatcher.Dispatch(Slot1Bonus1EventType.MMTalk, new Slot1Bonus1Event(string.Empty));
             _uiSlotBonusMora.Reset();
 
-            _uiSlotBonusSettlement.IsSuccess = true;
+            _uiSlotBonusSettlement.IsSuccess = isSuccess;
             // The rounds-won text is shown only on success.
             _uiSlotBonusSettlement.RoundText = isSuccess ? GetFinalRoundText() : string.Empty;
             _uiSlotBonusSettlement.BonusText = GetBonusText();
