@@ -159,6 +159,15 @@ namespace Game.Tests
                     _start.Must(() => MsgBox == DefString.GetString(5313), 5, "the played machine's message");
                     CloseMsgBox();
 
+                    // turned to machine 10, the last of the server's first page, the lobby asks for that page again
+                    lock (room)
+                    {
+                        room.Machine(10).Seated = rival;
+                    }
+                    Assert.True(global::Player.Commands.Type(slot.Lobby + "/Slider", "0.26"));
+                    _start.Must(() => Cell(slot, 10) != null && _start.Text(Cell(slot, 10) + "/Nickname") == "rival", 10, "machine 10 played by the rival");
+                    Assert.True(global::Player.Commands.Type(slot.Lobby + "/Slider", "0"));
+
                     Assert.True(_start.Click(StartFixture.TitleBar + "/BtnHome"));
                     _start.Must(() => _start.InLobby, 20, "the platform lobby");
                 }
@@ -168,6 +177,7 @@ namespace Game.Tests
                     {
                         room.Machine(2).Seated = null;
                         room.Machine(4).Keeper = null;
+                        room.Machine(10).Seated = null;
                     }
                 }
             }

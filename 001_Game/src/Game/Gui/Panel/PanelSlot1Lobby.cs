@@ -113,10 +113,10 @@ namespace Game.Gui.Panel
                 if (CurrentMachineNo != 0 && CurrentMachineNo != _oldMachineNo)
                 {
                     int perPage = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot1Data>().CountPerPage;
-                    // Pages are counted from 1. With 20 per page, machine 19 gives page 1 and
-                    // machine 20 gives page 2, because integer division is applied before adding
-                    // 1.
-                    int page = CurrentMachineNo / perPage + 1;
+                    // Pages are counted from 1. With 20 per page, machines 1 to 20 give page 1 and
+                    // machine 21 gives page 2, because machine numbers are counted from 1 before
+                    // integer division.
+                    int page = (CurrentMachineNo - 1) / perPage + 1;
 
                     // 請求機台前，先更新舊值做比對
                     _oldMachineNo = CurrentMachineNo;

@@ -94,8 +94,9 @@ namespace Game.Gui.Panel
 				{
 					int countPerPage = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot2Data>().CountPerPage;
 					// Integer division maps a machine number to a 1-based page: with 20 per page,
-					// machine 45 gives 45/20+1 = page 3. A CountPerPage of zero would throw here.
-					int curPageNo = curMachineNo / countPerPage + 1;
+					// machine 45 gives 44/20+1 = page 3 and machine 40 page 2. A CountPerPage of
+					// zero would throw here.
+					int curPageNo = (curMachineNo - 1) / countPerPage + 1;
 					_oldMachineNo = curMachineNo;
 					RpcImplement.RpcSender.MachineDataList((uint)curPageNo);
 				}
