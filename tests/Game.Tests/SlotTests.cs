@@ -197,6 +197,13 @@ namespace Game.Tests
                     EnterLobby(slot);
                     Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMachineInfo"));
                     _start.Must(() => InfoCell(slot, 3) != null, 10, "machine 3 in the machine info list");
+                    // scrolled to its end and shown again, the list opens at the current machine again
+                    Assert.True(global::Player.Commands.Type(slot.Info + "/Bar", "1"));
+                    Assert.Null(InfoCell(slot, 3));
+                    Assert.True(_start.Click(slot.Info + "/BtnClose"));
+                    _start.Wait(1);
+                    Assert.True(_start.Click(StartFixture.TitleBar + "/BtnMachineInfo"));
+                    _start.Must(() => InfoCell(slot, 3) != null, 10, "machine 3 in the machine info list again");
                     Assert.True(_start.Click(InfoCell(slot, 3) + "/BtnEnter"));
                     Sit(slot);
                     Assert.Same(me, room.Machine(3).Seated);

@@ -144,6 +144,9 @@ namespace Game.Gui.Panel
             int sum = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot1Data>().MachineSum;
             // Clamped to 3 because of the two spacer cells, as in the lobby.
             int focusId = PanelSlot1Lobby.CurrentMachineNo > 3 ? PanelSlot1Lobby.CurrentMachineNo : 3;
+            // Reposition puts the view where the bar points, so the bar goes back to 0 first and
+            // the offset below starts from the top.
+            _scrollview.verticalScrollBar.value = 0f;
             _scrollview.Reposition(null);
             // false keeps the list from jumping back to zero; the offset below places it.
             _scrollview.SetContent<GridItemSlot1MachineInfo>(sum, (obj, idx) =>
@@ -189,7 +192,7 @@ namespace Game.Gui.Panel
 
                 // 机台总数
                 int barSum = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot1Data>().MachineSum;
-                barSum /= perPage;
+                barSum = (barSum + perPage - 1) / perPage;
 
                 // 如果页号不是预取的页数，则预取数据
                 // 预取后面一页

@@ -110,6 +110,9 @@ namespace Game.Gui.Panel
 			// The scroll offset is clamped at 3, so machines 1 through 3 leave the list at its
 			// top.
 			int lastMachineNo = curMachineNo > 3 ? curMachineNo : 3;
+			// Reposition puts the view where the bar points, so the bar goes back to 0 first and
+			// the offset below starts from the top.
+			_scrollview.verticalScrollBar.value = 0f;
 			_scrollview.Reposition();
 			_scrollview.SetContent<GridItemSlot2MachineInfo>(machineSum, (obj, idx) => {
 				int index = idx + 1;
@@ -141,7 +144,7 @@ namespace Game.Gui.Panel
 				int countPerPage = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot2Data>().CountPerPage;
 				int pageIndex = _currentMachineNo / countPerPage;
 				int pageMaxIndex = SingletonBase<PlayerData>.Instance.GetPlatformGameData<Slot2Data>().MachineSum;
-				pageMaxIndex = pageMaxIndex / countPerPage;
+				pageMaxIndex = (pageMaxIndex + countPerPage - 1) / countPerPage;
 
 				// A prefetch is triggered in the first third of a page: with 30 per page and
 				// machine 65 (page index 2), 65 < 70 requests page 2, the previous page in 1-based
