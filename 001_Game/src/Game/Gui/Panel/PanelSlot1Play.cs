@@ -2068,6 +2068,7 @@ namespace Game.Gui.Panel
 				{
 					_betMoneyList.Add(betMoneyList[i]);
 					_betMoneyList.Sort((x,y) => -x.CompareTo(y));
+					_needUpdateBetMoney = true;
 				}
 			}
 		}
