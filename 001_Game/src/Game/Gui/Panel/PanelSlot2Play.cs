@@ -2910,10 +2910,10 @@ namespace Game.Gui.Panel
             }
             else
             {
-                this.CurrentBetId = this.CurrentBetId > this.MaxBetId ? this.CurrentBetId : this.CurrentBetId - 1;
+                this.CurrentBetId = this.CurrentBetId > this.MaxBetId ? this.MaxBetId : this.CurrentBetId;
                 this.CurrentBetLineId = this.CurrentBetLineId > this.MaxBetLineId
-                                            ? this.CurrentBetLineId
-                                            : this.CurrentBetLineId - 1;
+                                            ? this.MaxBetLineId
+                                            : this.CurrentBetLineId;
 
                 // 需要同步上述的參數同步給表演階段的Update (因為都是共用參數)
                 SetBet(this.NowBet);
@@ -2985,7 +2985,7 @@ namespace Game.Gui.Panel
                     case Slot2Data.ReplySpinError.Frequently:
                     {
                         // 在自動玩時度量可行，則可繼續血拼
-                        if (CurrentAutoPlayTimes > 0)
+                        if (CurrentAutoPlayTimes != 0)
                         {
                             // Invoke looks the method up by its name, so renaming DoNextSpin would
                             // quietly stop this retry.
@@ -3176,6 +3176,7 @@ namespace Game.Gui.Panel
                 // one handler per button.
                 EventDelegate.Set(_spinBtn.onClick, OnSpinBtnClick);
                 EventDelegate.Set(_betBtn.onClick, OnBetBtnClick);
+                EventDelegate.Set(_betLineBtn.onClick, OnBetLineBtnClick);
                 EventDelegate.Set(_autoBtn.onClick, OnAutoBtnClick);
                 EventDelegate.Set(_speedBtn.onClick, OnSpeedBtnClick);
                 EventDelegate.Set(_backBtn.onClick, OnBackBtnClick);
@@ -3195,6 +3196,7 @@ namespace Game.Gui.Panel
             {
                 EventDelegate.Remove(_spinBtn.onClick, OnSpinBtnClick);
                 EventDelegate.Remove(_betBtn.onClick, OnBetBtnClick);
+                EventDelegate.Remove(_betLineBtn.onClick, OnBetLineBtnClick);
                 EventDelegate.Remove(_autoBtn.onClick, OnAutoBtnClick);
                 EventDelegate.Remove(_speedBtn.onClick, OnSpeedBtnClick);
                 EventDelegate.Remove(_backBtn.onClick, OnBackBtnClick);
