@@ -148,8 +148,9 @@ namespace Game.Gui.Panel
             // sets the callback again.
             if (leftBtnCb != null)
             {
-                leftBtnCb();
+                var cb = leftBtnCb;
                 leftBtnCb = null;
+                cb();
             }
         }
 
