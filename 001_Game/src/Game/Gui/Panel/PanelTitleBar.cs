@@ -1129,9 +1129,8 @@ namespace Game.Gui.Panel
 
         private void RefreshBonus(InfoEvent evt)
         {
-            // Bonus changes rewrite the same money label that gold changes use, so the label shows
-            // whichever of the two changed last.
-            SetMoney(SingletonBase<PlayerData>.Instance.Info.Bonus);
+            // Bonus changes refresh the money label, which always shows the current gold.
+            SetMoney(SingletonBase<PlayerData>.Instance.Info.Gold);
         }  
 
         private void OpenTilteMenu(InfoEvent evt)
