@@ -492,9 +492,9 @@ namespace Game.Project.Data
         /// </summary>
         public string GetRewardInfo(int num)
         {
-            // Branch order matters. A nonzero jackpot percent always uses the combined text, even
-            // when the item amount is 0. Only when both are zero does the item-only text print,
-            // and then it shows "X 0" with the item name.
+            // Branch order matters. A nonzero jackpot percent uses the combined text only when the
+            // item amount is nonzero, and the jackpot-only text otherwise. When the percent is zero
+            // the item-only text prints, and with a zero amount it shows "X 0" with the item name.
             string rewardInfo = string.Empty;
 
             switch (num)
@@ -502,11 +502,11 @@ namespace Game.Project.Data
                 case 1:
                     // Example: jackpot_percent1 = 5, an item named N and item_amount1 = 2 give "5%
                     // 彩金 + N X 2". With the percent at 0 and amount 2, the result is "N X 2".
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent1))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent1) && isHaveItem(RaceRewardDesignData.item_amount1))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent1, ItemDesignData(RaceRewardDesignData.item_id1).item_name, RaceRewardDesignData.item_amount1);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount1))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent1))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent1);
                     }
@@ -516,11 +516,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 2:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent2))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent2) && isHaveItem(RaceRewardDesignData.item_amount2))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent2, ItemDesignData(RaceRewardDesignData.item_id2).item_name, RaceRewardDesignData.item_amount2);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount2))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent2))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent2);
                     }
@@ -530,11 +530,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 3:
-                     if (isHaveExtra(RaceRewardDesignData.jackpot_percent3))
+                     if (isHaveExtra(RaceRewardDesignData.jackpot_percent3) && isHaveItem(RaceRewardDesignData.item_amount3))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent3, ItemDesignData(RaceRewardDesignData.item_id3).item_name, RaceRewardDesignData.item_amount3);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount3))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent3))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent3);
                     }
@@ -544,11 +544,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 4:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent4))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent4) && isHaveItem(RaceRewardDesignData.item_amount4))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent4, ItemDesignData(RaceRewardDesignData.item_id4).item_name, RaceRewardDesignData.item_amount4);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount4))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent4))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent4);
                     }
@@ -558,11 +558,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 5:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent5))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent5) && isHaveItem(RaceRewardDesignData.item_amount5))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent5, ItemDesignData(RaceRewardDesignData.item_id5).item_name, RaceRewardDesignData.item_amount5);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount5))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent5))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent5);
                     }
@@ -572,11 +572,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 6:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent6))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent6) && isHaveItem(RaceRewardDesignData.item_amount6))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent6, ItemDesignData(RaceRewardDesignData.item_id6).item_name, RaceRewardDesignData.item_amount6);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount6))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent6))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent6);
                     }
@@ -586,11 +586,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 7:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent7))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent7) && isHaveItem(RaceRewardDesignData.item_amount7))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent7, ItemDesignData(RaceRewardDesignData.item_id7).item_name, RaceRewardDesignData.item_amount7);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount7))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent7))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent7);
                     }
@@ -600,11 +600,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 8:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent8))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent8) && isHaveItem(RaceRewardDesignData.item_amount8))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent8, ItemDesignData(RaceRewardDesignData.item_id8).item_name, RaceRewardDesignData.item_amount8);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount8))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent8))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent8);
                     }
@@ -614,11 +614,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 9:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent9))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent9) && isHaveItem(RaceRewardDesignData.item_amount9))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent9, ItemDesignData(RaceRewardDesignData.item_id9).item_name, RaceRewardDesignData.item_amount9);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount9))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent9))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent9);
                     }
@@ -628,11 +628,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 10:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent10))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent10) && isHaveItem(RaceRewardDesignData.item_amount10))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent10, ItemDesignData(RaceRewardDesignData.item_id10).item_name, RaceRewardDesignData.item_amount10);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount10))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent10))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent10);
                     }
@@ -642,11 +642,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 11:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent11))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent11) && isHaveItem(RaceRewardDesignData.item_amount11))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent11, ItemDesignData(RaceRewardDesignData.item_id11).item_name, RaceRewardDesignData.item_amount11);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount11))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent11))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent11);
                     }
@@ -656,11 +656,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 12:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent12))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent12) && isHaveItem(RaceRewardDesignData.item_amount12))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent12, ItemDesignData(RaceRewardDesignData.item_id12).item_name, RaceRewardDesignData.item_amount12);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount12))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent12))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent12);
                     }
@@ -670,11 +670,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 13:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent13))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent13) && isHaveItem(RaceRewardDesignData.item_amount13))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent13, ItemDesignData(RaceRewardDesignData.item_id13).item_name, RaceRewardDesignData.item_amount13);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount13))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent13))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent13);
                     }
@@ -684,11 +684,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 14:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent14))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent14) && isHaveItem(RaceRewardDesignData.item_amount14))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent14, ItemDesignData(RaceRewardDesignData.item_id14).item_name, RaceRewardDesignData.item_amount14);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount14))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent14))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent14);
                     }
@@ -698,11 +698,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 15:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent15))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent15) && isHaveItem(RaceRewardDesignData.item_amount15))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent15, ItemDesignData(RaceRewardDesignData.item_id15).item_name, RaceRewardDesignData.item_amount15);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount15))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent15))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent15);
                     }
@@ -712,11 +712,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 16:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent16))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent16) && isHaveItem(RaceRewardDesignData.item_amount16))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent16, ItemDesignData(RaceRewardDesignData.item_id16).item_name, RaceRewardDesignData.item_amount16);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount16))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent16))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent16);
                     }
@@ -726,11 +726,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 17:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent17))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent17) && isHaveItem(RaceRewardDesignData.item_amount17))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent17, ItemDesignData(RaceRewardDesignData.item_id17).item_name, RaceRewardDesignData.item_amount17);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount17))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent17))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent17);
                     }
@@ -740,11 +740,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 18:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent18))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent18) && isHaveItem(RaceRewardDesignData.item_amount18))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent18, ItemDesignData(RaceRewardDesignData.item_id18).item_name, RaceRewardDesignData.item_amount18);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount18))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent18))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent18);
                     }
@@ -754,11 +754,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 19:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent19))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent19) && isHaveItem(RaceRewardDesignData.item_amount19))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent19, ItemDesignData(RaceRewardDesignData.item_id19).item_name, RaceRewardDesignData.item_amount19);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount19))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent19))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent19);
                     }
@@ -768,11 +768,11 @@ namespace Game.Project.Data
                     }
                     break;
                 case 20:
-                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent20))
+                    if (isHaveExtra(RaceRewardDesignData.jackpot_percent20) && isHaveItem(RaceRewardDesignData.item_amount20))
                     {
                         rewardInfo = RewardInfoWithExtra(RaceRewardDesignData.jackpot_percent20, ItemDesignData(RaceRewardDesignData.item_id20).item_name, RaceRewardDesignData.item_amount20);
                     }
-                    else if (!isHaveItem(RaceRewardDesignData.item_amount20))
+                    else if (isHaveExtra(RaceRewardDesignData.jackpot_percent20))
                     {
                         rewardInfo = RewardInfoWithoutItem(RaceRewardDesignData.jackpot_percent20);
                     }
