@@ -204,9 +204,8 @@ namespace Game.Project.Global.Popup
                 SingletonBase<LockManager>.Instance.UnlockSystemUI("MessageScroll");
                 SingletonBase<LockManager>.Instance.UnlockUI("MessageScroll",true);
             });
-            // SetCloseCb replaces any close callback already on data, so the caller's own callback
-            // is lost here.
-            data.SetCloseCb(cb);
+            // The unlock is added to the close callbacks, so the caller's own callback still runs.
+            data.AddCloseCb(cb);
 
 			_sceneGlobal.PanelMsgScroll.Show(data);
 		}
