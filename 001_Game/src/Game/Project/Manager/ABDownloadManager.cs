@@ -530,8 +530,8 @@ namespace Game.Project.Manager
 
 		private void CbRoleListFileDownload(object obj, AssetException assetException, object[] args)
 		{
-			// This callback does not check assetException, so a failed request still counts toward
-			// completion without its version being recorded.
+			// A failed request still counts toward completion but stays pending, without its
+			// version being recorded.
 			if (obj != null) {
 				string address = (string) args[0];
 				AssetBundleInfo info = SingletonBase<AssetsAgent>.Instance.GetAssetBundleInfo(address);
@@ -539,7 +539,7 @@ namespace Game.Project.Manager
 				SingletonBase<SceneGlobal>.Instance.PanelLoadingBar.SetDownloadText(address);
 			}
 			
-			if (args.Length > 0)
+			if (assetException == null && args.Length > 0)
 			{
 				string address = (string) args[0];
 				
