@@ -669,6 +669,7 @@ namespace Game.Project.Manager
             public int id;
 
             private Dictionary<LayerMask, List<string>> _lockList = new Dictionary<LayerMask, List<string>>();
+            private List<int> _closedLayers = new List<int>();
             public CameraInfo(UICamera cameraScript, string name, int id)
             {
                 this.cameraScript = cameraScript;
@@ -701,6 +702,10 @@ namespace Game.Project.Manager
                 if (_lockList.ContainsKey(layer) == false || _lockList[layer].Count > 0)
                     return;
 
+                // 只開回由 LockLayer 關掉的 layer
+                if (_closedLayers.Remove(layer.value) == false)
+                    return;
+
                 // 開回來
                 cameraScript.eventReceiverMask = (LayerMask)((int)cameraScript.eventReceiverMask + (int)layer);
             }
@@ -729,6 +734,8 @@ namespace Game.Project.Manager
                     return ;
 
                 // 關起來
+                if (_closedLayers.Contains(layer.value) == false)
+                    _closedLayers.Add(layer.value);
                 cameraScript.eventReceiverMask = (LayerMask)((int)cameraScript.eventReceiverMask - (int)layer);
             }
 
