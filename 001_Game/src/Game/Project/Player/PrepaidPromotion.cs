@@ -78,8 +78,8 @@ namespace Game.Project.Player
 
         public int NextShowTime
         {
-            get { return _resetTime; }
-            set{ _resetTime = value; }
+            get { return _nextShowTime; }
+            set{ _nextShowTime = value; }
         }
 
         public bool IsPlayedToday
