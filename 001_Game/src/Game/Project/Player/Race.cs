@@ -178,6 +178,7 @@ namespace Game.Project.Player
             List<RaceData> raceDataList = new List<RaceData>();
             raceDataList.Add(MahjongData());
             raceDataList.Add(CelebrityData());
+            raceDataList.RemoveAll(r => r == null);
             // Races already running come first. Among equal start states, the larger race type
             // comes first, so celebrity (2) sorts ahead of mahjong (1).
             raceDataList = GetRaceDataSortedList(raceDataList);
@@ -353,8 +354,8 @@ namespace Game.Project.Player
             }
             else//3.取出結束時間最近的資料來判斷是否結束
             {
-                // Ascending by end time, so index 0 is the earliest end time among the ended
-                // races.
+                // Ascending by seconds since the end, so index 0 is the latest end time among the
+                // ended races.
                 endRaceList = GetRaceDataSortedByEndTimeStamp(endRaceList);
                 PreMahjongRaceId = endRaceList[0].Id;
 
@@ -399,8 +400,10 @@ namespace Game.Project.Player
             //依開始時間 ASC排序
             canOpenRace = GetRaceDataSortedByStartTimeStamp(canOpenRace);
 
-            // Throws ArgumentOutOfRangeException when no race of this type is active and
+            // Returns null when no race of this type is active and
             // unfinished, for example when the table has no active mahjong rows.
+            if (canOpenRace.Count == 0)
+                return null;
             RaceData openRace = canOpenRace[0];
             //unshow強制開起比賽
             if (_raceDict.ContainsKey(openRace.Id))
@@ -482,7 +485,9 @@ namespace Game.Project.Player
 			//依開始時間 ASC排序
 			canOpenRace = GetRaceDataSortedByStartTimeStamp(canOpenRace);
 			
-			// Throws when the celebrity list has no race left after the filter above.
+			// Returns null when the celebrity list has no race left after the filter above.
+			if (canOpenRace.Count == 0)
+				return null;
 			RaceData openRace = canOpenRace[0];
 			//unshow強制開起比賽
 			if(_raceDict.ContainsKey(openRace.Id))
