@@ -196,6 +196,8 @@ namespace Game.Project.Player {
                 return;
             }
 
+            _orientation = Screen.orientation;
+
             // Orientations not listed here, such as AutoRotation, leave isLandscape and the camera
             // UI unchanged.
             switch (_orientation) {
@@ -568,7 +570,7 @@ namespace Game.Project.Player {
         /// leaving camera mode.
         /// </summary>
         public void BackOnClick() {
-            if (_camDevices.Length > 0) {
+            if (_camDevices.Length > 0 && renderCam != null) {
                 if (renderCam.isPlaying) {
                     renderCam.Stop();
                 }
@@ -577,6 +579,7 @@ namespace Game.Project.Player {
             _cameraMode = false;
             DisableRotatePortrait();
             _background.gameObject.SetActive(true);
+            _bg.gameObject.SetActive(true);
             _backgroundDeco.gameObject.SetActive(true);
             _displayRoot.gameObject.SetActive(false);
             transform.rotation = baseRotation;
