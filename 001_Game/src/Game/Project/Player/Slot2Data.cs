@@ -1268,9 +1268,9 @@ namespace Game.Project.Player
 
                 DiskResult = data;
 
-                // The count decreases locally on every successful stop in any play mode. It stops
+                // The count decreases locally on every successful stop in ticket mode. It stops
                 // at 0 and never goes negative.
-                if (Ticket != null && Ticket.SpinTimes != 0)
+                if (PlayMode == PlayModeType.UseTicket && Ticket != null && Ticket.SpinTimes != 0)
                 {
                     Ticket.SpinTimes--;
                     Event.Dispatch((int)Slot2EventType.CHANGE_TICKET);
