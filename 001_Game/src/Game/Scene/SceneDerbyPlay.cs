@@ -195,7 +195,10 @@ namespace Game.Scene
 
             // The panel is assigned only when its load succeeded, so a failed load leaves it null
             // at this point.
-            _panelDerbyPlay.SetActive(true);
+            if (_panelDerbyPlay != null)
+            {
+                _panelDerbyPlay.SetActive(true);
+            }
 
             // Waits half a second after the panel appears before starting the music and sending
             // Ready.
@@ -226,6 +229,7 @@ namespace Game.Scene
         }
 
         GameObject _racecourse;
+        bool _racecourseLoadDone;
 
         private IEnumerator LoadRacecourse()
         {
@@ -236,9 +240,9 @@ namespace Game.Scene
 
             LoadRacecourse(RacecourseName);
 
-            // Completion is signalled by the asset callback setting _racecourse. If the load
-            // fails, _racecourse stays null and this loop never ends.
-            while (_racecourse == null)
+            // Completion is signalled by the asset callback setting _racecourseLoadDone. If the load
+            // fails, _racecourse stays null and this loop ends without it.
+            while (_racecourse == null && _racecourseLoadDone == false)
             {
                 yield return null;
             }
@@ -430,6 +434,7 @@ namespace Game.Scene
             // Reset first, so the LoadRacecourse coroutine waits for this particular load and not
             // an earlier instance.
             _racecourse = null;
+            _racecourseLoadDone = false;
             var raceAsset = new RaceCourseAsset(racecourseName);
             string racecousePath = GuiPathDefine.RACECOURSEROOT;
 
@@ -443,6 +448,7 @@ namespace Game.Scene
 
         private void CbLoadRacecourseToBuild(AssetData assetData, AssetException assetException, params object[] args)
         {
+            _racecourseLoadDone = true;
             if (assetException != null)
             {
                 Debug.LogWarning(string.Format("{0}", assetException.Message));
