@@ -215,9 +215,9 @@ namespace Game.Scene
             _panelSlot2Game = Core.Common.SingletonBase<Core.Gui.Panel.PanelManager>.Instance.GetPanel<Gui.Panel.PanelSlot2Play>("panel_slot2_ingame");
             _panelSlot2AwardEffect = Core.Common.SingletonBase<Core.Gui.Panel.PanelManager>.Instance.GetPanel<Gui.Panel.PanelSlot2AwardEffect>("panel_slot2_award_effect");
 
-            // Because of the &&, the wait ends as soon as either panel is ready, not when both
-            // are.
-            while (!_panelSlot2Game.IsReady && !_panelSlot2AwardEffect.IsReady)
+            // Because of the ||, the wait ends only when both panels are ready, not when either
+            // is.
+            while (!_panelSlot2Game.IsReady || !_panelSlot2AwardEffect.IsReady)
             {
                 yield return null;
             }
