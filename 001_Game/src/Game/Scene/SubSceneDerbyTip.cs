@@ -71,6 +71,7 @@ namespace Game.Scene
             // so a name that never resolves loops forever.
             while (_panelDerbyTip == null) {
                 yield return null;
+                _panelDerbyTip = PanelManager.Instance.GetPanel<Gui.Panel.PanelDerbyTip>("panel_derby_tip");
             }
             SetActive(false);
             // Progress is set only after the panel exists, unlike sub-scenes that set it at the
