@@ -343,8 +343,8 @@ public static class GameFunc
 		// Even when the atlas loads, the sprite may be missing from it, so the callback checks and
 		// falls back to the placeholder.
 		SetAtlas(sprite, folderName, atlasName, spriteName, (success, args)=>{
-			// This assumes sprite.atlas is assigned by the time the callback runs.
-			if (null == sprite.atlas.GetSprite(spriteName))
+			// A failed load also falls back; sprite.atlas is only read after a successful load.
+			if (!success || null == sprite.atlas.GetSprite(spriteName))
 			{
 				SetAtlas(sprite, GuiPathDefine.CHARACTERHALFREPLACEROOT, "photo", "MM_half_0_0");
 			}
