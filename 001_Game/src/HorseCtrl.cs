@@ -104,6 +104,7 @@ public class HorseCtrl : MonoBehaviour
     void StraightLineAni()
     {
         _animator.SetBool("Run", true);
+        _animator.SetBool("Run_02", false);
     }
 
     //切換轉角的動畫
