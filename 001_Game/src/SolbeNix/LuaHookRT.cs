@@ -40,6 +40,7 @@ namespace SolbeNix
                 module = splitary[0];
                 // Anything after a second ';' is dropped.
                 strLuaFuncName = splitary[1];
+                funcname = strLuaFuncName;
             }
             if (strLuaFuncName.IndexOf(".") >= 0)
             {
