@@ -147,6 +147,58 @@ namespace Game.Tests
             }
         }
 
+        class NetCoreRecorder : SolbeNix.NetCoreEvent
+        {
+            public titan.LoginReply Reply;
+            public void on_connected() { }
+            public void on_connect_timeout() { }
+            public void on_connect_error(int errno, string errmsg) { }
+            public void on_closed() { }
+            public void on_message(byte type, titan.Client msg) { if (type == 121) Reply = msg.login_reply; }
+            public void on_message_error(SolbeNix.MessageError type, int errno, string errmsg) { }
+        }
+
+        // The game's NetCore logs in again on the same instance after the server closed a refused
+        // login: the new connection's stream starts on fresh RC4 keys, as the server's does.
+        [Fact]
+        public void NetCoreLogsInAgainAfterTheServerClosedIt()
+        {
+            var world = new GameServer.World();
+            var server = new GameServer.TcpGameServer(world, 0);
+            server.Start();
+            var events = new NetCoreRecorder();
+            var net = new SolbeNix.NetCore(events);
+            Func<Func<bool>, bool> poll = done =>
+            {
+                var watch = Stopwatch.StartNew();
+                while (!done() && watch.Elapsed.TotalSeconds < 10)
+                {
+                    net.poll();
+                    Thread.Sleep(20);
+                }
+                return done();
+            };
+            try
+            {
+                string token = world.NewToken(world.AccountOfDevice("netcore-test-device"));
+                foreach (string user in new[] { "not-a-token", token })
+                {
+                    Assert.True(poll(() => !net.is_connected));
+                    events.Reply = null;
+                    net.connect("127.0.0.1", server.Port, 5000);
+                    Assert.True(poll(() => net.is_connected));
+                    net.send_message(121, new titan.Client { cmd = 11, login = new titan.Login { username = user, password = new byte[0], json_data = "{}" } });
+                    Assert.True(poll(() => events.Reply != null), "no login reply");
+                    Assert.Equal(user == token, events.Reply.success);
+                }
+            }
+            finally
+            {
+                net.disconnect();
+                server.Stop();
+            }
+        }
+
         // The game's own PlayerSession against the stand-in server on 127.0.0.1: a refused login,
         // a login with a web-API token, the heartbeat RPC out and its answer back, then a
         // heartbeat left unanswered, which the session reports.

@@ -230,7 +230,10 @@ namespace SolbeNix
             if (read_buf.length > 0)
             {
                 Log.Warn("read-buffer is not empty, miscarriage may occur");
+                read_buf.clear();
             }
+            read_state = ReadState.Header;
+            key_s2c = new RC4(KeyS2C);
             launch_thread(thread_sending);
             event_queue_put(() => { event_cb.on_connected(); });
             return;
@@ -312,10 +315,8 @@ namespace SolbeNix
                 return false;
             }
             // go body read
-            if (header.message_size > 0)
-            {
-                read_state = ReadState.Body;
-            }
+            read_state = ReadState.Body;
+            if (header.message_size == 0) return read_body();
             return true;
         }
 
