@@ -335,8 +335,8 @@ public class _ElvoLix : MonoBehaviour {
             if (rLuaTab != null) {
                 // Example: module "A" and func "A.Run" gives "Run"; one leading '.' or '/' is
                 // removed.
-                if (!string.IsNullOrEmpty(strModuleName) && strFunc.Contains(strModuleName)) {
-                    strFunc = strFunc.Replace(strModuleName, string.Empty);
+                if (!string.IsNullOrEmpty(strModuleName) && strFunc.StartsWith(strModuleName, StringComparison.Ordinal)) {
+                    strFunc = strFunc.Substring(strModuleName.Length);
                     if (strFunc[0].CompareTo('.') == 0 || strFunc[0].CompareTo('/') == 0) {
                         strFunc = strFunc.Remove(0, 1);
                     }
