@@ -140,6 +140,8 @@ namespace TitanUtil
             {
                 if (self.is_connected)
                     self.event_cb.on_read_error(ex.ErrorCode, ex.Message);
+                else
+                    self.close();
             }
             catch (Exception ex)
             {
@@ -216,6 +218,9 @@ namespace TitanUtil
                 catch (System.Exception e)
                 {
                     Log.Debug("Exception is {0} ...", e);
+                    if (sock != null)
+                        sock.Close();
+                    is_connecting = false;
                     continue;
                 }
             }
