@@ -26,7 +26,7 @@ namespace GameServer
             {
                 dir = dir.Parent;
             }
-            return dir == null ? null : Path.Combine(dir.FullName, "001_Game", "Assets");
+            return dir == null ? null : Path.Combine(dir.FullName, "Game", "Assets");
         }
 
         /// <summary>

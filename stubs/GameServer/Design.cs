@@ -10,7 +10,7 @@ namespace GameServer
     public static class Design
     {
         /// <summary>
-        /// The assets folder the tables are read from (null: GAME_DATA_PATH, else the checkout's 001_Game/Assets).
+        /// The assets folder the tables are read from (null: GAME_DATA_PATH, else the checkout's Game/Assets).
         /// </summary>
         public static string AssetsDir;
 

@@ -67,7 +67,7 @@ namespace GameServer
             var keys = ChecksumKeys.Load(assets);
             if (keys == null)
             {
-                Console.Error.WriteLine("GameServer: the game's ConfigWebApis asset (checksum keys) was not found under " + (assets ?? "001_Game/Assets"));
+                Console.Error.WriteLine("GameServer: the game's ConfigWebApis asset (checksum keys) was not found under " + (assets ?? "Game/Assets"));
                 return 1;
             }
 

@@ -47,7 +47,7 @@ namespace UnityEngine
             finally { _inLog = false; }
         }
 
-        /// <summary>Assets folder: env GAME_DATA_PATH, else 001_Game/Assets of the repo holding Game.sln; settable.</summary>
+        /// <summary>Assets folder: env GAME_DATA_PATH, else Game/Assets of the repo holding Game.sln; settable.</summary>
         public static string dataPath
         {
             get
@@ -60,7 +60,7 @@ namespace UnityEngine
                     {
                         var dir = new DirectoryInfo(AppContext.BaseDirectory);
                         while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.sln"))) dir = dir.Parent;
-                        _dataPath = Path.Combine(dir != null ? dir.FullName : Directory.GetCurrentDirectory(), "001_Game", "Assets");
+                        _dataPath = Path.Combine(dir != null ? dir.FullName : Directory.GetCurrentDirectory(), "Game", "Assets");
                     }
                     _dataPath = _dataPath.Replace('\\', '/').TrimEnd('/');
                 }

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Configs and design tables read from the asset files under 001_Game/Assets, through the
+    // Configs and design tables read from the asset files under Game/Assets, through the
     // game's ConfigManager and DesignTableManager and the tables' own row parsing.
     [Collection("Engine")]
     public class AssetsTests
