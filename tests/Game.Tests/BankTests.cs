@@ -214,6 +214,8 @@ namespace Game.Tests
                 Refused((int)MessageId.INPUT_YOUR_AMOUNT);
                 Transfer(payee.Nickname, ((int)(gold / 10000) + 1).ToString());
                 Refused((int)MessageId.INSUFFIENCT_MONEY);
+                Transfer(payee.Nickname, "429522"); // times 10,000 is past int: refused, not sent as the 252,704 it wraps to
+                Refused((int)MessageId.TRANSFER_AMOUNT_MAX_EXCEED);
 
                 Transfer(payee.Nickname, "25");
                 _start.Must(() => _start.Text(Bank + "/PopupTransferConfirm/BtnConfirm/Label") == DefString.GetString(3124), 5, "the phone check");
@@ -326,6 +328,29 @@ namespace Game.Tests
                 }
             }
             Assert.Equal(new[] { "285,000", DefString.GetString(3141) }, left.OrderBy(t => t == "285,000" ? 0 : 1));
+            CloseBank();
+        }
+
+        // Job 29: the first of two transfers taken by its row, "take all" takes the other one, says so and closes.
+        [Fact]
+        public void TakeAllTakesTheTransfersStillWaiting()
+        {
+            GameServer.Player payer = MakePlayer("pa", 1000000, 1);
+            GameServer.BankBook.Transfer first, second;
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 200000, out first));
+            Assert.Equal(RpcReplyCode.SUCCESS, Book.Send(payer, _start.ServerPlayer, 300000, out second));
+            double gold = _start.Player.Info.Gold;
+
+            OpenBank();
+            _start.Must(() => _start.Text(Bank + "/PopupNotice/List/Row1/Amount") != null, 5, "the transfers waiting");
+            Assert.True(_start.Click(Bank + "/PopupNotice/List/Row0/BtnAccept"));
+            _start.Must(() => _start.Player.Info.Gold == gold + 190000, 5, "the first transfer taken");
+            _start.Wait(0.2); // the row's answer, after the gold
+            Assert.True(_start.Click(Bank + "/PopupNotice/BtnAllGet"));
+            _start.Must(() => _start.Text(Popup + "/Content") == DefString.GetString(3152), 5, "the message of all taken");
+            Assert.Empty(Book.Waiting(_start.ServerPlayer));
+            Assert.Null(_start.Find(Bank + "/PopupNotice"));
+            Assert.True(_start.Click(Popup + "/BtnMiddle"));
             CloseBank();
         }
 

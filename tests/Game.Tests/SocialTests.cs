@@ -141,6 +141,31 @@ namespace Game.Tests
             Back();
         }
 
+        // Job 44: claim-all with the bag full: the server can't give the attachment, and the mailbox comes back
+        // usable with the mail still there.
+        [Fact]
+        public void MailClaimAllWithTheBagFullReleasesTheMailbox()
+        {
+            GameServer.Player me = _start.ServerPlayer;
+            uint capacity = me.BackpackCapacity;
+            me.BackpackCapacity = 0;
+            Mail pearl = _start.World.Social.SendMail(me, new Mail { Subject = "Pearl gift", Content = "A pearl.", ItemId = 2004, Amount = 1 });
+            try
+            {
+                Click(StartFixture.TitleBar + "/BtnMail");
+                _start.Must(() => Row(MailRows, "Subject", "Pearl gift") != null, 10, "the mail");
+                Click(Mail + "/Message/BtnGetAll");
+                _start.Must(() => _start.Find(Global + "/Panel_loading(Clone)") == null, 10, "the mailbox released");
+                Assert.NotNull(Row(MailRows, "Subject", "Pearl gift"));
+                Back();
+            }
+            finally
+            {
+                me.BackpackCapacity = capacity;
+                _start.World.Social.TakeMail(me, pearl.Uid);
+            }
+        }
+
         // Job 45: the other player is recommended and invited, accepts on their own connection, both are on the
         // list, and the guest removes them; a name nobody has finds nothing, an unknown id or oneself is refused.
         [Fact]
@@ -234,6 +259,42 @@ namespace Game.Tests
             Assert.Equal(3, codes[0]);
             Assert.Equal(before + 1000, me.Gold);
             Back();
+        }
+
+        // Job 46: a claim-all whose first reward (Fay's item; the other rewards are taken) finds the bag full
+        // stops there: the loading screen goes and the game offers to expand the bag.
+        [Fact]
+        public void ClaimAllIntoAFullBagOffersTheExpansion()
+        {
+            GameServer.Player me = _start.ServerPlayer;
+            GameServer.Player fay = Peer.NewPlayer(_start.World, "Fay");
+            fay.Level = 10;
+            Assert.True(_start.World.Social.AddInvitee(me, fay, 20));
+            foreach (GameServer.Player p in _start.World.Social.Invitees(me))
+            {
+                for (int m = p == fay ? 2 : 3; m > 0; m--)
+                {
+                    _start.World.Social.TakeMissionReward(me, p, m);
+                }
+            }
+            uint capacity = me.BackpackCapacity;
+            _start.World.Lock(() => { me.Items.Remove(2001); me.BackpackCapacity = (uint)me.Items.Count; });
+            try
+            {
+                Click(StartFixture.TitleBar + "/BtnFriend");
+                _start.Must(() => _start.Find(Friends + "/Facebook") != null, 10, "the friends panel (no friends: the Facebook page)");
+                Click(Friends + "/Tabs/BtnActivity");
+                _start.Must(() => Row(Friends + "/Activity/List", "Name", "Fay") != null, 10, "Fay on the invited friends' list");
+                Click(Friends + "/Activity/BtnGetAll");
+                _start.Must(() => _start.Text(Global + "/Panel_coin_popup(Clone)/Content") == DefString.GetString(402), 10, "the offer to expand the bag");
+                Assert.False(Game.Core.Scene.SceneGlobal.Instance.Loading.IsActive);
+                Click(Global + "/Panel_coin_popup(Clone)/BtnLeft");
+                Back();
+            }
+            finally
+            {
+                me.BackpackCapacity = capacity;
+            }
         }
 
         // Job 47: a public line from another player shows on the guest's board, the guest's line (its filtered
