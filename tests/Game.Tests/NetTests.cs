@@ -168,16 +168,7 @@ namespace Game.Tests
             server.Start();
             var events = new NetCoreRecorder();
             var net = new SolbeNix.NetCore(events);
-            Func<Func<bool>, bool> poll = done =>
-            {
-                var watch = Stopwatch.StartNew();
-                while (!done() && watch.Elapsed.TotalSeconds < 10)
-                {
-                    net.poll();
-                    Thread.Sleep(20);
-                }
-                return done();
-            };
+            Func<Func<bool>, bool> poll = done => Pump(() => { net.poll(); return done(); }, 10);
             try
             {
                 string token = world.NewToken(world.AccountOfDevice("netcore-test-device"));
