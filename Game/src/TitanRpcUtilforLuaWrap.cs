@@ -26,37 +26,32 @@ public static class TitanRpcUtilforLuaWrap
 	}
 	
 	/// <summary>
-	/// Empty or null tables push nothing at all, not an empty array. Any pop indexes that follow in
-	/// the same rpc shift down by one position.
+	/// Empty or nil tables push an empty array (RpcUtil takes a null list as empty), so the pop
+	/// indexes that follow in the same rpc keep their positions.
 	/// </summary>
 	public static void push_luaTable_sint32( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<int>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_sint32_array( r, list );
+		RpcUtil.push_sint32_array( r, list );
 	}
 	
 	public static void push_luaTable_uint32( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<uint>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_uint32_array( r, list );
+		RpcUtil.push_uint32_array( r, list );
 	}
 	
 	public static void push_luaTable_sint64( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<long>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_sint64_array( r, list );
+		RpcUtil.push_sint64_array( r, list );
 	}
 	
 	public static void push_luaTable_uint64( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<ulong>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_uint64_array( r, list );
+		RpcUtil.push_uint64_array( r, list );
 	}
 	
 	public static void push_luaTable_double( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<double>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_double_array( r, list );
+		RpcUtil.push_double_array( r, list );
 	}
 	
 	/// <summary>
@@ -65,14 +60,12 @@ public static class TitanRpcUtilforLuaWrap
 	/// </summary>
 	public static void push_luaTable_bytes( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<byte[]>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_bytes_array( r, list );
+		RpcUtil.push_bytes_array( r, list );
 	}
 	
 	public static void push_luaTable_string( rpc.Rpc r, LuaTable tab ) {
 		var list = _luaTable_to_list<string>( tab );
-		if( list != null && list.Count > 0 )
-			RpcUtil.push_string_array( r, list );
+		RpcUtil.push_string_array( r, list );
 	}
 	
 	// push

@@ -31,5 +31,23 @@ namespace Game.Tests
                 Assert.Contains("wrong number of arguments: 2 given, 5 expected", (string)r[5]);
             }
         }
+
+        // An empty Lua table still takes its array slot, so the value pushed after it keeps its index.
+        [Fact]
+        public void AnEmptyLuaTableStillTakesItsRpcSlot()
+        {
+            using (LuaState lua = new LuaState())
+            {
+                LuaBinder.Bind(lua);
+                lua.Start();
+                var rpc = (rpc.Rpc)lua.DoString(@"
+                    local r = rpc.Rpc.New()
+                    TitanRpcUtilforLuaWrap.push_luaTable_uint32(r, {})
+                    TitanRpcUtilforLuaWrap.push_uint32(r, 7)
+                    return r")[0];
+                Assert.Empty(GameServer.Args.PopUInt32Array(rpc, 0));
+                Assert.Equal(7u, GameServer.Args.PopUInt32(rpc, 1));
+            }
+        }
     }
 }
