@@ -181,9 +181,10 @@ namespace Game.Project.Definition {
 		/// 幸運存款產品相關定義
 		/// </summary>
 		public int LuckyDepositProductKey1() {
-			// Rows 39 to 44 hold these keys, and the transfer and bankruptcy getters below also
-			// read rows 39 to 41 under other names; only the getter whose name matches the row
-			// gets a non-zero value.
+			// The shipped table has no lucky_deposit_product_key rows: rows 39 to 41 are the
+			// transfer payee max and bankruptcy mobile rewards read below, and 42 to 44 are absent,
+			// so these getters return 0. Nothing calls them; the lucky deposit offer takes its
+			// product from the lucky_deposit table.
 			return GetIntValue( 39, "lucky_deposit_product_key1" );
 		}
 		public int LuckyDepositProductKey2() {
