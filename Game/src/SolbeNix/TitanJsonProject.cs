@@ -618,13 +618,13 @@ namespace SolbeNix{
             // The cloth number is reduced to its last two digits, as in the role change reply. For
             // example, 507 gives 7.
             int clothNo = data["3"] % 100;
-            // This is applied for the current character before the code is read, so it runs
-            // whatever the result.
-            Game.Project.Manager.RoleDataManager.ChangeClothUseState(SingletonBase<PlayerData>.Instance.Role.CharNo, clothNo);
             int code = System.Convert.ToInt32(data["1"]);
             
             if(code == 0)
             {
+                // Applied only on success, for the current character, so a refused change keeps the
+                // worn cloth.
+                Game.Project.Manager.RoleDataManager.ChangeClothUseState(SingletonBase<PlayerData>.Instance.Role.CharNo, clothNo);
                 SingletonBase<PlayerData>.Instance.Role.ClothNo = clothNo;
                 SingletonBase<PlayerData>.Instance.Role.Event.Dispatch(Game.Project.Player.RoleEventType.CLOTHES_CHANGE, new Game.Project.Player.RoleEvent());
             }
