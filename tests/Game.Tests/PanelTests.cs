@@ -54,5 +54,30 @@ namespace Game.Tests
             Assert.NotNull(error);
             Assert.False(SingletonBase<PanelManager>.Instance.PanelIsLoading("panel_none"));
         }
+
+        // Loading from bundles, a panel whose preload atlas is missing still becomes ready and runs its queued work.
+        [Fact]
+        public void PanelWithAMissingPreloadAtlasStillBecomesReady()
+        {
+            Host.Reset();
+            GameRuntime.Mode = GameRuntimeMode.Production;
+            GameRuntime.LoadFromAbd = true;
+            GameObject go = new GameObject("panel");
+            go.SetActive(false);
+            PanelBase panel = go.AddComponent<PanelBase>();
+            panel.NeedLoadAtlas = new string[] { "atlas_none" };
+            go.SetActive(true);
+            bool ran = false;
+            panel.CheckReadyAndDoNext(() => ran = true);
+            for (int i = 0; i < 300 && !ran; ++i)
+            {
+                Host.Step(1f / 30f);
+            }
+            GameRuntime.Mode = GameRuntimeMode.Editor;
+            GameRuntime.LoadFromAbd = false;
+
+            Assert.True(panel.IsReady);
+            Assert.True(ran);
+        }
     }
 }

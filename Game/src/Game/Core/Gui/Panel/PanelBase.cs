@@ -56,8 +56,8 @@ namespace Game.Core.Gui.Panel
         public string[] NeedLoadAtlas;
 
         /// <summary>
-        /// Counts only successful atlas preloads, so one failed load keeps it below
-        /// NeedLoadAtlas.Length.
+        /// Counts atlas preloads that have answered, failed ones included, so one failed load
+        /// does not keep it below NeedLoadAtlas.Length.
         /// </summary>
         private int preloadcount=0;
 
@@ -510,7 +510,7 @@ namespace Game.Core.Gui.Panel
             {
                 //等所有圖集預載完成才算是初始化完成
                 preloadcount=0;
-                // Each atlas callback increments the count only on success.
+                // Each atlas callback increments the count, on failure too.
                 for(int i=0;i<NeedLoadAtlas.Length;i++)
                 {
                     AssignAtlasCtrl.PreloadAtlas(new AssignAtlasData
@@ -519,16 +519,12 @@ namespace Game.Core.Gui.Panel
                         path=GuiPathDefine.ATLASROOT,
                         cb=(bool success, object[] args) =>
                         {
-                            if(success)
-                            {
-                                preloadcount++;
-                            }
+                            preloadcount++;
                         }
                     });
                 }
 
-                // Waits until every atlas has succeeded. A failed or never-answered preload keeps
-                // this loop going forever and the panel never becomes ready.
+                // Waits until every atlas preload has answered, whether it succeeded or failed.
                 while(preloadcount!=NeedLoadAtlas.Length)
                 {
                     yield return null;
@@ -579,7 +575,7 @@ namespace Game.Core.Gui.Panel
             }
 
             // Also reached after an early stop because a control went inactive, so ready means
-            // every atlas preloaded, not that every control was assigned.
+            // every atlas preload answered, not that every control was assigned.
             _isReady = true;
             yield break;
         }
