@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using Game.Core.Asset;
 using Game.Core.Async;
+using Game.Core.Build;
 using Game.Core.Common;
 using Game.Core.WebApi;
+using Game.Core.Gui;
 using Game.Core.Scene;
 using UnityEngine;
 using Xunit;
@@ -82,6 +85,37 @@ namespace Game.Tests
             Assert.NotNull(made);
             Assert.NotSame(existing, made);
             Assert.Same(made, SingletonBase<GameRuntime>.Instance);
+        }
+
+        // A builder over a panel's prefab file, with the base class's ctrl.
+        public class PanelFileBuilder : BuilderBase
+        {
+            protected override AssetUri ToFileUri(string fileName, string fileExt)
+            {
+                return new AssetUri(GuiPathDefine.PANELROOT, fileName, TypeControl.Prefab);
+            }
+        }
+
+        // The user hides the ctrl it got; the next build, from the kept prototype, is still shown.
+        [Fact]
+        public void WhatTheUserDoesToItsCtrlDoesNotReachThePrototype()
+        {
+            GameRuntime.Mode = GameRuntimeMode.Editor;
+            GameRuntime.LoadFromAbd = false;
+            var builder = new PanelFileBuilder();
+            builder.AddFileToBuild("panel_login");
+            builder.SetBuilderOption(BuilderOption.PreservePrototype);
+            CtrlBase first = null, second = null;
+            builder.Build((ctrl, e, args) => { first = ctrl; ctrl.gameObject.SetActive(false); });
+            for (int i = 0; i < 300 && first == null; ++i)
+            {
+                Host.Step(1f / 30f);
+            }
+
+            builder.Build((ctrl, e, args) => second = ctrl);
+            Assert.NotNull(first);
+            Assert.NotNull(second);
+            Assert.True(second.gameObject.activeSelf);
         }
     }
 }

@@ -69,10 +69,8 @@ namespace Game.Core.Build {
                 if (obj != null) {
                     CtrlBase ctrl = CtrlBase.Clone(obj as CtrlBase);
                     
-                    // By default, the GameObject instanced is active.
-                    if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Hiding)) {
-                        ctrl.gameObject.SetActive(false);
-                    }
+                    // By default, the GameObject instanced is active; the prototype itself is kept hidden.
+                    ctrl.gameObject.SetActive(!BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Hiding));
                     
                     // Pass on the asset to user
                     handle.Callback(ctrl, null);
@@ -233,16 +231,22 @@ namespace Game.Core.Build {
 					}
 				}
 
+                // The prototype is a hidden copy taken before the user gets the ctrl, so what the
+                // user does to its ctrl does not reach later clones.
+                CtrlBase prototype = null;
+                if (ctrl != null && BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.PreservePrototype)) {
+                    prototype = CtrlBase.Clone(ctrl);
+                    prototype.gameObject.SetActive(false);
+                }
+
                 // Pass on the asset to continue the building
                 handle.Callback(ctrl, exception);
 
                 // Cache mechanism
-                if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.PreservePrototype)) {
+                if (prototype != null) {
                     // We don't need trace the caching callback
                     System.Collections.Generic.Dictionary<string, UnityEngine.Object> addressMapping = new System.Collections.Generic.Dictionary<string, UnityEngine.Object>();
-                    // This runs even when building failed, in which case ctrl is null and a null
-                    // prototype is cached.
-                    SingletonBase<ResManager>.Instance.Pool.Cache(handle.BuildAsset.ResType, handle.BuildAsset.ResUid, ctrl, addressMapping);
+                    SingletonBase<ResManager>.Instance.Pool.Cache(handle.BuildAsset.ResType, handle.BuildAsset.ResUid, prototype, addressMapping);
                 }
             }
         }
