@@ -117,5 +117,25 @@ namespace Game.Tests
             Assert.NotNull(second);
             Assert.True(second.gameObject.activeSelf);
         }
+
+        // A hiding builder's first build, from its files, is hidden as its builds from the prototype are.
+        [Fact]
+        public void AHidingBuilderHidesTheCtrlBuiltFromItsFiles()
+        {
+            GameRuntime.Mode = GameRuntimeMode.Editor;
+            GameRuntime.LoadFromAbd = false;
+            var builder = new PanelFileBuilder();
+            builder.AddFileToBuild("panel_login");
+            builder.SetBuilderOption(BuilderOption.Hiding);
+            CtrlBase built = null;
+            builder.Build((ctrl, e, args) => built = ctrl);
+            for (int i = 0; i < 300 && built == null; ++i)
+            {
+                Host.Step(1f / 30f);
+            }
+
+            Assert.NotNull(built);
+            Assert.False(built.gameObject.activeSelf);
+        }
     }
 }

@@ -231,6 +231,11 @@ namespace Game.Core.Build {
 					}
 				}
 
+                // Hiding holds for a ctrl built from its files as for one cloned from the prototype.
+                if (ctrl != null && BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)BuilderOption.Hiding)) {
+                    ctrl.gameObject.SetActive(false);
+                }
+
                 // The prototype is a hidden copy taken before the user gets the ctrl, so what the
                 // user does to its ctrl does not reach later clones.
                 CtrlBase prototype = null;
