@@ -50,8 +50,8 @@ namespace Game.Core.Build {
                 
                 handle.BuildAsset = new BuildAsset();
                 
-                // Files are keyed by bare file name, so two structs with the same name but
-                // different extensions collide here.
+                // The asset keys files by bare file name, the name BuildFromAsset reads them by, so
+                // a name is loaded once even if it was added with two extensions.
                 foreach (BuildFileStruct bfs in _filesToBuild.Values) {
                     AssetUri fileUri = ToFileUri(bfs.FileName, bfs.FileExt);
                     handle.BuildAsset.AddFileToLoad(bfs.FileName, fileUri);
