@@ -114,7 +114,7 @@ public sealed class FxBuilder {
         FxException fxException = null;
         try {
             fxCtrl = BuildFromFxAsset(handle.FxAsset);
-            // The Inactive option deactivates the object right after instantiation, before the
+            // The Hiding option deactivates the object right after instantiation, before the
             // user callback sees it.
             if (BitwiseFlagHelper.HasFlag((int)handle.OptionFlags, (int)FxBuilderOption.Hiding)) {
                 fxCtrl.gameObject.SetActive(false);
