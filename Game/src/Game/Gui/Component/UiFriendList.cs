@@ -129,8 +129,8 @@ namespace Game.Gui.Component
         private void FocusOnSelf()
         {
             List<FriendListData> list = SingletonBase<PlayerData>.Instance.PlayerFriend.GetFriendDataList;
-            // Sorts the shared friend list in place, level descending and then ownMoney descending
-            // on ties. This changes the order every other reader of GetFriendDataList sees.
+            // GetFriendDataList returns a new copy, sorted here like the rows (GridItemFriendList):
+            // level descending and then ownMoney descending on ties, so count is the own row's index.
             list.Sort(delegate (FriendListData x, FriendListData y)
             {
                 return (y.level == x.level) ? y.ownMoney.CompareTo(x.ownMoney) : y.level.CompareTo(x.level);
