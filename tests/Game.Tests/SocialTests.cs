@@ -217,6 +217,39 @@ namespace Game.Tests
             }
         }
 
+        // Job 45: three friends ranked above the guest put the guest's row 4th, so the list's first fill scrolls the
+        // view and its panel's clip offset to it, and then counts the three friends.
+        [Fact]
+        public void FriendListWithTheGuestFourthCountsTheFriends()
+        {
+            GameServer.Player me = _start.ServerPlayer;
+            GameServer.Player[] above = { Peer.NewPlayer(_start.World, "Ann"), Peer.NewPlayer(_start.World, "Bob"), Peer.NewPlayer(_start.World, "Cid") };
+            foreach (GameServer.Player p in above)
+            {
+                p.Level = me.Level + 1;
+                _start.World.Social.MakeFriends(me, p);
+            }
+            // the list scrolls on its first fill only and the panel is loaded once a session: an earlier case may have
+            // filled it, so it is made first again
+            typeof(Game.Gui.Component.UiFriendList).GetField("_first_time", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(SingletonBase<Game.Core.Gui.Panel.PanelManager>.Instance.GetPanel<Game.Gui.Panel.PanelFriend>("panel_friend").GetComponentInChildren<Game.Gui.Component.UiFriendList>(true), true);
+            try
+            {
+                Click(StartFixture.TitleBar + "/BtnFriend");
+                _start.Must(() => Row(Friends + "/FriendList/List", "Name", "Ann") != null, 10, "the friend list");
+                Assert.Equal("4", _start.Text(Row(Friends + "/FriendList/List", "Name", _start.Nickname) + "/Rank"));
+                Assert.Equal("3/50", _start.Text(Friends + "/FriendList/Count"));
+                Back();
+            }
+            finally
+            {
+                foreach (GameServer.Player p in above)
+                {
+                    _start.World.Social.EndFriendship(me, p);
+                }
+            }
+        }
+
         // Job 46: the Facebook page shows the server's three missions and, for a guest with no Facebook, the
         // game's message instead of an invite; a friend who joined on the guest's invite and reached level 5 has
         // the first two rewards to claim: the first is claimed (its gold lands) and cannot be claimed twice.
