@@ -87,12 +87,32 @@ namespace Game.Tests
             Assert.Same(made, SingletonBase<GameRuntime>.Instance);
         }
 
-        // A builder over a panel's prefab file, with the base class's ctrl.
+        // A builder of the panel_login prefab file from the asset folder, with the base class's ctrl.
         public class PanelFileBuilder : BuilderBase
         {
+            public PanelFileBuilder(BuilderOption option)
+            {
+                GameRuntime.Mode = GameRuntimeMode.Editor;
+                GameRuntime.LoadFromAbd = false;
+                AddFileToBuild("panel_login");
+                SetBuilderOption(option);
+            }
+
             protected override AssetUri ToFileUri(string fileName, string fileExt)
             {
                 return new AssetUri(GuiPathDefine.PANELROOT, fileName, TypeControl.Prefab);
+            }
+
+            // Builds, stepping the engine until the ctrl has reached the user.
+            public CtrlBase BuildAndWait(System.Action<CtrlBase> user)
+            {
+                CtrlBase built = null;
+                Build((ctrl, e, args) => { built = ctrl; user(ctrl); });
+                for (int i = 0; i < 300 && built == null; ++i)
+                {
+                    Host.Step(1f / 30f);
+                }
+                return built;
             }
         }
 
@@ -100,19 +120,10 @@ namespace Game.Tests
         [Fact]
         public void WhatTheUserDoesToItsCtrlDoesNotReachThePrototype()
         {
-            GameRuntime.Mode = GameRuntimeMode.Editor;
-            GameRuntime.LoadFromAbd = false;
-            var builder = new PanelFileBuilder();
-            builder.AddFileToBuild("panel_login");
-            builder.SetBuilderOption(BuilderOption.PreservePrototype);
-            CtrlBase first = null, second = null;
-            builder.Build((ctrl, e, args) => { first = ctrl; ctrl.gameObject.SetActive(false); });
-            for (int i = 0; i < 300 && first == null; ++i)
-            {
-                Host.Step(1f / 30f);
-            }
+            var builder = new PanelFileBuilder(BuilderOption.PreservePrototype);
+            CtrlBase first = builder.BuildAndWait(ctrl => ctrl.gameObject.SetActive(false));
+            CtrlBase second = builder.BuildAndWait(ctrl => { });
 
-            builder.Build((ctrl, e, args) => second = ctrl);
             Assert.NotNull(first);
             Assert.NotNull(second);
             Assert.True(second.gameObject.activeSelf);
@@ -122,17 +133,7 @@ namespace Game.Tests
         [Fact]
         public void AHidingBuilderHidesTheCtrlBuiltFromItsFiles()
         {
-            GameRuntime.Mode = GameRuntimeMode.Editor;
-            GameRuntime.LoadFromAbd = false;
-            var builder = new PanelFileBuilder();
-            builder.AddFileToBuild("panel_login");
-            builder.SetBuilderOption(BuilderOption.Hiding);
-            CtrlBase built = null;
-            builder.Build((ctrl, e, args) => built = ctrl);
-            for (int i = 0; i < 300 && built == null; ++i)
-            {
-                Host.Step(1f / 30f);
-            }
+            CtrlBase built = new PanelFileBuilder(BuilderOption.Hiding).BuildAndWait(ctrl => { });
 
             Assert.NotNull(built);
             Assert.False(built.gameObject.activeSelf);
